@@ -1,0 +1,11 @@
+using System.Web;
+using draleviaFactory;
+namespace talveTro
+{
+    public class error : BasePage
+    {
+        public error()
+        {
+        }
+    }
+}

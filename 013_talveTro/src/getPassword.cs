@@ -1,0 +1,11 @@
+namespace talveTro
+{
+    using draleviaFactory;
+
+    public class getPassword : BasePage
+    {
+        public getPassword()
+        {
+        }
+    }
+}

@@ -6,7 +6,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using xyecomFactory;
+using draleviaFactory;
 
 /// <summary>
 /// Form for one category. With no query string it adds a root category; Type=0 with AT_ID adds a
@@ -45,12 +45,12 @@ public class fenvatia_advertising_AdPlaceType : System.Web.UI.Page
         else
         {
             //用于检测版本
-            if (System.Diagnostics.FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/xyecomFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
+            if (System.Diagnostics.FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/draleviaFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
             {
-                // The licence is checked only when the product name of xyecomFactory.dll contains
+                // The licence is checked only when the product name of draleviaFactory.dll contains
                 // BUSINESS. Codes 0, 1 or 2, and -1 each lead to their own error page; any other
                 // code lets the request through.
-                int resultcode= xyecomCommon.Function.IsLicenceExist(this.Page.Server.MapPath("/licence"));
+                int resultcode= draleviaCommon.Function.IsLicenceExist(this.Page.Server.MapPath("/licence"));
                 if (resultcode == 0)
                 {
                     Response.Redirect("../err.aspx?key=004", true);

@@ -6,7 +6,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using xyecomFactory;
+using draleviaFactory;
 
 
 /// <summary>
@@ -47,9 +47,9 @@ public class fenvatia_advertising_AdPlaceTypeList : System.Web.UI.Page
         else
         {
             //用于检测版本
-            if (System.Diagnostics.FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/xyecomFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
+            if (System.Diagnostics.FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/draleviaFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
             {
-                int resultcode = xyecomCommon.Function.IsLicenceExist(this.Page.Server.MapPath("/licence"));
+                int resultcode = draleviaCommon.Function.IsLicenceExist(this.Page.Server.MapPath("/licence"));
                 if (resultcode == 0)
                 {
                     Response.Redirect("../err.aspx?key=004", true);
@@ -86,8 +86,8 @@ public class fenvatia_advertising_AdPlaceTypeList : System.Web.UI.Page
         }
         // The count uses the same filter as the page query, so the pager total matches the rows
         // listed.
-        page1.RecTotal = xyecomCommon.Function.GetRows("b_AdPlaceType", "AT_ID", wheref);
-        DataTable dt = xyecomCommon.Function.GetPages(page1.PageSize, page1.CurPage, wheref, " Order by AT_ID DESC", "b_AdPlaceType", "AT_ID,AT_Name,AT_PID,AT_Alt", "AT_ID");
+        page1.RecTotal = draleviaCommon.Function.GetRows("b_AdPlaceType", "AT_ID", wheref);
+        DataTable dt = draleviaCommon.Function.GetPages(page1.PageSize, page1.CurPage, wheref, " Order by AT_ID DESC", "b_AdPlaceType", "AT_ID,AT_Name,AT_PID,AT_Alt", "AT_ID");
         if (dt.Rows.Count > 0)
         {
             //绑定gv

@@ -7,8 +7,8 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
-using xyecomFactory;
-using xyecomCommon;
+using draleviaFactory;
+using draleviaCommon;
 using BLL;
 using Model;
 using System.Text;
@@ -36,7 +36,7 @@ public partial class fenvatia_InviteBusinessman_Details : System.Web.UI.Page
             ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.parent.location.href='../outlogin.aspx'</script>");
             return;
         }
-        if (FileVersionInfo.GetVersionInfo(Page.Server.MapPath("/bin/xyecomFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
+        if (FileVersionInfo.GetVersionInfo(Page.Server.MapPath("/bin/draleviaFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
         {
             int num = Function.IsLicenceExist(Page.Server.MapPath("/licence"));
             if (num == 0)
@@ -61,7 +61,7 @@ public partial class fenvatia_InviteBusinessman_Details : System.Web.UI.Page
     private void BindData()
     {
         long IBI_ID = Convert.ToInt64(Request["IBI_ID"]);
-        SqlDataReader sdr = xyecomFactory.InviteBusinessmanInfo.GetDataReader(IBI_ID);
+        SqlDataReader sdr = draleviaFactory.InviteBusinessmanInfo.GetDataReader(IBI_ID);
         try
         {
             if (sdr.Read())
@@ -307,7 +307,7 @@ public partial class fenvatia_InviteBusinessman_Details : System.Web.UI.Page
             {
                 int num = 0;
                 elog.L_Content = "更改审核招商代理信息";
-                num = xyecomFactory.InviteBusinessmanInfo.UpdateAuditState(Convert.ToInt64(hidA_ID.Value), IBI_ID, false, txtAdvice.Value, txtReason.Value);
+                num = draleviaFactory.InviteBusinessmanInfo.UpdateAuditState(Convert.ToInt64(hidA_ID.Value), IBI_ID, false, txtAdvice.Value, txtReason.Value);
                 if (num >= 0)
                 {
                     if(U_ID.Value != "")
@@ -326,14 +326,14 @@ public partial class fenvatia_InviteBusinessman_Details : System.Web.UI.Page
                         {
                             if (dt.Rows[0]["BF_ErrMoney"].ToString() != "")
                             {
-                                xyecomFactory.UserFictitiouCount.deductUserUUFictitiouCount(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_ErrMoney"].ToString()));
+                                draleviaFactory.UserFictitiouCount.deductUserUUFictitiouCount(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_ErrMoney"].ToString()));
                             }
                             if (dt.Rows[0]["BF_ErrFath"].ToString() != "")
                             {
-                                xyecomFactory.UserReg.deductfaithmongy(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_ErrFath"].ToString()));
+                                draleviaFactory.UserReg.deductfaithmongy(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_ErrFath"].ToString()));
                             }
                         }
-                        xyecomFactory.UserReg.AddUserCommonErr(Convert.ToInt64(U_ID.Value), 1);
+                        draleviaFactory.UserReg.AddUserCommonErr(Convert.ToInt64(U_ID.Value), 1);
                     }
                     else if (rbgravenesserror.Checked)
                     {
@@ -341,14 +341,14 @@ public partial class fenvatia_InviteBusinessman_Details : System.Web.UI.Page
                         {
                             if (dt.Rows[0]["BF_Fath"].ToString() != "")
                             {
-                                xyecomFactory.UserReg.deductfaithmongy(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_Fath"].ToString()));
+                                draleviaFactory.UserReg.deductfaithmongy(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_Fath"].ToString()));
                             }
                             if (dt.Rows[0]["BF_Money"].ToString() != "")
                             {
-                                xyecomFactory.UserFictitiouCount.deductUserUUFictitiouCount(Convert.ToInt64(U_ID.Value), Convert.ToDecimal(dt.Rows[0]["BF_Money"].ToString()));
+                                draleviaFactory.UserFictitiouCount.deductUserUUFictitiouCount(Convert.ToInt64(U_ID.Value), Convert.ToDecimal(dt.Rows[0]["BF_Money"].ToString()));
                             }
                         }
-                        xyecomFactory.UserReg.AddUserMaliceErr(Convert.ToInt64(U_ID.Value), 1);
+                        draleviaFactory.UserReg.AddUserMaliceErr(Convert.ToInt64(U_ID.Value), 1);
                     }
                     string url = "InfoList.aspx";
                     ClientScript.RegisterClientScriptBlock(this.GetType(), "01", "<script>alertmsg(\"审核成功！\",\"" + url + "\")</script>");
@@ -372,7 +372,7 @@ public partial class fenvatia_InviteBusinessman_Details : System.Web.UI.Page
                 }
                 int num = 0;
                 elog.L_Content = "添加审核招商代理信息";
-                num = xyecomFactory.InviteBusinessmanInfo.AddAuditState(IBI_ID, false, txtAdvice.Value, txtReason.Value);
+                num = draleviaFactory.InviteBusinessmanInfo.AddAuditState(IBI_ID, false, txtAdvice.Value, txtReason.Value);
                 if (num >= 0)
                 {
                     BLL.FaithSet BLLFaith = new BLL.FaithSet();
@@ -383,14 +383,14 @@ public partial class fenvatia_InviteBusinessman_Details : System.Web.UI.Page
                         {
                             if (dt.Rows[0]["BF_ErrMoney"].ToString() != "")
                             {
-                                xyecomFactory.UserFictitiouCount.deductUserUUFictitiouCount(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_ErrMoney"].ToString()));
+                                draleviaFactory.UserFictitiouCount.deductUserUUFictitiouCount(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_ErrMoney"].ToString()));
                             }
                             if (dt.Rows[0]["BF_ErrFath"].ToString() != "")
                             {
-                                xyecomFactory.UserReg.deductfaithmongy(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_ErrFath"].ToString()));
+                                draleviaFactory.UserReg.deductfaithmongy(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_ErrFath"].ToString()));
                             }
                         }
-                        xyecomFactory.UserReg.AddUserCommonErr(Convert.ToInt64(U_ID.Value), 1);
+                        draleviaFactory.UserReg.AddUserCommonErr(Convert.ToInt64(U_ID.Value), 1);
                     }
                     else if (rbgravenesserror.Checked)
                     {
@@ -398,14 +398,14 @@ public partial class fenvatia_InviteBusinessman_Details : System.Web.UI.Page
                         {
                             if (dt.Rows[0]["BF_Fath"].ToString() != "")
                             {
-                                xyecomFactory.UserReg.deductfaithmongy(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_Fath"].ToString()));
+                                draleviaFactory.UserReg.deductfaithmongy(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_Fath"].ToString()));
                             }
                             if (dt.Rows[0]["BF_Money"].ToString() != "")
                             {
-                                xyecomFactory.UserFictitiouCount.deductUserUUFictitiouCount(Convert.ToInt64(U_ID.Value), Convert.ToDecimal(dt.Rows[0]["BF_Money"].ToString()));
+                                draleviaFactory.UserFictitiouCount.deductUserUUFictitiouCount(Convert.ToInt64(U_ID.Value), Convert.ToDecimal(dt.Rows[0]["BF_Money"].ToString()));
                             }
                         }
-                        xyecomFactory.UserReg.AddUserMaliceErr(Convert.ToInt64(U_ID.Value), 1);
+                        draleviaFactory.UserReg.AddUserMaliceErr(Convert.ToInt64(U_ID.Value), 1);
                     }
                     string url = "InfoList.aspx";
                     ClientScript.RegisterClientScriptBlock(this.GetType(), "01", "<script>alertmsg(\"审核成功！\",\"" + url + "\")</script>");
@@ -497,8 +497,8 @@ public partial class fenvatia_InviteBusinessman_Details : System.Web.UI.Page
             SendMail send = new SendMail();
             if (dt.Rows[0]["WI_IsEmail"].ToString().ToLower() == "true")
             {
-                int sid = xyecomFactory.Server.GetCurrentServerID();
-                xyecomFactory.Server server = new xyecomFactory.Server();
+                int sid = draleviaFactory.Server.GetCurrentServerID();
+                draleviaFactory.Server server = new draleviaFactory.Server();
                 EServer model = new EServer();
                 model = server.GetDataReader(sid);
                 string sub = "商业信息审核报告";

@@ -37,10 +37,10 @@ public partial class fenvatia_InviteBusinessman_InfoList :System.Web.UI.Page
             ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.parent.location.href='../outlogin.aspx'</script>");
             return;
         }
-        if (FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/xyecomFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
+        if (FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/draleviaFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
         {
             int intLicRet;
-            intLicRet = xyecomCommon.Function.IsLicenceExist(this.Page.Server.MapPath("/licence"));
+            intLicRet = draleviaCommon.Function.IsLicenceExist(this.Page.Server.MapPath("/licence"));
             if (intLicRet == 0)
             {
                 Response.Redirect("../err.aspx?key=004", true);
@@ -55,7 +55,7 @@ public partial class fenvatia_InviteBusinessman_InfoList :System.Web.UI.Page
             }
         }       
         //判断操作权限
-        if (!xyecomFactory.UserPopedom.isuser("i_InviteBusinessmanInfo", Convert.ToInt64(Session["UM_ID"].ToString())))
+        if (!draleviaFactory.UserPopedom.isuser("i_InviteBusinessmanInfo", Convert.ToInt64(Session["UM_ID"].ToString())))
         {
             string strUrl;
             strUrl = "../err.aspx?key=001&url=index.aspx";
@@ -86,10 +86,10 @@ public partial class fenvatia_InviteBusinessman_InfoList :System.Web.UI.Page
 
         //取得总记录数
         //取得查询结果总记录数
-        Page1.RecTotal = xyecomCommon.Function.GetRows(" uv_BusinessListInfo ", "IBI_ID", strWhere);
+        Page1.RecTotal = draleviaCommon.Function.GetRows(" uv_BusinessListInfo ", "IBI_ID", strWhere);
         //查询记录
         DataTable dt = new DataTable();
-        dt = xyecomCommon.Function.GetPages(Page1.PageSize, Page1.CurPage, strWhere, " order by IBI_ID DESC ", " uv_BusinessListInfo ", "IBI_ID,IBI_Title,U_ID,UI_Name,IBI_PublishDate,A_IsAudited,A_ID,IBI_Vouch,IBI_Sign,U_Name,U_Email", "IBI_ID");
+        dt = draleviaCommon.Function.GetPages(Page1.PageSize, Page1.CurPage, strWhere, " order by IBI_ID DESC ", " uv_BusinessListInfo ", "IBI_ID,IBI_Title,U_ID,UI_Name,IBI_PublishDate,A_IsAudited,A_ID,IBI_Vouch,IBI_Sign,U_Name,U_Email", "IBI_ID");
 
         if (dt.Rows.Count > 0)
         {
@@ -152,7 +152,7 @@ public partial class fenvatia_InviteBusinessman_InfoList :System.Web.UI.Page
             {
                 if (gvList.DataKeys[e.Row.RowIndex]["IBI_Sign"].ToString() == strTitle[i].Split('$')[0].ToString())
                 {
-                    e.Row.Cells[3].Text = strTitle[i].Split('$')[1].ToString() + xyecomCommon.Utils.IsLength(20, e.Row.Cells[3].Text) + strTitle[i].Split('$')[2].ToString();
+                    e.Row.Cells[3].Text = strTitle[i].Split('$')[1].ToString() + draleviaCommon.Utils.IsLength(20, e.Row.Cells[3].Text) + strTitle[i].Split('$')[2].ToString();
                 }
             }
 
@@ -174,8 +174,8 @@ public partial class fenvatia_InviteBusinessman_InfoList :System.Web.UI.Page
         int index = Convert.ToInt32(e.CommandArgument);
         int info_id = Convert.ToInt32(gvList.DataKeys[index].Value);
 
-        xyecomFactory.Log log = new xyecomFactory.Log();
-        xyecomFactory.ELog Elog = new xyecomFactory.ELog();
+        draleviaFactory.Log log = new draleviaFactory.Log();
+        draleviaFactory.ELog Elog = new draleviaFactory.ELog();
         Elog.L_Title = "招商代理模块管理";
         Elog.L_MF = "招商代理信息管理";
 
@@ -185,8 +185,8 @@ public partial class fenvatia_InviteBusinessman_InfoList :System.Web.UI.Page
             Elog.UM_ID = Convert.ToInt32(Session["UM_ID"].ToString());
         }
 
-        xyecomFactory.EAuditing eAuditing = new xyecomFactory.EAuditing();
-        xyecomFactory.Auditing auditing = new xyecomFactory.Auditing();
+        draleviaFactory.EAuditing eAuditing = new draleviaFactory.EAuditing();
+        draleviaFactory.Auditing auditing = new draleviaFactory.Auditing();
         long U_ID = 0;//信息发布人ID
         string U_Email = "";//信息发布人Email
         string _Title = "";//信息标题
@@ -316,12 +316,12 @@ public partial class fenvatia_InviteBusinessman_InfoList :System.Web.UI.Page
             LinkButton linkbuttonVouch = (LinkButton)gvList.Rows[index].Cells[8].Controls[0]; //取得选中行的推荐状态
             if (linkbuttonVouch.Text == "推荐") //推荐状态为“推荐”
             {
-                xyecomFactory.InviteBusinessmanInfo.UpdateVouch(info_id, false);
+                draleviaFactory.InviteBusinessmanInfo.UpdateVouch(info_id, false);
                 Elog.L_Content = "更改招商代理信息的状态至不推荐";
             }
             else  //推荐状态为“不推荐”
             {
-                xyecomFactory.InviteBusinessmanInfo.UpdateVouch(info_id, true);
+                draleviaFactory.InviteBusinessmanInfo.UpdateVouch(info_id, true);
                 Elog.L_Content = "更改招商代理信息的状态至推荐";
             }
             log.add(Elog);
@@ -340,7 +340,7 @@ public partial class fenvatia_InviteBusinessman_InfoList :System.Web.UI.Page
 
             string Id = info_id.ToString();
 
-            int intResult = xyecomFactory.InviteBusinessmanInfo.Delete(Id);
+            int intResult = draleviaFactory.InviteBusinessmanInfo.Delete(Id);
             if (intResult >= 0)
             {
                 Elog.L_Content = "删除招商信息成功";
@@ -365,8 +365,8 @@ public partial class fenvatia_InviteBusinessman_InfoList :System.Web.UI.Page
         try
         {
             string id = "";
-            xyecomFactory.Log log = new xyecomFactory.Log();
-            xyecomFactory.ELog Elog = new xyecomFactory.ELog();
+            draleviaFactory.Log log = new draleviaFactory.Log();
+            draleviaFactory.ELog Elog = new draleviaFactory.ELog();
             Elog.L_Title = "招商信息管理";
             Elog.L_MF = "商业信息设置";
 
@@ -384,7 +384,7 @@ public partial class fenvatia_InviteBusinessman_InfoList :System.Web.UI.Page
 
             if (id.IndexOf(",") == 0) id = id.Substring(1);
 
-            int intResult = xyecomFactory.InviteBusinessmanInfo.Delete(id);
+            int intResult = draleviaFactory.InviteBusinessmanInfo.Delete(id);
             if (intResult >= 0)
             {
                 Elog.L_Content = "删除多条招商信息成功";
@@ -443,13 +443,13 @@ public partial class fenvatia_InviteBusinessman_InfoList :System.Web.UI.Page
     {
         try
         {
-            DataTable dt = xyecomFactory.WebInfoFactory.GetWebInfo();
+            DataTable dt = draleviaFactory.WebInfoFactory.GetWebInfo();
             if (dt.Rows.Count > 0)
             {
                 if (dt.Rows[0]["WI_IsNote"].ToString().ToLower() == "true")
                 {
-                    xyecomFactory.EMessage emessage = new xyecomFactory.EMessage();
-                    xyecomFactory.Message message = new xyecomFactory.Message();
+                    draleviaFactory.EMessage emessage = new draleviaFactory.EMessage();
+                    draleviaFactory.Message message = new draleviaFactory.Message();
 
                     emessage.C_ID = -1;
                     emessage.M_Adress = "";
@@ -508,17 +508,17 @@ public partial class fenvatia_InviteBusinessman_InfoList :System.Web.UI.Page
     {
         try
         {
-            DataTable dt = xyecomFactory.WebInfoFactory.GetWebInfo();
+            DataTable dt = draleviaFactory.WebInfoFactory.GetWebInfo();
             BLL.SendMail bllTemplate = new BLL.SendMail();
 
             if (dt.Rows[0]["WI_IsEmail"].ToString().ToLower() == "true")
             {
                 int intID;
                 //取得当前服务器的信息
-                intID = xyecomFactory.Server.GetCurrentServerID();
+                intID = draleviaFactory.Server.GetCurrentServerID();
 
-                xyecomFactory.Server objServer = new xyecomFactory.Server();
-                xyecomFactory.EServer EData = new xyecomFactory.EServer();
+                draleviaFactory.Server objServer = new draleviaFactory.Server();
+                draleviaFactory.EServer EData = new draleviaFactory.EServer();
 
                 EData = objServer.GetDataReader(intID);
 

@@ -10,8 +10,8 @@ using System.Diagnostics;
 
 using BLL;
 using Model;
-using xyecomFactory;
-using xyecomCommon;
+using draleviaFactory;
+using draleviaCommon;
 public class fenvatia_InviteBusinessman_TyepInfo : System.Web.UI.Page
 {
     protected TextBox tbitname;
@@ -46,7 +46,7 @@ public class fenvatia_InviteBusinessman_TyepInfo : System.Web.UI.Page
         }
         else
         {
-            if (FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/xyecomFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
+            if (FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/draleviaFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
             {
                 int flg = Function.IsLicenceExist(this.Page.Server.MapPath("/licence"));
                 if (flg == 0)

@@ -6,8 +6,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using xyecomCommon;
-using xyecomFactory;
+using draleviaCommon;
+using draleviaFactory;
 using BLL;
 using Model;
 
@@ -54,7 +54,7 @@ public class fenvatia_InviteBusinessman_TypeList : System.Web.UI.Page, System.We
 
 
         //判断版本号
-        if (System.Diagnostics.FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/xyecomFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
+        if (System.Diagnostics.FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/draleviaFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
         {
             //判断序列号
             int ic = Function.IsLicenceExist(this.Page.Server.MapPath("/licence"));

@@ -74,14 +74,14 @@ public partial class fenvatia_Define_BBS : System.Web.UI.Page
         }
 
         //-----判断文件是商务版
-        if (FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/xyecomFactory.dll")).ProductName.IndexOf("BUSINESS") == -1)
+        if (FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/draleviaFactory.dll")).ProductName.IndexOf("BUSINESS") == -1)
         {
             ////非商务版返回
             return;
         }
 
         //-----验证授权文件是否有效
-        int Rs = xyecomCommon.Function.IsLicenceExist(this.Page.Server.MapPath("/licence"));
+        int Rs = draleviaCommon.Function.IsLicenceExist(this.Page.Server.MapPath("/licence"));
         // Any other result falls through and the page loads normally.
         switch (Rs)
         {

@@ -6,7 +6,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using xyecomCommon;
+using draleviaCommon;
 
 public class fenvatia_Surrogate_ServiceList : System.Web.UI.Page
 {
@@ -49,9 +49,9 @@ public class fenvatia_Surrogate_ServiceList : System.Web.UI.Page
         #endregion
 
         #region 判断版本和权限
-        if (System.Diagnostics.FileVersionInfo.GetVersionInfo(Page.Server.MapPath("/bin/xyecomFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
+        if (System.Diagnostics.FileVersionInfo.GetVersionInfo(Page.Server.MapPath("/bin/draleviaFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
         {
-            int isLicenceExist = xyecomCommon.Function.IsLicenceExist(Page.Server.MapPath("/licence"));
+            int isLicenceExist = draleviaCommon.Function.IsLicenceExist(Page.Server.MapPath("/licence"));
             if (isLicenceExist == 0)
             {
                 Response.Redirect("../err.aspx?key=004", true);
@@ -68,7 +68,7 @@ public class fenvatia_Surrogate_ServiceList : System.Web.UI.Page
         #endregion
 
         #region 角色权限
-        if (!xyecomFactory.UserPopedom.isuser("i_ServiceInfo", Convert.ToInt64(Session["UM_ID"].ToString())))
+        if (!draleviaFactory.UserPopedom.isuser("i_ServiceInfo", Convert.ToInt64(Session["UM_ID"].ToString())))
         {
             string strurl1 = "../err.aspx?key=001&url=index.aspx";
             Response.Redirect(strurl1, true);
@@ -118,8 +118,8 @@ public class fenvatia_Surrogate_ServiceList : System.Web.UI.Page
             where += " and M_ID=" + DropDownList1.SelectedValue;
         }
         string order = "order by S_Addtime desc";
-        Page1.RecTotal = xyecomCommon.Function.GetRows(" uv_Surrogateinfo ", "S_ID", where);
-        DataTable dt = xyecomCommon.Function.GetPages(Page1.PageSize, Page1.CurPage, where, order, " uv_Surrogateinfo ", " * ", " S_ID ");
+        Page1.RecTotal = draleviaCommon.Function.GetRows(" uv_Surrogateinfo ", "S_ID", where);
+        DataTable dt = draleviaCommon.Function.GetPages(Page1.PageSize, Page1.CurPage, where, order, " uv_Surrogateinfo ", " * ", " S_ID ");
         if (dt.Rows.Count > 0)
         {
 
@@ -152,8 +152,8 @@ public class fenvatia_Surrogate_ServiceList : System.Web.UI.Page
         try
         {
             string strids = "";
-            xyecomFactory.Log log = new xyecomFactory.Log();
-            xyecomFactory.ELog elog = new xyecomFactory.ELog();
+            draleviaFactory.Log log = new draleviaFactory.Log();
+            draleviaFactory.ELog elog = new draleviaFactory.ELog();
             foreach (GridViewRow row in gvsurrogatelist.Rows)
             {
                 if (((CheckBox)row.FindControl("chkExport")).Checked)
@@ -165,7 +165,7 @@ public class fenvatia_Surrogate_ServiceList : System.Web.UI.Page
             {
                 strids = strids.Substring(1);
                 int returnvalue = 0;
-                returnvalue = xyecomFactory.ServiceInfo.Deletes(strids);
+                returnvalue = draleviaFactory.ServiceInfo.Deletes(strids);
                 if (returnvalue >= 0)
                 {
                     elog.L_Title = "服务信息管理";
@@ -234,8 +234,8 @@ public class fenvatia_Surrogate_ServiceList : System.Web.UI.Page
     }
     protected void gvsurrogatelist_RowCommand(object sender, GridViewCommandEventArgs e)
     {
-        xyecomFactory.Log log = new xyecomFactory.Log();
-        xyecomFactory.ELog elog = new xyecomFactory.ELog();
+        draleviaFactory.Log log = new draleviaFactory.Log();
+        draleviaFactory.ELog elog = new draleviaFactory.ELog();
         elog.L_Title = "服务信息管理";
 
         elog.L_MF = "商业信息管理";
@@ -267,8 +267,8 @@ public class fenvatia_Surrogate_ServiceList : System.Web.UI.Page
             int id = Convert.ToInt32(gvsurrogatelist.DataKeys[rowindex].Value);
             LinkButton shcommand = (LinkButton)gvsurrogatelist.Rows[rowindex].Cells[7].Controls[0];
 
-            xyecomFactory.EAuditing Eau = new xyecomFactory.EAuditing();
-            xyecomFactory.Auditing au = new xyecomFactory.Auditing();
+            draleviaFactory.EAuditing Eau = new draleviaFactory.EAuditing();
+            draleviaFactory.Auditing au = new draleviaFactory.Auditing();
 
             if (shcommand.Text == "通过审核")
             {
@@ -375,19 +375,19 @@ public class fenvatia_Surrogate_ServiceList : System.Web.UI.Page
                 int rowindex = Convert.ToInt32(e.CommandArgument);
                 int id = Convert.ToInt32(gvsurrogatelist.DataKeys[rowindex].Value);
                 LinkButton trcommand = (LinkButton)gvsurrogatelist.Rows[rowindex].Cells[8].Controls[0];
-                xyecomFactory.EsrviecInfo surrogate = new xyecomFactory.EsrviecInfo();
+                draleviaFactory.EsrviecInfo surrogate = new draleviaFactory.EsrviecInfo();
                 if (trcommand.Text == "推荐")
                 {
                     surrogate.S_ID = id;
                     surrogate.S_Vouch = false;
-                    xyecomFactory.ServiceInfo.UpdateS_Vouch(surrogate);
+                    draleviaFactory.ServiceInfo.UpdateS_Vouch(surrogate);
                     elog.L_Content = "更改服务审核信息至不推荐.";
                 }
                 else if (trcommand.Text == "不推荐")
                 {
                     surrogate.S_ID = id;
                     surrogate.S_Vouch = true;
-                    xyecomFactory.ServiceInfo.UpdateS_Vouch(surrogate);
+                    draleviaFactory.ServiceInfo.UpdateS_Vouch(surrogate);
                     elog.L_Content = "更改服务审核信息至推荐.";
                 }
                 log.add(elog);
@@ -409,13 +409,13 @@ public class fenvatia_Surrogate_ServiceList : System.Web.UI.Page
     {
         try
         {
-            DataTable dt = xyecomFactory.WebInfoFactory.GetWebInfo();
+            DataTable dt = draleviaFactory.WebInfoFactory.GetWebInfo();
             if (dt.Rows.Count > 0)
             {
                 if (dt.Rows[0]["WI_IsNote"].ToString().ToLower() == "true")
                 {
-                    xyecomFactory.EMessage emessage = new xyecomFactory.EMessage();
-                    xyecomFactory.Message message = new xyecomFactory.Message();
+                    draleviaFactory.EMessage emessage = new draleviaFactory.EMessage();
+                    draleviaFactory.Message message = new draleviaFactory.Message();
                     emessage.C_ID = -1;
                     emessage.M_Adress = "";
                     emessage.M_CompanyName = "";
@@ -471,13 +471,13 @@ public class fenvatia_Surrogate_ServiceList : System.Web.UI.Page
     {
         try
         {
-            DataTable dt = xyecomFactory.WebInfoFactory.GetWebInfo();
+            DataTable dt = draleviaFactory.WebInfoFactory.GetWebInfo();
             BLL.SendMail sendmail = new BLL.SendMail();
             if (dt.Rows[0]["WI_IsEmail"].ToString().ToLower() == "true")
             {
-                int id = xyecomFactory.Server.GetCurrentServerID();
-                xyecomFactory.Server omServer = new xyecomFactory.Server();
-                xyecomFactory.EServer eomServer = new xyecomFactory.EServer();
+                int id = draleviaFactory.Server.GetCurrentServerID();
+                draleviaFactory.Server omServer = new draleviaFactory.Server();
+                draleviaFactory.EServer eomServer = new draleviaFactory.EServer();
                 eomServer = omServer.GetDataReader(id);
                 string subject = "商业信息审核报告";
                 string[] arr_text = { "您在" + dt.Rows[0]["WI_Name"].ToString() + "“" + title + "”审核未通过<br/>快到以下地址修改：<a href=" + eomServer.S_URL.ToString() + "login." + dt.Rows[0]["WI_Suffix"].ToString() + ">" + dt.Rows[0]["WI_Name"].ToString() + "</a>" };

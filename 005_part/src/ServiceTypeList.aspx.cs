@@ -6,8 +6,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using xyecomCommon;
-using xyecomFactory;
+using draleviaCommon;
+using draleviaFactory;
 
 using BLL;
 using Model;
@@ -41,10 +41,10 @@ public partial class fenvatia_Surrogate_ServiceTypeList : System.Web.UI.Page
         }
         else
         {
-            // The licence check runs only when the product name of xyecomFactory.dll contains
+            // The licence check runs only when the product name of draleviaFactory.dll contains
             // "BUSINESS". Result 0 goes to error key 004, 1 or 2 to key 005, and -1 to key 006.
             // Any other result lets the request through to the permission check.
-            if (System.Diagnostics.FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/xyecomFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
+            if (System.Diagnostics.FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/draleviaFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
             {
                 int intTemp = Function.IsLicenceExist(this.Page.Server.MapPath("/licence"));
                 if (intTemp == 0)

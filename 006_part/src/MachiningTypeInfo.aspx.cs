@@ -40,9 +40,9 @@ public partial class fenvatia_Demand_MachiningTypeInfo :System.Web.UI.Page
         else
         {
             // The licence check runs only when the DLL's product name contains "BUSINESS".
-            if (System.Diagnostics.FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/xyecomFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
+            if (System.Diagnostics.FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/draleviaFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
             {
-                int num = xyecomCommon.Function.IsLicenceExist(this.Page.Server.MapPath("/licence"));
+                int num = draleviaCommon.Function.IsLicenceExist(this.Page.Server.MapPath("/licence"));
                 if (num == 0)
                 {
                     Response.Redirect("../err.aspx?key=004", true);
@@ -57,7 +57,7 @@ public partial class fenvatia_Demand_MachiningTypeInfo :System.Web.UI.Page
                 }
             }
             //判断用户权限
-            if (xyecomFactory.UserPopedom.isuser("i_MachiningType", Convert.ToInt64(Session["UM_ID"].ToString())) == false)
+            if (draleviaFactory.UserPopedom.isuser("i_MachiningType", Convert.ToInt64(Session["UM_ID"].ToString())) == false)
             {
                 // Unlike the list page, this error URL also passes url=index.aspx.
                 string url = "../err.aspx?key=001&url=index.aspx";
@@ -168,8 +168,8 @@ public partial class fenvatia_Demand_MachiningTypeInfo :System.Web.UI.Page
                     // negative result is neither logged nor shown.
                     if (num >= 0)
                     {
-                        xyecomFactory.Log log = new xyecomFactory.Log();
-                        xyecomFactory.ELog ELog = new xyecomFactory.ELog();
+                        draleviaFactory.Log log = new draleviaFactory.Log();
+                        draleviaFactory.ELog ELog = new draleviaFactory.ELog();
                         ELog.L_Title = "加工信息管理";
                         ELog.L_Content = "添加加工信息类别信息成功";
                         ELog.L_MF = "加工信息类别管理";
@@ -184,8 +184,8 @@ public partial class fenvatia_Demand_MachiningTypeInfo :System.Web.UI.Page
 
                     else if (num == -2)
                     {
-                        xyecomFactory.Log log = new xyecomFactory.Log();
-                        xyecomFactory.ELog ELog = new xyecomFactory.ELog();
+                        draleviaFactory.Log log = new draleviaFactory.Log();
+                        draleviaFactory.ELog ELog = new draleviaFactory.ELog();
                         ELog.L_Title = "加工信息管理";
                         ELog.L_Content = "添加加工信息类别信息失败";
                         ELog.L_MF = "加工信息类别管理";
@@ -199,8 +199,8 @@ public partial class fenvatia_Demand_MachiningTypeInfo :System.Web.UI.Page
                     }
                     else if (num == -1)
                     {
-                        xyecomFactory.Log log = new xyecomFactory.Log();
-                        xyecomFactory.ELog ELog = new xyecomFactory.ELog();
+                        draleviaFactory.Log log = new draleviaFactory.Log();
+                        draleviaFactory.ELog ELog = new draleviaFactory.ELog();
                         ELog.L_Title = "加工信息管理";
                         ELog.L_Content = "添加加工信息类别信息失败";
                         ELog.L_MF = "加工信息类别管理";
@@ -222,8 +222,8 @@ public partial class fenvatia_Demand_MachiningTypeInfo :System.Web.UI.Page
                     num = stbll.Update(st);
                     if (num >= 0)
                     {
-                        xyecomFactory.Log log = new xyecomFactory.Log();
-                        xyecomFactory.ELog ELog = new xyecomFactory.ELog();
+                        draleviaFactory.Log log = new draleviaFactory.Log();
+                        draleviaFactory.ELog ELog = new draleviaFactory.ELog();
                         ELog.L_Title = "加工信息管理";
                         ELog.L_Content = "编辑加工信息类别信息成功";
                         ELog.L_MF = "加工信息类别管理";
@@ -237,8 +237,8 @@ public partial class fenvatia_Demand_MachiningTypeInfo :System.Web.UI.Page
 
                     else
                     {
-                        xyecomFactory.Log log = new xyecomFactory.Log();
-                        xyecomFactory.ELog ELog = new xyecomFactory.ELog();
+                        draleviaFactory.Log log = new draleviaFactory.Log();
+                        draleviaFactory.ELog ELog = new draleviaFactory.ELog();
                         ELog.L_Title = "加工信息管理";
                         ELog.L_Content = "编辑加工信息类别信息失败";
                         ELog.L_MF = "加工信息类别管理";
@@ -261,8 +261,8 @@ public partial class fenvatia_Demand_MachiningTypeInfo :System.Web.UI.Page
                 num = stbll.Insert(st);
                 if (num >= 0)
                 {
-                    xyecomFactory.Log log = new xyecomFactory.Log();
-                    xyecomFactory.ELog ELog = new xyecomFactory.ELog();
+                    draleviaFactory.Log log = new draleviaFactory.Log();
+                    draleviaFactory.ELog ELog = new draleviaFactory.ELog();
                     ELog.L_Title = "加工信息管理";
                     ELog.L_Content = "添加加工信息类别信息成功";
                     ELog.L_MF = "加工信息类别管理";
@@ -276,8 +276,8 @@ public partial class fenvatia_Demand_MachiningTypeInfo :System.Web.UI.Page
 
                 else if (num == -2)
                 {
-                    xyecomFactory.Log log = new xyecomFactory.Log();
-                    xyecomFactory.ELog ELog = new xyecomFactory.ELog();
+                    draleviaFactory.Log log = new draleviaFactory.Log();
+                    draleviaFactory.ELog ELog = new draleviaFactory.ELog();
                     ELog.L_Title = "加工信息管理";
                     ELog.L_Content = "添加加工信息类别信息失败";
                     ELog.L_MF = "加工信息类别管理";
@@ -290,8 +290,8 @@ public partial class fenvatia_Demand_MachiningTypeInfo :System.Web.UI.Page
                 }
                 else if (num == -1)
                 {
-                    xyecomFactory.Log log = new xyecomFactory.Log();
-                    xyecomFactory.ELog ELog = new xyecomFactory.ELog();
+                    draleviaFactory.Log log = new draleviaFactory.Log();
+                    draleviaFactory.ELog ELog = new draleviaFactory.ELog();
                     ELog.L_Title = "加工信息管理";
                     ELog.L_Content = "添加加工信息类别信息失败";
                     ELog.L_MF = "加工信息类别管理";

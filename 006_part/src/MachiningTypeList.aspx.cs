@@ -42,9 +42,9 @@ public partial class fenvatia_Demand_MachiningTypeList :System.Web.UI.Page
         else
         {
             // The licence check runs only when the factory DLL's product name contains "BUSINESS".
-            if (System.Diagnostics.FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/xyecomFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
+            if (System.Diagnostics.FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/draleviaFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
             {
-                int num = xyecomCommon.Function.IsLicenceExist(this.Page.Server.MapPath("/licence"));
+                int num = draleviaCommon.Function.IsLicenceExist(this.Page.Server.MapPath("/licence"));
                 if (num == 0)
                 {
                     // Redirect with true ends the response, so no later code runs.
@@ -60,7 +60,7 @@ public partial class fenvatia_Demand_MachiningTypeList :System.Web.UI.Page
                 }
             }
             // Expects Session["UM_ID"] to be present whenever A_Name is.
-            if (xyecomFactory.UserPopedom.isuser("i_MachiningType", Convert.ToInt64(Session["UM_ID"].ToString())) == false)
+            if (draleviaFactory.UserPopedom.isuser("i_MachiningType", Convert.ToInt64(Session["UM_ID"].ToString())) == false)
             {
                 string url = "../err.aspx?key=001";
                 Response.Redirect(url, true);
@@ -94,8 +94,8 @@ public partial class fenvatia_Demand_MachiningTypeList :System.Web.UI.Page
         }
         // The count and the page query use the same filter, so the pager's page count matches the
         // rows returned. Rows come newest first by MT_ID.
-        page1.RecTotal = xyecomCommon.Function.GetRows("uv_i_MachiningTypeInfo", "MT_ID", strWhere);
-        DataTable dt = xyecomCommon.Function.GetPages(page1.PageSize, page1.CurPage, strWhere, " order by MT_ID desc", " uv_i_MachiningTypeInfo ", " * ", " MT_ID ");
+        page1.RecTotal = draleviaCommon.Function.GetRows("uv_i_MachiningTypeInfo", "MT_ID", strWhere);
+        DataTable dt = draleviaCommon.Function.GetPages(page1.PageSize, page1.CurPage, strWhere, " order by MT_ID desc", " uv_i_MachiningTypeInfo ", " * ", " MT_ID ");
         if (dt.Rows.Count > 0)
         {
             gvlist.DataSource = dt;
@@ -158,8 +158,8 @@ public partial class fenvatia_Demand_MachiningTypeList :System.Web.UI.Page
                     // Any result of zero or more counts as success.
                     if (i >= 0)
                     {
-                        xyecomFactory.Log log = new xyecomFactory.Log();
-                        xyecomFactory.ELog ELog = new xyecomFactory.ELog();
+                        draleviaFactory.Log log = new draleviaFactory.Log();
+                        draleviaFactory.ELog ELog = new draleviaFactory.ELog();
                         ELog.L_Title = "合作类别管理";
                         ELog.L_Content = "管理合作类别信息";
                         ELog.L_MF = "删除合作类别信息成功";
@@ -179,8 +179,8 @@ public partial class fenvatia_Demand_MachiningTypeList :System.Web.UI.Page
                     }
                     else
                     {
-                        xyecomFactory.Log log = new xyecomFactory.Log();
-                        xyecomFactory.ELog ELog = new xyecomFactory.ELog();
+                        draleviaFactory.Log log = new draleviaFactory.Log();
+                        draleviaFactory.ELog ELog = new draleviaFactory.ELog();
                         ELog.L_Title = "合作类别管理";
                         ELog.L_Content = "管理合作类别信息";
                         ELog.L_MF = "删除合作类别信息失败";
@@ -226,7 +226,7 @@ public partial class fenvatia_Demand_MachiningTypeList :System.Web.UI.Page
             // Cell indexes 3, 5 and 7 follow the column order in the markup. Moving a column
             // breaks these casts.
             HyperLink hyperlink1 = (HyperLink)e.Row.Cells[3].Controls[0];
-            hyperlink1.Text = xyecomCommon.Utils.IsLength(20, hyperlink1.Text);
+            hyperlink1.Text = draleviaCommon.Utils.IsLength(20, hyperlink1.Text);
             LinkButton lbtdel = (LinkButton)e.Row.Cells[7].Controls[0];
             // Declining the confirm cancels the postback for that row.
             lbtdel.Attributes.Add("onclick", "return confirm('确定删除吗?')");
@@ -262,8 +262,8 @@ public partial class fenvatia_Demand_MachiningTypeList :System.Web.UI.Page
                 int i = stbll.Delete(strid);
                 if (i >= 0)
                 {
-                    xyecomFactory.Log log = new xyecomFactory.Log();
-                    xyecomFactory.ELog ELog = new xyecomFactory.ELog();
+                    draleviaFactory.Log log = new draleviaFactory.Log();
+                    draleviaFactory.ELog ELog = new draleviaFactory.ELog();
                     ELog.L_Title = "合作类别管理";
                     ELog.L_Content = "管理合作类别信息";
                     ELog.L_MF = "删除合作类别信息成功";
@@ -282,8 +282,8 @@ public partial class fenvatia_Demand_MachiningTypeList :System.Web.UI.Page
                 }
                 else
                 {
-                    xyecomFactory.Log log = new xyecomFactory.Log();
-                    xyecomFactory.ELog ELog = new xyecomFactory.ELog();
+                    draleviaFactory.Log log = new draleviaFactory.Log();
+                    draleviaFactory.ELog ELog = new draleviaFactory.ELog();
                     ELog.L_Title = "合作类别管理";
                     ELog.L_Content = "管理合作类别信息";
                     ELog.L_MF = "删除合作类别信息失败";

@@ -3,8 +3,8 @@ using System.Data;
 using System.Text;
 using System.Web.UI.WebControls;
 using BLL;
-using xyecomCommon;
-using xyecomFactory;
+using draleviaCommon;
+using draleviaFactory;
 
 public partial class fenvatia_Supply_list : System.Web.UI.Page
 {
@@ -41,7 +41,7 @@ public partial class fenvatia_Supply_list : System.Web.UI.Page
         }
         else
         {
-            if (System.Diagnostics.FileVersionInfo.GetVersionInfo(Page.Server.MapPath("/bin/xyecomFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
+            if (System.Diagnostics.FileVersionInfo.GetVersionInfo(Page.Server.MapPath("/bin/draleviaFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
             {
 
                 int life = Function.IsLicenceExist(Page.Server.MapPath("/licence"));
@@ -535,8 +535,8 @@ public partial class fenvatia_Supply_list : System.Web.UI.Page
             SendMail send = new SendMail();
             if (dt.Rows[0]["WI_IsEmail"].ToString().ToLower() == "true")
             {
-                int s_id = xyecomFactory.Server.GetCurrentServerID();
-                xyecomFactory.Server server = new xyecomFactory.Server();
+                int s_id = draleviaFactory.Server.GetCurrentServerID();
+                draleviaFactory.Server server = new draleviaFactory.Server();
                 EServer eserver = new EServer();
                 eserver = server.GetDataReader(s_id);
                 string subject = "商业信息审核报告";

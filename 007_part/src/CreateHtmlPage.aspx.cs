@@ -8,8 +8,8 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.IO;
 using System.Text;
-using xyecomCommon;
-using xyecomFactory;
+using draleviaCommon;
+using draleviaFactory;
 using BLL;
 public partial class fenvatia_HtmlPageManage_CreateHtmlPage : System.Web.UI.Page
 {
@@ -387,7 +387,7 @@ public partial class fenvatia_HtmlPageManage_CreateHtmlPage : System.Web.UI.Page
             }
             int errnum = 0;
 
-            DataTable dt = xyecomCommon.Function.GetDataTable(strsql, module, tablename);
+            DataTable dt = draleviaCommon.Function.GetDataTable(strsql, module, tablename);
             DataTable dtWeb = WebInfoFactory.GetWebInfo();
             ModuleConfig mc = new ModuleConfig();
             for (int i = 0; i < dt.Rows.Count; i++)
@@ -557,7 +557,7 @@ public partial class fenvatia_HtmlPageManage_CreateHtmlPage : System.Web.UI.Page
             }
             int errnum = 0;
 
-            DataTable dt = xyecomCommon.Function.GetDataTable(strsql, module, tablename);
+            DataTable dt = draleviaCommon.Function.GetDataTable(strsql, module, tablename);
             DataTable dtWeb = WebInfoFactory.GetWebInfo();
 
             if (dtWeb.Rows.Count > 0)
@@ -624,7 +624,7 @@ public partial class fenvatia_HtmlPageManage_CreateHtmlPage : System.Web.UI.Page
             }
             int errnum = 0;
 
-            DataTable dt = xyecomCommon.Function.GetDataTable(strsql, module, tablename);
+            DataTable dt = draleviaCommon.Function.GetDataTable(strsql, module, tablename);
             DataTable dtWeb = WebInfoFactory.GetWebInfo();
 
             for (int i = 0; i < dt.Rows.Count; i++)
@@ -688,7 +688,7 @@ public partial class fenvatia_HtmlPageManage_CreateHtmlPage : System.Web.UI.Page
             }
             int errnum = 0;
 
-            DataTable dt = xyecomCommon.Function.GetDataTable(strsql, module, tablename);
+            DataTable dt = draleviaCommon.Function.GetDataTable(strsql, module, tablename);
             DataTable dtWeb = WebInfoFactory.GetWebInfo();
 
             for (int i = 0; i < dt.Rows.Count; i++)
@@ -752,7 +752,7 @@ public partial class fenvatia_HtmlPageManage_CreateHtmlPage : System.Web.UI.Page
             }
             int errnum = 0;
 
-            DataTable dt = xyecomCommon.Function.GetDataTable(strsql, module, tablename);
+            DataTable dt = draleviaCommon.Function.GetDataTable(strsql, module, tablename);
             DataTable dtWeb = WebInfoFactory.GetWebInfo();
             for (int i = 0; i < dt.Rows.Count; i++)
             {
@@ -809,7 +809,7 @@ public partial class fenvatia_HtmlPageManage_CreateHtmlPage : System.Web.UI.Page
             }
             int errnum = 0;
             int succ = 0;
-            DataTable dt = xyecomCommon.Function.GetDataTable(strsql, module, tablename);
+            DataTable dt = draleviaCommon.Function.GetDataTable(strsql, module, tablename);
             DataTable dtWeb = WebInfoFactory.GetWebInfo();
             for (int i = 0; i < dt.Rows.Count; i++)
             {
@@ -817,7 +817,7 @@ public partial class fenvatia_HtmlPageManage_CreateHtmlPage : System.Web.UI.Page
                     ss = "news/channel.htm";
                 else
                     ss = dt.Rows[i]["NT_TempletAddress"].ToString();
-                xyecomFactory.BasePage bp = new xyecomFactory.BasePage();
+                draleviaFactory.BasePage bp = new draleviaFactory.BasePage();
                 StreamReader sr = new StreamReader(strSavePath + "templates/" + bp.Templatepath + "/" + ss, System.Text.Encoding.Default);
                 string strContent = sr.ReadToEnd();
                 sr.Close();
@@ -829,7 +829,7 @@ public partial class fenvatia_HtmlPageManage_CreateHtmlPage : System.Web.UI.Page
                 {
                     customSign = ms.Value;
                     customSign = customSign.Replace("{", "").Replace("}", "");
-                    xyecomFactory.ELabel model = xyecomFactory.LabelFactory.GetLabel(customSign.Substring(Function.LabelPrefix.Length));
+                    draleviaFactory.ELabel model = draleviaFactory.LabelFactory.GetLabel(customSign.Substring(Function.LabelPrefix.Length));
                     if (model != null)
                     {
                         customSign = model.L_Content.Substring(1);
@@ -893,7 +893,7 @@ public partial class fenvatia_HtmlPageManage_CreateHtmlPage : System.Web.UI.Page
         }
         else
         {
-            if (System.Diagnostics.FileVersionInfo.GetVersionInfo(Page.Server.MapPath("/bin/xyecomFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
+            if (System.Diagnostics.FileVersionInfo.GetVersionInfo(Page.Server.MapPath("/bin/draleviaFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
             {
 
 
@@ -914,7 +914,7 @@ public partial class fenvatia_HtmlPageManage_CreateHtmlPage : System.Web.UI.Page
                     return;
                 }
             }
-            if (!xyecomFactory.UserPopedom.isuser("b_HTMLPageSet", Convert.ToInt64(Session["UM_ID"].ToString())))
+            if (!draleviaFactory.UserPopedom.isuser("b_HTMLPageSet", Convert.ToInt64(Session["UM_ID"].ToString())))
             {
 
                 string str = "../err.aspx?key=001&url=index.aspx";

@@ -94,7 +94,7 @@ public partial class install_step1 : System.Web.UI.Page
         {
             HttpContext context = HttpContext.Current;
             string configpath = "";
-            if (!xyecomCommon.Utils.FileExists(configpath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "config/" + strfilename + ".config")))
+            if (!draleviaCommon.Utils.FileExists(configpath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "config/" + strfilename + ".config")))
             {
                 
                 return false;
@@ -123,7 +123,7 @@ public partial class install_step1 : System.Web.UI.Page
         {
             HttpContext context = HttpContext.Current;
             string configpath = "";
-            if (!xyecomCommon.Utils.FileExists(configpath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "web.config")))
+            if (!draleviaCommon.Utils.FileExists(configpath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "web.config")))
             { 
                 return false;
             }
@@ -153,7 +153,7 @@ public partial class install_step1 : System.Web.UI.Page
         string Result = "";
         try
         {
-            string[] dlls = { "BLL.dll", "DALFactory.dll", "DBUtility.dll", "IDAL.dll", "Model.dll", "SQLServerDAL.dll", "xyecomCommon.dll", "xyecomFactory.dll", "talveTro.dll", "lanriLia.dll" };
+            string[] dlls = { "BLL.dll", "DALFactory.dll", "DBUtility.dll", "IDAL.dll", "Model.dll", "SQLServerDAL.dll", "draleviaCommon.dll", "draleviaFactory.dll", "talveTro.dll", "lanriLia.dll" };
             bool flag = false;
 
             System.Collections.ArrayList notdlls = new System.Collections.ArrayList();
@@ -188,7 +188,7 @@ public partial class install_step1 : System.Web.UI.Page
     /// <returns></returns>
     public static bool SystemFolderCheck(string foldername)
     {
-        string path = xyecomCommon.Utils.GetMapPath("..\\" + foldername);
+        string path = draleviaCommon.Utils.GetMapPath("..\\" + foldername);
         try
         {
             using (FileStream fs = new FileStream(path + "\\a.txt", FileMode.Create,FileAccess.ReadWrite,FileShare.ReadWrite))

@@ -16,7 +16,7 @@ public partial class install_step2 : System.Web.UI.Page
         {
             if (this.UpdateConfig())
             {
-                string url = "step3.aspx?webname="+HttpUtility.UrlEncode(xyecomCommon.XYRequest.GetFormString("txtwebname"))+"&webdomain="+HttpUtility.UrlEncode(xyecomCommon.XYRequest.GetFormString("txtwebdomain"))+"&adminname="+HttpUtility.UrlEncode(xyecomCommon.XYRequest.GetFormString("txtadminname"))+"&adminpwd="+HttpUtility.UrlEncode(xyecomCommon.XYRequest.GetFormString("txtadminpwd"));
+                string url = "step3.aspx?webname="+HttpUtility.UrlEncode(draleviaCommon.XYRequest.GetFormString("txtwebname"))+"&webdomain="+HttpUtility.UrlEncode(draleviaCommon.XYRequest.GetFormString("txtwebdomain"))+"&adminname="+HttpUtility.UrlEncode(draleviaCommon.XYRequest.GetFormString("txtadminname"))+"&adminpwd="+HttpUtility.UrlEncode(draleviaCommon.XYRequest.GetFormString("txtadminpwd"));
                 Response.Redirect(url);
             }
         }
@@ -33,10 +33,10 @@ public partial class install_step2 : System.Web.UI.Page
         try 
         { 
             SqlConnectionStringBuilder connBuilder = new SqlConnectionStringBuilder();
-            connBuilder.DataSource = xyecomCommon.XYRequest.GetFormString("txtserverpath").ToString();
-            connBuilder.UserID = xyecomCommon.XYRequest.GetFormString("txtuserid").ToString();
-            connBuilder.Password = xyecomCommon.XYRequest.GetFormString("txtpassword").ToString();
-            connBuilder.InitialCatalog = xyecomCommon.XYRequest.GetFormString("txtdatabase").ToString();
+            connBuilder.DataSource = draleviaCommon.XYRequest.GetFormString("txtserverpath").ToString();
+            connBuilder.UserID = draleviaCommon.XYRequest.GetFormString("txtuserid").ToString();
+            connBuilder.Password = draleviaCommon.XYRequest.GetFormString("txtpassword").ToString();
+            connBuilder.InitialCatalog = draleviaCommon.XYRequest.GetFormString("txtdatabase").ToString();
             string connStr = connBuilder.ConnectionString; 
            
             XmlDataDocument xmldoc = new XmlDataDocument(); 

@@ -8,8 +8,8 @@ using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using System.IO;
 using BLL;
-using xyecomCommon;
-using xyecomFactory;
+using draleviaCommon;
+using draleviaFactory;
 
 
 public partial class install_step3 : System.Web.UI.Page
@@ -72,19 +72,19 @@ public partial class install_step3 : System.Web.UI.Page
                     DbPublic.ExecuteSqlNoneQuery(sql);
                     objr.Close();
                 }
-                string updateweb = "update b_WebInfo set WI_Name='" + xyecomCommon.XYRequest.GetQueryString("webname").ToString().Replace("'", "''") + "',WI_DomanName='" + xyecomCommon.XYRequest.GetQueryString("webdomain").ToString().Replace("'", "''") + "' ";
+                string updateweb = "update b_WebInfo set WI_Name='" + draleviaCommon.XYRequest.GetQueryString("webname").ToString().Replace("'", "''") + "',WI_DomanName='" + draleviaCommon.XYRequest.GetQueryString("webdomain").ToString().Replace("'", "''") + "' ";
                 DbPublic.ExecuteSqlNoneQuery(updateweb);
 
                 Admin bll = new Admin();
                 EAdmin model = new EAdmin();
-                model.UM_Name = xyecomCommon.XYRequest.GetQueryString("adminname").ToString();
-                model.UM_Pwd = xyecomCommon.Utils.MD5(xyecomCommon.XYRequest.GetQueryString("adminpwd").ToString());
+                model.UM_Name = draleviaCommon.XYRequest.GetQueryString("adminname").ToString();
+                model.UM_Pwd = draleviaCommon.Utils.MD5(draleviaCommon.XYRequest.GetQueryString("adminpwd").ToString());
                 model.UR_ID = 1;
                 bll.Add(model);
 
                 WebConfig webconfig = new WebConfig();
-                webconfig.UpdateNode("webname", xyecomCommon.XYRequest.GetQueryString("webname").ToString());
-                webconfig.UpdateNode("weburl", xyecomCommon.XYRequest.GetQueryString("webdomain").ToString());
+                webconfig.UpdateNode("webname", draleviaCommon.XYRequest.GetQueryString("webname").ToString());
+                webconfig.UpdateNode("weburl", draleviaCommon.XYRequest.GetQueryString("webdomain").ToString());
                 
                
                 DirectoryInfo dirinfo = new DirectoryInfo(Server.MapPath("/install"));

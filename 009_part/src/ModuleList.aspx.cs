@@ -43,9 +43,9 @@ public partial class fenvatia_ModuleManage_ModuleList : System.Web.UI.Page
         {
             ///注册,无限制权限验证
             # region
-            if (FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/xyecomFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)//证书验证
+            if (FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/draleviaFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)//证书验证
             {
-                GetUserpermissionLevel = xyecomCommon.Function.IsLicenceExist(this.Page.Server.MapPath("/licence"));
+                GetUserpermissionLevel = draleviaCommon.Function.IsLicenceExist(this.Page.Server.MapPath("/licence"));
                 // Each of 0, 1, 2 and -1 leads to an error page. Any other value lets the request
                 // continue.
                 if (GetUserpermissionLevel == 0)
@@ -65,7 +65,7 @@ public partial class fenvatia_ModuleManage_ModuleList : System.Web.UI.Page
 
             // UM_ID must be in the session whenever A_Name is, since ToString is called on it
             // directly.
-            if (xyecomFactory.UserPopedom.isuser("b_Module", Convert.ToInt64(Session["UM_ID"].ToString())) == false)//权限验证
+            if (draleviaFactory.UserPopedom.isuser("b_Module", Convert.ToInt64(Session["UM_ID"].ToString())) == false)//权限验证
             {
                 redirectStr = "../err.aspx?key=001";
                 Response.Redirect(redirectStr, true);
@@ -83,7 +83,7 @@ public partial class fenvatia_ModuleManage_ModuleList : System.Web.UI.Page
         fields = " * ";
         PageStr = " order by M_Order ";
         key = "M_ID";
-        DataTable dt = xyecomCommon.Function.GetPages(Page1.PageSize, Page1.CurPage, GWhere, PageStr, GTables, fields, key);                               
+        DataTable dt = draleviaCommon.Function.GetPages(Page1.PageSize, Page1.CurPage, GWhere, PageStr, GTables, fields, key);                               
             
         if (dt.Rows.Count > 0)
         {
@@ -180,8 +180,8 @@ public partial class fenvatia_ModuleManage_ModuleList : System.Web.UI.Page
     {
         try
         {
-            xyecomFactory.Log logSystem = new xyecomFactory.Log();
-            xyecomFactory.ELog dc = new xyecomFactory.ELog();
+            draleviaFactory.Log logSystem = new draleviaFactory.Log();
+            draleviaFactory.ELog dc = new draleviaFactory.ELog();
             //删除
             if (e.CommandName == "del")
             {

@@ -26,9 +26,9 @@ public partial class fenvatia_BrandManage_BarndInfo : System.Web.UI.Page
             this.ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.parent.location.href='../outlogin.aspx'</script>");
         else
         {
-            if (System.Diagnostics.FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/xyecomFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
+            if (System.Diagnostics.FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/draleviaFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
             {
-                licstatus = xyecomCommon.Function.IsLicenceExist(this.Page.Server.MapPath("/licence"));
+                licstatus = draleviaCommon.Function.IsLicenceExist(this.Page.Server.MapPath("/licence"));
                 if (licstatus == 0)
                 {
                     Response.Redirect("../err.aspx?key=004", true);//license不存在
@@ -42,7 +42,7 @@ public partial class fenvatia_BrandManage_BarndInfo : System.Web.UI.Page
                     Response.Redirect("../err.aspx?key=006", true);//license中的机器序列号和本机不符
                 }
             }
-            if (!xyecomFactory.UserPopedom.isuser("i_Demand", Convert.ToInt64(Session["UM_ID"].ToString())))
+            if (!draleviaFactory.UserPopedom.isuser("i_Demand", Convert.ToInt64(Session["UM_ID"].ToString())))
             {
                 powerurl = "../err.aspx?key=001&url=index.aspx";
                 Response.Redirect(powerurl, true);
@@ -56,7 +56,7 @@ public partial class fenvatia_BrandManage_BarndInfo : System.Web.UI.Page
             long B_ID;
             long.TryParse(Request.QueryString["B_ID"], out B_ID);
             string strWhere = " where B_ID=" + B_ID;
-            DataTable Blist = xyecomCommon.Function.GetDataTable(strWhere, "", "uv_barnd");
+            DataTable Blist = draleviaCommon.Function.GetDataTable(strWhere, "", "uv_barnd");
             LbB_Type.Text = HttpUtility.HtmlEncode(Blist.Rows[0]["B_Type"].ToString());
             lbB_AddTime.Text = Blist.Rows[0]["addTime"].ToString();
             lbB_ClickNum.Text = Blist.Rows[0]["B_ClickNum"].ToString();
@@ -146,10 +146,10 @@ public partial class fenvatia_BrandManage_BarndInfo : System.Web.UI.Page
     {
         try
         {
-            xyecomFactory.EAuditing eAuditing = new xyecomFactory.EAuditing();
-            xyecomFactory.Auditing bAuditing = new xyecomFactory.Auditing();
-            xyecomFactory.Log eLog = new xyecomFactory.Log();
-            xyecomFactory.ELog bLog = new xyecomFactory.ELog();
+            draleviaFactory.EAuditing eAuditing = new draleviaFactory.EAuditing();
+            draleviaFactory.Auditing bAuditing = new draleviaFactory.Auditing();
+            draleviaFactory.Log eLog = new draleviaFactory.Log();
+            draleviaFactory.ELog bLog = new draleviaFactory.ELog();
             bLog.L_MF = "商业信息管理";
             bLog.L_Title = "品牌管理";
             if (Session["UM_ID"].ToString() != "")
@@ -185,16 +185,16 @@ public partial class fenvatia_BrandManage_BarndInfo : System.Web.UI.Page
                             if (Faithsetlist.Rows[0]["BF_ErrMoney"].ToString() != "")
                             {
                                 //扣虚拟币
-                                xyecomFactory.UserFictitiouCount.deductUserUUFictitiouCount(Convert.ToInt64(U_ID.Value), Convert.ToInt32(Faithsetlist.Rows[0]["BF_ErrMoney"].ToString()));
+                                draleviaFactory.UserFictitiouCount.deductUserUUFictitiouCount(Convert.ToInt64(U_ID.Value), Convert.ToInt32(Faithsetlist.Rows[0]["BF_ErrMoney"].ToString()));
                             }
                             if (Faithsetlist.Rows[0]["BF_ErrFath"].ToString() != "")
                             {
                                 //扣诚信点
-                                xyecomFactory.UserReg.deductfaithmongy(Convert.ToInt64(U_ID.Value), Convert.ToInt32(Faithsetlist.Rows[0]["BF_ErrFath"].ToString()));
+                                draleviaFactory.UserReg.deductfaithmongy(Convert.ToInt64(U_ID.Value), Convert.ToInt32(Faithsetlist.Rows[0]["BF_ErrFath"].ToString()));
                             }
                         }
                         //扣违规次数
-                        xyecomFactory.UserReg.AddUserCommonErr(Convert.ToInt64(U_ID.Value), 1);
+                        draleviaFactory.UserReg.AddUserCommonErr(Convert.ToInt64(U_ID.Value), 1);
 
 
 
@@ -206,16 +206,16 @@ public partial class fenvatia_BrandManage_BarndInfo : System.Web.UI.Page
                             if (Faithsetlist.Rows[0]["BF_Fath"].ToString() != "")
                             {
                                 //扣诚信点
-                                xyecomFactory.UserReg.deductfaithmongy(Convert.ToInt64(U_ID.Value), Convert.ToInt32(Faithsetlist.Rows[0]["BF_Fath"].ToString()));
+                                draleviaFactory.UserReg.deductfaithmongy(Convert.ToInt64(U_ID.Value), Convert.ToInt32(Faithsetlist.Rows[0]["BF_Fath"].ToString()));
                             }
                             if (Faithsetlist.Rows[0]["BF_Money"].ToString() != "")
                             {
                                 //扣虚拟币
-                                xyecomFactory.UserFictitiouCount.deductUserUUFictitiouCount(Convert.ToInt64(U_ID.Value), Convert.ToDecimal(Faithsetlist.Rows[0]["BF_Money"].ToString()));
+                                draleviaFactory.UserFictitiouCount.deductUserUUFictitiouCount(Convert.ToInt64(U_ID.Value), Convert.ToDecimal(Faithsetlist.Rows[0]["BF_Money"].ToString()));
                             }
                         }
                         //扣恶意次数
-                        xyecomFactory.UserReg.AddUserMaliceErr(Convert.ToInt64(U_ID.Value), 1);
+                        draleviaFactory.UserReg.AddUserMaliceErr(Convert.ToInt64(U_ID.Value), 1);
 
                     }
                     bLog.L_Content = "审核品牌信息";
@@ -259,16 +259,16 @@ public partial class fenvatia_BrandManage_BarndInfo : System.Web.UI.Page
                             if (Faithsetlist.Rows[0]["BF_ErrMoney"].ToString() != "")
                             {
                                 //扣虚拟币
-                                xyecomFactory.UserFictitiouCount.deductUserUUFictitiouCount(Convert.ToInt64(U_ID.Value), Convert.ToInt32(Faithsetlist.Rows[0]["BF_ErrMoney"].ToString()));
+                                draleviaFactory.UserFictitiouCount.deductUserUUFictitiouCount(Convert.ToInt64(U_ID.Value), Convert.ToInt32(Faithsetlist.Rows[0]["BF_ErrMoney"].ToString()));
                             }
                             if (Faithsetlist.Rows[0]["BF_ErrFath"].ToString() != "")
                             {
                                 //扣诚信点
-                                xyecomFactory.UserReg.deductfaithmongy(Convert.ToInt64(U_ID.Value), Convert.ToInt32(Faithsetlist.Rows[0]["BF_ErrFath"].ToString()));
+                                draleviaFactory.UserReg.deductfaithmongy(Convert.ToInt64(U_ID.Value), Convert.ToInt32(Faithsetlist.Rows[0]["BF_ErrFath"].ToString()));
                             }
                         }
                         //扣违规次数
-                        xyecomFactory.UserReg.AddUserCommonErr(Convert.ToInt64(U_ID.Value), 1);
+                        draleviaFactory.UserReg.AddUserCommonErr(Convert.ToInt64(U_ID.Value), 1);
 
 
 
@@ -280,16 +280,16 @@ public partial class fenvatia_BrandManage_BarndInfo : System.Web.UI.Page
                             if (Faithsetlist.Rows[0]["BF_Fath"].ToString() != "")
                             {
                                 //扣诚信点
-                                xyecomFactory.UserReg.deductfaithmongy(Convert.ToInt64(U_ID.Value), Convert.ToInt32(Faithsetlist.Rows[0]["BF_Fath"].ToString()));
+                                draleviaFactory.UserReg.deductfaithmongy(Convert.ToInt64(U_ID.Value), Convert.ToInt32(Faithsetlist.Rows[0]["BF_Fath"].ToString()));
                             }
                             if (Faithsetlist.Rows[0]["BF_Money"].ToString() != "")
                             {
                                 //扣虚拟币
-                                xyecomFactory.UserFictitiouCount.deductUserUUFictitiouCount(Convert.ToInt64(U_ID.Value), Convert.ToDecimal(Faithsetlist.Rows[0]["BF_Money"].ToString()));
+                                draleviaFactory.UserFictitiouCount.deductUserUUFictitiouCount(Convert.ToInt64(U_ID.Value), Convert.ToDecimal(Faithsetlist.Rows[0]["BF_Money"].ToString()));
                             }
                         }
                         //扣恶意次数
-                        xyecomFactory.UserReg.AddUserMaliceErr(Convert.ToInt64(U_ID.Value), 1);
+                        draleviaFactory.UserReg.AddUserMaliceErr(Convert.ToInt64(U_ID.Value), 1);
                     }
 
                     bLog.L_Content = "审核品牌信息";
@@ -317,16 +317,16 @@ public partial class fenvatia_BrandManage_BarndInfo : System.Web.UI.Page
     {
         try
         {
-            xyecomFactory.Log eLog = new xyecomFactory.Log();
-            xyecomFactory.ELog bLog = new xyecomFactory.ELog();
-            xyecomFactory.EAuditing eAuditing = new xyecomFactory.EAuditing();
+            draleviaFactory.Log eLog = new draleviaFactory.Log();
+            draleviaFactory.ELog bLog = new draleviaFactory.ELog();
+            draleviaFactory.EAuditing eAuditing = new draleviaFactory.EAuditing();
             bLog.L_Title = "商业信息管理";
             bLog.L_MF = "品牌管理";
             if (Session["UM_ID"].ToString() != "")
             {
                 bLog.UM_ID = Convert.ToInt32(Session["UM_ID"].ToString());
             }
-            xyecomFactory.Auditing bAuditing = new xyecomFactory.Auditing();
+            draleviaFactory.Auditing bAuditing = new draleviaFactory.Auditing();
             if (A_ID.Value.ToString() != "")
             {
                 eAuditing.A_IsAudited = true;
@@ -397,13 +397,13 @@ public partial class fenvatia_BrandManage_BarndInfo : System.Web.UI.Page
     {
         try
         {
-            DataTable Webinfo = xyecomFactory.WebInfoFactory.GetWebInfo();
+            DataTable Webinfo = draleviaFactory.WebInfoFactory.GetWebInfo();
             if (Webinfo.Rows.Count > 0)
             {
                 if (Webinfo.Rows[0]["WI_IsNote"].ToString().ToLower() == "true")
                 {
-                    xyecomFactory.EMessage eMessage = new xyecomFactory.EMessage();
-                    xyecomFactory.Message Message = new xyecomFactory.Message();
+                    draleviaFactory.EMessage eMessage = new draleviaFactory.EMessage();
+                    draleviaFactory.Message Message = new draleviaFactory.Message();
                     eMessage.C_ID = -1;
                     eMessage.M_Adress = "";
                     eMessage.M_CompanyName = "";
@@ -460,13 +460,13 @@ public partial class fenvatia_BrandManage_BarndInfo : System.Web.UI.Page
     {
         try
         {
-            DataTable Webinfo = xyecomFactory.WebInfoFactory.GetWebInfo();
+            DataTable Webinfo = draleviaFactory.WebInfoFactory.GetWebInfo();
             SendMail send = new SendMail();
             if (Webinfo.Rows[0]["WI_IsEmail"].ToString().ToLower() ==  "true")
             {
-                int currentserverid = xyecomFactory.Server.GetCurrentServerID();
-                xyecomFactory.Server server = new xyecomFactory.Server();
-                xyecomFactory.EServer eserver = new xyecomFactory.EServer();
+                int currentserverid = draleviaFactory.Server.GetCurrentServerID();
+                draleviaFactory.Server server = new draleviaFactory.Server();
+                draleviaFactory.EServer eserver = new draleviaFactory.EServer();
                 eserver = server.GetDataReader(currentserverid);
                 string title1 = "商业信息审核报告";
                 StringBuilder strContent = new StringBuilder();

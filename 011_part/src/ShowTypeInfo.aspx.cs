@@ -9,7 +9,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using BLL;
 using Model;
-using xyecomFactory;
+using draleviaFactory;
 
 public partial class fenvatia_ShowInfoManage_ShowTypeInfo : System.Web.UI.Page
 {
@@ -32,9 +32,9 @@ public partial class fenvatia_ShowInfoManage_ShowTypeInfo : System.Web.UI.Page
         }
         else
         {
-            if (FileVersionInfo.GetVersionInfo(Page.Server.MapPath("/bin/" + "xyecomFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
+            if (FileVersionInfo.GetVersionInfo(Page.Server.MapPath("/bin/" + "draleviaFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
             {
-                int isPrimary = xyecomCommon.Function.IsLicenceExist(Page.Server.MapPath("/licence")); 
+                int isPrimary = draleviaCommon.Function.IsLicenceExist(Page.Server.MapPath("/licence")); 
                 
                 if (isPrimary == 0)
                 {

@@ -9,7 +9,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using BLL;
 using Model;
-using xyecomFactory;
+using draleviaFactory;
 
 public partial class fenvatia_ShowInfoManage_ShowTypeList : System.Web.UI.Page
 {
@@ -32,9 +32,9 @@ public partial class fenvatia_ShowInfoManage_ShowTypeList : System.Web.UI.Page
         }
         else
         {
-            if (FileVersionInfo.GetVersionInfo(Page.Server.MapPath("/bin/" + "xyecomFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
+            if (FileVersionInfo.GetVersionInfo(Page.Server.MapPath("/bin/" + "draleviaFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
             {
-                int isPrimary = xyecomCommon.Function.IsLicenceExist(Page.Server.MapPath("/licence")); 
+                int isPrimary = draleviaCommon.Function.IsLicenceExist(Page.Server.MapPath("/licence")); 
                 
                 if (isPrimary == 0)
                 {
@@ -75,8 +75,8 @@ public partial class fenvatia_ShowInfoManage_ShowTypeList : System.Web.UI.Page
             lnkA.Visible = true;
         }
 
-        page1.RecTotal = xyecomCommon.Function.GetRows("uv_i_ShowTypeInfo", "SHT_ID", strWhere);
-        System.Data.DataTable dt = xyecomCommon.Function.GetPages(page1.PageSize, page1.CurPage, strWhere," order by SHT_ID desc", " uv_i_ShowTypeInfo ", " * ", " SHT_ID ");
+        page1.RecTotal = draleviaCommon.Function.GetRows("uv_i_ShowTypeInfo", "SHT_ID", strWhere);
+        System.Data.DataTable dt = draleviaCommon.Function.GetPages(page1.PageSize, page1.CurPage, strWhere," order by SHT_ID desc", " uv_i_ShowTypeInfo ", " * ", " SHT_ID ");
         if (dt.Rows.Count > 0)
         {
             gvlist.DataSource = dt;
@@ -281,7 +281,7 @@ public partial class fenvatia_ShowInfoManage_ShowTypeList : System.Web.UI.Page
         {
             e.Row.Cells[1].Text = Convert.ToString(e.Row.RowIndex + 1);
             HyperLink lnkMAZE_TITLEcaption = (HyperLink)e.Row.Cells[3].Controls[0];
-            lnkMAZE_TITLEcaption.Text = xyecomCommon.Utils.IsLength(20, lnkMAZE_TITLEcaption.Text.ToString());
+            lnkMAZE_TITLEcaption.Text = draleviaCommon.Utils.IsLength(20, lnkMAZE_TITLEcaption.Text.ToString());
             LinkButton lnkCTypeDel = (LinkButton)e.Row.Cells[7].Controls[0];
             lnkCTypeDel.Attributes.Add("onclick", "return confirm('确定删除吗?')");
             if (e.Row.Cells[5].Text == "&nbsp;")

@@ -8,7 +8,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Diagnostics;
 using BLL;
-using xyecomCommon;
+using draleviaCommon;
 
 public class fenvatia_SEO_Default : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
 {
@@ -65,11 +65,11 @@ public class fenvatia_SEO_Default : System.Web.UI.Page, System.Web.SessionState.
             // The licence is checked only when the DLL's product name contains "BUSINESS". Results
             // 0, 1, 2 and -1 each redirect to their own error key. Any other value lets the
             // request continue.
-            if (FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/xyecomFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
+            if (FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/draleviaFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
             {
                 int num_c = 0;
 
-                num_c = xyecomCommon.Function.IsLicenceExist(this.Page.Server.MapPath("/licence"));
+                num_c = draleviaCommon.Function.IsLicenceExist(this.Page.Server.MapPath("/licence"));
                 if (num_c == 0)
                 {
                     Response.Redirect("../err.aspx?key=004", true);
@@ -86,7 +86,7 @@ public class fenvatia_SEO_Default : System.Web.UI.Page, System.Web.SessionState.
                         }
             }
 
-            if (!xyecomFactory.UserPopedom.isuser("b_IndexSEO", Convert.ToInt64(Session["UM_ID"].ToString())))
+            if (!draleviaFactory.UserPopedom.isuser("b_IndexSEO", Convert.ToInt64(Session["UM_ID"].ToString())))
             {
                 string url = "../err.aspx?key=001&url=index.aspx";
                 Response.Redirect(url, true);
@@ -97,7 +97,7 @@ public class fenvatia_SEO_Default : System.Web.UI.Page, System.Web.SessionState.
     private void pageinit()
     {
         int id = Convert.ToInt32(ddlmodel.SelectedValue);
-        xyecomFactory.EIndexSEO ym = xyecomFactory.SEOFactory.GetInfo(id);
+        draleviaFactory.EIndexSEO ym = draleviaFactory.SEOFactory.GetInfo(id);
 
         if (ym != null)
         {
@@ -152,7 +152,7 @@ public class fenvatia_SEO_Default : System.Web.UI.Page, System.Web.SessionState.
     {
         try
         {
-            xyecomFactory.EIndexSEO ym = new xyecomFactory.EIndexSEO();
+            draleviaFactory.EIndexSEO ym = new draleviaFactory.EIndexSEO();
             ym.IS_DSP = tbdsp.Text.Trim();
             ym.IS_KW = tbkw.Text.Trim();
             if (NavValue.Value.Length > 0) ym.IS_Nav = NavValue.Value.Trim(); else ym.IS_Nav = "";
@@ -161,14 +161,14 @@ public class fenvatia_SEO_Default : System.Web.UI.Page, System.Web.SessionState.
             ym.IS_Title = tbtitle.Text.Trim();
             ym.M_ID = Convert.ToInt32(ddlmodel.SelectedValue);
             int result = 0;
-            xyecomFactory.Log log = new xyecomFactory.Log();
-            xyecomFactory.ELog elog = new xyecomFactory.ELog();
+            draleviaFactory.Log log = new draleviaFactory.Log();
+            draleviaFactory.ELog elog = new draleviaFactory.ELog();
             //开始写入
-            if (SI_ID == 0) result = xyecomFactory.SEOFactory.Add(ym);
+            if (SI_ID == 0) result = draleviaFactory.SEOFactory.Add(ym);
             else
             {
                 ym.IS_ID = SI_ID;
-                result = xyecomFactory.SEOFactory.update(ym);
+                result = draleviaFactory.SEOFactory.update(ym);
             }
             // Only a negative result counts as failure. Zero or above is reported as success.
             if (result < 0)

@@ -1,6 +1,6 @@
 using System;
-using xyecomCommon;
-using xyecomFactory;
+using draleviaCommon;
+using draleviaFactory;
 using lanriLia;
 
 namespace talveTro

@@ -1,6 +1,6 @@
 using System;
-using xyecomFactory;
-using xyecomCommon;
+using draleviaFactory;
+using draleviaCommon;
 using lanriLia;
 namespace talveTro
 {

@@ -9,7 +9,7 @@ using System.Web.UI.HtmlControls;
 using System.Data .SqlClient;
 using BLL;
 using System.Diagnostics;
-using xyecomCommon;
+using draleviaCommon;
 
 public partial class fenvatia_basic_FinanceList : System.Web.UI.Page
 {
@@ -36,10 +36,10 @@ public partial class fenvatia_basic_FinanceList : System.Web.UI.Page
              ClientScript.RegisterClientScriptBlock(GetType(), "", "<script>window.parent.location.href='../outlogin.aspx'</script>");
              return;
         }
-        if (System.Diagnostics.FileVersionInfo.GetVersionInfo(Page .Server .MapPath("/bin/xyecomFactory.dll")).ProductName.IndexOf("BUSINESS")!=-1) //证书验证
+        if (System.Diagnostics.FileVersionInfo.GetVersionInfo(Page .Server .MapPath("/bin/draleviaFactory.dll")).ProductName.IndexOf("BUSINESS")!=-1) //证书验证
         {
 
-            int b = xyecomCommon.Function.IsLicenceExist(Page.Server.MapPath("/licence"));
+            int b = draleviaCommon.Function.IsLicenceExist(Page.Server.MapPath("/licence"));
             if (b == 0)
             {
                 Response.Redirect("../err.aspx?key=004", true);
@@ -53,7 +53,7 @@ public partial class fenvatia_basic_FinanceList : System.Web.UI.Page
         
         }
 
-        if (xyecomFactory.UserPopedom.isuser("b_Finance", Convert.ToInt64(Session["UM_ID"].ToString())) == false)
+        if (draleviaFactory.UserPopedom.isuser("b_Finance", Convert.ToInt64(Session["UM_ID"].ToString())) == false)
         {
             string url = "../err.aspx?key=001";
             url = url + "&url=index.aspx";
@@ -76,9 +76,9 @@ public partial class fenvatia_basic_FinanceList : System.Web.UI.Page
        
         Page1.PageSize = 10;
 
-        Page1.RecTotal = xyecomCommon.Function.GetRows("uv_Finance", "F_ID", strWhere);
+        Page1.RecTotal = draleviaCommon.Function.GetRows("uv_Finance", "F_ID", strWhere);
 
-        DataTable dt = xyecomCommon.Function.GetPages(Page1.PageSize, Page1.CurPage, strWhere, " order by addtime desc ", "uv_Finance", "*", "F_ID");
+        DataTable dt = draleviaCommon.Function.GetPages(Page1.PageSize, Page1.CurPage, strWhere, " order by addtime desc ", "uv_Finance", "*", "F_ID");
         if (dt.Rows.Count > 0)
         {
             gvlist.DataSource = dt;
@@ -98,7 +98,7 @@ public partial class fenvatia_basic_FinanceList : System.Web.UI.Page
 
     private void datafinancetypeadd()
     {
-        xyecomFactory.FinanceType finacetype = new xyecomFactory.FinanceType();
+        draleviaFactory.FinanceType finacetype = new draleviaFactory.FinanceType();
         ddlRose.DataSource = finacetype.gettable();
         ddlRose.DataTextField = "FT_Type";
         ddlRose.DataValueField = "FT_ID";
@@ -119,11 +119,11 @@ public partial class fenvatia_basic_FinanceList : System.Web.UI.Page
         {
 
 
-            xyecomFactory.Finance finance = new xyecomFactory.Finance();
-            xyecomFactory.EFinance EFinance = new xyecomFactory.EFinance();
+            draleviaFactory.Finance finance = new draleviaFactory.Finance();
+            draleviaFactory.EFinance EFinance = new draleviaFactory.EFinance();
 
-            xyecomFactory.Log Log = new xyecomFactory.Log();
-            xyecomFactory.ELog ELog = new xyecomFactory.ELog();
+            draleviaFactory.Log Log = new draleviaFactory.Log();
+            draleviaFactory.ELog ELog = new draleviaFactory.ELog();
             int leg = 0;
             EFinance.UM_ID = Convert.ToInt32(Session["UM_ID"].ToString());
             EFinance.M_Money = Convert.ToDecimal(txtname .Value);
@@ -179,11 +179,11 @@ public partial class fenvatia_basic_FinanceList : System.Web.UI.Page
 
         try
         {
-            xyecomFactory.Finance finance = new xyecomFactory.Finance();
-            xyecomFactory.EFinance EFinance = new xyecomFactory.EFinance();
+            draleviaFactory.Finance finance = new draleviaFactory.Finance();
+            draleviaFactory.EFinance EFinance = new draleviaFactory.EFinance();
 
-            xyecomFactory.Log Log = new xyecomFactory.Log();
-            xyecomFactory.ELog ELog = new xyecomFactory.ELog();
+            draleviaFactory.Log Log = new draleviaFactory.Log();
+            draleviaFactory.ELog ELog = new draleviaFactory.ELog();
             int leg = 0;
             Int32 F_ID = 0;
             if (va.Value != "")
@@ -251,12 +251,12 @@ public partial class fenvatia_basic_FinanceList : System.Web.UI.Page
 
         if (e.CommandName == "del")
         {
-            xyecomFactory.Log Log = new xyecomFactory.Log();
-            xyecomFactory.ELog ELog = new xyecomFactory.ELog();
+            draleviaFactory.Log Log = new draleviaFactory.Log();
+            draleviaFactory.ELog ELog = new draleviaFactory.ELog();
 
             try
             {
-                xyecomFactory.Finance finance = new xyecomFactory.Finance();
+                draleviaFactory.Finance finance = new draleviaFactory.Finance();
                 int leg = 0;
                 leg = finance.delete(Convert.ToInt32(gvlist.DataKeys[Convert.ToInt32(e.CommandArgument)].Value.ToString()));
                 if (leg >= 0)
@@ -306,7 +306,7 @@ public partial class fenvatia_basic_FinanceList : System.Web.UI.Page
             try
             {
                 key.Value = "2";
-                xyecomFactory.Finance finance = new xyecomFactory.Finance();
+                draleviaFactory.Finance finance = new draleviaFactory.Finance();
                 SqlDataReader sqlreader = null;
                 va.Value = gvlist.DataKeys[Convert.ToInt32(e.CommandArgument)].Value.ToString();
                 sqlreader = finance.getdatareder(Convert.ToInt32(gvlist.DataKeys[Convert.ToInt32(e.CommandArgument)].Value.ToString()));

@@ -9,7 +9,7 @@ using System.Web.UI.HtmlControls;
 using System.Data .SqlClient;
 using BLL;
 using System.Diagnostics;
-using xyecomCommon;
+using draleviaCommon;
 
 public partial class fenvatia_basic_FinanceType : System.Web.UI.Page
 {
@@ -35,10 +35,10 @@ public partial class fenvatia_basic_FinanceType : System.Web.UI.Page
              return;
         }
 
-        if (System.Diagnostics.FileVersionInfo.GetVersionInfo(Page .Server .MapPath("/bin/xyecomFactory.dll")).ProductName.IndexOf("BUSINESS")!=-1) //证书验证
+        if (System.Diagnostics.FileVersionInfo.GetVersionInfo(Page .Server .MapPath("/bin/draleviaFactory.dll")).ProductName.IndexOf("BUSINESS")!=-1) //证书验证
         {
 
-            int b = xyecomCommon.Function.IsLicenceExist(Page.Server.MapPath("/licence"));
+            int b = draleviaCommon.Function.IsLicenceExist(Page.Server.MapPath("/licence"));
             if (b == 0)
             {
                 Response.Redirect("../err.aspx?key=004", true);
@@ -52,7 +52,7 @@ public partial class fenvatia_basic_FinanceType : System.Web.UI.Page
         
         }
 
-        if (xyecomFactory.UserPopedom.isuser("b_FinanceType", Convert.ToInt64(Session["UM_ID"].ToString())) == false)
+        if (draleviaFactory.UserPopedom.isuser("b_FinanceType", Convert.ToInt64(Session["UM_ID"].ToString())) == false)
         {
             string url = "../err.aspx?key=001";
             url = url + "&url=index.aspx";
@@ -71,9 +71,9 @@ public partial class fenvatia_basic_FinanceType : System.Web.UI.Page
       
 
         string order = "";
-        Page1.RecTotal = xyecomCommon.Function.GetRows("b_FinanceType","FT_ID","");
+        Page1.RecTotal = draleviaCommon.Function.GetRows("b_FinanceType","FT_ID","");
 
-        DataTable dt = xyecomCommon.Function.GetPages(Page1.PageSize, Page1.CurPage, strWhere, order, "b_FinanceType", "*", "FT_ID");
+        DataTable dt = draleviaCommon.Function.GetPages(Page1.PageSize, Page1.CurPage, strWhere, order, "b_FinanceType", "*", "FT_ID");
         if (dt.Rows.Count > 0)
         {
             gvlist.DataSource = dt;
@@ -96,10 +96,10 @@ public partial class fenvatia_basic_FinanceType : System.Web.UI.Page
         {
 
 
-            xyecomFactory.EFinanceType EFinanceType = new xyecomFactory.EFinanceType();
-            xyecomFactory.FinanceType finacetype = new xyecomFactory.FinanceType();
-            xyecomFactory.Log Log = new xyecomFactory.Log();
-            xyecomFactory.ELog ELog = new xyecomFactory.ELog();
+            draleviaFactory.EFinanceType EFinanceType = new draleviaFactory.EFinanceType();
+            draleviaFactory.FinanceType finacetype = new draleviaFactory.FinanceType();
+            draleviaFactory.Log Log = new draleviaFactory.Log();
+            draleviaFactory.ELog ELog = new draleviaFactory.ELog();
             int leg = 0;
             EFinanceType.FT_Type = txtName.Text;
             leg = finacetype.add(EFinanceType);
@@ -164,10 +164,10 @@ public partial class fenvatia_basic_FinanceType : System.Web.UI.Page
     {
         try
         {
-            xyecomFactory.EFinanceType EFinanceType = new xyecomFactory.EFinanceType();
-            xyecomFactory.FinanceType finacetype = new xyecomFactory.FinanceType();
-            xyecomFactory.Log Log = new xyecomFactory.Log();
-            xyecomFactory.ELog ELog = new xyecomFactory.ELog();
+            draleviaFactory.EFinanceType EFinanceType = new draleviaFactory.EFinanceType();
+            draleviaFactory.FinanceType finacetype = new draleviaFactory.FinanceType();
+            draleviaFactory.Log Log = new draleviaFactory.Log();
+            draleviaFactory.ELog ELog = new draleviaFactory.ELog();
             int leg = 0;
 
             EFinanceType.FT_Type = name.Text;
@@ -221,13 +221,13 @@ public partial class fenvatia_basic_FinanceType : System.Web.UI.Page
     {
         if (e.CommandName == "del")
         {
-            xyecomFactory.Log Log = new xyecomFactory.Log();
-            xyecomFactory.ELog ELog = new xyecomFactory.ELog();
+            draleviaFactory.Log Log = new draleviaFactory.Log();
+            draleviaFactory.ELog ELog = new draleviaFactory.ELog();
             try
             {
                
 
-                xyecomFactory.FinanceType finacetype = new xyecomFactory.FinanceType();
+                draleviaFactory.FinanceType finacetype = new draleviaFactory.FinanceType();
                 int leg = 0;
                 leg = finacetype.delete(Convert.ToInt32(gvlist.DataKeys[Convert.ToInt32(e.CommandArgument)].Value.ToString()));
                 if (leg >= 0)
@@ -278,7 +278,7 @@ public partial class fenvatia_basic_FinanceType : System.Web.UI.Page
 
                 SqlDataReader sqlreader = null;
                 key.Value = "2";
-                xyecomFactory.FinanceType finanacetype = new xyecomFactory.FinanceType();
+                draleviaFactory.FinanceType finanacetype = new draleviaFactory.FinanceType();
                 va.Value = gvlist.DataKeys[Convert.ToInt32(e.CommandArgument)].Value.ToString();
                 sqlreader = finanacetype.getreder(Convert.ToInt32(gvlist.DataKeys[Convert.ToInt32(e.CommandArgument)].Value.ToString()));
                 if (sqlreader.Read())

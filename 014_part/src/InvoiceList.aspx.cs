@@ -8,9 +8,9 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data .SqlClient;
 using BLL;
-using xyecomFactory;
+using draleviaFactory;
 using System.Diagnostics;
-using xyecomCommon;
+using draleviaCommon;
 
 public partial class fenvatia_FinanceManage_InvoiceList : System.Web.UI.Page
 {
@@ -32,10 +32,10 @@ public partial class fenvatia_FinanceManage_InvoiceList : System.Web.UI.Page
             ClientScript.RegisterClientScriptBlock(GetType(), "", "<script>window.parent.location.href='../outlogin.aspx'</script>");
             return;
         }
-        if (System.Diagnostics.FileVersionInfo.GetVersionInfo(Page.Server.MapPath("/bin/xyecomFactory.dll")).ProductName.IndexOf("BUSINESS") != -1) //证书验证
+        if (System.Diagnostics.FileVersionInfo.GetVersionInfo(Page.Server.MapPath("/bin/draleviaFactory.dll")).ProductName.IndexOf("BUSINESS") != -1) //证书验证
         {
 
-            int b = xyecomCommon.Function.IsLicenceExist(Page.Server.MapPath("/licence"));
+            int b = draleviaCommon.Function.IsLicenceExist(Page.Server.MapPath("/licence"));
             if (b == 0)
             {
                 Response.Redirect("../err.aspx?key=004", true);
@@ -100,10 +100,10 @@ public partial class fenvatia_FinanceManage_InvoiceList : System.Web.UI.Page
         {
             if (e.CommandName == "del")
             {
-                xyecomFactory.UserInvoice UserInvoice = new xyecomFactory.UserInvoice();
+                draleviaFactory.UserInvoice UserInvoice = new draleviaFactory.UserInvoice();
 
-                xyecomFactory.Log Log = new xyecomFactory.Log();
-                xyecomFactory.ELog ELog = new xyecomFactory.ELog();
+                draleviaFactory.Log Log = new draleviaFactory.Log();
+                draleviaFactory.ELog ELog = new draleviaFactory.ELog();
                 int leg = 0;
                 leg = UserInvoice.delete(Convert.ToInt32(gvList.DataKeys[Convert.ToInt32(e.CommandArgument)].Value.ToString()));
                 if (leg >= 0)
@@ -197,8 +197,8 @@ public partial class fenvatia_FinanceManage_InvoiceList : System.Web.UI.Page
 
 
             string strTmp = "";
-            xyecomFactory.Log Log = new xyecomFactory.Log();
-            xyecomFactory.ELog ELog = new xyecomFactory.ELog();
+            draleviaFactory.Log Log = new draleviaFactory.Log();
+            draleviaFactory.ELog ELog = new draleviaFactory.ELog();
 
             foreach (GridViewRow gvr in gvList.Rows)
             {

@@ -7,8 +7,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using xyecomFactory;
-using xyecomCommon;
+using draleviaFactory;
+using draleviaCommon;
 using BLL;
 public partial class fenvatia_basic_PayMathod :System.Web.UI.Page
 {
@@ -49,9 +49,9 @@ public partial class fenvatia_basic_PayMathod :System.Web.UI.Page
         }
         else
         {
-            // The licence is checked only when the product name of xyecomFactory.dll contains
+            // The licence is checked only when the product name of draleviaFactory.dll contains
             // "BUSINESS". The match is case-sensitive.
-            if (System.Diagnostics.FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/xyecomFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
+            if (System.Diagnostics.FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/draleviaFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
             {
                 // A status of 0, 1, 2 or -1 redirects to an error page. Any other value lets the
                 // request go on.

@@ -8,7 +8,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
-using xyecomFactory;
+using draleviaFactory;
 using BLL;
 public partial class fenvatia_FinanceManage_RemitList : System.Web.UI.Page
 {
@@ -39,10 +39,10 @@ public partial class fenvatia_FinanceManage_RemitList : System.Web.UI.Page
         }
         else
         {
-            if ((FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/xyecomFactory.dll")).
+            if ((FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/draleviaFactory.dll")).
                 ProductName.IndexOf("BUSINESS") != -1))
             {
-                int serial = xyecomCommon.Function.IsLicenceExist(this.Page.Server.MapPath("/licence"));
+                int serial = draleviaCommon.Function.IsLicenceExist(this.Page.Server.MapPath("/licence"));
                 if (serial == 0)
                 {
                     Response.Redirect("../err.aspx?key=004", true);
@@ -92,8 +92,8 @@ public partial class fenvatia_FinanceManage_RemitList : System.Web.UI.Page
 
         // The row count uses the same filter as the page query, so the pager's total matches the
         // listed rows.
-        Page1.RecTotal = xyecomCommon.Function.GetRows("uv_Remit", "R_ID", strsql);
-        DataTable dt = xyecomCommon.Function.GetPages(Page1.PageSize, Page1.CurPage, strsql
+        Page1.RecTotal = draleviaCommon.Function.GetRows("uv_Remit", "R_ID", strsql);
+        DataTable dt = draleviaCommon.Function.GetPages(Page1.PageSize, Page1.CurPage, strsql
             , " order by R_Time desc", "uv_Remit", "*", "R_ID");
         // Newest confirmations first, by R_Time.
         if (dt.Rows.Count > 0)

@@ -8,7 +8,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
-using xyecomFactory;
+using draleviaFactory;
 using BLL;
 public partial class fenvatia_basic_UserGradePopedom : System.Web.UI.Page
 {
@@ -115,10 +115,10 @@ public partial class fenvatia_basic_UserGradePopedom : System.Web.UI.Page
             // The licence is checked only when the factory assembly's ProductName contains
             // "BUSINESS". Serial 0, 1 or 2, and -1 each go to their own error key; any other value
             // passes.
-            if ((FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/xyecomFactory.dll")).
+            if ((FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/draleviaFactory.dll")).
                 ProductName.IndexOf("BUSINESS") != -1))
             {
-                int serial = xyecomCommon.Function.IsLicenceExist(this.Page.Server.MapPath("/licence"));
+                int serial = draleviaCommon.Function.IsLicenceExist(this.Page.Server.MapPath("/licence"));
                 if (serial == 0)
                 {
                     Response.Redirect("../err.aspx?key=004", true);

@@ -8,7 +8,7 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using xyecomFactory;
+using draleviaFactory;
 
 /// <summary>
 /// 商城系统网站。
@@ -55,7 +55,7 @@ public class UploadImage : System.Web.UI.Page, System.Web.SessionState.IRequires
             {
                 if (file1.PostedFile.ContentLength / 1024 < Convert.ToInt32(WebInfoFactory.GetWebInfo().Rows[0]["WI_InputSize"].ToString()))
                 {
-                    S_ID = xyecomFactory.Server.GetCurrentServerID();
+                    S_ID = draleviaFactory.Server.GetCurrentServerID();
                     string TabName = System.Web.HttpContext.Current.Request["TabName"].ToString();
                     string ImgUrl = "";
                     string ShowUrl = UploadImg(path,S_ID, out ImgUrl);//上传图片
@@ -144,7 +144,7 @@ public class UploadImage : System.Web.UI.Page, System.Web.SessionState.IRequires
     {
         try
         {
-            Server Ser = new xyecomFactory.Server();
+            Server Ser = new draleviaFactory.Server();
             string year = System.DateTime.Now.Year.ToString();
             string month = System.DateTime.Now.Month.ToString();
             string day = System.DateTime.Now.Day.ToString();

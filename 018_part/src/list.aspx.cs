@@ -7,8 +7,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using xyecomCommon;
-using xyecomFactory;
+using draleviaCommon;
+using draleviaFactory;
 using BLL;
 
 
@@ -39,9 +39,9 @@ public partial class fenvatia_engaggeinfo_list : System.Web.UI.Page, System.Web.
         }
         else//是否验证权限
         {
-            if(System.Diagnostics.FileVersionInfo.GetVersionInfo(Page.Server.MapPath("/bin/xyecomFactory.dll")).ProductName.IndexOf("BUSINESS")==-1)
+            if(System.Diagnostics.FileVersionInfo.GetVersionInfo(Page.Server.MapPath("/bin/draleviaFactory.dll")).ProductName.IndexOf("BUSINESS")==-1)
           {
-              int num = xyecomCommon.Function.IsLicenceExist(Page.Server.MapPath(@"/licence"));
+              int num = draleviaCommon.Function.IsLicenceExist(Page.Server.MapPath(@"/licence"));
               if (num == 0)
               {
                   Response.Redirect("../err.aspx?key=004", true);
@@ -55,7 +55,7 @@ public partial class fenvatia_engaggeinfo_list : System.Web.UI.Page, System.Web.
                   Response.Redirect("../err.aspx?key=006", true);
               }
           }
-            if (!xyecomFactory.UserPopedom.isuser("i_engageinfo", Convert.ToInt64(Session["UM_ID"].ToString())))
+            if (!draleviaFactory.UserPopedom.isuser("i_engageinfo", Convert.ToInt64(Session["UM_ID"].ToString())))
             {
                 string backurl = "../err.aspx?key=001&url=index.aspx";
                 Response.Redirect(backurl, true);
@@ -82,10 +82,10 @@ public partial class fenvatia_engaggeinfo_list : System.Web.UI.Page, System.Web.
             where = where + " and " + ddlType.SelectedValue + "";
 
 
-        Page1.RecTotal = xyecomCommon.Function.GetRows(" uv_engage_city_post ", "EI_ID", where);
+        Page1.RecTotal = draleviaCommon.Function.GetRows(" uv_engage_city_post ", "EI_ID", where);
 
 
-        DataTable dt = xyecomCommon.Function.GetPages(Page1.PageSize, Page1.CurPage, where, order, " uv_engage_city_post ", " * ", " EI_ID ");
+        DataTable dt = draleviaCommon.Function.GetPages(Page1.PageSize, Page1.CurPage, where, order, " uv_engage_city_post ", " * ", " EI_ID ");
         if (dt.Rows.Count > 0)
         {
             GV1.DataSource = dt;
@@ -184,8 +184,8 @@ public partial class fenvatia_engaggeinfo_list : System.Web.UI.Page, System.Web.
     }
     protected void GV1_RowCommand(object sender, GridViewCommandEventArgs e)
     {
-        xyecomFactory.Log clog = new xyecomFactory.Log();//新建一个对象
-        xyecomFactory.ELog logInfo = new xyecomFactory.ELog();
+        draleviaFactory.Log clog = new draleviaFactory.Log();//新建一个对象
+        draleviaFactory.ELog logInfo = new draleviaFactory.ELog();
         int i = Convert.ToInt32(e.CommandArgument);
         int id = Convert.ToInt32(this.GV1.DataKeys[i].Value);
         LinkButton Lkbtn = (LinkButton)GV1.Rows[i].Cells[8].Controls[0];
@@ -335,7 +335,7 @@ public partial class fenvatia_engaggeinfo_list : System.Web.UI.Page, System.Web.
                 LinkButton Lkbtn1 = (LinkButton)GV1.Rows[i].Cells[9].Controls[0];
                 if (Lkbtn1.Text == "推荐")
                 {
-                    int num = xyecomCommon.Function.UpdateSD_Pause("i_engageinfo", " where EI_ID =" + id.ToString(), " EI_Vouch=0");
+                    int num = draleviaCommon.Function.UpdateSD_Pause("i_engageinfo", " where EI_ID =" + id.ToString(), " EI_Vouch=0");
                     if (num >= 0)
                     {
                         string strsend = "list.aspx";
@@ -348,7 +348,7 @@ public partial class fenvatia_engaggeinfo_list : System.Web.UI.Page, System.Web.
                 }
                 else if (Lkbtn1.Text == "不推荐")
                 {
-                    int num = xyecomCommon.Function.UpdateSD_Pause("i_engageinfo", " where EI_ID =" + id.ToString(), " EI_Vouch=1");
+                    int num = draleviaCommon.Function.UpdateSD_Pause("i_engageinfo", " where EI_ID =" + id.ToString(), " EI_Vouch=1");
                     if (num >= 0)
                     {
                         string strsend = "list.aspx";
@@ -473,9 +473,9 @@ public partial class fenvatia_engaggeinfo_list : System.Web.UI.Page, System.Web.
         {
             DataTable dt = WebInfoFactory.GetWebInfo();
             SendMail Semail = new SendMail();
-            int serverID = xyecomFactory.Server.GetCurrentServerID();
-            xyecomFactory.Server factory = new xyecomFactory.Server();
-            xyecomFactory.EServer model = new xyecomFactory.EServer();
+            int serverID = draleviaFactory.Server.GetCurrentServerID();
+            draleviaFactory.Server factory = new draleviaFactory.Server();
+            draleviaFactory.EServer model = new draleviaFactory.EServer();
             model = factory.GetDataReader(serverID);
 
             string subjectTitle = "商业信息审核报告";

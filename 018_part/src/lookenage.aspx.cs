@@ -31,10 +31,10 @@ public partial class fenvatia_engaggeinfo_lookenage : System.Web.UI.Page
         // The licence check runs only when the factory assembly's product name contains
         // "BUSINESS". Each redirect passes true, which ends the request, so the later checks do
         // not run.
-        if (System.Diagnostics.FileVersionInfo.GetVersionInfo(Page.Server.MapPath("/bin/xyecomFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
+        if (System.Diagnostics.FileVersionInfo.GetVersionInfo(Page.Server.MapPath("/bin/draleviaFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
         {
             //购买时间判断
-            int a = xyecomCommon.Function.IsLicenceExist(Page.Server.MapPath("/licence"));
+            int a = draleviaCommon.Function.IsLicenceExist(Page.Server.MapPath("/licence"));
             if (a == 0)
             {
                 Response.Redirect("../err.aspx?key=004", true);
@@ -49,7 +49,7 @@ public partial class fenvatia_engaggeinfo_lookenage : System.Web.UI.Page
             }
         }
         // The administrator needs the "i_engageinfo" module right to review postings.
-        if (xyecomFactory.UserPopedom.isuser("i_engageinfo", Convert.ToInt64(Session["UM_ID"].ToString())) == false)
+        if (draleviaFactory.UserPopedom.isuser("i_engageinfo", Convert.ToInt64(Session["UM_ID"].ToString())) == false)
         {
             string str = "../err.aspx?key=001&url=index.aspx";
             Response.Redirect(str, true);
@@ -65,7 +65,7 @@ public partial class fenvatia_engaggeinfo_lookenage : System.Web.UI.Page
             // EI_ID is parsed to a number before it is concatenated. If no row matches, Rows[0]
             // throws, the labels keep their markup text, and the error is only logged.
             string str = " where EI_ID=" + Convert.ToInt64(Request.QueryString["EI_ID"]);
-            DataTable dt = xyecomCommon.Function.GetDataTable(str, "", " uv_engage_city_post ");
+            DataTable dt = draleviaCommon.Function.GetDataTable(str, "", " uv_engage_city_post ");
             lbP_Name.Text = dt.Rows[0]["P_Name"].ToString();
             lbEI_Job.Text = dt.Rows[0]["EI_Job"].ToString();
             lbEI_Branch.Text = dt.Rows[0]["EI_Branch"].ToString();
@@ -195,12 +195,12 @@ public partial class fenvatia_engaggeinfo_lookenage : System.Web.UI.Page
             // decision acts on the stored row rather than on hidden-field values posted back by
             // the browser.
             LoadAuditTarget();
-            xyecomFactory.EAuditing easu = new xyecomFactory.EAuditing();
+            draleviaFactory.EAuditing easu = new draleviaFactory.EAuditing();
 
-            xyecomFactory.Auditing au = new xyecomFactory.Auditing();
+            draleviaFactory.Auditing au = new draleviaFactory.Auditing();
 
-            xyecomFactory.Log log = new xyecomFactory.Log();
-            xyecomFactory.ELog el = new xyecomFactory.ELog();
+            draleviaFactory.Log log = new draleviaFactory.Log();
+            draleviaFactory.ELog el = new draleviaFactory.ELog();
             el.L_Title = "招牌信息管理";
             el.L_MF = "商业信息管理";
             if (Session["UM_ID"].ToString() != "")
@@ -269,12 +269,12 @@ public partial class fenvatia_engaggeinfo_lookenage : System.Web.UI.Page
             // decision acts on the stored row rather than on hidden-field values posted back by
             // the browser.
             LoadAuditTarget();
-            xyecomFactory.EAuditing easu = new xyecomFactory.EAuditing();
+            draleviaFactory.EAuditing easu = new draleviaFactory.EAuditing();
 
-            xyecomFactory.Auditing au = new xyecomFactory.Auditing();
+            draleviaFactory.Auditing au = new draleviaFactory.Auditing();
 
-            xyecomFactory.Log log = new xyecomFactory.Log();
-            xyecomFactory.ELog el = new xyecomFactory.ELog();
+            draleviaFactory.Log log = new draleviaFactory.Log();
+            draleviaFactory.ELog el = new draleviaFactory.ELog();
             el.L_Title = "招牌信息管理";
             el.L_MF = "商业信息管理";
             if (Session["UM_ID"].ToString() != "")
@@ -311,16 +311,16 @@ public partial class fenvatia_engaggeinfo_lookenage : System.Web.UI.Page
                         {
                             if (dt.Rows[0]["BF_ErrFath"].ToString() != "")
                             {
-                                xyecomFactory.UserFictitiouCount.deductUserUUFictitiouCount(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_ErrMoney"].ToString()));
+                                draleviaFactory.UserFictitiouCount.deductUserUUFictitiouCount(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_ErrMoney"].ToString()));
                             }
                             if (dt.Rows[0]["BF_ErrMoney"].ToString() != "")
                             {
-                                xyecomFactory.UserReg.deductfaithmongy(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_Fath"].ToString()));//普通违规,自动扣信用度
+                                draleviaFactory.UserReg.deductfaithmongy(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_Fath"].ToString()));//普通违规,自动扣信用度
                             }
                         }
                         // The poster's common-violation count rises by one even when no settings
                         // row exists.
-                        xyecomFactory.UserReg.AddUserCommonErr(Convert.ToInt64(U_ID.Value), 1);
+                        draleviaFactory.UserReg.AddUserCommonErr(Convert.ToInt64(U_ID.Value), 1);
                     }
                     else if (rbgravenesserror.Checked == true)
                     {
@@ -328,16 +328,16 @@ public partial class fenvatia_engaggeinfo_lookenage : System.Web.UI.Page
                         {
                             if (dt.Rows[0]["BF_Fath"].ToString() != "")
                             {
-                                xyecomFactory.UserReg.deductfaithmongy(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_Fath"].ToString()));//严重违规,自动扣信用度和钱
+                                draleviaFactory.UserReg.deductfaithmongy(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_Fath"].ToString()));//严重违规,自动扣信用度和钱
                             }
                             if (dt.Rows[0]["BF_Money"].ToString() != "")
                             {
-                                xyecomFactory.UserFictitiouCount.deductUserUUFictitiouCount(Convert.ToInt64(U_ID.Value), Convert.ToDecimal(dt.Rows[0]["BF_Money"].ToString()));
+                                draleviaFactory.UserFictitiouCount.deductUserUUFictitiouCount(Convert.ToInt64(U_ID.Value), Convert.ToDecimal(dt.Rows[0]["BF_Money"].ToString()));
                             }
                         }
                         // The poster's serious-violation count rises by one even when no settings
                         // row exists.
-                        xyecomFactory.UserReg.AddUserMaliceErr(Convert.ToInt64(U_ID.Value), 1);
+                        draleviaFactory.UserReg.AddUserMaliceErr(Convert.ToInt64(U_ID.Value), 1);
                     } 
                     #endregion
                     el.L_Content = "审核招牌信息成功";
@@ -385,14 +385,14 @@ public partial class fenvatia_engaggeinfo_lookenage : System.Web.UI.Page
                         {
                             if (dt.Rows[0]["BF_ErrFath"].ToString() != "")
                             {
-                                xyecomFactory.UserFictitiouCount.deductUserUUFictitiouCount(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_ErrMoney"].ToString()));
+                                draleviaFactory.UserFictitiouCount.deductUserUUFictitiouCount(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_ErrMoney"].ToString()));
                             }
                             if (dt.Rows[0]["BF_ErrMoney"].ToString() != "")
                             {
-                                xyecomFactory.UserReg.deductfaithmongy(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_Fath"].ToString()));//普通违规,自动扣信用度
+                                draleviaFactory.UserReg.deductfaithmongy(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_Fath"].ToString()));//普通违规,自动扣信用度
                             }
                         }
-                        xyecomFactory.UserReg.AddUserCommonErr(Convert.ToInt64(U_ID.Value), 1);
+                        draleviaFactory.UserReg.AddUserCommonErr(Convert.ToInt64(U_ID.Value), 1);
                     }
                     else if (rbgravenesserror.Checked == true)
                     {
@@ -400,14 +400,14 @@ public partial class fenvatia_engaggeinfo_lookenage : System.Web.UI.Page
                         {
                             if (dt.Rows[0]["BF_Fath"].ToString() != "")
                             {
-                                xyecomFactory.UserReg.deductfaithmongy(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_Fath"].ToString()));//严重违规,自动扣信用度
+                                draleviaFactory.UserReg.deductfaithmongy(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_Fath"].ToString()));//严重违规,自动扣信用度
                             }
                             if (dt.Rows[0]["BF_Money"].ToString() != "")
                             {
-                                xyecomFactory.UserFictitiouCount.deductUserUUFictitiouCount(Convert.ToInt64(U_ID.Value), Convert.ToDecimal(dt.Rows[0]["BF_Money"].ToString()));
+                                draleviaFactory.UserFictitiouCount.deductUserUUFictitiouCount(Convert.ToInt64(U_ID.Value), Convert.ToDecimal(dt.Rows[0]["BF_Money"].ToString()));
                             }
                         }
-                            xyecomFactory.UserReg.AddUserMaliceErr(Convert.ToInt64(U_ID.Value), 1);
+                            draleviaFactory.UserReg.AddUserMaliceErr(Convert.ToInt64(U_ID.Value), 1);
                     } 
                     #endregion
                     el.L_Content = "审核招牌信息成功";
@@ -456,7 +456,7 @@ public partial class fenvatia_engaggeinfo_lookenage : System.Web.UI.Page
         // A missing EI_ID converts to 0 and a non-numeric one throws a FormatException. Only the
         // parsed number is concatenated into the where clause.
         string str = " where EI_ID=" + Convert.ToInt64(Request.QueryString["EI_ID"]);
-        DataTable dt = xyecomCommon.Function.GetDataTable(str, "", " uv_engage_city_post ");
+        DataTable dt = draleviaCommon.Function.GetDataTable(str, "", " uv_engage_city_post ");
         // Throws if no row matches. The button handlers catch and log it, so no audit is written.
         A_ID.Value = dt.Rows[0]["A_ID"].ToString();
         U_ID.Value = dt.Rows[0]["U_ID"].ToString();
@@ -471,11 +471,11 @@ public partial class fenvatia_engaggeinfo_lookenage : System.Web.UI.Page
     {
         try
         {
-            DataTable dt = xyecomFactory.WebInfoFactory.GetWebInfo();
+            DataTable dt = draleviaFactory.WebInfoFactory.GetWebInfo();
             if (dt.Rows.Count > 0)
             {
-                xyecomFactory.EMessage em = new xyecomFactory.EMessage();
-                xyecomFactory.Message mess = new xyecomFactory.Message();
+                draleviaFactory.EMessage em = new draleviaFactory.EMessage();
+                draleviaFactory.Message mess = new draleviaFactory.Message();
                 em.C_ID = -1;
                 em.M_Adress = "";
                 em.M_CompanyName = "";
@@ -528,11 +528,11 @@ public partial class fenvatia_engaggeinfo_lookenage : System.Web.UI.Page
         {
             // Reads the first settings row without checking the row count. If the table is empty,
             // this throws and is logged, and no mail is sent.
-            DataTable dt = xyecomFactory.WebInfoFactory.GetWebInfo();
+            DataTable dt = draleviaFactory.WebInfoFactory.GetWebInfo();
             BLL.SendMail sendmail = new BLL.SendMail();
-            int s_id = xyecomFactory.Server.GetCurrentServerID();
-            xyecomFactory.Server server = new xyecomFactory.Server();
-            xyecomFactory.EServer eserver = new xyecomFactory.EServer();
+            int s_id = draleviaFactory.Server.GetCurrentServerID();
+            draleviaFactory.Server server = new draleviaFactory.Server();
+            draleviaFactory.EServer eserver = new draleviaFactory.EServer();
             eserver = server.GetDataReader(s_id);
             string sub = "商业信息审核报告";
             StringBuilder sb = new StringBuilder();

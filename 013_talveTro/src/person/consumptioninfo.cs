@@ -1,7 +1,7 @@
 using System;
 using System.Data; 
-using xyecomFactory; 
-using xyecomCommon;
+using draleviaFactory; 
+using draleviaCommon;
 namespace talveTro.person
 {
     /// <summary>
@@ -65,10 +65,10 @@ namespace talveTro.person
 
                 String where = " where U_Id=" + U_Id;
 
-                Count = xyecomCommon.Function.GetRows(" uv_u_AccountConsumptionList ", "AC_ID", where);
+                Count = draleviaCommon.Function.GetRows(" uv_u_AccountConsumptionList ", "AC_ID", where);
                 BPageIndex = XYRequest.GetInt("PageIndex", 1);
                 this.FPage(BPageIndex, "" + WebURL + "user/consumptioninfo." + Suffix + "", Count, BPageSize);
-                DT = xyecomCommon.Function.GetPages(BPageSize, BPageIndex, where, " order by AC_Time desc", " uv_u_AccountConsumptionList ", "*", "AC_ID");
+                DT = draleviaCommon.Function.GetPages(BPageSize, BPageIndex, where, " order by AC_Time desc", " uv_u_AccountConsumptionList ", "*", "AC_ID");
 
             }
             catch (Exception e)

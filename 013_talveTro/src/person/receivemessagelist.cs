@@ -1,7 +1,7 @@
 using System;
 using System.Data;
-using xyecomFactory;
-using xyecomCommon;
+using draleviaFactory;
+using draleviaCommon;
 using lanriLia;
 namespace talveTro.person
 {
@@ -147,12 +147,12 @@ namespace talveTro.person
                 BPageSize = 10;
                 //总数据计算
 
-                Count = xyecomCommon.Function.GetRows(" uv_RecverManage ", "M_ID", " where R_ID=" + uid);
+                Count = draleviaCommon.Function.GetRows(" uv_RecverManage ", "M_ID", " where R_ID=" + uid);
                 BPageIndex = XYRequest.GetInt("PageIndex", 1);
                 this.FPage(BPageIndex, "" + WebURL + "person/receivemessagelist." + Suffix + "", Count, BPageSize);
                 //生成分页数据  
 
-                dt = xyecomCommon.Function.GetPages(BPageSize, BPageIndex, wherestr, " order by M_AddTime  desc ", " uv_RecverManage ", "M_ID, Title,M_AddTime,M_HasReply,type,UR_ID,M_Title,U_ID,M_UserName,M_CompanyName,type,S_URL,At_Path", " M_ID ");
+                dt = draleviaCommon.Function.GetPages(BPageSize, BPageIndex, wherestr, " order by M_AddTime  desc ", " uv_RecverManage ", "M_ID, Title,M_AddTime,M_HasReply,type,UR_ID,M_Title,U_ID,M_UserName,M_CompanyName,type,S_URL,At_Path", " M_ID ");
             }
             catch (Exception e)
             {

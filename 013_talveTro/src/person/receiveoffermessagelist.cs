@@ -1,7 +1,7 @@
 using System;
 using System.Data;
-using xyecomFactory;
-using xyecomCommon;
+using draleviaFactory;
+using draleviaCommon;
 using lanriLia;
 namespace talveTro.person
 {
@@ -148,12 +148,12 @@ namespace talveTro.person
                 BPageSize = 10;
                 //总数据计算
 
-                Count = xyecomCommon.Function.GetRows(" uv_receivebusinessmessage", "M_ID", wherestr);
+                Count = draleviaCommon.Function.GetRows(" uv_receivebusinessmessage", "M_ID", wherestr);
                 BPageIndex = XYRequest.GetInt("PageIndex", 1);
                 this.FPage(BPageIndex, "" + WebURL + "user/receivemessagelist." + Suffix + "", Count, BPageSize);
                 //生成分页数据  
 
-                dt = xyecomCommon.Function.GetPages(BPageSize, BPageIndex, wherestr, " order by M_AddTime  desc ", " uv_receivebusinessmessage", "M_ID, Title,M_AddTime,M_HasReply,type,UR_ID,M_Title,U_ID,M_UserName,M_CompanyName,type,S_URL,At_Path", " M_ID ");
+                dt = draleviaCommon.Function.GetPages(BPageSize, BPageIndex, wherestr, " order by M_AddTime  desc ", " uv_receivebusinessmessage", "M_ID, Title,M_AddTime,M_HasReply,type,UR_ID,M_Title,U_ID,M_UserName,M_CompanyName,type,S_URL,At_Path", " M_ID ");
             }
             catch (Exception e)
             {

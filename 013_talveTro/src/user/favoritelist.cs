@@ -1,7 +1,7 @@
 using System;
 using System.Data; 
-using xyecomFactory;
-using xyecomCommon;
+using draleviaFactory;
+using draleviaCommon;
 using lanriLia;
 namespace talveTro.user
 {
@@ -23,7 +23,7 @@ namespace talveTro.user
         {
             this.pagetitle = "收藏商业信息列表";
             Onloadevents = " messageinfo();";
-            if (xyecomCommon.Utils.GetCookie("U_ID") == "")
+            if (draleviaCommon.Utils.GetCookie("U_ID") == "")
             {
                 page_err = 1;
                 msgbox_text = "您没有登录！不能查看收藏公司信息列表！";
@@ -37,8 +37,8 @@ namespace talveTro.user
                 {
                     if (!ispost)
                     {
-                        xyecomFactory.UserInfo uf = new UserInfo();
-                        xyecomFactory.EUserInfo e_ui = new EUserInfo();
+                        draleviaFactory.UserInfo uf = new UserInfo();
+                        draleviaFactory.EUserInfo e_ui = new EUserInfo();
                         e_ui = uf.GetEUserInfo(System.Convert.ToInt64(Utils.GetCookie("U_ID")));
                         if (e_ui.UI_Name.ToString() == "")
                         {
@@ -122,7 +122,7 @@ namespace talveTro.user
                 BPageSize = 10;
                 this.FPage(BPageIndex, "" + WebURL + "user/favoritelist." + Suffix + "", Count, BPageSize);
 
-                DTS = xyecomCommon.Function.GetPages(BPageSize, BPageIndex, wherestr, orderbystr, DTon, fieldstr, "Fa_ID");
+                DTS = draleviaCommon.Function.GetPages(BPageSize, BPageIndex, wherestr, orderbystr, DTon, fieldstr, "Fa_ID");
             }
             catch (Exception e)
             {

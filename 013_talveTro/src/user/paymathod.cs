@@ -1,7 +1,7 @@
 using System;
 using System.Data; 
-using xyecomFactory;
-using xyecomCommon;
+using draleviaFactory;
+using draleviaCommon;
 namespace talveTro.user
 {
     /// <summary>
@@ -27,8 +27,8 @@ namespace talveTro.user
             {
                 if (!XYRequest.IsPost())
                 {
-                    xyecomFactory.UserInfo uf = new UserInfo();
-                    xyecomFactory.EUserInfo e_ui = new EUserInfo();
+                    draleviaFactory.UserInfo uf = new UserInfo();
+                    draleviaFactory.EUserInfo e_ui = new EUserInfo();
                     e_ui = uf.GetEUserInfo(System.Convert.ToInt64(Utils.GetCookie("U_ID")));
                     if (e_ui.UI_Name.ToString() == "")
                     {
@@ -59,10 +59,10 @@ namespace talveTro.user
             {
                 BPageSize = 20;
 
-                Count = xyecomCommon.Function.GetRows("b_PayMathod", "PM_ID", "");
+                Count = draleviaCommon.Function.GetRows("b_PayMathod", "PM_ID", "");
                 BPageIndex = XYRequest.GetInt("PageIndex", 1);
                 this.FPage(BPageIndex, "" + WebURL + "user/paymathod." + Suffix + "", Count, BPageSize);
-                DT = xyecomCommon.Function.GetPages(BPageSize, BPageIndex, "", "", " b_PayMathod ", "PM_Name,PM_Remark", "PM_ID");
+                DT = draleviaCommon.Function.GetPages(BPageSize, BPageIndex, "", "", " b_PayMathod ", "PM_Name,PM_Remark", "PM_ID");
 
             }
             catch (Exception e)

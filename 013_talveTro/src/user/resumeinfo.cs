@@ -1,7 +1,7 @@
 using System;
 using System.Data;
-using xyecomFactory;
-using xyecomCommon;
+using draleviaFactory;
+using draleviaCommon;
 using lanriLia;
 
 
@@ -34,7 +34,7 @@ namespace talveTro.user
         {
             this.pagetitle = "简历详细";
             Onloadevents = " inviteinfo();";
-            if (xyecomCommon.Utils.GetCookie("U_ID") == "")
+            if (draleviaCommon.Utils.GetCookie("U_ID") == "")
             {
                 page_err = 1;
                 msgbox_text = "您没有登录！不能查看交易信息列表！";
@@ -48,8 +48,8 @@ namespace talveTro.user
                 {
                     if (!ispost)
                     {
-                        xyecomFactory.UserInfo uf = new UserInfo();
-                        xyecomFactory.EUserInfo e_ui = new EUserInfo();
+                        draleviaFactory.UserInfo uf = new UserInfo();
+                        draleviaFactory.EUserInfo e_ui = new EUserInfo();
                         e_ui = uf.GetEUserInfo(System.Convert.ToInt64(Utils.GetCookie("U_ID")));
                         if (e_ui.UI_Name.ToString() == "")
                         {
@@ -92,9 +92,9 @@ namespace talveTro.user
                         {
                             System.Data.DataTable dtim;
                             Attachment Ats = new Attachment();
-                            int cID = xyecomFactory.Server.GetCurrentServerID();
-                            xyecomFactory.Server fs = new Server();
-                            xyecomFactory.EServer es = new EServer();
+                            int cID = draleviaFactory.Server.GetCurrentServerID();
+                            draleviaFactory.Server fs = new Server();
+                            draleviaFactory.EServer es = new EServer();
                             es = fs.GetDataReader(cID);
                             kurl = es.S_URL.ToString();
                             dtim = Ats.GetDatalist(Uid, "u_Individual");

@@ -1,0 +1,9 @@
+namespace IDAL
+{
+    /// <summary>
+    /// Data access for Keyword, created by DALFactory.DataAccess.
+    /// </summary>
+    public interface IKeyword
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace IDAL
+{
+    /// <summary>
+    /// Data access for SEOInfo, created by DALFactory.DataAccess.
+    /// </summary>
+    public interface ISEOInfo
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace IDAL
+{
+    /// <summary>
+    /// Data access for ShowType, created by DALFactory.DataAccess.
+    /// </summary>
+    public interface IShowType
+    {
+    }
+}

@@ -1,0 +1,89 @@
+#!/usr/bin/env bash
+# Builds the solution, lays a fresh copy of web/ (with its bin/) into .run/site, and starts MariaDB on a
+# data folder under .run/ with an empty database, then mono-fastcgi-server4 and nginx.
+# PORT, DB_PORT, FCGI_PORT and RUN may be set to run a second copy beside the first.
+set -euo pipefail
+cd "$(dirname "$0")/.."
+ROOT=$(pwd)
+RUN=${RUN:-$ROOT/.run}
+PORT=${PORT:-8080}
+DB_PORT=${DB_PORT:-3306}
+FCGI_PORT=${FCGI_PORT:-9000}
+DB_NAME=portal
+DB_PASSWORD=portal
+SUDO=""
+[ "$(id -u)" -eq 0 ] || SUDO=sudo
+
+need=""
+command -v mono >/dev/null || need="$need mono-complete"
+command -v fastcgi-mono-server4 >/dev/null || need="$need mono-fastcgi-server4"
+command -v nginx >/dev/null || need="$need nginx-light"
+command -v mariadbd >/dev/null || need="$need mariadb-server"
+if [ -n "$need" ]; then
+  $SUDO apt-get update
+  $SUDO env DEBIAN_FRONTEND=noninteractive apt-get install -y $need
+fi
+
+# stop what an earlier start left running
+if [ -f "$RUN/pids" ]; then kill $(cat "$RUN/pids") 2>/dev/null || true; sleep 2; fi
+mkdir -p "$RUN"
+: > "$RUN/pids"
+
+dotnet build Portal.sln -nologo -v q
+
+# a fresh site: the install wizard rewrites web.config and deletes install/ in this copy
+rm -rf "$RUN/site"
+mkdir -p "$RUN/site"
+tar -C web --exclude=./obj --exclude=./Web.csproj -cf - . | tar -C "$RUN/site" -xf -
+# folders install step1 checks that hold nothing yet
+mkdir -p "$RUN/site/aspx" "$RUN/site/DataBase" "$RUN/site/icon" "$RUN/site/Upload" "$RUN/site/templates" "$RUN/site/fenvatia"
+
+# MariaDB on a fresh data folder, with an empty database for the program
+rm -rf "$RUN/mysql"
+mariadb-install-db --datadir="$RUN/mysql" --user=root --lower-case-table-names=1 \
+  --auth-root-authentication-method=normal > "$RUN/mysql-install.log" 2>&1
+setsid mariadbd --datadir="$RUN/mysql" --socket="$RUN/mysql.sock" --port="$DB_PORT" --bind-address=127.0.0.1 \
+  --user=root --lower-case-table-names=1 --character-set-server=utf8mb4 --collation-server=utf8mb4_general_ci \
+  --pid-file="$RUN/mysql.pid" > "$RUN/mysql.log" 2>&1 &
+echo $! >> "$RUN/pids"
+for i in $(seq 60); do [ -S "$RUN/mysql.sock" ] && break; sleep 1; done
+mariadb -S "$RUN/mysql.sock" -uroot -e "ALTER USER root@localhost IDENTIFIED BY '$DB_PASSWORD'; CREATE DATABASE $DB_NAME CHARACTER SET utf8mb4;"
+
+# the FastCGI server and nginx in front of it
+MONO_IOMAP=all setsid fastcgi-mono-server4 /applications=/:"$RUN/site/" /socket=tcp:127.0.0.1:"$FCGI_PORT" \
+  > "$RUN/fastcgi.log" 2>&1 &
+echo $! >> "$RUN/pids"
+mkdir -p "$RUN/nginx"
+cat > "$RUN/nginx.conf" <<EOF
+daemon off;
+pid $RUN/nginx.pid;
+error_log $RUN/nginx-error.log;
+events {}
+http {
+  access_log off;
+  client_max_body_size 20m;
+  client_body_temp_path $RUN/nginx/b; fastcgi_temp_path $RUN/nginx/f; proxy_temp_path $RUN/nginx/p;
+  uwsgi_temp_path $RUN/nginx/u; scgi_temp_path $RUN/nginx/s;
+  include /etc/nginx/mime.types;
+  server {
+    listen 127.0.0.1:$PORT;
+    root $RUN/site;
+    index index.aspx default.aspx;
+    location / {
+      fastcgi_pass 127.0.0.1:$FCGI_PORT;
+      include /etc/nginx/fastcgi_params;
+      fastcgi_param PATH_INFO "";
+      fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
+    }
+  }
+}
+EOF
+setsid nginx -c "$RUN/nginx.conf" > "$RUN/nginx.log" 2>&1 &
+echo $! >> "$RUN/pids"
+
+for i in $(seq 120); do
+  curl -s -o /dev/null "http://127.0.0.1:$PORT/install/index.aspx" && break
+  sleep 1
+done
+echo "The site is at http://127.0.0.1:$PORT/ (a new site starts with http://127.0.0.1:$PORT/install/index.aspx)"
+echo "To stop it: kill \$(cat $RUN/pids)"

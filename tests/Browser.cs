@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Web;
+
+namespace Tests
+{
+    /// <summary>
+    /// Fetches pages of the started site with its own cookies, and posts forms back with the hidden
+    /// __VIEWSTATE/__EVENTVALIDATION fields of the page it fetched last.
+    /// </summary>
+    public class Browser
+    {
+        public static readonly string Site = Environment.GetEnvironmentVariable("SITE_URL") ?? "http://127.0.0.1:8080/";
+        public readonly CookieContainer Cookies = new CookieContainer();
+        public string Html = "";
+        public Uri Url;
+
+        public string Get(string path)
+        {
+            return Send(Request(path, "GET"));
+        }
+
+        public string Post(string path, IDictionary<string, string> fields)
+        {
+            var sb = new StringBuilder();
+            foreach (var f in fields)
+                sb.Append(sb.Length == 0 ? "" : "&").Append(HttpUtility.UrlEncode(f.Key)).Append('=').Append(HttpUtility.UrlEncode(f.Value ?? ""));
+            var req = Request(path, "POST");
+            req.ContentType = "application/x-www-form-urlencoded";
+            byte[] body = Encoding.UTF8.GetBytes(sb.ToString());
+            using (var s = req.GetRequestStream()) s.Write(body, 0, body.Length);
+            return Send(req);
+        }
+
+        /// <summary>Posts the last page back to its own address, with its hidden fields and the given ones.</summary>
+        public string PostBack(IDictionary<string, string> fields)
+        {
+            var all = new Dictionary<string, string>();
+            foreach (Match m in Regex.Matches(Html, "<input[^>]*type=\"hidden\"[^>]*>", RegexOptions.IgnoreCase))
+            {
+                var name = Regex.Match(m.Value, "name=\"([^\"]*)\"").Groups[1].Value;
+                if (name.StartsWith("__")) all[name] = HttpUtility.HtmlDecode(Regex.Match(m.Value, "value=\"([^\"]*)\"").Groups[1].Value);
+            }
+            foreach (var f in fields) all[f.Key] = f.Value;
+            return Post(Url.PathAndQuery, all);
+        }
+
+        HttpWebRequest Request(string path, string method)
+        {
+            var req = (HttpWebRequest)WebRequest.Create(new Uri(new Uri(Site), path));
+            req.Method = method;
+            req.CookieContainer = Cookies;
+            req.Timeout = 300000;
+            return req;
+        }
+
+        string Send(HttpWebRequest req)
+        {
+            HttpWebResponse res;
+            try { res = (HttpWebResponse)req.GetResponse(); }
+            catch (WebException e) when (e.Response != null) { res = (HttpWebResponse)e.Response; }
+            using (res)
+            using (var r = new StreamReader(res.GetResponseStream(), Encoding.UTF8))
+            {
+                Url = res.ResponseUri;
+                Html = r.ReadToEnd();
+            }
+            return Html;
+        }
+    }
+}

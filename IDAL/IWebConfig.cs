@@ -5,5 +5,7 @@ namespace IDAL
     /// </summary>
     public interface IWebConfig
     {
+        Model.WebConfigInfo GetWebConfigInfo();
+        void UpdateNode(string nodeName, string value);
     }
 }

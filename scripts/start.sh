@@ -49,8 +49,9 @@ echo $! >> "$RUN/pids"
 for i in $(seq 60); do [ -S "$RUN/mysql.sock" ] && break; sleep 1; done
 mariadb -S "$RUN/mysql.sock" -uroot -e "ALTER USER root@localhost IDENTIFIED BY '$DB_PASSWORD'; CREATE DATABASE $DB_NAME CHARACTER SET utf8mb4;"
 
-# the FastCGI server and nginx in front of it
-MONO_IOMAP=all setsid fastcgi-mono-server4 /applications=/:"$RUN/site/" /socket=tcp:127.0.0.1:"$FCGI_PORT" \
+# the FastCGI server and nginx in front of it. No file watchers: install step 1 rewrites web.config to
+# test that it is writable, and a restart then would cut off the page it is serving.
+MONO_IOMAP=all MONO_MANAGED_WATCHER=disabled setsid fastcgi-mono-server4 /applications=/:"$RUN/site/" /socket=tcp:127.0.0.1:"$FCGI_PORT" \
   > "$RUN/fastcgi.log" 2>&1 &
 echo $! >> "$RUN/pids"
 mkdir -p "$RUN/nginx"
@@ -82,7 +83,7 @@ setsid nginx -c "$RUN/nginx.conf" > "$RUN/nginx.log" 2>&1 &
 echo $! >> "$RUN/pids"
 
 for i in $(seq 120); do
-  curl -s -o /dev/null "http://127.0.0.1:$PORT/install/index.aspx" && break
+  curl -sf -o /dev/null "http://127.0.0.1:$PORT/install/index.aspx" && break
   sleep 1
 done
 echo "The site is at http://127.0.0.1:$PORT/ (a new site starts with http://127.0.0.1:$PORT/install/index.aspx)"

@@ -11,5 +11,7 @@ export SITE_URL="http://127.0.0.1:${PORT:-8080}/" SITE_DIR="$RUN/site"
 runner="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 status=0
 mono "$runner" tests/bin/Tests.dll -class Tests.Install || status=1
+# rule tests reach the database through the connection string the wizard wrote
+cp "$SITE_DIR/web.config" tests/bin/Tests.dll.config
 mono "$runner" tests/bin/Tests.dll -noclass Tests.Install || status=1
 exit $status

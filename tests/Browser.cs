@@ -49,6 +49,13 @@ namespace Tests
             return Post(Url.PathAndQuery, all);
         }
 
+        /// <summary>Signs in at fenvatia/login.aspx; returns the page it lands on.</summary>
+        public string AdminSignIn(string name = Install.AdminName, string pwd = Install.AdminPwd)
+        {
+            Get("fenvatia/login.aspx");
+            return PostBack(new Dictionary<string, string> { { "txtname", name }, { "txtpwd", pwd }, { "btnlogin", "登录" } });
+        }
+
         HttpWebRequest Request(string path, string method)
         {
             var req = (HttpWebRequest)WebRequest.Create(new Uri(new Uri(Site), path));

@@ -1,0 +1,146 @@
+using System;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Web;
+
+namespace draleviaCommon
+{
+    /// <summary>
+    /// 通用工具：文件、Cookie、日期、金额、字符串。
+    /// </summary>
+    public class Utils
+    {
+        public static bool FileExists(string filename)
+        {
+            return File.Exists(filename);
+        }
+
+        /// <summary>
+        /// 取得路径的物理路径；路径里的 \ 当作 / 。
+        /// </summary>
+        public static string GetMapPath(string strPath)
+        {
+            strPath = strPath.Replace('\\', '/');
+            if (HttpContext.Current != null)
+                return HttpContext.Current.Server.MapPath(strPath);
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, strPath.TrimStart('/'));
+        }
+
+        public static string GetCookie(string strName)
+        {
+            HttpCookie cookie = HttpContext.Current.Request.Cookies[strName];
+            if (cookie != null && cookie.Value != null)
+                return HttpUtility.UrlDecode(cookie.Value);
+            return "";
+        }
+
+        public static void WriteCookie(string strName, string strValue)
+        {
+            HttpCookie cookie = new HttpCookie(strName, HttpUtility.UrlEncode(strValue));
+            cookie.Path = "/";
+            HttpContext.Current.Response.AppendCookie(cookie);
+        }
+
+        /// <summary>
+        /// 写 Cookie，expires 为过期分钟数。
+        /// </summary>
+        public static void WriteCookie(string strName, string strValue, int expires)
+        {
+            HttpCookie cookie = new HttpCookie(strName, HttpUtility.UrlEncode(strValue));
+            cookie.Path = "/";
+            cookie.Expires = DateTime.Now.AddMinutes(expires);
+            HttpContext.Current.Response.AppendCookie(cookie);
+        }
+
+        public static void clearcookie(string strName)
+        {
+            HttpCookie cookie = new HttpCookie(strName, "");
+            cookie.Path = "/";
+            cookie.Expires = DateTime.Now.AddDays(-1);
+            HttpContext.Current.Response.AppendCookie(cookie);
+        }
+
+        public static string GetDate()
+        {
+            return DateTime.Now.ToString("yyyy-MM-dd");
+        }
+
+        public static string GetDateTime()
+        {
+            return DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+        }
+
+        /// <summary>
+        /// 金额保留两位小数；不是数字时为 0.00 。
+        /// </summary>
+        public static string GetMoney(string money)
+        {
+            decimal m;
+            if (!decimal.TryParse(money, out m))
+                m = 0;
+            return m.ToString("0.00");
+        }
+
+        public static string GetRealIP()
+        {
+            HttpRequest request = HttpContext.Current.Request;
+            string ip = request.ServerVariables["HTTP_X_FORWARDED_FOR"];
+            if (string.IsNullOrEmpty(ip))
+                ip = request.ServerVariables["REMOTE_ADDR"];
+            if (string.IsNullOrEmpty(ip))
+                ip = request.UserHostAddress;
+            return ip ?? "";
+        }
+
+        /// <summary>
+        /// 两个日期之间的整年数（入录网站年限），不满一年为 1 。
+        /// </summary>
+        public static string GetYear(DateTime begin, DateTime end)
+        {
+            int years = end.Year - begin.Year;
+            if (end < begin.AddYears(years))
+                years--;
+            return Math.Max(years, 1).ToString();
+        }
+
+        /// <summary>
+        /// 截取字符串到指定长度，超出部分以 ... 表示。
+        /// </summary>
+        public static string IsLength(int length, string str)
+        {
+            if (str == null)
+                return "";
+            if (str.Length <= length)
+                return str;
+            return str.Substring(0, length) + "...";
+        }
+
+        public static string MD5(string str)
+        {
+            using (MD5 md5 = System.Security.Cryptography.MD5.Create())
+            {
+                byte[] hash = md5.ComputeHash(Encoding.UTF8.GetBytes(str ?? ""));
+                StringBuilder sb = new StringBuilder();
+                foreach (byte b in hash)
+                    sb.Append(b.ToString("x2"));
+                return sb.ToString();
+            }
+        }
+
+        /// <summary>
+        /// 去掉编辑器内容里的脚本、框架和事件属性，保留其余 HTML 。
+        /// </summary>
+        public static string RemoveHTMLForEditor(string html)
+        {
+            if (string.IsNullOrEmpty(html))
+                return "";
+            html = Regex.Replace(html, @"<(script|iframe|frameset|frame|object|embed|applet)[\s\S]*?</\1\s*>", "", RegexOptions.IgnoreCase);
+            html = Regex.Replace(html, @"<\/?(script|iframe|frameset|frame|object|embed|applet|meta|link)[^>]*>", "", RegexOptions.IgnoreCase);
+            html = Regex.Replace(html, @"\s+on[a-z]+\s*=\s*(""[^""]*""|'[^']*'|[^\s>]+)", "", RegexOptions.IgnoreCase);
+            html = Regex.Replace(html, @"javascript\s*:", "", RegexOptions.IgnoreCase);
+            return html;
+        }
+    }
+}

@@ -1,0 +1,1 @@
+-- Views. Run by install step 3 as one batch.

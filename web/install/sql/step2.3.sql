@@ -1,0 +1,1 @@
+-- Functions, one statement between GO lines.

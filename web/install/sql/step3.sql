@@ -1,0 +1,14 @@
+-- The rows the program needs to run. Run by install step 3 as one batch.
+
+INSERT INTO b_WebInfo (WI_Name, WI_InputType, WI_InputSize, WI_WebMoney, WI_NoteText, WI_EmailText, WI_ForbidName)
+VALUES ('', 'jpg;jpeg;gif;png;bmp;swf', 2048, '商务币', '', '', '');
+
+INSERT INTO b_UserRole (UR_ID, UR_Name) VALUES (1, '超级管理员');
+INSERT INTO b_RolePopedom (UR_ID, RP_Table) VALUES
+ (1, 'b_AdInfo'), (1, 'b_AdPlaceInfo'), (1, 'b_AdPlaceType'), (1, 'b_Finance'), (1, 'b_FinanceType'),
+ (1, 'b_HTMLPageSet'), (1, 'b_IndexSEO'), (1, 'b_Module'), (1, 'b_PayMathod'), (1, 'b_UserGradePopedom'),
+ (1, 'i_Demand'), (1, 'i_InviteBusinessType'), (1, 'i_InviteBusinessmanInfo'), (1, 'i_MachiningType'),
+ (1, 'i_ServiceInfo'), (1, 'i_ServiceType'), (1, 'i_ShowInfo'), (1, 'i_ShowType'), (1, 'i_Supply'),
+ (1, 'i_engageinfo'), (1, 'u_Barnd'), (1, 'u_Invoice'), (1, 'u_Remit');
+
+INSERT INTO b_Server (S_Name, S_Path, S_URL, S_IsCurrent) VALUES ('本站', 'Upload/', '/Upload/', 1);

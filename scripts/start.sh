@@ -1,14 +1,12 @@
 #!/usr/bin/env bash
 # Builds the solution, lays a fresh copy of web/ (with its bin/) into .run/site, and starts MariaDB on a
 # data folder under .run/ with an empty database, then mono-fastcgi-server4 and nginx.
-# PORT, DB_PORT, FCGI_PORT and RUN may be set to run a second copy beside the first.
+# HOST (another loopback address, such as 127.0.0.2) and RUN may be set to run a second copy beside the first.
 set -euo pipefail
 cd "$(dirname "$0")/.."
 ROOT=$(pwd)
 RUN=${RUN:-$ROOT/.run}
-PORT=${PORT:-8080}
-DB_PORT=${DB_PORT:-3306}
-FCGI_PORT=${FCGI_PORT:-9000}
+HOST=${HOST:-127.0.0.1}
 DB_NAME=portal
 DB_PASSWORD=portal
 SUDO=""
@@ -42,16 +40,17 @@ mkdir -p "$RUN/site/aspx" "$RUN/site/DataBase" "$RUN/site/icon" "$RUN/site/Uploa
 rm -rf "$RUN/mysql"
 mariadb-install-db --datadir="$RUN/mysql" --user=root --lower-case-table-names=1 \
   --auth-root-authentication-method=normal > "$RUN/mysql-install.log" 2>&1
-setsid mariadbd --datadir="$RUN/mysql" --socket="$RUN/mysql.sock" --port="$DB_PORT" --bind-address=127.0.0.1 \
+setsid mariadbd --datadir="$RUN/mysql" --socket="$RUN/mysql.sock" --port=3306 --bind-address="$HOST" \
   --user=root --lower-case-table-names=1 --character-set-server=utf8mb4 --collation-server=utf8mb4_general_ci \
   --pid-file="$RUN/mysql.pid" > "$RUN/mysql.log" 2>&1 &
 echo $! >> "$RUN/pids"
 for i in $(seq 60); do [ -S "$RUN/mysql.sock" ] && break; sleep 1; done
-mariadb -S "$RUN/mysql.sock" -uroot -e "ALTER USER root@localhost IDENTIFIED BY '$DB_PASSWORD'; CREATE DATABASE $DB_NAME CHARACTER SET utf8mb4;"
+mariadb -S "$RUN/mysql.sock" -uroot -e "ALTER USER root@localhost IDENTIFIED BY '$DB_PASSWORD';
+  CREATE USER root@'$HOST' IDENTIFIED BY '$DB_PASSWORD'; GRANT ALL ON *.* TO root@'$HOST'; CREATE DATABASE $DB_NAME CHARACTER SET utf8mb4;"
 
 # the FastCGI server and nginx in front of it. No file watchers: install step 1 rewrites web.config to
 # test that it is writable, and a restart then would cut off the page it is serving.
-MONO_IOMAP=all MONO_MANAGED_WATCHER=disabled setsid fastcgi-mono-server4 /applications=/:"$RUN/site/" /socket=tcp:127.0.0.1:"$FCGI_PORT" \
+MONO_IOMAP=all MONO_MANAGED_WATCHER=disabled setsid fastcgi-mono-server4 /applications=/:"$RUN/site/" /socket=tcp:"$HOST":9000 \
   > "$RUN/fastcgi.log" 2>&1 &
 echo $! >> "$RUN/pids"
 mkdir -p "$RUN/nginx"
@@ -67,11 +66,11 @@ http {
   uwsgi_temp_path $RUN/nginx/u; scgi_temp_path $RUN/nginx/s;
   include /etc/nginx/mime.types;
   server {
-    listen 127.0.0.1:$PORT;
+    listen $HOST:8080;
     root $RUN/site;
     index index.aspx default.aspx;
     location / {
-      fastcgi_pass 127.0.0.1:$FCGI_PORT;
+      fastcgi_pass $HOST:9000;
       include /etc/nginx/fastcgi_params;
       fastcgi_param PATH_INFO "";
       fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
@@ -83,8 +82,8 @@ setsid nginx -c "$RUN/nginx.conf" > "$RUN/nginx.log" 2>&1 &
 echo $! >> "$RUN/pids"
 
 for i in $(seq 120); do
-  curl -sf -o /dev/null "http://127.0.0.1:$PORT/install/index.aspx" && break
+  curl -sf -o /dev/null "http://$HOST:8080/install/index.aspx" && break
   sleep 1
 done
-echo "The site is at http://127.0.0.1:$PORT/ (a new site starts with http://127.0.0.1:$PORT/install/index.aspx)"
+echo "The site is at http://$HOST:8080/ (a new site starts with http://$HOST:8080/install/index.aspx)"
 echo "To stop it: kill \$(cat $RUN/pids)"

@@ -7,7 +7,7 @@ RUN=${RUN:-$(pwd)/.run}
 export RUN
 bash scripts/start.sh || exit 1
 trap 'kill $(cat "$RUN/pids") 2>/dev/null' EXIT
-export SITE_URL="http://127.0.0.1:${PORT:-8080}/" SITE_DIR="$RUN/site"
+export SITE_URL="http://${HOST:-127.0.0.1}:8080/" SITE_DIR="$RUN/site"
 runner="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 status=0
 mono "$runner" tests/bin/Tests.dll -class Tests.Install || status=1

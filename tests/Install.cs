@@ -58,7 +58,7 @@ namespace Tests
             var b = new Browser();
             b.Get("install/step2.aspx");
             b.PostBack(new Dictionary<string, string> {
-                { "txtserverpath", "127.0.0.1" }, { "txtuserid", "root" }, { "txtpassword", "portal" }, { "txtdatabase", "portal" },
+                { "txtserverpath", new System.Uri(Browser.Site).Host }, { "txtuserid", "root" }, { "txtpassword", "portal" }, { "txtdatabase", "portal" },
                 { "txtwebname", "测试商务网" }, { "txtwebdomain", Browser.Site }, { "txtadminname", AdminName }, { "txtadminpwd", AdminPwd } });
             Assert.EndsWith("/install/step3.aspx", b.Url.AbsolutePath);
             Assert.Contains("adminname=" + AdminName, b.Url.Query);

@@ -467,7 +467,7 @@ public partial class advertising_AdAdd : System.Web.UI.Page
     /// <param name="picid">附件ID</param>
     private void delete(int picid)
     {
-        SqlDataReader dr = Attm.GetDataReader(picid);
+        IDataReader dr = Attm.GetDataReader(picid);
         if (dr.Read())
         {
             if (File.Exists(Server.MapPath("~/")+dr["At_Path"].ToString()))

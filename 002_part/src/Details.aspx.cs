@@ -61,7 +61,7 @@ public partial class fenvatia_InviteBusinessman_Details : System.Web.UI.Page
     private void BindData()
     {
         long IBI_ID = Convert.ToInt64(Request["IBI_ID"]);
-        SqlDataReader sdr = draleviaFactory.InviteBusinessmanInfo.GetDataReader(IBI_ID);
+        IDataReader sdr = draleviaFactory.InviteBusinessmanInfo.GetDataReader(IBI_ID);
         try
         {
             if (sdr.Read())

@@ -90,7 +90,7 @@ namespace talveTro
                             if (System.Web.HttpContext.Current.Request.QueryString["At_ID"].ToString() != "")
                             {
                                 Attachment one = new Attachment();
-                                System.Data.SqlClient.SqlDataReader sdr = one.GetDataReader(System.Convert.ToInt32(System.Web.HttpContext.Current.Request.QueryString["At_ID"].ToString()));
+                                System.Data.IDataReader sdr = one.GetDataReader(System.Convert.ToInt32(System.Web.HttpContext.Current.Request.QueryString["At_ID"].ToString()));
                                 if (sdr.Read())
                                 {
                                     if (System.IO.File.Exists(Server.MapPath("~/") + sdr["At_Path"].ToString()) == true)
@@ -108,7 +108,7 @@ namespace talveTro
                             if (System.Web.HttpContext.Current.Request.QueryString["At_ID"].ToString() != "")
                             {
                                 Attachment one = new Attachment();
-                                System.Data.SqlClient.SqlDataReader sdr = one.GetDataReader(System.Convert.ToInt32(System.Web.HttpContext.Current.Request.QueryString["At_ID"].ToString()));
+                                System.Data.IDataReader sdr = one.GetDataReader(System.Convert.ToInt32(System.Web.HttpContext.Current.Request.QueryString["At_ID"].ToString()));
                                 if (sdr.Read())
                                 {
                                     if (System.IO.File.Exists(Server.MapPath("~/") + sdr["At_Path"].ToString()) == true)
@@ -127,7 +127,7 @@ namespace talveTro
                             if (System.Web.HttpContext.Current.Request.QueryString["At_ID"].ToString() != "")
                             {
                                 Attachment one = new Attachment();
-                                System.Data.SqlClient.SqlDataReader sdr = one.GetDataReader(System.Convert.ToInt32(System.Web.HttpContext.Current.Request.QueryString["At_ID"].ToString()));
+                                System.Data.IDataReader sdr = one.GetDataReader(System.Convert.ToInt32(System.Web.HttpContext.Current.Request.QueryString["At_ID"].ToString()));
                                 if (sdr.Read())
                                 {
                                     if (System.IO.File.Exists(Server.MapPath("~/") + sdr["At_Path"].ToString()) == true)
@@ -145,7 +145,7 @@ namespace talveTro
                             if (System.Web.HttpContext.Current.Request.QueryString["At_ID"].ToString() != "")
                             {
                                 Attachment one = new Attachment();
-                                System.Data.SqlClient.SqlDataReader sdr = one.GetDataReader(System.Convert.ToInt32(System.Web.HttpContext.Current.Request.QueryString["At_ID"].ToString()));
+                                System.Data.IDataReader sdr = one.GetDataReader(System.Convert.ToInt32(System.Web.HttpContext.Current.Request.QueryString["At_ID"].ToString()));
                                 if (sdr.Read())
                                 {
                                     if (System.IO.File.Exists(Server.MapPath("~/") + sdr["At_Path"].ToString()) == true)

@@ -26,7 +26,7 @@ public class fenvatia_FinanceManage_InvoiceInfo : global::System.Web.UI.Page, Sy
                 IsUse();
                 if (Request.QueryString["I_ID"].ToString() != "") {
                     draleviaFactory.UserInvoice invoice = new draleviaFactory.UserInvoice();
-                    SqlDataReader reader = invoice.getreader(Convert.ToInt32(Request.QueryString["I_ID"].ToString()));
+                    IDataReader reader = invoice.getreader(Convert.ToInt32(Request.QueryString["I_ID"].ToString()));
                     if (reader.Read()) {
                         lbname.Text = reader["I_Name"].ToString();
                         lbaddress.Text = reader["I_Address"].ToString();
@@ -93,7 +93,7 @@ public class fenvatia_FinanceManage_InputMoney : global::System.Web.UI.Page, Sys
                 }
                 if (Request.QueryString["R_ID"] != null && Request.QueryString["R_ID"].ToString() != "") {
                     draleviaFactory.UserRemit remit = new draleviaFactory.UserRemit();
-                    SqlDataReader reader = remit.getreader(Convert.ToInt32(Request.QueryString["R_ID"].ToString()));
+                    IDataReader reader = remit.getreader(Convert.ToInt32(Request.QueryString["R_ID"].ToString()));
                     if (reader.Read()) {
                         txtmoney.Text = draleviaCommon.Utils.GetMoney(reader["R_Money"].ToString());
                         U_ID.Value = reader["U_ID"].ToString();
@@ -281,7 +281,7 @@ public class fenvatia_FinanceManage_RemitInfo : global::System.Web.UI.Page, Syst
                 IsUse();
                 if (Request.QueryString["R_ID"].ToString() != "") {
                     draleviaFactory.UserRemit remit = new draleviaFactory.UserRemit();
-                    SqlDataReader reader = remit.getreader(Convert.ToInt32(Request.QueryString["R_ID"].ToString()));
+                    IDataReader reader = remit.getreader(Convert.ToInt32(Request.QueryString["R_ID"].ToString()));
                     if (reader.Read()) {
                         lbbank.Text = reader["R_Bank"].ToString();
                         lbcode.Text = reader["R_Account"].ToString();

@@ -307,7 +307,7 @@ public partial class fenvatia_basic_FinanceList : System.Web.UI.Page
             {
                 key.Value = "2";
                 draleviaFactory.Finance finance = new draleviaFactory.Finance();
-                SqlDataReader sqlreader = null;
+                IDataReader sqlreader = null;
                 va.Value = gvlist.DataKeys[Convert.ToInt32(e.CommandArgument)].Value.ToString();
                 sqlreader = finance.getdatareder(Convert.ToInt32(gvlist.DataKeys[Convert.ToInt32(e.CommandArgument)].Value.ToString()));
                 if (sqlreader.Read())

@@ -276,7 +276,7 @@ public partial class fenvatia_basic_FinanceType : System.Web.UI.Page
             try
             {
 
-                SqlDataReader sqlreader = null;
+                IDataReader sqlreader = null;
                 key.Value = "2";
                 draleviaFactory.FinanceType finanacetype = new draleviaFactory.FinanceType();
                 va.Value = gvlist.DataKeys[Convert.ToInt32(e.CommandArgument)].Value.ToString();

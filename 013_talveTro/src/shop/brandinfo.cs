@@ -44,7 +44,7 @@ namespace talveTro.shop
                 if (XYRequest.GetQueryString("b_id") != "")
                 {
                     B_ID = Convert.ToInt64(XYRequest.GetQueryString("b_id"));
-                    SqlDataReader dr = null;
+                    IDataReader dr = null;
                     draleviaFactory.Brand brand = new draleviaFactory.Brand();
                     dr = brand.getreder(B_ID);
                     if (dr.Read())

@@ -13,7 +13,7 @@ namespace talveTro.shop
                     if (draleviaCommon.XYRequest.GetQueryString("ce_id") != "")
                     {
                         BLL.Certificate ce = new BLL.Certificate();
-                        System.Data.SqlClient.SqlDataReader sdr = ce.GetDReader(Convert.ToInt64(draleviaCommon.XYRequest.GetQueryString("ce_id")));
+                        System.Data.IDataReader sdr = ce.GetDReader(Convert.ToInt64(draleviaCommon.XYRequest.GetQueryString("ce_id")));
                         if (sdr.Read())
                         {
                             imgurl = sdr["S_URL"].ToString() + sdr["At_Path"].ToString();

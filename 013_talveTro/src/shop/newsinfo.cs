@@ -33,7 +33,7 @@ namespace talveTro.shop
                 {
                     this.Onloadevents = "GetClickNum();";
                     UserNews news = new UserNews();
-                    SqlDataReader dr = news.getreader(Convert.ToInt32(XYRequest.GetQueryString("n_id")));
+                    IDataReader dr = news.getreader(Convert.ToInt32(XYRequest.GetQueryString("n_id")));
                     if (dr.Read())
                     {
                         en.N_content = dr["N_content"].ToString();

@@ -49,7 +49,7 @@ namespace talveTro.user
 								Attachment attfactory = new Attachment();
 								Server sfactory = new Server();
 								EServer esfactory = new EServer();
-								esfactory = sfactory.GetDataReader(Server.GetCurrentServerID());
+								esfactory = sfactory.GetDataReader(draleviaFactory.Server.GetCurrentServerID());
 								DataTable dt = attfactory.getlist(suid, "u_Barnd");
 								if (dt.Rows.Count > 0)
 								{

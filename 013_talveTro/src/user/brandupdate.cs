@@ -48,7 +48,7 @@ namespace talveTro.user
                         setinfovalue(Convert.ToInt64(Utils.GetCookie("U_ID")));
                         if (XYRequest.GetQueryString("B_ID").ToString() != "")
                         {
-                            SqlDataReader rd = null;
+                            IDataReader rd = null;
                             Brand barnd = new Brand();
                             long pt = 0;
                             rd = barnd.getreder(Convert.ToInt32(XYRequest.GetQueryString("B_ID").ToString()));

@@ -105,7 +105,7 @@ namespace talveTro.user
                            
                             Server server = new Server();
                             EServer eServer = new EServer();
-                            eServer = server.GetDataReader(Server.GetCurrentServerID());
+                            eServer = server.GetDataReader(draleviaFactory.Server.GetCurrentServerID());
                             DataTable list = attachment.getlist(id_scope, "i_InviteBusinessInfo");
                             if (list.Rows.Count > 0)
                             {

@@ -56,7 +56,7 @@ namespace talveTro.user
                                 Attachment attachment = new Attachment();
                                 Server server = new Server();
                                 EServer eserver = new EServer();
-                                eserver = server.GetDataReader(Server.GetCurrentServerID());
+                                eserver = server.GetDataReader(draleviaFactory.Server.GetCurrentServerID());
                                 DataTable dtatt = attachment.getlist(SD_ID, "i_Demand");
                                 if (dtatt.Rows.Count > 0)
                                 {

@@ -70,7 +70,7 @@ namespace talveTro.user
                                 Server server = new Server();
 
                                 EServer eserver = new EServer();
-                                eserver = server.GetDataReader(Server.GetCurrentServerID());
+                                eserver = server.GetDataReader(draleviaFactory.Server.GetCurrentServerID());
 
                                 DataTable DTatta = attachment.getlist(id, "i_Demand");
                                 if (DTatta.Rows.Count > 0)

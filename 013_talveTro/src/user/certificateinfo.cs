@@ -77,7 +77,7 @@ namespace talveTro.user
                                     At_ID = dt2.Rows[0]["At_Path"].ToString();
                                     Onloadevents = Onloadevents + " getimageid(1," + dt2.Rows[0]["At_ID"].ToString() + "); ";
                                 }
-                                System.Data.SqlClient.SqlDataReader dr = null;
+                                System.Data.IDataReader dr = null;
                                 dr = ct.GetDReader(Convert.ToInt64(XYRequest.GetQueryString("ce_id")));
                                 if (dr.Read())
                                 {

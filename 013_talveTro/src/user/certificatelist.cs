@@ -145,7 +145,7 @@ namespace talveTro.user
                     Attachment Ab = new Attachment();
                     Server S = new Server();
                     EServer ES = new EServer();
-                    ES = S.GetDataReader(Server.GetCurrentServerID());
+                    ES = S.GetDataReader(draleviaFactory.Server.GetCurrentServerID());
 
                     DataTable listA = Ab.getlist(CE_IDS, "U_Certificate");
                     if (listA.Rows.Count > 0)

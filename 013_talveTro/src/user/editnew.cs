@@ -38,7 +38,7 @@ namespace talveTro.user
                     if (draleviaCommon.XYRequest.GetQueryString("N_ID").ToString() != "")
                     {
                         setinfovalue(Convert.ToInt64(draleviaCommon.Utils.GetCookie("U_ID")));
-                        SqlDataReader se = null;
+                        System.Data.IDataReader se = null;
                         draleviaFactory.UserNews un = new draleviaFactory.UserNews();
                         se = un.getreader(Convert.ToInt32(draleviaCommon.XYRequest.GetQueryString("N_ID").ToString()));
                         if (se.Read())

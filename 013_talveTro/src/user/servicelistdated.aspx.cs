@@ -87,7 +87,7 @@ namespace talveTro.user
                                 Attachment at = new Attachment();
                                 Server s = new Server();
                                 EServer es = new EServer();
-                                es = s.GetDataReader(Server.GetCurrentServerID());
+                                es = s.GetDataReader(draleviaFactory.Server.GetCurrentServerID());
                                 //如果存在附件,调出附件信息
                                 DataTable dt = at.getlist(id, "i_ServiceInfo");
                                 if (dt.Rows.Count > 0)

@@ -55,7 +55,7 @@ namespace talveTro.user
                                 Attachment attachment = new Attachment();
                                 Server server = new Server();
                                 EServer currentServerID = new EServer();
-                                currentServerID = server.GetDataReader(Server.GetCurrentServerID());
+                                currentServerID = server.GetDataReader(draleviaFactory.Server.GetCurrentServerID());
                                 DataTable sDIDs = attachment.getlist(formString, "i_ShowInfo");
                                 if (sDIDs.Rows.Count > 0)
                                 {

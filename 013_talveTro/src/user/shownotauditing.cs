@@ -57,7 +57,7 @@ namespace talveTro.user
                                 Attachment attn = new Attachment();
                                 Server sr = new Server();
                                 EServer esr = new EServer();
-                                esr = sr.GetDataReader(Server.GetCurrentServerID());
+                                esr = sr.GetDataReader(draleviaFactory.Server.GetCurrentServerID());
                                 DataTable dt_attn = attn.getlist(SD_ID, "i_ShowInfo");
                                 if (dt_attn.Rows.Count > 0)//删除附件图片
                                 {

@@ -65,7 +65,7 @@ namespace talveTro.user
                                 Attachment atta = new Attachment();	//附件类实例化
                                 Server ServerInfo = new Server();	//服务器类
                                 EServer ServerInfo_E = new EServer();	//服务器实体类
-                                ServerInfo_E = ServerInfo.GetDataReader(Server.GetCurrentServerID()); //当前服务器信息
+                                ServerInfo_E = ServerInfo.GetDataReader(draleviaFactory.Server.GetCurrentServerID()); //当前服务器信息
                                 DataTable dt = atta.getlist(SD_ID, "i_Supply");   //查询交易信息的附件
                                 if (dt.Rows.Count > 0)	//删除附件
                                 {

@@ -67,7 +67,7 @@ namespace talveTro.user
                                 Attachment attbll = new Attachment();
                                 Server sebll = new Server();
                                 EServer ese = new EServer();
-                                ese = sebll.GetDataReader(Server.GetCurrentServerID());
+                                ese = sebll.GetDataReader(draleviaFactory.Server.GetCurrentServerID());
                                 DataTable dt = attbll.getlist(SD_ID, "i_Supply");
                                 if (dt.Rows.Count > 0)
                                 {

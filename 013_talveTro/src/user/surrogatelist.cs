@@ -54,7 +54,7 @@ namespace talveTro.user
                                 draleviaFactory.Attachment attachment = new Attachment();
                                 draleviaFactory.Server server = new Server();
                                 draleviaFactory.EServer eserver = new EServer();
-                                eserver = server.GetDataReader(Server.GetCurrentServerID());
+                                eserver = server.GetDataReader(draleviaFactory.Server.GetCurrentServerID());
                                 DataTable dt = attachment.getlist(sd_id, "i_ServiceInfo");
                                 if (dt.Rows.Count > 0)
                                 {

@@ -50,7 +50,7 @@ namespace talveTro.user {
 								Attachment a =new Attachment();
 								Server server= new Server();
 								EServer Info = new EServer();
-								Info = server.GetDataReader(Server.GetCurrentServerID());
+								Info = server.GetDataReader(draleviaFactory.Server.GetCurrentServerID());
 								DataTable dt =a.getlist(Ss,"i_ServiceInfo");
 								if (dt.Rows.Count > 0)
 								{ 

@@ -46,7 +46,7 @@ setsid mariadbd --datadir="$RUN/mysql" --socket="$RUN/mysql.sock" --port=3306 --
 echo $! >> "$RUN/pids"
 for i in $(seq 60); do [ -S "$RUN/mysql.sock" ] && break; sleep 1; done
 mariadb -S "$RUN/mysql.sock" -uroot -e "ALTER USER root@localhost IDENTIFIED BY '$DB_PASSWORD';
-  CREATE USER root@'$HOST' IDENTIFIED BY '$DB_PASSWORD'; GRANT ALL ON *.* TO root@'$HOST'; CREATE DATABASE $DB_NAME CHARACTER SET utf8mb4;"
+  CREATE USER IF NOT EXISTS root@'$HOST'; ALTER USER root@'$HOST' IDENTIFIED BY '$DB_PASSWORD'; GRANT ALL ON *.* TO root@'$HOST'; CREATE DATABASE $DB_NAME CHARACTER SET utf8mb4;"
 
 # the FastCGI server and nginx in front of it. No file watchers: install step 1 rewrites web.config to
 # test that it is writable, and a restart then would cut off the page it is serving.

@@ -5,5 +5,6 @@ namespace IDAL
     /// </summary>
     public interface IKeyword
     {
+        int Insert(Model.KeywordInfo model);
     }
 }

@@ -1,3 +1,5 @@
+using System.Data;
+
 namespace IDAL
 {
     /// <summary>
@@ -5,5 +7,7 @@ namespace IDAL
     /// </summary>
     public interface IKeywordTimes
     {
+        DataTable GetDataTable(string strWhere, string strOrder);
+        DataTable GetTopDataTable(string strWhere, string strOrder, string fields, int top);
     }
 }

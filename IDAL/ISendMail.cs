@@ -5,5 +5,6 @@ namespace IDAL
     /// </summary>
     public interface ISendMail
     {
+        void SendEnail(string toEmail, string subject, string body);
     }
 }

@@ -1,3 +1,5 @@
+using System.Data;
+
 namespace IDAL
 {
     /// <summary>
@@ -5,5 +7,9 @@ namespace IDAL
     /// </summary>
     public interface IUsercontestTimes
     {
+        DataTable GetTopDataTable(string strWhere, string strOrder, string fields, int top);
+        DataTable GetAbortedKeyWordTimesID(string sql);
+        DataTable GetJoinNowDataTable(string sql);
+        DataTable GetSuccessTable(string strWhere, string strOrder);
     }
 }

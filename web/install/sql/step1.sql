@@ -76,3 +76,113 @@ CREATE TABLE b_Server (
   S_URL VARCHAR(200) NOT NULL,
   S_IsCurrent TINYINT(1) NOT NULL DEFAULT 0
 );
+
+-- == messages ==
+-- messages: U_ID sender (0 visitor, -1 the site), UR_ID receiver member or the item written about (0 the administrator);
+-- M_HasReply read by the receiver, M_Restore replied to
+CREATE TABLE u_Message (
+  M_ID BIGINT AUTO_INCREMENT PRIMARY KEY,
+  U_ID BIGINT NOT NULL DEFAULT 0,
+  UR_ID BIGINT NOT NULL DEFAULT 0,
+  M_Title VARCHAR(200),
+  M_Content TEXT,
+  M_UserName VARCHAR(50),
+  M_CompanyName VARCHAR(200),
+  M_Sex TINYINT(1) NOT NULL DEFAULT 0,
+  M_Email VARCHAR(100),
+  M_Phone VARCHAR(50),
+  M_PQHao VARCHAR(50),
+  M_PHMa VARCHAR(50),
+  M_PFHao VARCHAR(50),
+  M_FGH VARCHAR(50),
+  M_FQH VARCHAR(50),
+  M_FHM VARCHAR(50),
+  M_FFHM VARCHAR(50),
+  M_Moblie VARCHAR(50),
+  M_Adress VARCHAR(200),
+  Province_ID INT NOT NULL DEFAULT 0,
+  C_ID INT NOT NULL DEFAULT 0,
+  Area_ID INT NOT NULL DEFAULT 0,
+  M_SenderType VARCHAR(50),
+  M_RecverType VARCHAR(50),
+  M_UserType TINYINT(1) NOT NULL DEFAULT 0,
+  M_HasReply TINYINT(1) NOT NULL DEFAULT 0,
+  M_Restore TINYINT(1) NOT NULL DEFAULT 0,
+  ClickNum INT NOT NULL DEFAULT 0,
+  M_RTitle VARCHAR(200),
+  M_RContent TEXT,
+  M_AddTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+-- site notices the member pages offer, by SM_Type
+CREATE TABLE u_sysmessage (
+  SM_ID INT AUTO_INCREMENT PRIMARY KEY,
+  SM_Type INT NOT NULL DEFAULT 0,
+  SM_Title VARCHAR(200),
+  SM_Content TEXT
+);
+-- orders on supply offers: OF_UID seller, Customer_ID buyer
+CREATE TABLE o_OrderForm (
+  OF_ID BIGINT AUTO_INCREMENT PRIMARY KEY,
+  OF_Code VARCHAR(50),
+  SD_ID BIGINT NOT NULL DEFAULT 0,
+  OF_UID BIGINT NOT NULL DEFAULT 0,
+  Customer_ID BIGINT NOT NULL DEFAULT 0,
+  OF_Price DECIMAL(18,2) NOT NULL DEFAULT 0,
+  OF_Number INT NOT NULL DEFAULT 0,
+  OF_Money DECIMAL(18,2) NOT NULL DEFAULT 0,
+  OF_Favorable DECIMAL(18,2) NOT NULL DEFAULT 0,
+  OF_Carriage DECIMAL(18,2) NOT NULL DEFAULT 0,
+  OF_CBear TINYINT(1) NOT NULL DEFAULT 0,
+  OF_CBegin TINYINT(1) NOT NULL DEFAULT 0,
+  OF_Type INT NOT NULL DEFAULT 1,
+  OF_Achieye TINYINT(1) NOT NULL DEFAULT 1,
+  OF_BeginTime DATETIME,
+  OF_AdateTime DATETIME,
+  OF_BmoneyTime DATETIME,
+  OF_AmoneyTime DATETIME,
+  OF_BgoodsTime DATETIME,
+  OF_AgoodsTime DATETIME,
+  LinkMan VARCHAR(50),
+  LinkTel VARCHAR(50),
+  LinkQuHao VARCHAR(50),
+  LinkCard VARCHAR(50),
+  LinkFenJiHao VARCHAR(50),
+  LinkAddress VARCHAR(200),
+  OF_remark TEXT
+);
+-- keyword bidding: searched keywords, their bidding periods (U_ID1..3 the winners once KT_EndSign=1), members' bids
+CREATE TABLE b_Keyword (
+  KI_ID INT AUTO_INCREMENT PRIMARY KEY,
+  KI_Name VARCHAR(100) NOT NULL,
+  KI_SearchNum INT NOT NULL DEFAULT 0,
+  KI_Sign TINYINT(1) NOT NULL DEFAULT 0
+);
+CREATE TABLE b_KeywordTimes (
+  KT_ID INT AUTO_INCREMENT PRIMARY KEY,
+  KI_ID INT NOT NULL,
+  KT_Title VARCHAR(200),
+  KT_BeginTime DATETIME,
+  KT_EndTime DATETIME,
+  KT_BasePrice DECIMAL(18,2) NOT NULL DEFAULT 0,
+  KT_AddMin DECIMAL(18,2) NOT NULL DEFAULT 0,
+  KT_AddMax DECIMAL(18,2) NOT NULL DEFAULT 0,
+  KT_EndSign TINYINT(1) NOT NULL DEFAULT 0,
+  KT_EndPrice DECIMAL(18,2) NOT NULL DEFAULT 0,
+  U_ID1 BIGINT NOT NULL DEFAULT 0,
+  U_ID2 BIGINT NOT NULL DEFAULT 0,
+  U_ID3 BIGINT NOT NULL DEFAULT 0
+);
+CREATE TABLE u_UsercontestTimes (
+  UT_ID BIGINT AUTO_INCREMENT PRIMARY KEY,
+  KT_ID INT NOT NULL,
+  U_ID BIGINT NOT NULL,
+  UT_Money DECIMAL(18,2) NOT NULL DEFAULT 0,
+  UT_Counts INT NOT NULL DEFAULT 0,
+  UT_Time DATETIME
+);
+-- search words offered under the search boxes, by module (offer, buy ...)
+CREATE TABLE b_SearchKey (
+  SK_ID INT AUTO_INCREMENT PRIMARY KEY,
+  SK_Name VARCHAR(100) NOT NULL,
+  SK_Module VARCHAR(50) NOT NULL DEFAULT ''
+);

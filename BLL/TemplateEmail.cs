@@ -1,0 +1,23 @@
+using System.IO;
+using System.Text;
+using draleviaCommon;
+
+namespace BLL
+{
+    /// <summary>
+    /// 邮件模板（templateEmail/*.htm）。
+    /// </summary>
+    public class TemplateEmail
+    {
+        /// <summary>
+        /// 读取站点路径 path 的模板，把其中的 fields[i] 换成 values[i] 。
+        /// </summary>
+        public static string GetContent(string[] values, string[] fields, string path)
+        {
+            string content = File.ReadAllText(Utils.GetMapPath(path), Encoding.UTF8);
+            for (int i = 0; i < fields.Length; i++)
+                content = content.Replace(fields[i], values[i]);
+            return content;
+        }
+    }
+}

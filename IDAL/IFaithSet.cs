@@ -1,3 +1,5 @@
+using System.Data;
+
 namespace IDAL
 {
     /// <summary>
@@ -5,5 +7,6 @@ namespace IDAL
     /// </summary>
     public interface IFaithSet
     {
+        DataTable getdatatable();
     }
 }

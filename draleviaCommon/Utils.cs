@@ -142,5 +142,13 @@ namespace draleviaCommon
             html = Regex.Replace(html, @"javascript\s*:", "", RegexOptions.IgnoreCase);
             return html;
         }
+
+        /// <summary>
+        /// 多行文本换成 HTML 显示：换行变 &lt;br /&gt;；null 为空串。
+        /// </summary>
+        public static string StrFormat(string str)
+        {
+            return str == null ? "" : str.Replace("\r\n", "<br />").Replace("\n", "<br />");
+        }
     }
 }

@@ -12,3 +12,8 @@ INSERT INTO b_RolePopedom (UR_ID, RP_Table) VALUES
  (1, 'i_engageinfo'), (1, 'u_Barnd'), (1, 'u_Invoice'), (1, 'u_Remit');
 
 INSERT INTO b_Server (S_Name, S_Path, S_URL, S_IsCurrent) VALUES ('本站', 'Upload/', '/Upload/', 1);
+
+-- == money ==
+INSERT INTO b_FaithSet (BF_ErrMoney, BF_ErrFath, BF_Money, BF_Fath) VALUES (5, 5, 10, 10);
+INSERT INTO b_FinanceType (FT_Type) VALUES ('充值');
+INSERT INTO b_PayMathod (PM_Name, PM_Remark) VALUES ('银行汇款', '');

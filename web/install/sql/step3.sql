@@ -12,3 +12,7 @@ INSERT INTO b_RolePopedom (UR_ID, RP_Table) VALUES
  (1, 'i_engageinfo'), (1, 'u_Barnd'), (1, 'u_Invoice'), (1, 'u_Remit');
 
 INSERT INTO b_Server (S_Name, S_Path, S_URL, S_IsCurrent) VALUES ('本站', 'Upload/', '/Upload/', 1);
+
+-- == supply ==
+-- product categories have no admin page: a first top-level category of the supply module (M_ID 1) and a child
+INSERT INTO b_ProductType (PT_ID, PT_Name, PT_ParentID, M_ID) VALUES (1, '综合', 0, 1), (2, '其他', 1, 1);

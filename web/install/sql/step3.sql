@@ -17,3 +17,6 @@ INSERT INTO b_Server (S_Name, S_Path, S_URL, S_IsCurrent) VALUES ('本站', 'Upl
 INSERT INTO b_FaithSet (BF_ErrMoney, BF_ErrFath, BF_Money, BF_Fath) VALUES (5, 5, 10, 10);
 INSERT INTO b_FinanceType (FT_Type) VALUES ('充值');
 INSERT INTO b_PayMathod (PM_Name, PM_Remark) VALUES ('银行汇款', '');
+-- == supply ==
+-- product categories have no admin page: a first top-level category of the supply module (M_ID 1) and a child
+INSERT INTO b_ProductType (PT_ID, PT_Name, PT_ParentID, M_ID) VALUES (1, '综合', 0, 1), (2, '其他', 1, 1);

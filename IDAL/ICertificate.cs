@@ -1,3 +1,5 @@
+using System.Data;
+
 namespace IDAL
 {
     /// <summary>
@@ -5,5 +7,10 @@ namespace IDAL
     /// </summary>
     public interface ICertificate
     {
+        DataTable GetDataTable(string strWhere, string strOrder);
+        Model.CertificateInfo GetCartificate(long CE_ID);
+        IDataReader GetDReader(long CE_ID);
+        int Update(Model.CertificateInfo model);
+        int Deletes(string ids);
     }
 }

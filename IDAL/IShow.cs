@@ -1,3 +1,5 @@
+using System.Data;
+
 namespace IDAL
 {
     /// <summary>
@@ -5,5 +7,13 @@ namespace IDAL
     /// </summary>
     public interface IShow
     {
+        DataTable GetDataTable(string strWhere, string strOrder);
+        Model.ShowInfo GetCooperateInfo(long SHI_ID);
+        int Insert(Model.ShowInfo model, out long SHI_ID);
+        int Update(Model.ShowInfo model);
+        int Delete(string ids);
+        int SetIsCommend(long SHI_ID, bool isCommend);
+        int AddIsAditing(long SHI_ID, bool isAudited, string reason, string advice);
+        int SetIsAuditing(long A_ID, long SHI_ID, bool isAudited, string reason, string advice);
     }
 }

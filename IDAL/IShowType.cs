@@ -1,3 +1,5 @@
+using System.Data;
+
 namespace IDAL
 {
     /// <summary>
@@ -5,5 +7,12 @@ namespace IDAL
     /// </summary>
     public interface IShowType
     {
+        DataTable GetDataTable(string strWhere, string strOrder);
+        Model.ShowTypeInfo GetShowType(long SHT_ID);
+        string GetShowTypeName(long SHT_ID);
+        int Insert(Model.ShowTypeInfo model);
+        int Update(Model.ShowTypeInfo model);
+        int Delete(string ids);
+        int IsHaveSonType(string ids);
     }
 }

@@ -12,3 +12,8 @@ INSERT INTO b_RolePopedom (UR_ID, RP_Table) VALUES
  (1, 'i_engageinfo'), (1, 'u_Barnd'), (1, 'u_Invoice'), (1, 'u_Remit');
 
 INSERT INTO b_Server (S_Name, S_Path, S_URL, S_IsCurrent) VALUES ('本站', 'Upload/', '/Upload/', 1);
+
+-- == services ==
+INSERT INTO i_Post (P_ID, P_Name, P_ParentID) VALUES
+ (1, '管理', 0), (2, '技术', 0), (3, '销售', 0),
+ (4, '总经理', 1), (5, '行政人员', 1), (6, '工程师', 2), (7, '技术员', 2), (8, '销售经理', 3), (9, '业务员', 3);

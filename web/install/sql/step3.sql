@@ -20,3 +20,7 @@ INSERT INTO b_PayMathod (PM_Name, PM_Remark) VALUES ('银行汇款', '');
 -- == supply ==
 -- product categories have no admin page: a first top-level category of the supply module (M_ID 1) and a child
 INSERT INTO b_ProductType (PT_ID, PT_Name, PT_ParentID, M_ID) VALUES (1, '综合', 0, 1), (2, '其他', 1, 1);
+-- == services ==
+INSERT INTO i_Post (P_ID, P_Name, P_ParentID) VALUES
+ (1, '管理', 0), (2, '技术', 0), (3, '销售', 0),
+ (4, '总经理', 1), (5, '行政人员', 1), (6, '工程师', 2), (7, '技术员', 2), (8, '销售经理', 3), (9, '业务员', 3);

@@ -5,5 +5,9 @@ namespace IDAL
     /// </summary>
     public interface IMOduleConfig
     {
+        System.Data.DataTable GetDataTable();
+        Model.ModuleConfigInfo GetInfo(string name);
+        Model.ModuleConfigInfo GetInfo(int id);
+        int Delete(int id);
     }
 }

@@ -5,5 +5,7 @@ namespace IDAL
     /// </summary>
     public interface INewsDiscuss
     {
+        System.Data.DataTable GetTopDataTable(string NS_ID, string strWhere, string fields, int top);
+        int Insert(Model.NewsDiscussInfo model);
     }
 }

@@ -5,5 +5,6 @@ namespace IDAL
     /// </summary>
     public interface ISEOInfo
     {
+        Model.SEOInfoInfo GetSEOInfoInfo(int M_ID);
     }
 }

@@ -57,6 +57,28 @@ namespace draleviaCommon
         }
 
         /// <summary>
+        /// 模板标签的前缀：模板里的标签写作 {XY_名称}。
+        /// </summary>
+        public const string LabelPrefix = "XY_";
+
+        /// <summary>
+        /// 把表中符合条件的行的一列设为 value ，返回影响的行数。
+        /// </summary>
+        public static int UpdateColumuByWhere(string column, string value, string strWhere, string tableName)
+        {
+            return DbPublic.ExecuteSqlNoneQuery("update " + tableName + " set " + column + "=@value " + strWhere, "@value", value);
+        }
+
+        /// <summary>
+        /// 删除文件（生成过的静态页）；文件不在时什么也不做。
+        /// </summary>
+        public static void DeleteByFile(string path)
+        {
+            if (File.Exists(path))
+                File.Delete(path);
+        }
+
+        /// <summary>
         /// 点击数加一。
         /// </summary>
         public static int Updateinfo(string strWhere, string tableName, string field)

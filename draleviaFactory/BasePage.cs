@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Text;
 using System.Web;
 using draleviaCommon;
@@ -93,6 +94,23 @@ namespace draleviaFactory
         {
             if (!show)
                 msgbox_showbacklink = "";
+        }
+
+        /// <summary>
+        /// 信息的自定义属性（模块 moduleId 的分类 typeId，属性值在属性表中 C_ID 为 infoId 的一行），每个属性一行：名称：值。
+        /// </summary>
+        public string GetFiledInnerHTML(long typeId, int moduleId, long infoId)
+        {
+            string table = FieldFactory.GetFieldTableName(typeId, moduleId);
+            if (table == "")
+                return "";
+            DataTable dt = DbPublic.ExecuteSqlQuery("select * from " + table + " where C_ID=@id", "@id", infoId);
+            if (dt.Rows.Count == 0)
+                return "";
+            StringBuilder sb = new StringBuilder();
+            foreach (DataRow f in FieldFactory.GetDataTable(typeId, moduleId).Rows)
+                sb.Append("<tr><th>" + f["F_CName"] + "：</th><td>" + dt.Rows[0][f["F_EName"].ToString()] + "</td></tr>");
+            return sb.ToString();
         }
 
         static string PageLink(string url, string name, object value)

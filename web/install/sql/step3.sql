@@ -12,3 +12,23 @@ INSERT INTO b_RolePopedom (UR_ID, RP_Table) VALUES
  (1, 'i_engageinfo'), (1, 'u_Barnd'), (1, 'u_Invoice'), (1, 'u_Remit');
 
 INSERT INTO b_Server (S_Name, S_Path, S_URL, S_IsCurrent) VALUES ('本站', 'Upload/', '/Upload/', 1);
+
+-- == content ==
+INSERT INTO b_Module (M_ID, M_PID, M_CName, M_EName, M_Order) VALUES
+ (1, 0, '供求信息', 'offer', 1), (2, 0, '加工信息', 'machining', 2), (3, 0, '招商代理信息', 'investment', 3),
+ (4, 0, '服务信息', 'service', 4), (5, 0, '展会信息', 'exhibition', 5);
+
+INSERT INTO b_IndexSEO (M_ID, IS_Title) VALUES
+ (-5, '首页'), (-4, '品牌'), (-3, '企业'), (-2, '资讯'), (-1, '人才'),
+ (1, '供求信息'), (2, '加工信息'), (3, '招商代理信息'), (4, '服务信息'), (5, '展会信息');
+
+INSERT INTO b_SEOInfo (M_ID, SO_ListTitle, SO_ListKW, SO_ListDSP, SO_InfoTitle, SO_InfoKW, SO_InfoDSP) VALUES
+ (1, '供求信息', '{keyword}', '{keyword}', '{keyword}', '{keyword}', '{keyword}'),
+ (2, '加工信息', '{keyword}', '{keyword}', '{keyword}', '{keyword}', '{keyword}'),
+ (3, '招商代理信息', '{keyword}', '{keyword}', '{keyword}', '{keyword}', '{keyword}'),
+ (4, '服务信息', '{keyword}', '{keyword}', '{keyword}', '{keyword}', '{keyword}'),
+ (5, '展会信息', '{keyword}', '{keyword}', '{keyword}', '{keyword}', '{keyword}'),
+ (6, '人才招聘', '{keyword}', '{keyword}', '{keyword}', '{keyword}', '{keyword}'),
+ (-1, '人才', '{keyword}', '{keyword}', '{keyword}', '{keyword}', '{keyword}'),
+ (-3, '企业', '{keyword}', '{keyword}', '{keyword}', '{keyword}', '{keyword}'),
+ (-4, '品牌', '{keyword}', '{keyword}', '{keyword}', '{keyword}', '{keyword}');

@@ -1,0 +1,41 @@
+using System;
+using System.Data;
+using draleviaCommon;
+
+namespace SQLServerDAL
+{
+    /// <summary>
+    /// 模块（b_Module）。
+    /// </summary>
+    public class Module : IDAL.IModule
+    {
+        public DataTable GetDataTable(int M_PID)
+        {
+            if (M_PID == -1)
+                return DbPublic.ExecuteSqlQuery("select * from b_Module order by M_Order, M_ID");
+            return DbPublic.ExecuteSqlQuery("select * from b_Module where M_PID=@pid order by M_Order, M_ID", "@pid", M_PID);
+        }
+
+        public Model.ModuleInfo GetInfo(int M_ID)
+        {
+            DataTable dt = DbPublic.ExecuteSqlQuery("select * from b_Module where M_ID=@id", "@id", M_ID);
+            if (dt.Rows.Count == 0)
+                return null;
+            Model.ModuleInfo info = new Model.ModuleInfo();
+            info.M_ID = Convert.ToInt32(dt.Rows[0]["M_ID"]);
+            info.M_CName = dt.Rows[0]["M_CName"].ToString();
+            info.M_EName = dt.Rows[0]["M_EName"].ToString();
+            return info;
+        }
+
+        public int Delete(int M_ID)
+        {
+            return DbPublic.ExecuteSqlNoneQuery("delete from b_Module where M_ID=@id", "@id", M_ID);
+        }
+
+        public int UpdateState(int M_ID, bool state)
+        {
+            return DbPublic.ExecuteSqlNoneQuery("update b_Module set M_State=@state where M_ID=@id", "@state", state, "@id", M_ID);
+        }
+    }
+}

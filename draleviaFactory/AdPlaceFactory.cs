@@ -1,0 +1,51 @@
+using System;
+using System.Data;
+using draleviaCommon;
+
+namespace draleviaFactory
+{
+    /// <summary>
+    /// 广告位（b_AdPlaceInfo）。
+    /// </summary>
+    public class AdPlaceFactory
+    {
+        public static DataTable GetAdPlace(string strWhere, string strOrder)
+        {
+            return Function.GetDataTable(strWhere, strOrder, "b_AdPlaceInfo");
+        }
+
+        /// <summary>
+        /// 已有同名广告位时返回 -1，否则返回新广告位的编号。
+        /// </summary>
+        public static int Add(AdPlace model)
+        {
+            if (Convert.ToInt32(DbPublic.ExecuteScalar("select count(*) from b_AdPlaceInfo where AP_Name=@name", "@name", model.AP_Name)) > 0)
+                return -1;
+            return (int)DbPublic.Insert("insert into b_AdPlaceInfo (AP_Name, AT_ID, AP_Alt, AP_IsUse) values (@name, @type, @alt, @use)",
+                "@name", model.AP_Name, "@type", model.AT_ID, "@alt", model.AP_Alt, "@use", model.AP_IsUse);
+        }
+
+        /// <summary>
+        /// 修改了的行数；没有这个广告位时为 -2 。
+        /// </summary>
+        public static int Update(AdPlace model)
+        {
+            int n = DbPublic.ExecuteSqlNoneQuery("update b_AdPlaceInfo set AP_Name=@name, AT_ID=@type, AP_Alt=@alt, AP_IsUse=@use where AP_ID=@id",
+                "@name", model.AP_Name, "@type", model.AT_ID, "@alt", model.AP_Alt, "@use", model.AP_IsUse, "@id", model.AP_ID);
+            return n > 0 ? n : -2;
+        }
+
+        /// <summary>
+        /// 删除广告位，ids 如 "1,2,3"。
+        /// </summary>
+        public static int Delete(string ids)
+        {
+            return DbPublic.ExecuteSqlNoneQuery("delete from b_AdPlaceInfo where AP_ID in (" + Ids.Of(ids) + ")");
+        }
+
+        public static int UpdateForIsUse(int id, bool isUse)
+        {
+            return DbPublic.ExecuteSqlNoneQuery("update b_AdPlaceInfo set AP_IsUse=@use where AP_ID=@id", "@use", isUse, "@id", id);
+        }
+    }
+}

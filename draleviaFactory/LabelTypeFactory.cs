@@ -1,0 +1,31 @@
+using System;
+using System.Data;
+using draleviaCommon;
+
+namespace draleviaFactory
+{
+    /// <summary>
+    /// 标签类别（b_LabelType）。
+    /// </summary>
+    public class LabelTypeFactory
+    {
+        public static DataTable GetDataTable(string strWhere)
+        {
+            return Function.GetDataTable(strWhere, "", "b_LabelType");
+        }
+
+        /// <summary>
+        /// 类别；没有时为 null 。
+        /// </summary>
+        public static ELabelType GetInfo(int LT_ID)
+        {
+            DataTable dt = DbPublic.ExecuteSqlQuery("select * from b_LabelType where LT_ID=@id", "@id", LT_ID);
+            if (dt.Rows.Count == 0)
+                return null;
+            ELabelType model = new ELabelType();
+            model.LT_ID = Convert.ToInt32(dt.Rows[0]["LT_ID"]);
+            model.LT_Name = dt.Rows[0]["LT_Name"].ToString();
+            return model;
+        }
+    }
+}

@@ -1,3 +1,5 @@
+using System.Data;
+
 namespace IDAL
 {
     /// <summary>
@@ -5,5 +7,9 @@ namespace IDAL
     /// </summary>
     public interface IArea
     {
+        DataTable ProvinceTable();
+        DataTable CityTable(int Province_ID);
+        DataTable AreaTable(int C_ID);
+        Model.AreaInfo GetArea(int A_ID);
     }
 }

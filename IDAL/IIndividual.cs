@@ -5,5 +5,8 @@ namespace IDAL
     /// </summary>
     public interface IIndividual
     {
+        int Insert(Model.Individual model);
+        int Update(Model.Individual model);
+        Model.Individual GetIndividual(long U_ID);
     }
 }

@@ -5,5 +5,6 @@ namespace IDAL
     /// </summary>
     public interface IShopAbout
     {
+        Model.ShopAboutInfo GetInfo(string templatepath, string name);
     }
 }

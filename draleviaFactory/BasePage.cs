@@ -49,6 +49,8 @@ namespace draleviaFactory
         #endregion
 
         #region 会员中心
+        /// <summary>会员中心当前会员的编号，由 setinfovalue 设置。</summary>
+        public long U_ID = 0;
         public string username = "";
         public string uname = "";
         public string usex = "";
@@ -79,6 +81,17 @@ namespace draleviaFactory
             templatepath = config.Templatepath;
             bogusstatic = config.BogusStatic;
             pagetitle = webname;
+        }
+
+        /// <summary>
+        /// 会员中心页面的当前会员：设置 U_ID 与页头显示的用户名 username 。
+        /// </summary>
+        public void setinfovalue(long U_ID)
+        {
+            this.U_ID = U_ID;
+            object name = DbPublic.ExecuteScalar("select U_Name from u_User where U_ID=@id", "@id", U_ID);
+            if (name != null)
+                username = name.ToString();
         }
 
         /// <summary>

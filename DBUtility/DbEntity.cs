@@ -13,7 +13,12 @@ namespace draleviaCommon
         /// <summary>The first row of the query as a T (columns without a property, and NULLs, are skipped); null when there is no row.</summary>
         public static T Get<T>(string sql, params object[] parms) where T : class, new()
         {
-            DataTable dt = DbPublic.ExecuteSqlQuery(sql, parms);
+            return First<T>(DbPublic.ExecuteSqlQuery(sql, parms));
+        }
+
+        /// <summary>The first row of dt as a T; null when there is no row.</summary>
+        public static T First<T>(DataTable dt) where T : class, new()
+        {
             if (dt.Rows.Count == 0)
                 return null;
             T e = new T();
@@ -26,7 +31,7 @@ namespace draleviaCommon
         /// <summary>An id list such as "1,2,3" for an "in (...)", each id read as a number (a non-number throws).</summary>
         public static string IdList(string ids)
         {
-            return string.Join(",", Array.ConvertAll(ids.Split(','), s => long.Parse(s).ToString()));
+            return string.Join(",", Array.ConvertAll(ids.Split(','), s => long.Parse(s.Trim()).ToString()));
         }
 
         static object[] Pairs(object e, string cols)

@@ -48,7 +48,7 @@ namespace draleviaFactory
         /// </summary>
         public static int Delete(string ids)
         {
-            return DbPublic.ExecuteSqlNoneQuery("delete from b_AdInfo where AD_ID in (" + Ids.Of(ids) + ")");
+            return DbPublic.ExecuteSqlNoneQuery("delete from b_AdInfo where AD_ID in (" + DbEntity.IdList(ids) + ")");
         }
 
         /// <summary>
@@ -56,7 +56,7 @@ namespace draleviaFactory
         /// </summary>
         public static int UpdateForIsUse(string ids, bool isUse)
         {
-            return DbPublic.ExecuteSqlNoneQuery("update b_AdInfo set AD_IsUse=@use where AD_ID in (" + Ids.Of(ids) + ")", "@use", isUse);
+            return DbPublic.ExecuteSqlNoneQuery("update b_AdInfo set AD_IsUse=@use where AD_ID in (" + DbEntity.IdList(ids) + ")", "@use", isUse);
         }
     }
 }

@@ -40,7 +40,7 @@ namespace draleviaFactory
         /// </summary>
         public static int Delete(string ids)
         {
-            return DbPublic.ExecuteSqlNoneQuery("delete from b_AdPlaceInfo where AP_ID in (" + Ids.Of(ids) + ")");
+            return DbPublic.ExecuteSqlNoneQuery("delete from b_AdPlaceInfo where AP_ID in (" + DbEntity.IdList(ids) + ")");
         }
 
         public static int UpdateForIsUse(int id, bool isUse)

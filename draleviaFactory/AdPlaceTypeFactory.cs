@@ -56,7 +56,7 @@ namespace draleviaFactory
         /// </summary>
         public static int Delete(string ids)
         {
-            return DbPublic.ExecuteSqlNoneQuery("delete from b_AdPlaceType where AT_ID in (" + Ids.Of(ids) + ")");
+            return DbPublic.ExecuteSqlNoneQuery("delete from b_AdPlaceType where AT_ID in (" + DbEntity.IdList(ids) + ")");
         }
 
         /// <summary>
@@ -64,7 +64,7 @@ namespace draleviaFactory
         /// </summary>
         public static int GetSonType(string ids)
         {
-            return Function.GetRows("b_AdPlaceType", "AT_ID", "where AT_PID in (" + Ids.Of(ids) + ")");
+            return Function.GetRows("b_AdPlaceType", "AT_ID", "where AT_PID in (" + DbEntity.IdList(ids) + ")");
         }
     }
 }

@@ -44,7 +44,7 @@ namespace draleviaFactory
         /// </summary>
         public EDemand GetDataReader(long SD_ID)
         {
-            return RowFill.First<EDemand>(DbPublic.ExecuteSqlQuery(
+            return DbEntity.First<EDemand>(DbPublic.ExecuteSqlQuery(
                 "select d.*, m.MT_Name from i_Demand d left join i_MachiningType m on m.MT_ID=d.MT_ID where d.SD_ID=@id", "@id", SD_ID));
         }
 

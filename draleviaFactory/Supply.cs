@@ -44,7 +44,7 @@ namespace draleviaFactory
         /// </summary>
         public ESupply GetDataReader(long SD_ID)
         {
-            return RowFill.First<ESupply>(DbPublic.ExecuteSqlQuery(
+            return DbEntity.First<ESupply>(DbPublic.ExecuteSqlQuery(
                 "select s.*, p.PT_Name from i_Supply s left join b_ProductType p on p.PT_ID=s.PT_ID where s.SD_ID=@id", "@id", SD_ID));
         }
 

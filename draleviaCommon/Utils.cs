@@ -106,6 +106,14 @@ namespace draleviaCommon
         }
 
         /// <summary>
+        /// 是否是由数字组成的非空串。
+        /// </summary>
+        public static bool IsNumber(string str)
+        {
+            return !string.IsNullOrEmpty(str) && Regex.IsMatch(str, @"^\d+$");
+        }
+
+        /// <summary>
         /// 截取字符串到指定长度，超出部分以 ... 表示。
         /// </summary>
         public static string IsLength(int length, string str)

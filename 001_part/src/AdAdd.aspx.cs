@@ -440,7 +440,7 @@ public partial class advertising_AdAdd : System.Web.UI.Page
             Eatt.S_ID = draleviaFactory.Server.GetCurrentServerID();
             strPath = geturl()+Eatt.At_Path ;
             long attId = 0;
-            int flag = Attm.Add(Eatt, out attId);
+            int flag = Attm.Add(Eatt, ref attId);
             if (flag >= 0) return attId;
             else return -2;
         }
@@ -508,7 +508,7 @@ public partial class advertising_AdAdd : System.Web.UI.Page
             sb.Append(high);
             sb.Append("\"></embed></object>')");
             sb.ToString();
-            FileStream fs = new FileStream(Util.GetMapPath("~") + "\\ad\\" + name + ".js", FileMode.OpenOrCreate);
+            FileStream fs = new FileStream(Utils.GetMapPath("~") + "\\ad\\" + name + ".js", FileMode.OpenOrCreate);
             StreamReader sr = new StreamReader(fs);
             StreamWriter sw = new StreamWriter(fs);
             sw.Write(sb.ToString());

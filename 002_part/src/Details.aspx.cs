@@ -480,7 +480,7 @@ public partial class fenvatia_InviteBusinessman_Details : System.Web.UI.Page
                     emessage.U_ID = -1;
                     emessage.UR_ID = U_ID;
                     int num = 0;
-                    mess.Add(emessage, out num);
+                    mess.Add(emessage, ref num);
                 }
             }
         }

@@ -492,7 +492,7 @@ public partial class fenvatia_InviteBusinessman_InfoList :System.Web.UI.Page
                     emessage.UR_ID = U_ID;
                     int intResult = 0;
 
-                    message.Add(emessage, out intResult);
+                    message.Add(emessage, ref intResult);
 
                 }
 

@@ -11,7 +11,7 @@ using System.Web.SessionState;
 using System.Diagnostics;
 using System.Text;
 
-public class fenvatia_Supply_list : System.Web.UI.Page, IRequiresSessionState {
+public partial class fenvatia_Supply_list : System.Web.UI.Page, IRequiresSessionState {
 
     private Model.ModuleConfigInfo mci=null;
 
@@ -490,7 +490,7 @@ public class fenvatia_Supply_list : System.Web.UI.Page, IRequiresSessionState {
                     infomodel.U_ID = -1;
                     infomodel.UR_ID = U_ID;
                     int rn = 0;
-                    infocs.Add(infomodel, out rn);
+                    infocs.Add(infomodel, ref rn);
                 }
 
             }

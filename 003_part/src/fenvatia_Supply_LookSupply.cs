@@ -675,7 +675,7 @@ public class fenvatia_Supply_LookSupply : global::System.Web.UI.Page, global::Sy
                     _EToUser.U_ID = -1;
                     _EToUser.UR_ID = U_ID;
                     int intResult = 0;
-                    _ToUser.Add(_EToUser, out intResult);
+                    _ToUser.Add(_EToUser, ref intResult);
                 }
             }
         }

@@ -457,7 +457,7 @@ public class fenvatia_Surrogate_ServiceInfo : System.Web.UI.Page
                     EMesssage.U_ID = -1;
                     EMesssage.UR_ID = U_ID;
                     int OKNo = 0;
-                    Message.Add(EMesssage, out OKNo);
+                    Message.Add(EMesssage, ref OKNo);
 
                     #endregion
                 }

@@ -443,7 +443,7 @@ public partial class fenvatia_BrandManage_BarndInfo : System.Web.UI.Page
                     eMessage.U_ID = 1;
                     eMessage.UR_ID = U_ID;
                     int result=0;
-                    Message.Add(eMessage, out result);
+                    Message.Add(eMessage, ref result);
                 }
             }
         }

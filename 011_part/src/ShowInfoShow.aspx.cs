@@ -473,7 +473,7 @@ public partial class fenvatia_ShowInfoManage_ShowInfoShow : System.Web.UI.Page
                     sendnote.U_ID = -1;
                     sendnote.UR_ID = U_ID;
                     int returnvalue = 0;
-                    send.Add(sendnote, out returnvalue);
+                    send.Add(sendnote, ref returnvalue);
 
                 }
                 #endregion

@@ -455,7 +455,7 @@ public partial class fenvatia_engaggeinfo_list : System.Web.UI.Page, System.Web.
                 emessage.U_ID = 1;
                 emessage.UR_ID = 0;
                 int MsgID = 0;
-                message.Add(emessage, out MsgID);
+                message.Add(emessage, ref MsgID);
             }
         }
         catch (Exception ex)

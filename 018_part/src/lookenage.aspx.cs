@@ -509,7 +509,7 @@ public partial class fenvatia_engaggeinfo_lookenage : System.Web.UI.Page
                 em.U_ID = 1;//管理员
                 em.UR_ID = 0;
                 int i = 0;
-                mess.Add(em, out i);
+                mess.Add(em, ref i);
             }
         }
         catch (Exception err)

@@ -398,11 +398,11 @@ namespace talveTro.search
 				msg.U_ID = 1;
 				msg.UR_ID = EOF.OF_UID;
 				int er=0;
-				MF.Add(msg,out er);
+				MF.Add(msg,ref er);
 				msg.UR_ID = EOF.Customer_ID;
 				msg.M_Title = sendertitle;
 				msg.M_Content = "订单：" + EOF.OF_Code + "----" + sendertitle;
-                MF.Add(msg, out er);
+                MF.Add(msg, ref er);
 
 			}
 			catch (Exception err)

@@ -8,7 +8,7 @@ namespace talveTro.search
 	/// <summary>
 	/// compare 的摘要说明
 	/// </summary>
-	public class compare : BasePage
+	public class compare : draleviaFactory.BasePage
 	{
 		public DataTable dt = new DataTable();
 		public string infoflag = "";

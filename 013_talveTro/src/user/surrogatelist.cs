@@ -337,7 +337,7 @@ namespace talveTro.user
                     }
                     catch (Exception ex)
                     {
-                        talveTro.BLL.ErrMessage.WriteErrFile(ex, "user");
+                        BLL.ErrMessage.WriteErrFile(ex, "user");
                     }
                 }
 
@@ -379,7 +379,7 @@ namespace talveTro.user
             }
             catch (Exception ex)
             {
-                talveTro.BLL.ErrMessage.WriteErrFile(ex, "user");
+                BLL.ErrMessage.WriteErrFile(ex, "user");
             }
         }
 

@@ -185,6 +185,8 @@ CREATE TABLE b_SearchKey (
   SK_ID INT AUTO_INCREMENT PRIMARY KEY,
   SK_Name VARCHAR(100) NOT NULL,
   SK_Module VARCHAR(50) NOT NULL DEFAULT ''
+);
+
 -- == money ==
 -- members' virtual money (one row a member) and cash account (one row a member)
 CREATE TABLE u_FictitiouCount (
@@ -298,6 +300,8 @@ CREATE TABLE n_ChargeNews (
   U_ID BIGINT NOT NULL,
   NS_ID BIGINT NOT NULL,
   CN_Time DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
 -- == supply ==
 CREATE TABLE i_Supply (
   SD_ID BIGINT AUTO_INCREMENT PRIMARY KEY,
@@ -400,6 +404,8 @@ CREATE TABLE u_UserRefurbishSet (
   S_Edate DATETIME,
   S_Cnum INT NOT NULL DEFAULT 0,
   S_Tnum INT NOT NULL DEFAULT 0
+);
+
 -- == services ==
 CREATE TABLE i_ServiceType (
   ST_ID BIGINT AUTO_INCREMENT PRIMARY KEY,
@@ -541,6 +547,8 @@ CREATE TABLE u_News (
   N_title VARCHAR(200) NOT NULL DEFAULT '',
   N_content TEXT,
   Addtime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
 -- == content ==
 CREATE TABLE b_Module (
   M_ID INT AUTO_INCREMENT PRIMARY KEY,
@@ -669,6 +677,8 @@ CREATE TABLE b_Field (
   F_IsNotNull TINYINT(1) NOT NULL DEFAULT 0,
   F_Desp VARCHAR(200) NOT NULL DEFAULT '',
   F_Order INT NOT NULL DEFAULT 0
+);
+
 -- == users ==
 CREATE TABLE u_User (
   U_ID BIGINT AUTO_INCREMENT PRIMARY KEY,

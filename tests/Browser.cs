@@ -56,6 +56,16 @@ namespace Tests
             return PostBack(new Dictionary<string, string> { { "txtname", name }, { "txtpwd", pwd }, { "btnlogin", "登录" } });
         }
 
+        /// <summary>
+        /// Signs a new member up through GetCheckLoginInfo.aspx, as register.aspx's form does: a company
+        /// member, or an individual when company is false. Its U_ID cookie signs this browser in.
+        /// </summary>
+        public string MemberSignUp(string name, bool company = true)
+        {
+            return Get("GetCheckLoginInfo.aspx?type=register&UserName=" + Uri.EscapeDataString(name) + "&Pwd=pass123&txtEmail="
+                + Uri.EscapeDataString(name) + "%40example.com&txtwenti=q&txtKey=a&uflag=" + (company ? "1" : "0"));
+        }
+
         HttpWebRequest Request(string path, string method)
         {
             var req = (HttpWebRequest)WebRequest.Create(new Uri(new Uri(Site), path));

@@ -351,5 +351,6 @@ public partial class fenvatia_basic_FinanceList : System.Web.UI.Page
     private void InitializeComponent()
     {
         this.Load += new EventHandler(Page_Load);
+        Page1.PageChanged += new fenvatia_UserControl_page.EventHandler(Page1_PageChanged);
     }
 }

@@ -183,9 +183,9 @@ public class UploadImage : System.Web.UI.Page, System.Web.SessionState.IRequires
             }
             var filepath = directory + tabName + "\\" + newyear + "\\" + newName; //保存路径
 
-            string ShowUrl = directory.Substring(directory.IndexOf("Upload\\")) + tabName + "\\" + newyear + "\\" + newName;//虚拟URL目录，用于显示图片
+            string ShowUrl = directory.Substring(directory.IndexOf("Upload")) + tabName + "\\" + newyear + "\\" + newName;//虚拟URL目录，用于显示图片
             ShowUrl = ShowUrl.Replace("\\", "/");
-            string imgurla = (ServerDirc + directory.Substring(directory.IndexOf("Upload\\")) + tabName + "\\" + newyear + "\\" + newName).Replace("\\", "/");
+            string imgurla = (ServerDirc + directory.Substring(directory.IndexOf("Upload")) + tabName + "\\" + newyear + "\\" + newName).Replace("\\", "/");
             imgurl = imgurla;
             file1.PostedFile.SaveAs(filepath);//保存图片
             int index = 0;

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="fenvatia_HtmlPageManage_CreateHtmlPage" %>

@@ -181,7 +181,7 @@ public class UploadImage : System.Web.UI.Page, System.Web.SessionState.IRequires
             {
                 System.IO.Directory.CreateDirectory(directory + "\\" + tabName + "\\" + newyear);
             }
-            var filepath = directory + tabName + "\\" + newyear + "\\" + newName; //保存路径
+            var filepath = (directory + tabName + "\\" + newyear + "\\" + newName).Replace('\\', System.IO.Path.DirectorySeparatorChar); //保存路径（System.Drawing 不换路径里的 \\）
 
             string ShowUrl = directory.Substring(directory.IndexOf("Upload")) + tabName + "\\" + newyear + "\\" + newName;//虚拟URL目录，用于显示图片
             ShowUrl = ShowUrl.Replace("\\", "/");

@@ -10,7 +10,7 @@
 <Columns>
 <asp:TemplateField><ItemTemplate><asp:CheckBox ID="chkExport" runat="server" /></ItemTemplate></asp:TemplateField>
 <asp:BoundField DataField="I_ID" HeaderText="编号" />
-<asp:BoundField HeaderText="序号" />
+<asp:TemplateField HeaderText="序号" />
 <asp:BoundField DataField="I_Title" HeaderText="抬头" />
 <asp:BoundField DataField="I_Name" HeaderText="姓名" />
 <asp:BoundField DataField="I_Product" HeaderText="产品" />

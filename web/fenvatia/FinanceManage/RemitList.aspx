@@ -11,7 +11,7 @@
 <asp:TemplateField><ItemTemplate><asp:CheckBox ID="chkExport" runat="server" /></ItemTemplate></asp:TemplateField>
 <asp:BoundField DataField="R_ID" HeaderText="编号" />
 <asp:BoundField DataField="U_ID" HeaderText="会员编号" />
-<asp:BoundField HeaderText="序号" />
+<asp:TemplateField HeaderText="序号" />
 <asp:BoundField DataField="R_Name" HeaderText="汇款人" />
 <asp:BoundField DataField="R_RName" HeaderText="收款人" />
 <asp:BoundField DataField="R_Bank" HeaderText="银行" />

@@ -7,14 +7,14 @@
 <asp:GridView ID="gvList" runat="server" AutoGenerateColumns="false" DataKeyNames="M_ID,M_PID" OnRowDataBound="gvList_RowDataBound" OnRowCommand="gvList_RowCommand">
 <Columns>
 <asp:BoundField DataField="M_ID" HeaderText="编号" />
-<asp:BoundField HeaderText="序号" />
+<asp:TemplateField HeaderText="序号" />
 <asp:BoundField DataField="M_EName" HeaderText="英文名" />
 <asp:BoundField DataField="M_CName" HeaderText="中文名" />
 <asp:BoundField DataField="M_Order" HeaderText="排序" />
-<asp:BoundField DataField="PM_CName" HeaderText="所属模块" />
+<asp:BoundField DataField="M_PName" HeaderText="所属模块" />
 <asp:BoundField DataField="M_PID" HeaderText="上级编号" />
-<asp:BoundField HeaderText="子模块" />
-<asp:BoundField HeaderText="模板" />
+<asp:TemplateField HeaderText="子模块" />
+<asp:TemplateField HeaderText="模板" />
 <asp:ButtonField CommandName="state" DataTextField="M_State" HeaderText="状态" />
 <asp:BoundField DataField="M_State" HeaderText="启用" />
 <asp:ButtonField CommandName="del" Text="删除" HeaderText="删除" />

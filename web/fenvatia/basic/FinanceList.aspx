@@ -7,12 +7,11 @@
 <asp:GridView ID="gvlist" runat="server" AutoGenerateColumns="false" DataKeyNames="F_ID" OnRowDataBound="gvlist_RowDataBound" OnRowCommand="gvlist_RowCommand">
 <Columns>
 <asp:BoundField DataField="F_ID" HeaderText="编号" />
-<asp:BoundField HeaderText="序号" />
+<asp:TemplateField HeaderText="序号" />
 <asp:BoundField DataField="FT_Type" HeaderText="财务类型" />
 <asp:BoundField DataField="M_Money" HeaderText="金额" />
 <asp:BoundField DataField="U_Name" HeaderText="会员" />
 <asp:BoundField DataField="F_Remark" HeaderText="备注" />
-<asp:BoundField DataField="UM_Name" HeaderText="操作员" />
 <asp:BoundField DataField="addtime" HeaderText="时间" />
 <asp:ButtonField CommandName="up" Text="修改" />
 <asp:ButtonField CommandName="del" Text="删除" />

@@ -7,7 +7,7 @@
 <asp:GridView ID="gvlist" runat="server" AutoGenerateColumns="false" DataKeyNames="FT_ID" OnRowDataBound="gvlist_RowDataBound" OnRowCommand="gvlist_RowCommand">
 <Columns>
 <asp:BoundField DataField="FT_ID" HeaderText="编号" />
-<asp:BoundField HeaderText="序号" />
+<asp:TemplateField HeaderText="序号" />
 <asp:BoundField DataField="FT_Type" HeaderText="类别" />
 <asp:ButtonField CommandName="up" Text="修改" />
 <asp:ButtonField CommandName="del" Text="删除" />

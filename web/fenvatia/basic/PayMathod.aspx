@@ -8,7 +8,7 @@
 <Columns>
 <asp:TemplateField><ItemTemplate><asp:CheckBox ID="chkExport" runat="server" /></ItemTemplate></asp:TemplateField>
 <asp:BoundField DataField="PM_ID" HeaderText="编号" />
-<asp:BoundField HeaderText="序号" />
+<asp:TemplateField HeaderText="序号" />
 <asp:BoundField DataField="PM_Name" HeaderText="名称" />
 <asp:BoundField DataField="PM_Remark" HeaderText="说明" />
 <asp:ButtonField CommandName="up" Text="修改" />

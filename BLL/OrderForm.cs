@@ -19,7 +19,7 @@ namespace BLL
         }
 
         /// <summary>
-        /// 一张订单；没有时为 null 。
+        /// 一张订单；没有时为空的订单（OF_ID 为 0），调用者不判断 null 。
         /// </summary>
         public Model.o_OrderForm GetDataReader(long OF_ID)
         {

@@ -32,10 +32,10 @@ namespace SQLServerDAL
         public Model.o_OrderForm GetDataReader(long OF_ID)
         {
             DataTable dt = DbPublic.ExecuteSqlQuery("select * from o_OrderForm where OF_ID=@id", "@id", OF_ID);
-            if (dt.Rows.Count == 0)
-                return null;
-            DataRow r = dt.Rows[0];
             Model.o_OrderForm m = new Model.o_OrderForm();
+            if (dt.Rows.Count == 0)
+                return m;
+            DataRow r = dt.Rows[0];
             m.OF_ID = Convert.ToInt64(r["OF_ID"]);
             m.OF_Code = r["OF_Code"].ToString();
             m.SD_ID = Convert.ToInt64(r["SD_ID"]);

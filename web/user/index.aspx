@@ -1,0 +1,18 @@
+<%@ Page Language="C#" MasterPageFile="~/site.master" Inherits="talveTro.user.index" %>
+<asp:Content ContentPlaceHolderID="main" runat="server">
+<h1>会员中心</h1>
+<p><img src="<%=imgurl%>" alt="" /> 欢迎您，<%=username%>（<%=UserGrade%>）<% if (ui_name == "1") { %> <a href="edituserinfo.<%=Suffix%>">请完善公司资料</a><% } %></p>
+<p>开通日期：<%=starttime%> 剩余天数：<%=days%> <a href="<%=shouye%>">我的商铺</a> <%=bbs%></p>
+<p>现金账户余额：<%=cash%> <%=WI_WebMoney%>账户余额：<%=dummymoney%></p>
+<p>发布信息共 <%=suminfo%> 条：供应 <%=supplycount%>，求购 <%=buycount%>，招商 <%=buinesscount%>，品牌 <%=barndcount%>，代理 <%=surrogatecount%>，展会 <%=showcount%></p>
+<p>未读留言 <a href="receivemessagelist.<%=Suffix%>"><%=messagecount%></a> 条</p>
+<p><%=WI_UserHortation%> <%=WI_LoginHortation%> <%=WI_RefurbishInfo%> <%=WI_AddInfo%></p>
+<ul>
+<li>账户：<a href="registerinfo.<%=Suffix%>">注册信息</a> <a href="edituserinfo.<%=Suffix%>">联系资料</a> <a href="edituserinfomore.<%=Suffix%>">公司资料</a> <a href="edituserpassword.<%=Suffix%>">修改密码</a> <a href="individualinfo.<%=Suffix%>">个人信息</a> <a href="selectshoptemp.<%=Suffix%>">网店模板</a></li>
+<li>订单：<a href="orderbuylist.<%=Suffix%>">我买的</a> <a href="orderbuythrulist.<%=Suffix%>">已完成的购买</a> <a href="ordersalelist.<%=Suffix%>">我卖的</a> <a href="ordersalethrulist.<%=Suffix%>">已完成的销售</a></li>
+<li>留言：<a href="receivemessagelist.<%=Suffix%>">收到的留言</a> <a href="receiveoffermessagelist.<%=Suffix%>">商业信息留言</a> <a href="sendmessagelist.<%=Suffix%>">发出的留言</a> <a href="postadministratormessage.<%=Suffix%>">给管理员留言</a> <a href="favoritelist.<%=Suffix%>">收藏的商业信息</a> <a href="favoriteotherlist.<%=Suffix%>">其它收藏</a></li>
+<li>财务：<a href="cashacount.<%=Suffix%>">现金账户</a> <a href="consumptioninfo.<%=Suffix%>">消费记录</a> <a href="paymathod.<%=Suffix%>">充值方式</a> <a href="remit.<%=Suffix%>">汇款确认</a> <a href="invoice.<%=Suffix%>">申请发票</a></li>
+<li>关键字竞价：<a href="searchkeyword.<%=Suffix%>">选词</a> <a href="keywordjoinnow.<%=Suffix%>">正在参与</a> <a href="userkeywordinfo.<%=Suffix%>">成功的竞价</a> <a href="keywordabortedinfo.<%=Suffix%>">失败的竞价</a></li>
+<li>招聘：<a href="resume.<%=Suffix%>">个人简历</a> <a href="resumesend.<%=Suffix%>">职位申请记录</a></li>
+</ul>
+</asp:Content>

@@ -9,9 +9,11 @@ namespace SQLServerDAL
     {
         const string Cols = "UI_Name,UI_Sex,UI_Address,UI_Code,Province_ID,C_ID,A_ID,UI_Guohao,UI_Quhao,UI_Fenjihao,UI_LinkTelephone,UI_Mobil,UI_Postcode,UI_Flag";
 
+        /// <summary>没有给出邮箱的调用者（企业会员的个人信息页）不改邮箱。</summary>
         static void SetEmail(Model.Individual model)
         {
-            DbPublic.ExecuteSqlNoneQuery("update u_User set U_Email=@email where U_ID=@id", "@email", model.U_Email, "@id", model.U_ID);
+            if (model.U_Email != "")
+                DbPublic.ExecuteSqlNoneQuery("update u_User set U_Email=@email where U_ID=@id", "@email", model.U_Email, "@id", model.U_ID);
         }
 
         public int Insert(Model.Individual model)

@@ -123,7 +123,7 @@ namespace talveTro.user
                 Count = Function.GetRows(Tab, "Fa_ID", SqlWhere);
 
                 BPageSize = 10;
-                FPage(BPageIndex, "<a href=\"" + WebURL + "user/favoriteotherlist." + Suffix + "\">", Count, BPageSize);
+                FPage(BPageIndex, "" + WebURL + "user/favoriteotherlist." + Suffix + "", Count, BPageSize);
                 DT = Function.GetPages(BPageSize, BPageIndex, SqlWhere, OrderBy, Tab, Cont, "Fa_ID");
             }
             catch (Exception ex)

@@ -12,7 +12,7 @@ using lanriLia;
 namespace talveTro.user
 {
     public class resumelist : BasePage{
-        public static long EID = Convert.ToInt64(XYRequest.GetQueryString("ei_id").ToString());
+        public long EID = XYRequest.GetInt("ei_id", 0);
         public int Countss;
         public DataTable dt;
         public string ui_name = "";

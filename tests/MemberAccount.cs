@@ -132,5 +132,127 @@ namespace Tests
             Assert.Equal(2, OrderType(of));
             Assert.Contains("您不能查看此订单", o.Get("user/orderlist.aspx?OF_ID=" + of));
         }
+        [Fact]
+        public void MessagesBetweenMembersAndFavourites()
+        {
+            long seller, buyer; string sname, bname;
+            var s = Member(out seller, out sname);
+            var b = Member(out buyer, out bname);
+            long of = Order(seller, buyer, "MC" + bname.Substring(2, 8), 1);
+            string title = "ship " + bname;
+            Assert.Contains("给卖家留言", b.Get("user/ordermessageinfo.aspx?of_id=" + of));
+            Assert.Contains("留言成功", b.Post("user/ordermessageinfo.aspx?of_id=" + of, Form("messtitle", title, "admincontent", "when do you ship")));
+            long mid = Convert.ToInt64(Scalar("select M_ID from u_Message where U_ID=@u and UR_ID=@r", "@u", buyer, "@r", seller));
+            Assert.Contains(title, b.Get("user/sendmessagelist.aspx"));
+            Assert.Contains(title, s.Get("user/receivemessagelist.aspx"));
+            Assert.Contains("when do you ship", s.Get("user/receivemessageinfo.aspx?M_ID=" + mid));
+            Assert.Equal(true, Scalar("select M_HasReply from u_Message where M_ID=@id", "@id", mid));
+            Assert.Contains("回复成功", s.Post("user/receivemessageinfo.aspx?M_ID=" + mid, Form("messageinfotitle", "re " + title, "rcontent", "tomorrow")));
+            Assert.Contains("re " + title, b.Get("user/receivemessagelist.aspx"));
+            Assert.Contains("已查看", b.Get("user/sendmessageinfo.aspx?M_ID=" + mid));
+            // another member's message is not shown
+            Assert.DoesNotContain("when do you ship", b.Get("user/receivemessageinfo.aspx?M_ID=" + mid));
+            Assert.Contains("删除成功", s.Post("user/receivemessagelist.aspx", Form("sd_id", mid.ToString(), "message", "删除")));
+            Assert.Null(Scalar("select M_ID from u_Message where M_ID=@id", "@id", mid));
+
+            Assert.Contains("留言成功", b.Post("user/postadministratormessage.aspx", Form("messtitle", "to admin " + bname, "admincontent", "hello")));
+            Assert.Equal("administrator", Scalar("select M_SenderType from u_Message where U_ID=@u and M_Title=@t", "@u", buyer, "@t", "to admin " + bname));
+
+            long sd = Convert.ToInt64(Scalar("select SD_ID from o_OrderForm where OF_ID=@id", "@id", of));
+            new draleviaFactory.Favorite().Add(new draleviaFactory.EFavorite { U_ID = buyer, DescTabID = sd, DescTabName = "i_Supply" });
+            long fa = Convert.ToInt64(Scalar("select Fa_ID from u_Favorite where U_ID=@u", "@u", buyer));
+            Assert.Contains("bolts MC" + bname.Substring(2, 8), b.Get("user/favoritelist.aspx"));
+            Assert.Contains("删除成功", b.Post("user/favoritelist.aspx", Form("sd_id", fa.ToString(), "buy", "删除")));
+            Assert.Null(Scalar("select Fa_ID from u_Favorite where Fa_ID=@id", "@id", fa));
+        }
+
+        [Fact]
+        public void RemitInvoiceAndTheCashAccount()
+        {
+            long uid; string name;
+            var b = Member(out uid, out name);
+            Assert.Contains("银行汇款", b.Get("user/paymathod.aspx"));
+            b.Post("user/remit.aspx", Form("R_Name", name, "R_Time", "2026-12-01", "R_Money", "many", "R_Bank", "BOC"));
+            Assert.Null(Scalar("select R_ID from u_Remit where U_ID=@u", "@u", uid));
+            Assert.Contains("汇款确认信息发送成功", b.Post("user/remit.aspx", Form("R_Name", name, "R_Time", "2026-12-01", "R_Money", "300", "R_Bank", "BOC")));
+            Assert.Equal(300m, Convert.ToDecimal(Scalar("select R_Money from u_Remit where U_ID=@u", "@u", uid)));
+            Assert.Contains("申请成功", b.Post("user/invoice.aspx", Form("I_Title", "Acme " + name, "I_Money", "12.5", "I_Name", name)));
+            Assert.Equal(12.5m, Convert.ToDecimal(Scalar("select I_Money from u_Invoice where I_Title=@t", "@t", "Acme " + name)));
+
+            // the administrator credits the remit, then the member pays 5 for a news item
+            draleviaFactory.UserRemit.updatemoney(uid, 300);
+            new BLL.ChargeNews().ConsumeUpdateMoney(uid, 77, 0, 5);
+            Assert.Contains("295.00", b.Get("user/cashacount.aspx"));
+            string used = b.Get("user/consumptioninfo.aspx");
+            Assert.Contains("阅读收费新闻 77", used);
+            Assert.Contains("5.00", used);
+        }
+
+        [Fact]
+        public void KeywordBidsRunningWonAndLost()
+        {
+            long uid, other; string name, n;
+            var b = Member(out uid, out name);
+            Member(out other, out n);
+            long ki = DbPublic.Insert("insert into b_Keyword (KI_Name, KI_SearchNum) values (@n, 30)", "@n", "kw" + name);
+            Func<string, int, int, long, long> period = (title, from, to, winner) => DbPublic.Insert("insert into b_KeywordTimes (KI_ID, KT_Title, KT_BeginTime, KT_EndTime,"
+                + " KT_BasePrice, KT_EndSign, KT_EndPrice, U_ID1) values (@ki, @t, @b, @e, 10, @end, 20, @w)", "@ki", ki, "@t", title + name,
+                "@b", DateTime.Now.AddDays(from), "@e", DateTime.Now.AddDays(to), "@end", to < 0, "@w", winner);
+            foreach (long kt in new[] { period("running", -1, 10, 0), period("won", -20, -10, uid), period("lost", -20, -10, other) })
+                DbPublic.ExecuteSqlNoneQuery("insert into u_UsercontestTimes (KT_ID, U_ID, UT_Money, UT_Counts, UT_Time) values (@kt, @u, 15, 1, now())", "@kt", kt, "@u", uid);
+
+            string found = b.Post("user/searchkeyword.aspx", Form("keyword", "kw" + name));
+            Assert.Contains("running" + name, found);
+            Assert.DoesNotContain("won" + name, found);
+            string now = b.Get("user/keywordjoinnow.aspx");
+            Assert.Contains("running" + name, now);
+            Assert.DoesNotContain("lost" + name, now);
+
+            Assert.Contains("请选择你要查看记录的时间段", b.Get("user/userkeywordinfo.aspx"));
+            var range = Form("begintime", DateTime.Now.AddDays(-30).ToString("yyyy-MM-dd"), "endtime", DateTime.Now.ToString("yyyy-MM-dd"));
+            string won = b.Post("user/userkeywordinfo.aspx", range);
+            Assert.Contains("won" + name, won);
+            Assert.DoesNotContain("lost" + name, won);
+            string lost = b.Post("user/keywordabortedinfo.aspx", range);
+            Assert.Contains("lost" + name, lost);
+            Assert.DoesNotContain("won" + name, lost);
+        }
+
+        [Fact]
+        public void ResumesReceivedForAJob()
+        {
+            long company, person; string cname, pname;
+            var c = Member(out company, out cname);
+            var p = new Browser();
+            pname = "mp" + cname.Substring(2);
+            p.MemberSignUp(pname, false);
+            person = Convert.ToInt64(Scalar("select U_ID from u_User where U_Name=@n", "@n", pname));
+            new BLL.Individual().Update(new Model.Individual { U_ID = person, UI_Name = "Zhang " + pname, UI_Sex = true, UI_Flag = 1 });
+            new BLL.Resume().Update(new Model.Resume { U_ID = person, RE_School = "PKU", RE_Schoolage = 5, RE_Intentjob = "engineer" });
+            long ei = 0;
+            new draleviaFactory.Engageinfo().Add(new draleviaFactory.Eengageinfo { U_ID = company, EI_Job = "job " + cname, EI_EndDate = DateTime.Now.AddDays(30) }, ref ei);
+            new BLL.Resume().AddResume(person, ei);
+            long er = Convert.ToInt64(Scalar("select ER_ID from u_JobResume where EI_ID=@e", "@e", ei));
+
+            Assert.Contains("Zhang " + pname, c.Get("user/resumelist.aspx?ei_id=" + ei));
+            Assert.Contains("没有选择记录", c.Get("user/resumelist.aspx"));
+            string info = c.Get("user/resumeinfo.aspx?RE_ID=" + er);
+            Assert.Contains("Zhang " + pname, info);
+            Assert.Contains("PKU", info);
+            Assert.Equal(2, Convert.ToInt32(Scalar("select RE_LookType from u_JobResume where ER_ID=@id", "@id", er)));
+            Assert.Contains("修改成功", c.Post("user/resumeinfo.aspx?RE_ID=" + er, Form("Type", "4")));
+            Assert.Equal(4, Convert.ToInt32(Scalar("select RE_Estate from u_JobResume where ER_ID=@id", "@id", er)));
+
+            // the company's own résumé and the jobs it applied for
+            Assert.Contains("修改成功", c.Post("user/resume.aspx", Form("schoolname", "THU", "Speciality", "CS", "Schoolage", "5", "Gyear", "2010", "Gmonth", "7",
+                "Gday", "1", "JobYear", "3", "Intentjob", "manager", "txtResume", "me")));
+            Assert.Contains("value=\"THU\"", c.Get("user/resume.aspx"));
+            new BLL.Resume().AddResume(company, ei);
+            long mine = Convert.ToInt64(Scalar("select ER_ID from u_JobResume where U_ID=@u", "@u", company));
+            Assert.Contains("job " + cname, c.Get("user/resumesend.aspx"));
+            Assert.Contains("删除成功", c.Post("user/resumesend.aspx", Form("SD_ID", mine.ToString())));
+            Assert.Contains("删除成功", c.Post("user/resumelist.aspx?ei_id=" + ei, Form("SD_ID", er.ToString())));
+            Assert.Null(Scalar("select ER_ID from u_JobResume where EI_ID=@e", "@e", ei));
+        }
     }
 }

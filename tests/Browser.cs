@@ -28,7 +28,7 @@ namespace Tests
         {
             var sb = new StringBuilder();
             foreach (var f in fields)
-                sb.Append(sb.Length == 0 ? "" : "&").Append(HttpUtility.UrlEncode(f.Key)).Append('=').Append(HttpUtility.UrlEncode(f.Value ?? ""));
+                sb.Append(sb.Length == 0 ? "" : "&").Append(WebUtility.UrlEncode(f.Key)).Append('=').Append(WebUtility.UrlEncode(f.Value ?? ""));
             var req = Request(path, "POST");
             req.ContentType = "application/x-www-form-urlencoded";
             byte[] body = Encoding.UTF8.GetBytes(sb.ToString());
@@ -43,7 +43,7 @@ namespace Tests
             foreach (Match m in Regex.Matches(Html, "<input[^>]*type=\"hidden\"[^>]*>", RegexOptions.IgnoreCase))
             {
                 var name = Regex.Match(m.Value, "name=\"([^\"]*)\"").Groups[1].Value;
-                if (name.StartsWith("__")) all[name] = HttpUtility.HtmlDecode(Regex.Match(m.Value, "value=\"([^\"]*)\"").Groups[1].Value);
+                if (name.StartsWith("__")) all[name] = WebUtility.HtmlDecode(Regex.Match(m.Value, "value=\"([^\"]*)\"").Groups[1].Value);
             }
             foreach (var f in fields) all[f.Key] = f.Value;
             return Post(Url.PathAndQuery, all);

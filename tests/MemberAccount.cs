@@ -159,6 +159,12 @@ namespace Tests
             Assert.Equal("administrator", Scalar("select M_SenderType from u_Message where U_ID=@u and M_Title=@t", "@u", buyer, "@t", "to admin " + bname));
 
             long sd = Convert.ToInt64(Scalar("select SD_ID from o_OrderForm where OF_ID=@id", "@id", of));
+            // a message left on the seller's offer, as message.aspx stores it
+            int offer = 0;
+            new draleviaFactory.Message().Add(new draleviaFactory.EMessage { U_ID = buyer, UR_ID = sd, M_SenderType = "1", M_Title = "price " + bname }, ref offer);
+            string offers = s.Get("user/receiveoffermessagelist.aspx");
+            Assert.Contains("price " + bname, offers);
+            Assert.Contains("bolts MC" + bname.Substring(2, 8), offers);
             new draleviaFactory.Favorite().Add(new draleviaFactory.EFavorite { U_ID = buyer, DescTabID = sd, DescTabName = "i_Supply" });
             long fa = Convert.ToInt64(Scalar("select Fa_ID from u_Favorite where U_ID=@u", "@u", buyer));
             Assert.Contains("bolts MC" + bname.Substring(2, 8), b.Get("user/favoritelist.aspx"));

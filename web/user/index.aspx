@@ -6,7 +6,7 @@
 <p>现金账户余额：<%=cash%> <%=WI_WebMoney%>账户余额：<%=dummymoney%></p>
 <p>发布信息共 <%=suminfo%> 条：供应 <%=supplycount%>，求购 <%=buycount%>，招商 <%=buinesscount%>，品牌 <%=barndcount%>，代理 <%=surrogatecount%>，展会 <%=showcount%></p>
 <p>未读留言 <a href="receivemessagelist.<%=Suffix%>"><%=messagecount%></a> 条</p>
-<p><%=WI_UserHortation%> <%=WI_LoginHortation%> <%=WI_RefurbishInfo%> <%=WI_AddInfo%></p>
+<p>注册奖励 <%=WI_UserHortation%> 登录奖励 <%=WI_LoginHortation%> 刷新信息 <%=WI_RefurbishInfo%> 发布信息 <%=WI_AddInfo%></p>
 <ul>
 <li>账户：<a href="registerinfo.<%=Suffix%>">注册信息</a> <a href="edituserinfo.<%=Suffix%>">联系资料</a> <a href="edituserinfomore.<%=Suffix%>">公司资料</a> <a href="edituserpassword.<%=Suffix%>">修改密码</a> <a href="individualinfo.<%=Suffix%>">个人信息</a> <a href="selectshoptemp.<%=Suffix%>">网店模板</a></li>
 <li>订单：<a href="orderbuylist.<%=Suffix%>">我买的</a> <a href="orderbuythrulist.<%=Suffix%>">已完成的购买</a> <a href="ordersalelist.<%=Suffix%>">我卖的</a> <a href="ordersalethrulist.<%=Suffix%>">已完成的销售</a></li>

@@ -87,11 +87,11 @@ namespace draleviaCommon
         }
 
         /// <summary>
-        /// 用密码提示问题和答案找回密码：对上时设置新密码（已加密）并令 result 为 1，否则为 -1 。
+        /// 用密码提示问题和答案找回密码：对上时设置新密码（已加密）并令 result 为 1，对不上为 -1，没有该会员为 -2 。
         /// </summary>
         public static void findpassword(string userName, string question, string answer, string newPassword, ref int result)
         {
-            result = DbPublic.ExecuteSqlNoneQuery(
+            result = Convert.ToInt32(DbPublic.ExecuteScalar("select count(*) from u_User where U_Name=@name", "@name", userName)) == 0 ? -2 : DbPublic.ExecuteSqlNoneQuery(
                 "update u_User set U_PassWord=@pwd where U_Name=@name and U_Question=@question and U_Answer=@answer",
                 "@pwd", newPassword, "@name", userName, "@question", question, "@answer", answer) > 0 ? 1 : -1;
         }

@@ -11,9 +11,11 @@ namespace draleviaFactory
     {
         const string Select = "select u.*, g.UG_Name, p.* from u_User u left join b_UserGrade g on g.UG_ID=u.UG_ID left join b_UserGradePopedom p on p.UG_ID=u.UG_ID ";
 
-        /// <summary>注册：userID 为新会员的编号，成功时返回 1 。</summary>
+        /// <summary>注册：userID 为新会员的编号，成功时返回 1 ；用户名已被使用时返回 -1 。</summary>
         public int Add(EUser model, ref long userID)
         {
+            if (isExistTheUserName(model.U_Name) > 0)
+                return -1;
             userID = DbEntity.Insert("u_User", model, "U_Name,U_PassWord,U_Question,U_Answer,U_Email,U_Flag,U_RegDate,UG_ID");
             return 1;
         }

@@ -270,7 +270,7 @@ namespace talveTro
                 //3.完整路径 存放文件路径
                 pathfile = serverdir + tabName + "\\" + Dir + "\\" + destFileName;
                 //4.修正数据库存放路径
-                string Str_path1 = serverdir.Substring(serverdir.IndexOf("Upload\\")) + tabName + "\\" + Dir + "\\" + destFileName;
+                string Str_path1 = serverdir.Substring(serverdir.IndexOf("Upload")) + tabName + "\\" + Dir + "\\" + destFileName;
                 string Str_path = Str_path1.Replace("\\", "/");
                 return Str_path;
             }

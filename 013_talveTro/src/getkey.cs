@@ -23,8 +23,30 @@ namespace talveTro
                     query = XYRequest.GetQueryString("key").ToString();                  
                 }
             }
-            this.Response.Write("key");
+            WriteKeyImage(query == "MessVNum" ? query : "VNum");
 
+        }
+
+        /// <summary>
+        /// 四位数字验证码：写入 cookie（VNum，留言用 MessVNum），输出它的图片。
+        /// </summary>
+        private void WriteKeyImage(string cookieName)
+        {
+            string code = new Random().Next(1000, 10000).ToString();
+            Utils.WriteCookie(cookieName, code);
+            using (System.Drawing.Bitmap img = new System.Drawing.Bitmap(50, 20))
+            using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(img))
+            using (System.Drawing.Font font = new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif, 12))
+            using (System.IO.MemoryStream ms = new System.IO.MemoryStream())
+            {
+                g.Clear(System.Drawing.Color.White);
+                g.DrawString(code, font, System.Drawing.Brushes.Black, 2, 1);
+                img.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+                System.Web.HttpResponse r = System.Web.HttpContext.Current.Response;
+                r.Cache.SetNoStore();
+                r.ContentType = "image/png";
+                r.BinaryWrite(ms.ToArray());
+            }
         }
 
 

@@ -143,5 +143,101 @@ namespace Tests
             Assert.Equal(id, Convert.ToInt64(DbPublic.ExecuteScalar("select UR_ID from u_Message where M_Title=@t", "@t", title)));
             Assert.StartsWith("nologin,", new Browser().Get("message.aspx?title=x&PassCode=1"));
         }
+
+        /// <summary>A parent row and its child in a type table; returns the parent's id.</summary>
+        static long TypeRows(string table, string name, string parent, string more = "", string moreValue = "")
+        {
+            long id = DbPublic.Insert("insert into " + table + " (" + name + ", " + parent + more + ") values (@n, 0" + moreValue + ")", "@n", "ps_p");
+            DbPublic.Insert("insert into " + table + " (" + name + ", " + parent + more + ") values (@n, @p" + moreValue + ")", "@n", "ps_c", "@p", id);
+            return id;
+        }
+
+        [Fact]
+        public void GetTypeAnswersEveryListItServes()
+        {
+            var b = new Browser();
+            Assert.Contains("selecttypeinfo(2,'其他')", b.Get("GetType.aspx?type=productlist&m_id=1&PT_ID=1"));
+            Assert.Contains("selectlistprovince(3,'河北')", b.Get("GetType.aspx?type=selectlist&flag=province"));
+            Assert.Contains("selectcityinfo(3,'石家庄')", b.Get("GetType.aspx?type=city&Province_ID=3"));
+            Assert.Contains("'东城区')", b.Get("GetType.aspx?type=area&City_ID=1"));
+            Assert.Contains("selectjobtypeinfo(4,'总经理')", b.Get("GetType.aspx?type=postlist&P_ID=1"));
+            Assert.Contains("selectlistcpost(4,'总经理')", b.Get("GetType.aspx?type=selectlist&flag=cpost&pid=1"));
+            Assert.Contains("'农林牧渔')", b.Get("GetType.aspx?type=companytypelist"));
+            foreach (var t in new[] {
+                new[] { "label", "LT_ID", "b_LabelType", "LT_Name", "LT_ParentID", "", "" },
+                new[] { "newtitles", "NT_ID", "n_NewsTitleInfo", "NT_Name", "NT_PID", "", "" },
+                new[] { "adtype", "AT_ID", "b_AdPlaceType", "AT_Name", "AT_PID", "", "" },
+                new[] { "FriendLinkType", "FS_ID", "b_FriendLinkSort", "FS_Name", "FS_PID", "", "" },
+                new[] { "cooperatelist&m_id=5", "CT_ID", "i_ShowType", "SHT_Name", "SHT_ParentID", ", M_ID", ", 5" },
+                new[] { "processlist&m_id=2", "MT_ID", "i_MachiningType", "MT_Name", "MT_ParentID", ", M_ID", ", 2" },
+                new[] { "serverlist&m_id=4", "ST_ID", "i_ServiceType", "ST_Name", "ST_ParentID", ", M_ID", ", 4" },
+                new[] { "suogateselist&m_id=3", "IT_ID", "i_InviteBusinessType", "IT_Name", "IT_ParentID", ", M_ID", ", 3" } })
+            {
+                long id = TypeRows(t[2], t[3], t[4], t[5], t[6]);
+                string html = b.Get("GetType.aspx?type=" + t[0] + "&" + t[1] + "=" + id);
+                Assert.StartsWith("ps_p$", html);
+                Assert.Contains("," + "'ps_c')", html);
+            }
+            long lt = Convert.ToInt64(DbPublic.ExecuteScalar("select max(LT_ID) from b_LabelType"));
+            Assert.Contains("canceltype(" + lt + ");", b.Get("GetType.aspx?type=selectlabel&LT_IDS=" + lt));
+            DbPublic.Insert("insert into u_sysmessage (SM_Type, SM_Title, SM_Content) values (991, @t, 'c')", "@t", "ps_sm");
+            Assert.Contains("selectmsinfo('ps_sm','c')", b.Get("GetType.aspx?type=messagetype&sm_typeid=991"));
+        }
+
+        [Fact]
+        public void GetValuesAndSearchKeysAnswerTheirFlags()
+        {
+            var b = new Browser();
+            Assert.Equal("1", b.Get("GetValues.aspx?flag=infotitle&ptName=" + Uri.EscapeDataString("[供应]布料")));
+            Assert.Equal("0", b.Get("GetValues.aspx?flag=infotitle&ptName=abc"));
+            Assert.Equal("nouser", b.Get("GetValues.aspx?flag=acticebbs"));
+            Assert.Equal("Not", b.Get("GetValues.aspx?flag=ifuser"));
+            string key = Unique("k"), module = Unique("m");
+            DbPublic.Insert("insert into b_SearchKey (SK_Name, SK_Module) values (@k, @m)", "@k", key, "@m", module);
+            Assert.Contains("search/seller_search.aspx?flag=" + module + "&keyword=" + key + "\"", b.Get("GetSearchKey.aspx?module=" + module));
+            Assert.Equal("错误,请稍后重试.", b.Get("GetSearchKey.aspx"));
+        }
+
+        [Fact]
+        public void FavoritesNeedASignedInMemberAndAreStoredOnce()
+        {
+            var b = new Browser();
+            Assert.Equal("login", b.Get("GetFavorite.aspx?Table_ID=1&Table_Name=i_Supply"));
+            Assert.Equal("nologin", b.Get("SetFavorite.aspx?Table_ID=1&type=i_Supply&U_ID=1"));
+            string name = Unique("fv");
+            b.MemberSignUp(name);
+            long id = MemberId(name);
+            Assert.Equal("ok", b.Get("GetFavorite.aspx?Table_ID=7&Table_Name=i_Supply"));
+            Assert.Equal("no", b.Get("GetFavorite.aspx?Table_ID=7&Table_Name=i_Supply"));
+            Assert.Equal("ok", b.Get("SetFavorite.aspx?Table_ID=8&type=i_Demand&U_ID=0"));
+            Assert.Equal("exis", b.Get("SetFavorite.aspx?Table_ID=8&type=i_Demand&U_ID=0"));
+            Assert.Equal("nomessage", b.Get("SetFavorite.aspx?Table_ID=9&type=u_User&U_ID=" + id));
+            Assert.Equal(2L, Convert.ToInt64(DbPublic.ExecuteScalar("select count(*) from u_Favorite where U_ID=@id", "@id", id)));
+        }
+
+        [Fact]
+        public void UpDataNumCountsAShopsClicks()
+        {
+            string name = Unique("cl");
+            new Browser().MemberSignUp(name);
+            long id = MemberId(name);
+            var b = new Browser();
+            Assert.StartsWith("1,,0,", b.Get("UpDataNum.aspx?Shop_ID=" + id));
+            Assert.StartsWith("2,,0,", b.Get("UpDataNum.aspx?Shop_ID=" + id));
+            foreach (string counter in new[] { "Shop_ID", "Supply_ID", "Buy_ID", "Buiness_ID", "Surrogate_ID", "Show_ID", "Brand_ID", "Job_ID" })
+                Assert.Equal("0,,0,-1,,", b.Get("UpDataNum.aspx?" + counter + "=999999"));
+        }
+
+        [Fact]
+        public void ForUploadRecordsShowsAndDeletesAnAttachment()
+        {
+            var b = new Browser();
+            string[] answer = b.Get("ForUpload.aspx?FilePath=a.jpg&TabName=u_User&photo=one").Split(',');
+            Assert.Matches("^Upload/u_User/\\d{4}-\\d{2}-\\d{2}/\\d+\\.jpg$", answer[0]);
+            Assert.Equal("/" + answer[0], b.Get("ForUpload.aspx?At_ID=" + answer[1]));
+            Assert.Equal("/" + answer[0], b.Get("ForUpload.aspx?atds=" + answer[1]));
+            Assert.Equal("/templates/default/images/WelcomeInfro_32.gif", b.Get("ForUpload.aspx?flag=delete&At_ID=" + answer[1]));
+            Assert.Equal("", b.Get("ForUpload.aspx?bigimage=" + answer[1]));
+        }
     }
 }

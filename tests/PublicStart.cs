@@ -239,5 +239,23 @@ namespace Tests
             Assert.Equal("/templates/default/images/WelcomeInfro_32.gif", b.Get("ForUpload.aspx?flag=delete&At_ID=" + answer[1]));
             Assert.Equal("", b.Get("ForUpload.aspx?bigimage=" + answer[1]));
         }
+
+        [Fact]
+        public void NewsRedirectAsksForThePriceOfAChargedNews()
+        {
+            long ns = DbPublic.Insert("insert into n_ChargeNewsSet (NS_ID, CN_ConsumeWebMoney, CN_ConsumeMoney, CN_VisitPopedom) select ifnull(max(NS_ID),0)+1000, 5, 3, 0 from n_ChargeNewsSet");
+            ns = Convert.ToInt64(DbPublic.ExecuteScalar("select NS_ID from n_ChargeNewsSet where CNS_ID=@id", "@id", ns));
+            string url = "news/Redirect.aspx?type=0&old=/news/a.aspx&new=/news/b.aspx&nsid=" + ns;
+            Assert.Contains("至少成为会员才能查看该新闻", new Browser().Get(url));
+            var b = new Browser();
+            b.MemberSignUp(Unique("nw"));
+            string html = b.Get(url);
+            Assert.Contains("将扣除虚拟货币：5", html);
+            Assert.Contains("现金货币：3", html);
+            DbPublic.ExecuteSqlNoneQuery("update n_ChargeNewsSet set CN_VisitPopedom=9 where NS_ID=@ns", "@ns", ns);
+            Assert.Contains("抱歉,您的权限不足", b.Get(url));
+            Assert.Contains("user/inputmoney.aspx", b.Get("news/Redirect.aspx?type=1&ret=-1&old=/news/a.aspx"));
+            Assert.Contains("class=\"msgbox\"", b.Get("news/Redirect.aspx"));
+        }
     }
 }

@@ -213,6 +213,15 @@ namespace Tests
             Assert.Equal("exis", b.Get("SetFavorite.aspx?Table_ID=8&type=i_Demand&U_ID=0"));
             Assert.Equal("nomessage", b.Get("SetFavorite.aspx?Table_ID=9&type=u_User&U_ID=" + id));
             Assert.Equal(2L, Convert.ToInt64(DbPublic.ExecuteScalar("select count(*) from u_Favorite where U_ID=@id", "@id", id)));
+
+            string title = Unique("sd");
+            long sd = DbPublic.Insert("insert into i_Supply (U_ID, SD_Title) values (0, @t)", "@t", title);
+            Assert.Equal("ok", b.Get("GetFavorite.aspx?Table_ID=" + sd + "&Table_Name=i_Supply"));
+            long fa = Convert.ToInt64(DbPublic.ExecuteScalar("select Fa_ID from u_Favorite where U_ID=@id and DescTabID=@sd", "@id", id, "@sd", sd));
+            Assert.Contains("name=\"sd_id\" value=\"" + fa + "\" /></td><td>" + title + "</td>", b.Get("user/favoriteallbusinesslist.aspx"));
+            Assert.Contains("删除成功", b.Post("user/favoriteallbusinesslist.aspx", new System.Collections.Generic.Dictionary<string, string> { { "sd_id", fa.ToString() }, { "buy", "删除" } }));
+            Assert.Equal(0L, Convert.ToInt64(DbPublic.ExecuteScalar("select count(*) from u_Favorite where Fa_ID=@fa", "@fa", fa)));
+            Assert.Contains("您没有登录！", new Browser().Get("user/favoriteallbusinesslist.aspx"));
         }
 
         [Fact]
@@ -226,6 +235,51 @@ namespace Tests
             Assert.StartsWith("2,,0,", b.Get("UpDataNum.aspx?Shop_ID=" + id));
             foreach (string counter in new[] { "Shop_ID", "Supply_ID", "Buy_ID", "Buiness_ID", "Surrogate_ID", "Show_ID", "Brand_ID", "Job_ID" })
                 Assert.Equal("0,,0,-1,,", b.Get("UpDataNum.aspx?" + counter + "=999999"));
+            b.MemberSignUp(Unique("cv"));
+            string[] contact = b.Get("UpDataNum.aspx?moduleflag=company&Shop_ID=" + id).Split(',');
+            Assert.Contains("shop/" + name + "/index.aspx", contact[1]);
+            Assert.Equal("1", contact[4]);
+            Assert.StartsWith("普通会员$", contact[5]);
+        }
+
+        [Fact]
+        public void MemberPagesOfTheRootListConsumptionAndCredit()
+        {
+            Assert.Contains("您还没有登录", new Browser().Get("user/FictitiouConsumptionInfo.aspx"));
+            var b = new Browser();
+            string name = Unique("fc");
+            b.MemberSignUp(name);
+            string content = Unique("c");
+            DbPublic.Insert("insert into u_FictitiouConsumption (U_ID, FC_Money, FC_Content) values (@id, 2.5, @c)", "@id", MemberId(name), "@c", content);
+            Assert.Contains("<td>2.50</td><td>" + content + "</td>", b.Get("user/FictitiouConsumptionInfo.aspx"));
+            string html = new Browser().Get("shop/cred.aspx?u_name=" + name);
+            Assert.Contains("会员：" + name + " 等级：普通会员", html);
+            Assert.Contains("资料完整度：10%", html);
+        }
+
+        [Fact]
+        public void SlideNewsAndAJobApplication()
+        {
+            int nt = new Random().Next(100000, 900000);
+            DbPublic.Insert("insert into n_News (NT_ID, NS_NewsName, NS_Type, NS_PicUrl, NS_IsSlide, NS_IsAuditing) values (@nt, 'ps_slide', 2, '/a.jpg', 1, 1)", "@nt", nt);
+            string[] news = new Browser().Get("GetValues.aspx?flag=news&num=0&ntid=" + nt).Split('$');
+            Assert.Equal("/a.jpg", news[0]);
+            Assert.Contains("news/content.aspx?ns_id=", news[1]);
+            Assert.Equal("ps_slide", news[2]);
+
+            var company = new Browser();
+            string co = Unique("jc");
+            company.MemberSignUp(co);
+            long job = DbPublic.Insert("insert into i_engageinfo (U_ID, P_ID) values (@id, 4)", "@id", MemberId(co));
+            string apply = "addjobre.aspx?job=user&EI_ID=" + job;
+            Assert.Equal("self", company.Get(apply));
+            var person = new Browser();
+            string pe = Unique("jp");
+            person.MemberSignUp(pe, false);
+            Assert.Equal("resume", person.Get(apply));
+            DbPublic.Insert("insert into u_Resume (U_ID) values (@id)", "@id", MemberId(pe));
+            Assert.Equal("ok3", person.Get(apply));
+            Assert.Equal("not1", person.Get(apply));
         }
 
         [Fact]

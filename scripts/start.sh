@@ -33,8 +33,8 @@ dotnet build Portal.sln -nologo -v q
 rm -rf "$RUN/site"
 mkdir -p "$RUN/site"
 tar -C web --exclude=./obj --exclude=./Web.csproj -cf - . | tar -C "$RUN/site" -xf -
-# folders install step1 checks that hold nothing yet
-mkdir -p "$RUN/site/aspx" "$RUN/site/DataBase" "$RUN/site/icon" "$RUN/site/Upload" "$RUN/site/templates" "$RUN/site/fenvatia"
+# folders install step1 checks that hold nothing yet, and ad/ for the scripts of flash ads
+mkdir -p "$RUN/site/aspx" "$RUN/site/DataBase" "$RUN/site/icon" "$RUN/site/Upload" "$RUN/site/templates" "$RUN/site/fenvatia" "$RUN/site/ad"
 
 # MariaDB on a fresh data folder, with an empty database for the program
 rm -rf "$RUN/mysql"

@@ -158,7 +158,7 @@ public partial class advertising_AdPlaceList : System.Web.UI.Page
     }
     protected void lnkAdd_Click(object sender, EventArgs e)
     {
-        Response.Redirect("AdPlaceAdd.aspx");
+        Response.Redirect("advertisingadd.aspx");
     }
     private void Page1_PageChanged(object sender, EventArgs e)
     {

@@ -5,6 +5,7 @@
 <p>欢迎您，<%=Session["A_Name"]%> <a href="outlogin.aspx">退出</a></p>
 <ul>
 <li><a href="Define/BBS.aspx">论坛整合设置</a></li>
+<li><a href="advertising/AdPtList.aspx">广告管理</a> <a href="advertising/AdPlaceTypeList.aspx">广告位类别</a> <a href="advertising/AdPlaceList.aspx">广告位</a> <a href="advertising/AdList.aspx">广告条</a></li>
 </ul>
 </body>
 </html>

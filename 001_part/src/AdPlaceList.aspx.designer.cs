@@ -1,0 +1,9 @@
+public partial class advertising_AdPlaceList
+{
+    protected global::System.Web.UI.WebControls.GridView gvlist;
+    protected global::System.Web.UI.WebControls.Label lblMessage;
+    protected global::System.Web.UI.WebControls.Button lnkDel;
+    protected global::System.Web.UI.WebControls.Button lnkAdd;
+    protected global::fenvatia_UserControl_page Page1;
+    protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+}

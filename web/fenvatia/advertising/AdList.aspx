@@ -15,7 +15,7 @@
 <asp:BoundField DataField="AD_Alt" HeaderText="说明" />
 <asp:BoundField DataField="AD_NoteText" HeaderText="文字" />
 <asp:BoundField DataField="AD_PicURL" HeaderText="图片" />
-<asp:HyperLinkField Text="修改" DataNavigateUrlFields="AD_ID" DataNavigateUrlFormatString="AdAdd.aspx?id={0}" />
+<asp:TemplateField><ItemTemplate><a href="AdAdd.aspx?id=<%# Eval("AD_ID") %>">修改</a></ItemTemplate></asp:TemplateField>
 </Columns>
 </asp:GridView>
 <asp:Label ID="lblMessage" runat="server" /><br />

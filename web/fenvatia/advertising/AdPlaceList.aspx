@@ -10,9 +10,9 @@
 <asp:TemplateField HeaderText="序号" />
 <asp:BoundField DataField="AP_Name" HeaderText="广告位名称" />
 <asp:BoundField DataField="AT_Name" HeaderText="类别" />
-<asp:HyperLinkField Text="修改" DataNavigateUrlFields="AP_ID" DataNavigateUrlFormatString="advertisingadd.aspx?id={0}" />
+<asp:TemplateField><ItemTemplate><a href="advertisingadd.aspx?id=<%# Eval("AP_ID") %>">修改</a></ItemTemplate></asp:TemplateField>
 <asp:BoundField DataField="AP_Alt" HeaderText="说明" />
-<asp:ButtonField DataTextField="AP_IsUse" CommandName="ChangeIsUse" HeaderText="状态" />
+<asp:TemplateField HeaderText="状态"><ItemTemplate><asp:LinkButton ID="lbisuse" runat="server" Text='<%# Eval("AP_IsUse") %>' CommandName="ChangeIsUse" CommandArgument='<%# Container.DataItemIndex %>' /></ItemTemplate></asp:TemplateField>
 </Columns>
 </asp:GridView>
 <asp:Label ID="lblMessage" runat="server" /><br />

@@ -13,8 +13,8 @@
 <asp:BoundField DataField="AT_Alt" HeaderText="说明" />
 <asp:BoundField DataField="AT_PID" HeaderText="上级类别" />
 <asp:BoundField DataField="AT_ID" HeaderText="编号" />
-<asp:HyperLinkField Text="子类别" DataNavigateUrlFields="AT_ID" DataNavigateUrlFormatString="AdPlaceTypeList.aspx?AT_PID={0}" />
-<asp:HyperLinkField Text="修改" DataNavigateUrlFields="AT_ID" DataNavigateUrlFormatString="AdPlaceType.aspx?AT_ID={0}&amp;Type=1" />
+<asp:TemplateField><ItemTemplate><a href="AdPlaceTypeList.aspx?AT_PID=<%# Eval("AT_ID") %>">子类别</a></ItemTemplate></asp:TemplateField>
+<asp:TemplateField><ItemTemplate><a href="AdPlaceType.aspx?AT_ID=<%# Eval("AT_ID") %>&amp;Type=1">修改</a></ItemTemplate></asp:TemplateField>
 </Columns>
 </asp:GridView>
 <asp:Label ID="lblMessage" runat="server" /><br />

@@ -9,10 +9,10 @@
 <Columns>
 <asp:BoundField DataField="AT_ID" HeaderText="编号" />
 <asp:TemplateField HeaderText="序号" />
-<asp:HyperLinkField DataTextField="AT_Name" HeaderText="类别名称" DataNavigateUrlFields="AT_ID" DataNavigateUrlFormatString="AdPtList.aspx?AT_PID={0}" />
+<asp:TemplateField HeaderText="类别名称"><ItemTemplate><a href="AdPtList.aspx?AT_PID=<%# Eval("AT_ID") %>"><%# Eval("AT_Name") %></a></ItemTemplate></asp:TemplateField>
 <asp:BoundField DataField="AT_PID" HeaderText="上级类别" />
 <asp:BoundField DataField="AT_Alt" HeaderText="说明" />
-<asp:HyperLinkField Text="修改" DataNavigateUrlFields="AT_ID" DataNavigateUrlFormatString="AdPlaceType.aspx?AT_ID={0}&amp;Type=1" />
+<asp:TemplateField><ItemTemplate><a href="AdPlaceType.aspx?AT_ID=<%# Eval("AT_ID") %>&amp;Type=1">修改</a></ItemTemplate></asp:TemplateField>
 </Columns>
 </asp:GridView>
 <asp:Label ID="lblMessage" runat="server" /><br />
@@ -22,10 +22,10 @@
 <Columns>
 <asp:BoundField DataField="AP_ID" HeaderText="编号" />
 <asp:TemplateField HeaderText="序号" />
-<asp:HyperLinkField DataTextField="AP_Name" HeaderText="广告位名称" DataNavigateUrlFields="AT_ID,AP_ID" DataNavigateUrlFormatString="AdPtList.aspx?AT_PID={0}&amp;AP_ID={1}" />
+<asp:TemplateField HeaderText="广告位名称"><ItemTemplate><a href="AdPtList.aspx?AT_PID=<%# Eval("AT_ID") %>&amp;AP_ID=<%# Eval("AP_ID") %>"><%# Eval("AP_Name") %></a></ItemTemplate></asp:TemplateField>
 <asp:BoundField DataField="AT_Name" HeaderText="类别" />
 <asp:BoundField DataField="AP_Alt" HeaderText="说明" />
-<asp:HyperLinkField Text="修改" DataNavigateUrlFields="AP_ID" DataNavigateUrlFormatString="advertisingadd.aspx?id={0}" />
+<asp:TemplateField><ItemTemplate><a href="advertisingadd.aspx?id=<%# Eval("AP_ID") %>">修改</a></ItemTemplate></asp:TemplateField>
 </Columns>
 </asp:GridView>
 <asp:Label ID="Label1" runat="server" /><br />
@@ -40,8 +40,8 @@
 <asp:BoundField DataField="AD_LinkURL" HeaderText="链接" />
 <asp:BoundField DataField="AD_PicURL" HeaderText="图片" />
 <asp:BoundField DataField="AD_NoteText" HeaderText="文字" />
-<asp:ButtonField DataTextField="AD_IsUse" CommandName="ChangeIsuse" HeaderText="状态" />
-<asp:HyperLinkField Text="修改" DataNavigateUrlFields="AD_ID" DataNavigateUrlFormatString="AdAdd.aspx?id={0}" />
+<asp:TemplateField HeaderText="状态"><ItemTemplate><asp:LinkButton ID="lbisuse" runat="server" Text='<%# Eval("AD_IsUse") %>' CommandName="ChangeIsuse" CommandArgument='<%# Container.DataItemIndex %>' /></ItemTemplate></asp:TemplateField>
+<asp:TemplateField><ItemTemplate><a href="AdAdd.aspx?id=<%# Eval("AD_ID") %>">修改</a></ItemTemplate></asp:TemplateField>
 </Columns>
 </asp:GridView>
 <asp:Label ID="Label2" runat="server" /><br />

@@ -24,20 +24,31 @@ namespace Tests
             return Send(Request(path, "GET"));
         }
 
-        public string Post(string path, IDictionary<string, string> fields)
+        /// <summary>Posts the fields, as multipart/form-data with one file when fileField is given.</summary>
+        public string Post(string path, IDictionary<string, string> fields, string fileField = null, string fileName = "", byte[] file = null)
         {
             var sb = new StringBuilder();
+            string b = "--" + Guid.NewGuid().ToString("N");
             foreach (var f in fields)
-                sb.Append(sb.Length == 0 ? "" : "&").Append(HttpUtility.UrlEncode(f.Key)).Append('=').Append(HttpUtility.UrlEncode(f.Value ?? ""));
+                if (fileField != null) sb.Append("--" + b + "\r\nContent-Disposition: form-data; name=\"" + f.Key + "\"\r\n\r\n" + f.Value + "\r\n");
+                else sb.Append(sb.Length == 0 ? "" : "&").Append(HttpUtility.UrlEncode(f.Key)).Append('=').Append(HttpUtility.UrlEncode(f.Value ?? ""));
             var req = Request(path, "POST");
-            req.ContentType = "application/x-www-form-urlencoded";
+            req.ContentType = fileField == null ? "application/x-www-form-urlencoded" : "multipart/form-data; boundary=" + b;
             byte[] body = Encoding.UTF8.GetBytes(sb.ToString());
+            if (fileField != null)
+            {
+                var ms = new MemoryStream();
+                byte[] head = Encoding.UTF8.GetBytes("--" + b + "\r\nContent-Disposition: form-data; name=\"" + fileField + "\"; filename=\"" + fileName
+                    + "\"\r\nContent-Type: application/octet-stream\r\n\r\n"), tail = Encoding.UTF8.GetBytes("\r\n--" + b + "--\r\n");
+                foreach (var part in new[] { body, head, file ?? new byte[0], tail }) ms.Write(part, 0, part.Length);
+                body = ms.ToArray();
+            }
             using (var s = req.GetRequestStream()) s.Write(body, 0, body.Length);
             return Send(req);
         }
 
-        /// <summary>Posts the last page back to its own address, with its hidden fields and the given ones.</summary>
-        public string PostBack(IDictionary<string, string> fields)
+        /// <summary>Posts the last page back to its own address, with its hidden fields and the given ones (and a file).</summary>
+        public string PostBack(IDictionary<string, string> fields, string fileField = null, string fileName = "", byte[] file = null)
         {
             var all = new Dictionary<string, string>();
             foreach (Match m in Regex.Matches(Html, "<input[^>]*type=\"hidden\"[^>]*>", RegexOptions.IgnoreCase))
@@ -46,7 +57,7 @@ namespace Tests
                 if (name.StartsWith("__")) all[name] = HttpUtility.HtmlDecode(Regex.Match(m.Value, "value=\"([^\"]*)\"").Groups[1].Value);
             }
             foreach (var f in fields) all[f.Key] = f.Value;
-            return Post(Url.PathAndQuery, all);
+            return Post(Url.PathAndQuery, all, fileField, fileName, file);
         }
 
         /// <summary>Signs in at fenvatia/login.aspx; returns the page it lands on.</summary>

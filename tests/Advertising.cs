@@ -1,0 +1,233 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Text.RegularExpressions;
+using draleviaCommon;
+using draleviaFactory;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The admin's advertising pages (fenvatia/advertising): place types, places, ads.</summary>
+    public class Advertising
+    {
+        const string Dir = "fenvatia/advertising/";
+        static readonly string Tag = "广告测试" + DateTime.Now.Ticks.ToString("x");
+
+        static long Scalar(string sql, params object[] pairs)
+        {
+            return Convert.ToInt64(DbPublic.ExecuteScalar(sql, pairs));
+        }
+
+        /// <summary>The name of the checkbox (or the event target of the toggle) in the grid row that holds text.</summary>
+        static string InRow(string html, string text, string control)
+        {
+            foreach (Match row in Regex.Matches(html, "<tr>.*?</tr>", RegexOptions.Singleline))
+                if (row.Value.Contains(text))
+                    return Regex.Match(row.Value, "(?:name=\"|__doPostBack\\(&#39;)([^\"&]*" + control + ")").Groups[1].Value;
+            return null;
+        }
+
+        /// <summary>A type with one place under it, made through the factories, for the ad tests.</summary>
+        static long NewPlace(string name)
+        {
+            int type;
+            AdPlaceTypeFactory.Add(new AdPlaceType { AT_Name = name + "类" }, out type);
+            return AdPlaceFactory.Add(new AdPlace { AP_Name = name, AT_ID = type });
+        }
+
+        static Dictionary<string, string> AdForm(long place, string name, string type, string source, string pic = "")
+        {
+            return new Dictionary<string, string> {
+                { "tbadname", name }, { "ddladplace", place.ToString() }, { "tbhladress", "http://example.com/" + name }, { "adtype", type },
+                { "opentype", "rboldwin" }, { "picsource", source }, { "tbadnote", "欢迎" }, { "txtfont", "宋体" }, { "txtcolor", "#f00" },
+                { "txtsize", "12" }, { "tbpicaddress", pic }, { "txtwidth", "120" }, { "txthigh", "60" }, { "txtletter", "" },
+                { "tbadalt", "说明" }, { "btadadd", "保存" } };
+        }
+
+        [Fact]
+        public void PlaceTypesAreAddedEditedListedAndDeletedChildrenFirst()
+        {
+            var b = new Browser();
+            b.AdminSignIn();
+            string root = Tag + "根", child = Tag + "子";
+            b.Get(Dir + "AdPlaceType.aspx");
+            var form = new Dictionary<string, string> { { "tbadtypename", root }, { "tbadtypeexp", "说明" }, { "btadd", "保存" } };
+            Assert.Contains("添加根广告类别成功", b.PostBack(form));
+            Assert.Contains("该广告位类别名称已经存在", b.PostBack(form));
+            long rootId = Scalar("select AT_ID from b_AdPlaceType where AT_Name=@n and AT_PID=0", "@n", root);
+
+            Assert.Contains("value=\"" + root + "\"", b.Get(Dir + "AdPlaceType.aspx?AT_ID=" + rootId + "&Type=0"));
+            Assert.Contains("添加子类别成功", b.PostBack(new Dictionary<string, string> { { "tbadtypename", child + "0" }, { "tbadtypeexp", "" }, { "btadd", "保存" } }));
+            long childId = Scalar("select AT_ID from b_AdPlaceType where AT_PID=@p", "@p", rootId);
+            Assert.Contains("value=\"" + child + "0\"", b.Get(Dir + "AdPlaceType.aspx?AT_ID=" + childId + "&Type=1"));
+            Assert.Contains("修改广告类别成功", b.PostBack(new Dictionary<string, string> { { "tbadtypename", child }, { "tbadtypeexp", "改" }, { "btadd", "保存" } }));
+            Assert.Equal(rootId, Scalar("select AT_PID from b_AdPlaceType where AT_ID=@id and AT_Name=@n", "@id", childId, "@n", child));
+
+            string list = b.Get(Dir + "AdPlaceTypeList.aspx?AT_PID=" + rootId);
+            Assert.Contains(root + "类别列表", list);
+            Assert.Matches("<td>" + child + "</td><td>改</td><td>" + root + "</td>", list);
+
+            b.Get(Dir + "AdPlaceTypeList.aspx");
+            string rootBox = InRow(b.Html, root, "chkExport");
+            Assert.Contains("有子类别", b.PostBack(new Dictionary<string, string> { { rootBox, "on" }, { "lnkDel", "删除" } }));
+            Assert.Equal(1, Scalar("select count(*) from b_AdPlaceType where AT_ID=@id", "@id", rootId));
+            b.Get(Dir + "AdPlaceTypeList.aspx?AT_PID=" + rootId);
+            Assert.Contains("删除广告类别成功", b.PostBack(new Dictionary<string, string> { { InRow(b.Html, child, "chkExport"), "on" }, { "lnkDel", "删除" } }));
+            b.Get(Dir + "AdPlaceTypeList.aspx");
+            Assert.Contains("删除广告类别成功", b.PostBack(new Dictionary<string, string> { { InRow(b.Html, root, "chkExport"), "on" }, { "lnkDel", "删除" } }));
+            Assert.Equal(0, Scalar("select count(*) from b_AdPlaceType where AT_ID in (@r, @c)", "@r", rootId, "@c", childId));
+        }
+
+        [Fact]
+        public void PlacesAreAddedEditedSwitchedAndDeleted()
+        {
+            var b = new Browser();
+            b.AdminSignIn();
+            string name = Tag + "位";
+            int type;
+            AdPlaceTypeFactory.Add(new AdPlaceType { AT_Name = name + "类" }, out type);
+            b.Get(Dir + "AdPlaceList.aspx");
+            b.PostBack(new Dictionary<string, string> { { "lnkAdd", "添加" } });
+            Assert.EndsWith("/advertisingadd.aspx", b.Url.AbsolutePath);
+            var form = new Dictionary<string, string> { { "tbadplacename", name }, { "adtypeid", type.ToString() }, { "isuse", "rbusefalse" }, { "tbadplacealt", "960x90" }, { "Button1", "保存" } };
+            Assert.Contains("添加广告位成功", b.PostBack(form));
+            Assert.Contains("该广告位名称已经存在", b.PostBack(form));
+            long id = Scalar("select AP_ID from b_AdPlaceInfo where AP_Name=@n and AT_ID=@t and AP_IsUse=0", "@n", name, "@t", type);
+
+            string edit = b.Get(Dir + "advertisingadd.aspx?id=" + id);
+            Assert.Contains(">" + name + "类</span>", edit);
+            Assert.Contains("value=\"rbusefalse\" checked=\"checked\"", edit);
+            form["tbadplacealt"] = "728x90";
+            Assert.Contains("修改广告位成功", b.PostBack(form));
+
+            string list = b.Get(Dir + "AdPlaceList.aspx");
+            Assert.Matches("<td>" + name + "</td><td>" + name + "类</td><td>.*?</td><td>728x90</td><td><a[^>]*>不启用</a>", list);
+            b.PostBack(new Dictionary<string, string> { { "__EVENTTARGET", InRow(list, name, "lbisuse") }, { "__EVENTARGUMENT", "" } });
+            Assert.Equal(1, Scalar("select AP_IsUse from b_AdPlaceInfo where AP_ID=@id", "@id", id));
+            Assert.Matches("<td>728x90</td><td><a[^>]*>启用</a>", b.Html);
+
+            b.Get(Dir + "AdPlaceList.aspx");
+            Assert.Contains("删除广告位成功", b.PostBack(new Dictionary<string, string> { { InRow(b.Html, name, "chkExport"), "on" }, { "lnkDel", "删除" } }));
+            Assert.Equal(0, Scalar("select count(*) from b_AdPlaceInfo where AP_ID=@id", "@id", id));
+        }
+
+        [Fact]
+        public void TextAndLinkedAdsAreAddedEditedListedAndDeleted()
+        {
+            var b = new Browser();
+            b.AdminSignIn();
+            string text = Tag + "文字", pic = Tag + "图片";
+            long place = NewPlace(Tag + "条位");
+            b.Get(Dir + "AdAdd.aspx");
+            Assert.Contains("广告条成功", b.PostBack(AdForm(place, text, "rbnote", "rburllink")));
+            Assert.Contains("该广告名称已经存在", b.PostBack(AdForm(place, text, "rbnote", "rburllink")));
+            b.Get(Dir + "AdAdd.aspx");
+            Assert.Contains("广告条成功", b.PostBack(AdForm(place, pic, "rbpic", "rburllink", "http://example.com/a.gif")));
+            long id = Scalar("select AD_ID from b_AdInfo where AD_Name=@n and AD_Type=2 and AD_PicURL='http://example.com/a.gif' and AD_Width=120", "@n", pic);
+
+            // the linked picture becomes a linked flash: the page writes its script into ad/
+            string edit = b.Get(Dir + "AdAdd.aspx?id=" + id);
+            Assert.Contains("value=\"rbpic\" checked=\"checked\"", edit);
+            Assert.Contains("value=\"http://example.com/a.gif\"", edit);
+            Assert.Contains("广告条修改成功", b.PostBack(AdForm(place, pic, "rbswf", "rburllink", "http://example.com/m.swf")));
+            string js = DbPublic.ExecuteScalar("select AD_JSname from b_AdInfo where AD_ID=@id and AD_Type=3", "@id", id).ToString();
+            Assert.Contains("value=\"http://example.com/m.swf\"", File.ReadAllText(Path.Combine(Install.SiteDir, "ad", js)));
+
+            b.Get(Dir + "AdList.aspx");
+            Assert.Matches("<td>" + text + "</td><td>" + Tag + "条位</td>.*?<td>欢迎</td>", b.Html);
+            Assert.Matches("<td>" + pic + "</td>.*?<td>非文字广告，无文字内容！</td><td>http://example.com/m.swf</td>", b.Html);
+            Assert.Contains("删除成功", b.PostBack(new Dictionary<string, string> { { InRow(b.Html, text, "chkExport"), "on" }, { "lnkDel", "删除" } }));
+            Assert.Equal(0, Scalar("select count(*) from b_AdInfo where AD_Name=@n", "@n", text));
+        }
+
+        [Fact]
+        public void UploadedPicturesAndFlashKeepTheirAttachmentAndAreServed()
+        {
+            var b = new Browser();
+            b.AdminSignIn();
+            long place = NewPlace(Tag + "传位");
+            byte[] png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNk+M9QDwADhgGAWjR9awAAAABJRU5ErkJggg==");
+            string name = Tag + "上传";
+            b.Get(Dir + "AdAdd.aspx");
+            Assert.Contains("广告条添加成功.", b.PostBack(AdForm(place, name, "rbpic", "rbupload"), "Fileload", "logo.png", png));
+            var ad = DbPublic.ExecuteSqlQuery("select AD_ID, AD_PicURL, At_Path, S_URL from uv_b_AdInfo where AD_Name=@n", "@n", name).Rows[0];
+            Assert.StartsWith(Browser.Site + "Upload/n_Ad/", ad["AD_PicURL"].ToString());
+            Assert.Equal(ad["AD_PicURL"].ToString(), Browser.Site + ad["At_Path"]);
+            using (var web = new WebClient())
+            {
+                Assert.Equal(png, web.DownloadData(ad["AD_PicURL"].ToString()));
+                Assert.Equal(png, web.DownloadData(new Uri(new Uri(Browser.Site), ad["S_URL"].ToString() + ad["At_Path"])));
+            }
+
+            // a new upload on edit is linked to the ad as well
+            b.Get(Dir + "AdAdd.aspx?id=" + ad["AD_ID"]);
+            Assert.Contains("广告条修改成功.", b.PostBack(AdForm(place, name, "rbpic", "rbupload"), "Fileload", "logo2.gif", png));
+            var edited = DbPublic.ExecuteSqlQuery("select AD_PicURL, At_Path from uv_b_AdInfo where AD_ID=@id", "@id", ad["AD_ID"]).Rows[0];
+            Assert.EndsWith(".gif", edited["At_Path"].ToString());
+            Assert.Equal(edited["AD_PicURL"].ToString(), Browser.Site + edited["At_Path"]);
+
+            b.Get(Dir + "AdAdd.aspx");
+            string html = b.PostBack(AdForm(place, name + "错", "rbpic", "rbupload"), "Fileload", "logo.txt", png);
+            Assert.Contains("你输入图片格式错误", html);
+            Assert.Contains("图片/动画添加失败", html);
+            Assert.Equal("", DbPublic.ExecuteScalar("select AD_PicURL from b_AdInfo where AD_Name=@n", "@n", name + "错"));
+
+            b.Get(Dir + "AdAdd.aspx");
+            Assert.Contains("广告条添加成功.", b.PostBack(AdForm(place, name + "动画", "rbswf", "rbupload"), "Fileload", "m.swf", png));
+            var swf = DbPublic.ExecuteSqlQuery("select AD_PicURL, AD_JSname, At_ID from uv_b_AdInfo where AD_Name=@n", "@n", name + "动画").Rows[0];
+            string js = File.ReadAllText(Path.Combine(Install.SiteDir, "ad", swf["AD_JSname"].ToString()));
+            Assert.Contains("title=\"" + swf["At_ID"] + "\"", js);
+            Assert.Contains("<embed src=\"" + swf["AD_PicURL"] + "\"", js);
+        }
+
+        [Fact]
+        public void AdsOfAPlacePageAndAreSwitchedAndDeleted()
+        {
+            var b = new Browser();
+            b.AdminSignIn();
+            string name = Tag + "分页";
+            long place = NewPlace(name);
+            long type = Scalar("select AT_ID from b_AdPlaceInfo where AP_ID=@id", "@id", place);
+            for (int i = 0; i < 11; i++)
+            {
+                int id;
+                AdFactory.Add(new Ad { AP_ID = place, AD_Name = name + i, AD_Type = 1, AD_NoteText = "字" + i }, out id);
+            }
+            string html = b.Get(Dir + "AdPtList.aspx?AT_PID=" + type + "&AP_ID=" + place);
+            Assert.Contains("共11条 第1/2页", html);
+            Assert.Contains(name + "10<", html);
+            Assert.DoesNotContain(name + "0<", html);
+            html = b.PostBack(new Dictionary<string, string> { { "page1$btnnext", "下一页" } });
+            Assert.Contains("共11条 第2/2页", html);
+            Assert.Contains(name + "0<", html);
+            Assert.DoesNotContain(name + "1<", html);
+
+            b.PostBack(new Dictionary<string, string> { { "__EVENTTARGET", InRow(html, name + "0<", "lbisuse") }, { "__EVENTARGUMENT", "" } });
+            Assert.Equal(0, Scalar("select AD_IsUse from b_AdInfo where AD_Name=@n", "@n", name + "0"));
+            Assert.Contains("启用成功", b.PostBack(new Dictionary<string, string> { { InRow(b.Html, name + "0<", "chkExport"), "on" }, { "lnkisuse", "启用" } }));
+            Assert.Equal(1, Scalar("select AD_IsUse from b_AdInfo where AD_Name=@n", "@n", name + "0"));
+
+            // the type's own page lists the ads of all its places
+            html = b.Get(Dir + "AdPtList.aspx?AT_PID=" + type);
+            Assert.Contains("共11条 第1/2页", html);
+            Assert.Contains("删除成功", b.PostBack(new Dictionary<string, string> { { InRow(html, name + "10<", "chkExport"), "on" }, { "lnkDel", "删除" } }));
+            Assert.Equal(10, Scalar("select count(*) from b_AdInfo where AP_ID=@p", "@p", place));
+        }
+
+        [Fact]
+        public void AnAdministratorWhoseRoleLacksTheTablesIsRefused()
+        {
+            string name = "adnorole" + DateTime.Now.Ticks.ToString("x");
+            new BLL.Admin().Add(new BLL.EAdmin { UM_Name = name, UM_Pwd = Utils.MD5("pass123"), UR_ID = 905 });
+            var b = new Browser();
+            b.AdminSignIn(name, "pass123");
+            foreach (string page in new[] { "AdPlaceTypeList", "AdPlaceType", "AdPlaceList", "advertisingadd", "AdList", "AdPtList", "AdAdd" })
+            {
+                Assert.Contains("没有此项操作的权限", b.Get(Dir + page + ".aspx"));
+                Assert.Equal("key=001", b.Url.Query.TrimStart('?'));
+            }
+        }
+    }
+}

@@ -79,15 +79,15 @@ namespace talveTro.user
                         {
                             page_err = 1;
                             msgbox_text = "删除成功\n 系统会在5秒后自动跳转到指定页面！";
-                            meta += "<meta http-equiv=refresh content=\"5; url=" + WebURL + "user/barndlist." + Suffix + "\"> ";
-                            msgbox_url = "" + WebURL + "user/barndlist." + Suffix + "";
+                            meta += "<meta http-equiv=refresh content=\"5; url=" + WebURL + "user/brandlist." + Suffix + "\"> ";
+                            msgbox_url = "" + WebURL + "user/brandlist." + Suffix + "";
                             initbarndlist(System.Convert.ToInt32(Utils.GetCookie("U_ID").ToString()));
                         }
 
                         else
                         {
                             msgbox_text = "删除失败";
-                            msgbox_url = "" + WebURL + "user/barndlist." + Suffix + "";
+                            msgbox_url = "" + WebURL + "user/brandlist." + Suffix + "";
                         }
                         
 
@@ -136,7 +136,7 @@ namespace talveTro.user
                 BPageSize = 20;
                 string sWhere = " where A_IsAudited=1  and  U_ID=" + U_ID.ToString() + "";
                 Count = draleviaCommon.Function.GetRows(" uv_barnd ", "B_ID", sWhere);
-                FPage(BPageIndex, "" + WebURL + "user/barndlist." + Suffix + "", Count, BPageSize);
+                FPage(BPageIndex, "" + WebURL + "user/brandlist." + Suffix + "", Count, BPageSize);
                 dt = draleviaCommon.Function.GetPages(BPageSize, BPageIndex, sWhere, " order by addtime desc ", " uv_barnd ", "*", " B_ID ");
             }
             catch (Exception err)

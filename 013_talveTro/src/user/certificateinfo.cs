@@ -142,14 +142,14 @@ namespace talveTro.user
                     }
                     
                     page_err = 1;
-                    meta = meta + "<meta http-equiv=refresh content=\"5; url=" + WebURL + "uese/certificatelist." + Suffix + "\"> ";
-                    msgbox_text = "<a href=\"" + WebURL + "uese/certificatelist." + Suffix + "\">添加成功，5秒钟自动跳转如果没有跳转请点此处！</a>";
+                    meta = meta + "<meta http-equiv=refresh content=\"5; url=" + WebURL + "user/certificatelist." + Suffix + "\"> ";
+                    msgbox_text = "<a href=\"" + WebURL + "user/certificatelist." + Suffix + "\">添加成功，5秒钟自动跳转如果没有跳转请点此处！</a>";
                 }
                 else
                 {
                     page_err = 1;
-                    meta = meta + "<meta http-equiv=refresh content=\"5; url=" + WebURL + "uese/certificatelist." + Suffix + "\"> ";
-                    msgbox_text = "<a href=\"" + WebURL + "uese/certificatelist." + Suffix + "\">添加成功，5秒钟自动跳转如果没有跳转请点此处！</a>";
+                    meta = meta + "<meta http-equiv=refresh content=\"5; url=" + WebURL + "user/certificatelist." + Suffix + "\"> ";
+                    msgbox_text = "<a href=\"" + WebURL + "user/certificatelist." + Suffix + "\">添加成功，5秒钟自动跳转如果没有跳转请点此处！</a>";
                 }
 
             }

@@ -109,16 +109,16 @@ namespace talveTro.user
                                 {
                                     getdatasupplylistdated(Convert.ToInt64(Utils.GetCookie("U_ID")));
                                     this.page_err = 1;
-                                    this.msgbox_text = "<a href=\"" + WebURL + "user/supplylistdated." + Suffix + "\">" + "删除成功，5秒钟自动跳转如果没有跳转请点此处！</a>";
-                                    this.meta = this.meta + "<meta http-equiv=refresh content=\"5; url=" + WebURL + "user/supplylistdated." + Suffix + "\"> ";
-                                    this.msgbox_url = "" + WebURL + "user/supplylistdated." + Suffix + "";
+                                    this.msgbox_text = "<a href=\"" + WebURL + "user/servicelistdated." + Suffix + "\">" + "删除成功，5秒钟自动跳转如果没有跳转请点此处！</a>";
+                                    this.meta = this.meta + "<meta http-equiv=refresh content=\"5; url=" + WebURL + "user/servicelistdated." + Suffix + "\"> ";
+                                    this.msgbox_url = "" + WebURL + "user/servicelistdated." + Suffix + "";
                                 }
                                 else
                                 {
                                     this.page_err = 1;
-                                    this.msgbox_text = "<a href=\"" + WebURL + "user/supplylistdated." + Suffix + "\">" + "删除失败，5秒钟自动跳转如果没有跳转请点此处！</a>";
-                                    this.meta = this.meta + "<meta http-equiv=refresh content=\"5; url=" + WebURL + "user/supplylistdated." + Suffix + "\"> ";
-                                    this.msgbox_url = "" + WebURL + "user/supplylistdated." + Suffix + "";
+                                    this.msgbox_text = "<a href=\"" + WebURL + "user/servicelistdated." + Suffix + "\">" + "删除失败，5秒钟自动跳转如果没有跳转请点此处！</a>";
+                                    this.meta = this.meta + "<meta http-equiv=refresh content=\"5; url=" + WebURL + "user/servicelistdated." + Suffix + "\"> ";
+                                    this.msgbox_url = "" + WebURL + "user/servicelistdated." + Suffix + "";
                                 }
                                 getdatasupplylistdated(Convert.ToInt64(Utils.GetCookie("U_ID")));
                             }
@@ -399,7 +399,7 @@ namespace talveTro.user
                 string where = " where S_EndTime<'" + DateTime.Now + "' and U_ID=" + U_ID.ToString();
                 this.BPageCount = Function.GetRows(" uv_Surrogateinfo ", "S_ID", where);
                 this.BPageIndex = XYRequest.GetInt("PageIndex", 1);
-                FPage(this.BPageIndex, "" + WebURL + "user/supplylistdated." + Suffix + "", this.BPageCount, this.BPageSize);
+                FPage(this.BPageIndex, "" + WebURL + "user/servicelistdated." + Suffix + "", this.BPageCount, this.BPageSize);
                 if (XYRequest.GetFormString("selectinfoname") != "")
                 {
                     if (XYRequest.GetFormString("selectinfoname") == "all")

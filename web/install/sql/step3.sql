@@ -11,7 +11,8 @@ INSERT INTO b_RolePopedom (UR_ID, RP_Table) VALUES
  (1, 'i_ServiceInfo'), (1, 'i_ServiceType'), (1, 'i_ShowInfo'), (1, 'i_ShowType'), (1, 'i_Supply'),
  (1, 'i_engageinfo'), (1, 'u_Barnd'), (1, 'u_Invoice'), (1, 'u_Remit');
 
-INSERT INTO b_Server (S_Name, S_Path, S_URL, S_IsCurrent) VALUES ('本站', 'Upload/', '/Upload/', 1);
+-- S_Path ends in Upload\ as the upload code expects (Mono maps \ to / under MONO_IOMAP); At_Path starts with Upload/
+INSERT INTO b_Server (S_Name, S_Path, S_URL, S_IsCurrent) VALUES ('本站', 'Upload\\', '/', 1);
 
 -- == money ==
 INSERT INTO b_FaithSet (BF_ErrMoney, BF_ErrFath, BF_Money, BF_Fath) VALUES (5, 5, 10, 10);

@@ -1,0 +1,9 @@
+<%@ Page Language="C#" MasterPageFile="~/site.master" Inherits="talveTro.user.addnews" %>
+<asp:Content ContentPlaceHolderID="main" runat="server">
+<h2><%=pagetitle%></h2>
+<form method="post">
+<p>标题：<input name="title" /></p>
+<p>内容：<textarea name="dralevia" cols="60" rows="10"></textarea></p>
+<p><input type="submit" value="发布" /></p>
+</form>
+</asp:Content>

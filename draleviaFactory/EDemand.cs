@@ -10,7 +10,7 @@ namespace draleviaFactory
         public long SD_ID { get; set; }
         public long U_ID { get; set; }
         public long MT_ID { get; set; }
-        public string MT_Name { get; set; }
+        public string MT_Name { get; set; } = "";
         /// <summary>扩展属性表中的记录编号。</summary>
         public long P_ID { get; set; }
         public string SD_Title { get; set; } = "";

@@ -10,7 +10,7 @@ function getserverproductname(t, n, a, s, d) { fill("serverid", t, n, a, s, d); 
 function getshowproductname(t, n, a, s, d) { fill("cooperateid", t, n, a, s, d); }
 </script>
 <% if (module > 0) { %>
-<h2>修改信息：<%=title%> <%=Infotype%></h2>
+<h2>修改信息：<%=title%></h2>
 <form method="post">
 <p>信息类型：<select name="items"><% foreach (string s in sItems.Split('&')) { %><option value="<%=s.Split('$')[0]%>"<%=s.Split('$')[0] == flag ? " selected=\"selected\"" : ""%>><%=s.Split('$')[1]%></option><% } %></select></p>
 <p>标题：<input name="infotitle" value="<%=ptname%>" /></p>

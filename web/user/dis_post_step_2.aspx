@@ -3,7 +3,7 @@
 <% if (module > 0) { %>
 <h2>发布<%=InfoName%>：第二步</h2>
 <form method="post">
-<p>标题：<%=InfoTitle%> <%=Infotype%></p>
+<p>标题：<%=InfoTitle%></p>
 <table><%=fieldinnerhtml%></table>
 <% if (module == 1) { %>
 <p>价格：<input name="txtsprice" /> 单位：<input name="txtsunit" /> 最小起订量：<input name="txtssmallnum" /> 供货总量：<input name="txtscountnum" /></p>

@@ -203,7 +203,7 @@ namespace talveTro.user
                                         ay = ServiceInfo.getdatareader(Convert.ToInt64(tt[i].ToString()));
                                         //调取发布时间限制的设置(主要走这个模块)
                                         EUserRefurbishSet r = new EUserRefurbishSet();
-                                        DataTable dt = UserRefurbishSet.getdatatable(Convert.ToInt64(Utils.GetCookie("U_ID")), Convert.ToInt64(tt[i].ToString()), "surrogate");
+                                        DataTable dt = UserRefurbishSet.getdatatable(Convert.ToInt64(Utils.GetCookie("U_ID")), Convert.ToInt64(tt[i].ToString()), "i_ServiceInfo");
                                         if (dt.Rows.Count > 0)
                                         {
                                             r.R_ID = Convert.ToInt32(dt.Rows[0]["R_ID"].ToString());

@@ -189,7 +189,7 @@ namespace talveTro.user
                                         draleviaFactory.EsrviecInfo eservice = new EsrviecInfo();
                                         eservice = draleviaFactory.ServiceInfo.getdatareader(Convert.ToInt64(id[i].ToString()));
                                         draleviaFactory.EUserRefurbishSet ref_user = new EUserRefurbishSet();
-                                        DataTable dt = draleviaFactory.UserRefurbishSet.getdatatable(Convert.ToInt64(Utils.GetCookie("U_ID")), Convert.ToInt64(id[i].ToString()), "surrogate");
+                                        DataTable dt = draleviaFactory.UserRefurbishSet.getdatatable(Convert.ToInt64(Utils.GetCookie("U_ID")), Convert.ToInt64(id[i].ToString()), "i_ServiceInfo");
                                        
                                         if (dt.Rows.Count > 0)
                                         {

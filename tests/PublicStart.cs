@@ -217,7 +217,7 @@ namespace Tests
             string title = Unique("sd");
             long sd = DbPublic.Insert("insert into i_Supply (U_ID, SD_Title) values (0, @t)", "@t", title);
             Assert.Equal("ok", b.Get("GetFavorite.aspx?Table_ID=" + sd + "&Table_Name=i_Supply"));
-            long fa = Convert.ToInt64(DbPublic.ExecuteScalar("select Fa_ID from u_Favorite where U_ID=@id and DescTabID=@sd", "@id", id, "@sd", sd));
+            long fa = Convert.ToInt64(DbPublic.ExecuteScalar("select Fa_ID from u_Favorite where U_ID=@id and DescTabID=@sd and DescTabName='i_Supply'", "@id", id, "@sd", sd));
             Assert.Contains("name=\"sd_id\" value=\"" + fa + "\" /></td><td>" + title + "</td>", b.Get("user/favoriteallbusinesslist.aspx"));
             Assert.Contains("删除成功", b.Post("user/favoriteallbusinesslist.aspx", new System.Collections.Generic.Dictionary<string, string> { { "sd_id", fa.ToString() }, { "buy", "删除" } }));
             Assert.Equal(0L, Convert.ToInt64(DbPublic.ExecuteScalar("select count(*) from u_Favorite where Fa_ID=@fa", "@fa", fa)));

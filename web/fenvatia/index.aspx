@@ -5,6 +5,9 @@
 <p>欢迎您，<%=Session["A_Name"]%> <a href="outlogin.aspx">退出</a></p>
 <ul>
 <li><a href="Define/BBS.aspx">论坛整合设置</a></li>
+<li><a href="Supply/list.aspx">供求信息管理</a></li>
+<li><a href="Demand/MachiningTypeList.aspx">加工类别管理</a></li>
+<li><a href="BrandManage/BranList.aspx">品牌管理</a></li>
 </ul>
 </body>
 </html>

@@ -17,7 +17,7 @@
 手机 <asp:Label ID="lbUI_Mobil" runat="server" /><br />
 审核状态 <asp:Label ID="lblMessage" runat="server" /><br />
 <input type="hidden" id="Email" runat="server" /><input type="hidden" id="A_ID" runat="server" /><input type="hidden" id="U_ID" runat="server" />
-<input type="radio" name="err" value="" />无错误
+<asp:RadioButton ID="rbnoerror" runat="server" GroupName="err" Text="无错误" Checked="true" />
 <asp:RadioButton ID="rbcommonerror" runat="server" GroupName="err" Text="一般错误" />
 <asp:RadioButton ID="rbgravenesserror" runat="server" GroupName="err" Text="严重错误" /><br />
 原因 <asp:TextBox ID="tbA_Reason" runat="server" TextMode="MultiLine" /><br />

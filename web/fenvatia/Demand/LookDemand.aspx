@@ -19,7 +19,7 @@
 <input type="hidden" id="Email" runat="server" /><input type="hidden" id="A_ID" runat="server" /><input type="hidden" id="U_ID" runat="server" />
 <asp:Button ID="Button2" runat="server" Text="通过审核" OnClick="Button2_Click" />
 <asp:Button ID="Button3" runat="server" Text="返回" OnClick="Button3_Click" /><br />
-<input type="radio" name="err" value="" />无错误
+<asp:RadioButton ID="rbnoerror" runat="server" GroupName="err" Text="无错误" Checked="true" />
 <asp:RadioButton ID="rbcommonerror" runat="server" GroupName="err" Text="一般错误" />
 <asp:RadioButton ID="rbgravenesserror" runat="server" GroupName="err" Text="严重错误" /><br />
 原因 <asp:TextBox ID="tbA_Reason" runat="server" TextMode="MultiLine" /><br />

@@ -33,23 +33,11 @@ namespace SQLServerDAL
         }
 
         /// <summary>
-        /// 信息的发布者、类别、标题、扩展属性、启用状态和点击数；没有该信息时返回 null 。
+        /// 编号为 SHI_ID 的展会信息；没有该信息时返回 null 。
         /// </summary>
         public Model.ShowInfo GetCooperateInfo(long SHI_ID)
         {
-            DataTable dt = DbPublic.ExecuteSqlQuery("select * from i_ShowInfo where SHI_ID=@id", "@id", SHI_ID);
-            if (dt.Rows.Count == 0)
-                return null;
-            DataRow r = dt.Rows[0];
-            Model.ShowInfo m = new Model.ShowInfo();
-            m.SHI_ID = Convert.ToInt64(r["SHI_ID"]);
-            m.U_ID = Convert.ToInt64(r["U_ID"]);
-            m.SHT_ID = Convert.ToInt64(r["SHT_ID"]);
-            m.P_ID = Convert.ToInt64(r["P_ID"]);
-            m.SHI_Title = r["SHI_Title"].ToString();
-            m.SHI_Pause = Convert.ToBoolean(r["SHI_Pause"]);
-            m.SHI_ClickNum = Convert.ToInt32(r["SHI_ClickNum"]);
-            return m;
+            return DbEntity.First<Model.ShowInfo>(DbPublic.ExecuteSqlQuery("select * from i_ShowInfo where SHI_ID=@id", "@id", SHI_ID));
         }
 
         /// <summary>

@@ -152,11 +152,11 @@ namespace draleviaFactory
         }
 
         /// <summary>
-        /// 按 BPageCount 条记录、每页 BPageSize 条分页，链接参数 pageindex 。
+        /// 按 Count 条记录、每页 BPageSize 条分页，链接参数 pageindex 。
         /// </summary>
         public void listpage(int pageIndex, string url)
         {
-            int total = PageTotal(BPageCount, BPageSize);
+            int total = PageTotal(Count, BPageSize);
             StringBuilder sb = new StringBuilder();
             for (int i = 1; i <= total; i++)
                 sb.Append(i == pageIndex ? "<b>" + i + "</b> " : "<a href=\"" + PageLink(url, "pageindex", i) + "\">" + i + "</a> ");

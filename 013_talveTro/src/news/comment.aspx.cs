@@ -48,7 +48,7 @@ namespace talveTro.news
                         }
                         
 
-                        BPageIndex = XYRequest.GetInt("pagindex", 1);
+                        BPageIndex = XYRequest.GetInt("pageindex", 1);
                         BPageSize =10;
                         String strWhere = " where ND_IsShow=1 and NS_ID = " + Convert.ToInt64(NewsID);
                         nsdislist = Function.GetPages(BPageSize, BPageIndex, strWhere, " order by ND_ID desc", "uv_NewsDiscussInfo", " ND_ID, U_Name, U_ID, ND_Content, ND_AddTime,U_HtmlPage ", "ND_ID");
@@ -56,9 +56,9 @@ namespace talveTro.news
 
                         domainhost = HttpContext.Current.Request.ServerVariables["HTTP_HOST"].Substring(HttpContext.Current.Request.ServerVariables["HTTP_HOST"].IndexOf("."));
                         BPageURL = HttpContext.Current.Request.RawUrl; 
-                        if(BPageURL.IndexOf("pagindex")>0)
+                        if(BPageURL.IndexOf("pageindex")>0)
                         {
-                            BPageURL = BPageURL.Remove(BPageURL.IndexOf("pagindex") - 1, BPageURL.Substring(BPageURL.IndexOf("pagindex")).Length + 1);
+                            BPageURL = BPageURL.Remove(BPageURL.IndexOf("pageindex") - 1, BPageURL.Substring(BPageURL.IndexOf("pageindex")).Length + 1);
                         }
                         listpage(BPageIndex, BPageURL);
                         

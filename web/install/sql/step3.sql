@@ -89,3 +89,6 @@ INSERT INTO b_City (Province_ID, C_Name) VALUES
  (32, '台北'), (32, '高雄'), (32, '台中'), (32, '台南'),
  (33, '香港'),
  (34, '澳门');
+-- == public channels (issue 9) ==
+-- news columns have no admin page: a first column for news/channel
+INSERT INTO n_NewsTitleInfo (NT_ID, NT_PID, NT_Name, NT_EnName) VALUES (1, 0, '行业资讯', 'industry');

@@ -1,0 +1,283 @@
+using System;
+using System.Collections.Generic;
+using draleviaCommon;
+using draleviaFactory;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The public channels (brand, company, exhibition, investment, job, machining, offer, service), keyword
+    /// bidding, news and search, on items stored through the program's classes for members named "pc...".
+    /// </summary>
+    public class PublicChannels
+    {
+        static string Unique()
+        {
+            return "pc" + Guid.NewGuid().ToString("N").Substring(0, 12);
+        }
+
+        /// <summary>A new company member signed in on its own browser.</summary>
+        static Browser Member(out long uid, out string name)
+        {
+            var b = new Browser();
+            name = Unique();
+            b.MemberSignUp(name);
+            uid = Convert.ToInt64(b.Cookies.GetCookies(new Uri(Browser.Site))["U_ID"].Value);
+            return b;
+        }
+
+        /// <summary>Sets the code the site's code image would have shown (cookie VNum).</summary>
+        static void Code(Browser b, string code)
+        {
+            b.Cookies.Add(new Uri(Browser.Site), new System.Net.Cookie("VNum", code, "/"));
+        }
+
+        static void Audit(string table, long id)
+        {
+            new Auditing().Add(new EAuditing { DescTabName = table, DescTabID = id, A_IsAudited = true });
+        }
+
+        /// <summary>An audited supply offer (flag 1, sell) or demand for it (flag 2, buy) of category 2.</summary>
+        static long Offer(long uid, string title, int flag = 1, int days = 30)
+        {
+            long id;
+            new Supply().Add(new ESupply { U_ID = uid, PT_ID = 2, SD_Title = title, SD_Description = "desc " + title, SD_Flag = flag,
+                SD_Price = 2.5m, SD_Unit = "box", SD_EndDate = DateTime.Now.AddDays(days) }, out id);
+            Audit("i_Supply", id);
+            return id;
+        }
+
+        static long News(string title, int nt = 1)
+        {
+            return DbPublic.Insert("insert into n_News (NT_ID, NS_NewsName, NS_NewsAuthor, NS_KeyWord, NS_NewsNote, NS_IsAuditing) values (@nt, @t, 'pcauthor', @t, @note, 1)",
+                "@nt", nt, "@t", title, "@note", "body of " + title);
+        }
+
+        static long Scalar(string sql, params object[] parms)
+        {
+            return Convert.ToInt64(DbPublic.ExecuteScalar(sql, parms));
+        }
+
+        [Fact]
+        public void ChannelHomesAndCategoryPages()
+        {
+            var b = new Browser();
+            foreach (var p in new[] { "brand:品牌", "company:企业", "exhibition:展会信息", "investment:招商代理信息", "job:人才", "machining:加工信息", "offer:供求信息", "news:资讯" })
+            {
+                string html = b.Get(p.Split(':')[0] + "/index.aspx");
+                Assert.Contains("<title>" + p.Split(':')[1] + "</title>", html);
+                Assert.Contains("GetSearchKey('" + p.Split(':')[0] + "')", html);
+            }
+            Assert.Contains("channel.aspx?nt_id=1\">行业资讯", b.Get("news/index.aspx"));
+
+            string n = Unique();
+            new BLL.ShowType().Insert(new Model.ShowTypeInfo { SHT_Name = n + "show", M_ID = 5 });
+            long sht = Scalar("select SHT_ID from i_ShowType where SHT_Name=@n", "@n", n + "show");
+            new BLL.ShowType().Insert(new Model.ShowTypeInfo { SHT_Name = n + "fair", SHT_ParentID = sht, M_ID = 5 });
+            new BLL.InviteBusinessType().Insert(new Model.InviteBusinessTypeInfo { IT_Name = n + "agent", M_ID = 3 });
+            new BLL.MachiningType().Insert(new Model.MachiningTypeInfo { MT_Name = n + "cnc", M_ID = 2 });
+            new BLL.ServiceType().Insert(new Model.ServiceTypeInfo { ST_Name = n + "repair", M_ID = 4 });
+            string show = b.Get("exhibition/sort.aspx");
+            Assert.Contains("pt_id=" + sht + "\">" + n + "show</a></h3>", show);
+            Assert.Contains(">" + n + "fair</a>", show);
+            Assert.Contains(n + "agent", b.Get("investment/sort.aspx"));
+            Assert.Contains(n + "cnc", b.Get("machining/sort.aspx"));
+            Assert.Contains(n + "repair", b.Get("service/sort.aspx"));
+            Assert.Contains("pt_id=2\">其他</a>", b.Get("offer/sort.aspx"));
+            Assert.Contains("flag=brand&pt_id=1\">综合</a>", b.Get("brand/sort.aspx"));
+            string jobs = b.Get("job/sort.aspx");
+            Assert.Contains("<title>人才招聘</title>", jobs);
+            Assert.Contains("list.aspx?p_id=6\">工程师</a>", jobs);
+        }
+
+        [Fact]
+        public void ExhibitionInfoAndJobList()
+        {
+            long uid; string name;
+            Member(out uid, out name);
+            new BLL.ShowType().Insert(new Model.ShowTypeInfo { SHT_Name = name, M_ID = 5 });
+            long sht = Scalar("select SHT_ID from i_ShowType where SHT_Name=@n", "@n", name);
+            long shi;
+            new BLL.Show().Insert(new Model.ShowInfo { U_ID = uid, SHT_ID = sht, SHI_Title = name + "expo", SHI_Place = "Hall " + name, SHI_Content = "about " + name }, out shi);
+            string info = new Browser().Get("exhibition/info.aspx?infoid=" + shi);
+            Assert.Contains("<title>" + name + "expo_" + name + "expo</title>", info);
+            Assert.Contains("Hall " + name, info);
+            Assert.Contains("name=\"ids\" value=\"" + shi + "\"", info);
+            Assert.Contains("name=\"type\" value=\"5\"", info);
+
+            long ei = 0;
+            new Engageinfo().Add(new Eengageinfo { U_ID = uid, P_ID = 6, EI_Job = name + "engineer", EI_EndDate = DateTime.Now.AddDays(30) }, ref ei);
+            var b = new Browser();
+            Assert.DoesNotContain(name + "engineer", b.Get("job/list.aspx?keyword=" + name));
+            Audit("i_engageinfo", ei);
+            string list = b.Get("job/list.aspx?p_id=6&keyword=" + name);
+            Assert.Contains("ei_id=" + ei + "\">" + name + "engineer</a>", list);
+            Assert.Contains("<title>人才招聘</title>", list);
+            Assert.Contains("共1条", list);
+        }
+
+        [Fact]
+        public void KeywordListAndBidding()
+        {
+            long uid; string name;
+            Member(out uid, out name);
+            long ki = DbPublic.Insert("insert into b_Keyword (KI_Name, KI_SearchNum) values (@n, 7)", "@n", name);
+            long kt = DbPublic.Insert("insert into b_KeywordTimes (KI_ID, KT_Title, KT_BeginTime, KT_EndTime, KT_BasePrice, KT_AddMin, KT_AddMax) values (@ki, @n, @b, @e, 10, 1, 5)",
+                "@ki", ki, "@n", name, "@b", DateTime.Now.AddDays(-1), "@e", DateTime.Now.AddDays(10));
+            DbPublic.ExecuteSqlNoneQuery("insert into u_UsercontestTimes (KT_ID, U_ID, UT_Money, UT_Counts, UT_Time) values (@kt, @u, 12, 1, now())", "@kt", kt, "@u", uid);
+
+            var b = new Browser();
+            Assert.Contains("action=\"list.aspx\"", b.Get("keyword/index.aspx"));
+            string list = b.Post("keyword/list.aspx", new Dictionary<string, string> { { "keyword", name } });
+            Assert.Contains("<td>" + name + "</td><td>7</td>", list);
+            Assert.Contains("info.aspx?ktid=" + kt, list);
+            Assert.Equal(8, Scalar("select KI_SearchNum from b_Keyword where KI_ID=@id", "@id", ki));
+
+            string info = b.Get("keyword/info.aspx?ktid=" + kt);
+            Assert.Contains("关键字“" + name + "”的竞价", info);
+            Assert.Contains("<li>" + name + " 12.00</li>", info);
+            Assert.Contains("当前最高价：12.00", info);
+            Assert.Contains("class=\"msgbox\"", b.Get("keyword/info.aspx?ktid=x"));
+        }
+
+        [Fact]
+        public void NewsChannelContentAndComments()
+        {
+            string n = Unique();
+            long first = News(n + "first");
+            for (int i = 0; i < 20; i++) News(n + "more" + i);
+            long last = News(n + "last");
+            var b = new Browser();
+            string page1 = b.Get("news/channel.aspx?nt_id=1");
+            Assert.Contains("<title>行业资讯</title>", page1);
+            Assert.Contains("content.aspx?ns_id=" + last + "\">" + n + "last</a>", page1);
+            Assert.DoesNotContain(n + "first<", page1);
+            Assert.Contains("channel.aspx?nt_id=1&pageindex=2\"", page1);
+            Assert.Contains("<b>2</b>", b.Get("news/channel.aspx?nt_id=1&pageindex=2"));
+
+            string content = b.Get("news/content.aspx?ns_id=" + first);
+            Assert.Contains("<h1>" + n + "first</h1>", content);
+            Assert.Contains("body of " + n + "first", content);
+            Assert.Contains("行业资讯", content);
+            Assert.Contains("GetChargeNews.aspx?type=0&nsid=" + first, content);
+
+            Code(b, "4321");
+            Assert.Equal("验证码错误.", b.Get("news/GetNewsDiscuss.aspx?ns_id=" + first + "&ND_Content=hi&txtCode=1111"));
+            Assert.Equal("OK", b.Get("news/GetNewsDiscuss.aspx?ns_id=" + first + "&U_Name=" + n + "guest&ND_Content=" + n + "said&txtCode=4321"));
+            long uid; string name;
+            var m = Member(out uid, out name);
+            Code(m, "5555");
+            Assert.Equal("OK", m.Get("news/GetNewsDiscuss.aspx?ns_id=" + first + "&ND_Content=" + name + "said&txtCode=5555"));
+            string top = b.Get("news/GetNewsDiscuss.aspx?type=0&ns_id=" + first);
+            Assert.Contains("<strong>" + n + "guest</strong>(游客)", top);
+            Assert.Contains(">" + name + "</a></strong>", top);
+            string all = b.Get("news/comment.aspx?ns_id=" + first);
+            Assert.Contains("的评论（2）", all);
+            Assert.Contains(n + "said", all);
+            Assert.Contains("u_name=" + name + "\">" + name + "</a>", all);
+            Assert.Contains("<dd>没有评论信息！</dd>", b.Get("news/GetNewsDiscuss.aspx?type=0&ns_id=" + last));
+        }
+
+        [Fact]
+        public void ChargedNewsIsSoldToMembersOnce()
+        {
+            long ns = News(Unique());
+            DbPublic.ExecuteSqlNoneQuery("insert into n_ChargeNewsSet (NS_ID, CN_ConsumeWebMoney) values (@ns, 5)", "@ns", ns);
+            Assert.Equal("ok$0", new Browser().Get("news/GetChargeNews.aspx?type=0&nsid=" + News(Unique())));
+            Assert.Equal("err$0", new Browser().Get("news/GetChargeNews.aspx?type=0&nsid=" + ns));
+            Assert.Equal("err$-3", new Browser().Get("news/GetChargeNews.aspx?type=1&ns_id=" + ns + "&webmoney=5&money=0"));
+
+            long uid; string name;
+            var b = Member(out uid, out name);
+            Assert.Equal("err$-1$5$0", b.Get("news/GetChargeNews.aspx?type=0&nsid=" + ns));
+            Assert.Equal("err$-1", b.Get("news/GetChargeNews.aspx?type=1&ns_id=" + ns + "&webmoney=5&money=0"));
+            UserFictitiouCount.updateUserFictitiouCount(uid, 8);
+            Assert.Equal("ok$1", b.Get("news/GetChargeNews.aspx?type=1&ns_id=" + ns + "&webmoney=5&money=0"));
+            Assert.Equal("ok$1", b.Get("news/GetChargeNews.aspx?type=0&nsid=" + ns));
+            Assert.Equal(3, Scalar("select C_LeftMoney from u_FictitiouCount where U_ID=@u", "@u", uid));
+            Assert.Equal(5, Scalar("select FC_Money from u_FictitiouConsumption where U_ID=@u", "@u", uid));
+        }
+
+        [Fact]
+        public void SearchByKeywordCategoryAndArea()
+        {
+            long uid; string name;
+            Member(out uid, out name);
+            var ui = new UserInfo();
+            EUserInfo e = ui.GetEUserInfo(uid);
+            e.UI_Name = name + "co"; e.Province_ID = 19;
+            ui.Update(e);
+            long sell = Offer(uid, name + "pump");
+            long buy = Offer(uid, name + "valve", 2);
+            long hidden;
+            new Supply().Add(new ESupply { U_ID = uid, PT_ID = 2, SD_Title = name + "unaudited", SD_Flag = 1, SD_EndDate = DateTime.Now.AddDays(30) }, out hidden);
+
+            var b = new Browser();
+            string found = b.Get("search/seller_search.aspx?flag=offer&pt_id=2&provinceid=19&keyword=" + name);
+            Assert.Contains("sell.aspx?flag=offer&infoid=" + sell + "\">" + name + "pump</a>", found);
+            Assert.Contains(name + "co", found);
+            Assert.DoesNotContain(name + "valve", found);
+            Assert.DoesNotContain(name + "unaudited", found);
+            Assert.Contains("共1条", found);
+            Assert.Contains("<title>" + name + "_" + name + "</title>", found);
+            Assert.DoesNotContain(name, b.Get("search/seller_search.aspx?flag=offer&provinceid=1&keyword=" + name));
+            Assert.Contains(name + "valve</a>", b.Get("search/buyer_search.aspx?flag=offer&keyword=" + name));
+            Assert.Contains(name + "co</a>", b.Get("search/seller_search.aspx?flag=company&keyword=" + name));
+
+            string none = b.Get("search/seller_search.aspx?flag=offer&keyword=" + Unique());
+            Assert.Contains("共0条", none);
+            Assert.Contains("没有找到相关信息。", none);
+        }
+
+        [Fact]
+        public void OfferPageAndCompare()
+        {
+            long uid; string name;
+            Member(out uid, out name);
+            long a = Offer(uid, name + "pump"), c = Offer(uid, name + "hose");
+            var b = new Browser();
+            string sell = b.Get("search/sell.aspx?flag=offer&infoid=" + a);
+            Assert.Contains("<h1>" + name + "pump</h1>", sell);
+            Assert.Contains("价格：2.50/box", sell);
+            Assert.Contains("orderadd.aspx?flag=offer&infoid=" + a, sell);
+            Assert.Contains("name=\"ids\" value=\"" + a + "\"", sell);
+            Assert.Contains("name=\"type\" value=\"1\"", sell);
+            Assert.Contains("我对您在", sell);
+            Assert.Contains("class=\"msgbox\"", b.Get("search/sell.aspx?flag=offer"));
+
+            string compare = b.Get("search/compare.aspx?flag=offer&id=" + a + "," + c);
+            Assert.Contains("<th>" + name + "pump</th><td>2.50/box</td>", compare);
+            Assert.Contains("<th>" + name + "hose</th>", compare);
+        }
+
+        [Fact]
+        public void OrderOnAnOffer()
+        {
+            long seller, buyer; string sname, bname;
+            var s = Member(out seller, out sname);
+            var b = Member(out buyer, out bname);
+            long sd = Offer(seller, sname + "pump");
+            Assert.Contains("订购：" + sname + "pump", b.Get("search/orderadd.aspx?flag=offer&infoid=" + sd));
+            Assert.Contains("name=\"sd_id\" value=\"" + sd + "\"", b.Html);
+            Code(b, "2468");
+            Code(s, "2468");
+            string order = "search/GetOrderForm.aspx?sd_id=" + sd + "&Number=4&lxr=Li&guobie=86&quhao=20&haoma=5550000&fenjihao=&lxdz=Road+1&Code=";
+            Assert.Equal("CodeErr", b.Get(order + "1357"));
+            Assert.Equal("Err1", s.Get(order + "2468"));
+            Assert.Equal("Err2", b.Get(order.Replace("Number=4", "Number=") + "2468"));
+            Assert.Equal("Err3", b.Get(order.Replace("sd_id=" + sd, "sd_id=" + Offer(seller, sname + "old", 1, -1)) + "2468"));
+            Assert.Equal("OK", b.Get(order + "2468"));
+
+            var row = DbPublic.ExecuteSqlQuery("select * from o_OrderForm where SD_ID=@sd", "@sd", sd).Rows;
+            Assert.Equal(1, row.Count);
+            Assert.Equal(seller, Convert.ToInt64(row[0]["OF_UID"]));
+            Assert.Equal(buyer, Convert.ToInt64(row[0]["Customer_ID"]));
+            Assert.Equal(10m, Convert.ToDecimal(row[0]["OF_Money"]));
+            Assert.Equal("Li", row[0]["LinkMan"]);
+            string code = row[0]["OF_Code"].ToString();
+            Assert.Matches("^" + DateTime.Now.ToString("yyyyMMdd") + "[0-9]{4}$", code);
+            Assert.Equal(2, Scalar("select count(*) from u_Message where M_Content like @c and UR_ID in (@s, @b)", "@c", "订单：" + code + "%", "@s", seller, "@b", buyer));
+        }
+    }
+}

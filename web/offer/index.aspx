@@ -1,0 +1,7 @@
+<%@ Page Language="C#" MasterPageFile="~/site.master" Inherits="talveTro.offer.index" %>
+<%@ Register Src="~/searchkey.ascx" TagName="searchkey" TagPrefix="uc1" %>
+<asp:Content ContentPlaceHolderID="main" runat="server">
+<h1>供求</h1>
+<p><a href="sort.<%=Suffix%>">分类</a></p>
+<uc1:searchkey runat="server" flag="offer" buy="true" />
+</asp:Content>

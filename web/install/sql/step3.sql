@@ -11,7 +11,8 @@ INSERT INTO b_RolePopedom (UR_ID, RP_Table) VALUES
  (1, 'i_ServiceInfo'), (1, 'i_ServiceType'), (1, 'i_ShowInfo'), (1, 'i_ShowType'), (1, 'i_Supply'),
  (1, 'i_engageinfo'), (1, 'u_Barnd'), (1, 'u_Invoice'), (1, 'u_Remit');
 
-INSERT INTO b_Server (S_Name, S_Path, S_URL, S_IsCurrent) VALUES ('本站', 'Upload/', '/Upload/', 1);
+-- At_Path keeps the Upload/ folder (Upload/n_Ad/...), so pictures are at S_URL + At_Path
+INSERT INTO b_Server (S_Name, S_Path, S_URL, S_IsCurrent) VALUES ('本站', 'Upload/', '/', 1);
 
 -- == money ==
 INSERT INTO b_FaithSet (BF_ErrMoney, BF_ErrFath, BF_Money, BF_Fath) VALUES (5, 5, 10, 10);
@@ -89,6 +90,13 @@ INSERT INTO b_City (Province_ID, C_Name) VALUES
  (32, '台北'), (32, '高雄'), (32, '台中'), (32, '台南'),
  (33, '香港'),
  (34, '澳门');
+-- == public start (issue 4) ==
+-- the districts of the four municipalities (b_City rows 1, 2, 73, 238 above)
+INSERT INTO b_Area (C_ID, Area_Name) VALUES
+ (1, '东城区'), (1, '西城区'), (1, '朝阳区'), (1, '丰台区'), (1, '石景山区'), (1, '海淀区'), (1, '门头沟区'), (1, '房山区'), (1, '通州区'), (1, '顺义区'), (1, '昌平区'), (1, '大兴区'), (1, '怀柔区'), (1, '平谷区'), (1, '密云区'), (1, '延庆区'),
+ (2, '和平区'), (2, '河东区'), (2, '河西区'), (2, '南开区'), (2, '河北区'), (2, '红桥区'), (2, '东丽区'), (2, '西青区'), (2, '津南区'), (2, '北辰区'), (2, '武清区'), (2, '宝坻区'), (2, '滨海新区'), (2, '宁河区'), (2, '静海区'), (2, '蓟州区'),
+ (73, '黄浦区'), (73, '徐汇区'), (73, '长宁区'), (73, '静安区'), (73, '普陀区'), (73, '虹口区'), (73, '杨浦区'), (73, '闵行区'), (73, '宝山区'), (73, '嘉定区'), (73, '浦东新区'), (73, '金山区'), (73, '松江区'), (73, '青浦区'), (73, '奉贤区'), (73, '崇明区'),
+ (238, '万州区'), (238, '涪陵区'), (238, '渝中区'), (238, '大渡口区'), (238, '江北区'), (238, '沙坪坝区'), (238, '九龙坡区'), (238, '南岸区'), (238, '北碚区'), (238, '綦江区'), (238, '大足区'), (238, '渝北区'), (238, '巴南区'), (238, '黔江区'), (238, '长寿区'), (238, '江津区'), (238, '合川区'), (238, '永川区'), (238, '南川区'), (238, '璧山区'), (238, '铜梁区'), (238, '潼南区'), (238, '荣昌区'), (238, '开州区'), (238, '梁平区'), (238, '武隆区');
 -- == public channels (issue 9) ==
 -- news columns have no admin page: a first column for news/channel
 INSERT INTO n_NewsTitleInfo (NT_ID, NT_PID, NT_Name, NT_EnName) VALUES (1, 0, '行业资讯', 'industry');

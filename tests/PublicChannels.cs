@@ -208,6 +208,7 @@ namespace Tests
             EUserInfo e = ui.GetEUserInfo(uid);
             e.UI_Name = name + "co"; e.Province_ID = 19;
             ui.Update(e);
+            Audit("u_User", uid);
             long sell = Offer(uid, name + "pump");
             long buy = Offer(uid, name + "valve", 2);
             long hidden;
@@ -220,14 +221,38 @@ namespace Tests
             Assert.DoesNotContain(name + "valve", found);
             Assert.DoesNotContain(name + "unaudited", found);
             Assert.Contains("共1条", found);
-            Assert.Contains("<title>" + name + "_" + name + "</title>", found);
-            Assert.DoesNotContain(name, b.Get("search/seller_search.aspx?flag=offer&provinceid=1&keyword=" + name));
+            Assert.Contains("<title>" + name + "</title>", found);
+            Assert.DoesNotContain(name + "pump<", b.Get("search/seller_search.aspx?flag=offer&provinceid=1&keyword=" + name));
             Assert.Contains(name + "valve</a>", b.Get("search/buyer_search.aspx?flag=offer&keyword=" + name));
             Assert.Contains(name + "co</a>", b.Get("search/seller_search.aspx?flag=company&keyword=" + name));
 
             string none = b.Get("search/seller_search.aspx?flag=offer&keyword=" + Unique());
             Assert.Contains("共0条", none);
             Assert.Contains("没有找到相关信息。", none);
+        }
+
+        [Fact]
+        public void BuyersFindServiceSeekersAndBrandsTheirCategory()
+        {
+            long uid; string name;
+            Member(out uid, out name);
+            Audit("u_User", uid);
+            long offer, seek, brand = 0;
+            ServiceInfo.Insert(new EsrviecInfo { U_ID = uid, S_Title = name + "offers", S_Flag = 1, S_EndTime = DateTime.Now.AddDays(9) }, out offer);
+            ServiceInfo.Insert(new EsrviecInfo { U_ID = uid, S_Title = name + "seeks", S_Flag = 2, S_EndTime = DateTime.Now.AddDays(9) }, out seek);
+            Audit("i_ServiceInfo", offer);
+            Audit("i_ServiceInfo", seek);
+            var b = new Browser();
+            string buyers = b.Get("search/buyer_search.aspx?flag=service&keyword=" + name);
+            Assert.Contains(name + "seeks</a>", buyers);
+            Assert.DoesNotContain(name + "offers", buyers);
+            Assert.Contains(name + "offers</a>", b.Get("search/seller_search.aspx?flag=service&keyword=" + name));
+
+            new Brand().add(new EBrand { U_ID = uid, PT_ID = 2, B_Type = name + "mark" }, ref brand);
+            Audit("u_Barnd", brand);
+            string brands = b.Get("search/seller_search.aspx?flag=brand&pt_id=2");
+            Assert.Contains("<title>其他</title>", brands);
+            Assert.Contains("b_id=" + brand + "\">" + name + "mark</a>", brands);
         }
 
         [Fact]

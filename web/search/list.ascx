@@ -12,7 +12,7 @@ case "brand": m = new[] { "uv_barnd", "B_ID", "B_Type", "../shop/brandinfo.aspx?
 case "company": m = new[] { "uv_userinfo", "U_ID", "UI_Name", "../shop/index.aspx?u_name=", "U_Name", "UT" }; break;
 case "news": m = new[] { "uv_n_NewsInfo", "NS_ID", "NS_NewsName", "../news/content.aspx?ns_id=", "NS_ID", "NT", "NS_AddTime" }; break;
 }
-if (m == null || p.strPageSeachWhere == "") { %><p>请选择搜索的类别。</p><% return; } if (p.BPageSize == 0) p.BPageSize = 20; %>
+if (m == null || p.strPageSeachWhere == "") { %><p>请选择搜索的类别。</p><% return; } if (p.BPageSize == 0) p.BPageSize = 20; bool cmp = flag != "company" && flag != "news"; %>
 <form method="get" action=""><input type="hidden" name="flag" value="<%=flag%>" />
 关键字 <input name="keyword" value="<%:Request.QueryString["keyword"]%>" />
 地区 <select name="provinceid"><option value="0">全部</option><% foreach (DataRow r in draleviaCommon.Function.GetDataTable("", " order by Province_ID", "b_Province").Rows) { %><option value="<%=r["Province_ID"]%>"><%=r["Province_Name"]%></option><% } %></select>
@@ -23,8 +23,8 @@ if (m == null || p.strPageSeachWhere == "") { %><p>请选择搜索的类别。</
 <table>
 <% DataTable list = draleviaCommon.Function.GetPages(p.BPageSize, p.BPageIndex, p.strPageSeachWhere, "", m[0], "*", m[1]);
 foreach (DataRow r in list.Rows) { %>
-<tr><td><input type="checkbox" name="id" value="<%=r[m[1]]%>" /></td><td><a href="<%=m[3]%><%=HttpUtility.UrlEncode(r[m[4]].ToString())%>"><%=r[m[2]]%></a></td><td><%=r[m.Length > 6 ? m[6] : "UI_Name"]%></td></tr>
+<tr><td><% if (cmp) { %><input type="checkbox" name="id" value="<%=r[m[1]]%>" /><% } %></td><td><a href="<%=m[3]%><%=HttpUtility.UrlEncode(r[m[4]].ToString())%>"><%=r[m[2]]%></a></td><td><%=r[m.Length > 6 ? m[6] : "UI_Name"]%></td></tr>
 <% } if (list.Rows.Count == 0) { %><tr><td colspan="3">没有找到相关信息。</td></tr><% } %>
 </table>
-<% if (flag != "company" && flag != "news") { %><input type="submit" value="对比" /><% } %></form>
+<% if (cmp) { %><input type="submit" value="对比" /><% } %></form>
 <% p.Count = count; p.listpage(p.BPageIndex, p.BPageURL); %><p><%=p.pagelist%></p>

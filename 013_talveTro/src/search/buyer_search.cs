@@ -506,9 +506,7 @@ namespace talveTro.search
                             flagstring = "";
                             for (int i = 0; i < flag.Length; i++)
                             {
-                                // Service selects the entries marked 'sell', where the other
-                                // modules select 'buy'.
-                                if (flag[i].Split('$')[3].ToString() == "sell")
+                                if (flag[i].Split('$')[3].ToString() == "buy")
                                 {
                                     if (flagstring != "")
                                         flagstring = flagstring + " or S_Flag=" + flag[i].Split('$')[0].ToString();

@@ -747,8 +747,8 @@ namespace talveTro.search
 
                                     if (searchkey == "")
                                     {
-                                        BLL.ShowType machiningTypeFactory = new BLL.ShowType();
-                                        searchkey = machiningTypeFactory.GetShowTypeName(Convert.ToInt64(ptid));
+                                        draleviaFactory.ProductType machiningTypeFactory = new draleviaFactory.ProductType();
+                                        searchkey = machiningTypeFactory.GetDataReader(Convert.ToInt64(ptid)).PT_Name;
                                         machiningTypeFactory = null;
                                     }
                                 }

@@ -88,7 +88,7 @@ namespace talveTro.person
                             }
                            if (Ind.UI_Fenjihao != "")
                             {
-                              phone +=  Ind.UI_Fenjihao;
+                              phone += "-" + Ind.UI_Fenjihao;
                             }
                             
                             address = Ind.UI_Address;

@@ -85,7 +85,7 @@ namespace talveTro.person
                             page_err = 1;
                             msgbox_text = "汇款确认信息发送成功！\n 系统会在5秒后自动跳转到指定页面！";
                             this.meta = this.meta + "<meta http-equiv=refresh content=\"5; url=" + WebURL + "person/index." + Suffix + "\"> ";
-                            this.msgbox_url = "person/index." + Suffix + "";
+                            this.msgbox_url = WebURL + "person/index." + Suffix + "";
                             this.msgbox_showbacklink = "" + WebURL + "person/index." + Suffix + "";
                             this.msgbox_backlink = "" + WebURL + "person/index." + Suffix + "";
 

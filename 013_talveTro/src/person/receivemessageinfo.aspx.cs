@@ -94,7 +94,8 @@ namespace talveTro.person
                         emessage.M_RecverType = "user";
                         emessage.M_Restore = true;
                         emessage.M_SenderType = "user";
-                        emessage.UR_ID = 0;
+                        draleviaFactory.EMessage received = draleviaFactory.Message.GetDataReader(Convert.ToInt64(XYRequest.GetQueryString("M_ID")));
+                        emessage.UR_ID = received != null ? received.U_ID : 0;
                         emessage.Area_ID = individualinfo.A_ID;
                         emessage.M_Sex = individualinfo.UI_Sex;
                         emessage.M_RContent = "";

@@ -1,0 +1,162 @@
+using System;
+using System.Collections.Generic;
+using draleviaCommon;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The personal member centre (person/): an individual member signed in by the U_ID cookie.</summary>
+    public class PersonCentre
+    {
+        static int seq;
+
+        /// <summary>Signs a new individual member up; uid is its U_ID.</summary>
+        static Browser Member(out long uid)
+        {
+            var b = new Browser();
+            string name = "pc" + DateTime.Now.ToString("HHmmssfff") + System.Threading.Interlocked.Increment(ref seq);
+            b.MemberSignUp(name, false);
+            uid = long.Parse(b.Cookies.GetCookies(new Uri(Browser.Site))["U_ID"].Value);
+            return b;
+        }
+
+        static object Db(string sql, params object[] parms)
+        {
+            return DbPublic.ExecuteScalar(sql, parms);
+        }
+
+        static Dictionary<string, string> Form(params string[] kv)
+        {
+            var d = new Dictionary<string, string>();
+            for (int i = 0; i + 1 < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
+            return d;
+        }
+
+        /// <summary>A message from the member from to the member uid; returns its M_ID.</summary>
+        static long MessageTo(long uid, string title, string sender = "user", long from = 1)
+        {
+            return Convert.ToInt64(DbPublic.Insert("insert into u_Message (U_ID, UR_ID, M_Title, M_Content, M_UserName, M_CompanyName, M_Phone, M_PQHao, M_PHMa, M_SenderType, M_RecverType)"
+                + " values (@from, @to, @t, '内容', '李四', '某公司', '+86', '021', '5550000', @s, 'user')", "@from", from, "@to", uid, "@t", title, "@s", sender));
+        }
+
+        [Fact]
+        public void WithoutTheCookieAPageGivesTheSignInMessage()
+        {
+            string html = new Browser().Get("person/cashacount.aspx");
+            Assert.Contains("您还没有登录", html);
+            Assert.Contains("url=" + Browser.Site + "login.aspx", html);
+            Assert.DoesNotContain("现金帐号列表</h1>", html);
+        }
+
+        [Fact]
+        public void IndividualInfoSavesTheDetails()
+        {
+            long uid;
+            var b = Member(out uid);
+            Assert.Contains("name=\"type\" value=\"update\"", b.Get("person/individualinfo.aspx"));
+            string html = b.Post("person/individualinfo.aspx", Form("type", "update", "oldEmail", "x@example.com", "At_ID", "", "txtname", "张三",
+                "sext", "2", "provinceid", "1", "citytypeid", "1", "areatypeid", "0", "txtaddress", "北京路1号", "txtcode", "110101", "txtpostcard", "100000",
+                "guohao", "+86", "quhao", "010", "txtphone", "12345678", "fenjiahao", "8", "txtMobile", "13900000000", "email", "pc" + uid + "@example.com"));
+            Assert.Contains("修改成功", html);
+            Assert.Equal("张三", Db("select UI_Name from u_Individual where U_ID=@u", "@u", uid));
+            Assert.Equal(false, Db("select UI_Sex from u_Individual where U_ID=@u", "@u", uid));
+            Assert.Equal("pc" + uid + "@example.com", Db("select U_Email from u_User where U_ID=@u", "@u", uid));
+            html = b.Get("person/individualinfo.aspx");
+            Assert.Contains("value=\"北京路1号\"", html);
+            Assert.Contains("value=\"2\" checked", html);
+        }
+
+        [Fact]
+        public void IndividualListShowsTheDetails()
+        {
+            long uid;
+            var b = Member(out uid);
+            DbPublic.ExecuteSqlNoneQuery("update u_Individual set UI_Name='王五', UI_Sex=1, Province_ID=1, C_ID=1, UI_Guohao='+86', UI_Quhao='010',"
+                + " UI_LinkTelephone='87654321', UI_Fenjihao='9' where U_ID=@u", "@u", uid);
+            string html = b.Get("person/individuallist.aspx");
+            Assert.Contains("王五 先生", html);
+            Assert.Contains("北京-北京-", html);
+            Assert.Contains("+86-010-87654321-9", html);
+        }
+
+        [Fact]
+        public void EditUserPasswordNeedsTheOldPassword()
+        {
+            long uid;
+            var b = Member(out uid);
+            Assert.Contains("原密码不正确", b.Post("person/edituserpassword.aspx", Form("oldpad", "wrong", "pwd", "new456")));
+            Assert.Equal(Utils.MD5("pass123"), Db("select U_PassWord from u_User where U_ID=@u", "@u", uid));
+            Assert.Contains("修改成功", b.Post("person/edituserpassword.aspx", Form("oldpad", "pass123", "pwd", "new456")));
+            Assert.Equal(Utils.MD5("new456"), Db("select U_PassWord from u_User where U_ID=@u", "@u", uid));
+        }
+
+        [Fact]
+        public void PostAdministratorMessageStoresAMessageToTheAdministrator()
+        {
+            long uid;
+            var b = Member(out uid);
+            DbPublic.ExecuteSqlNoneQuery("update u_Individual set UI_Name='赵六' where U_ID=@u", "@u", uid);
+            Assert.Contains("留言成功", b.Post("person/postadministratormessage.aspx", Form("messtitle", "问题" + uid, "admincontent", "请问")));
+            Assert.Equal("administrator", Db("select M_SenderType from u_Message where U_ID=@u and M_Title=@t and UR_ID=0 and M_UserName='赵六'", "@u", uid, "@t", "问题" + uid));
+        }
+
+        [Fact]
+        public void ReceiveMessageInfoShowsTheMessageMarksItSeenAndReplies()
+        {
+            long uid;
+            var b = Member(out uid);
+            long mid = MessageTo(uid, "你好" + uid);
+            string html = b.Get("person/receivemessageinfo.aspx?M_ID=" + mid);
+            Assert.Contains("+86-021-5550000", html);
+            Assert.Contains("value=\"回复：你好" + uid + "\"", html);
+            Assert.Equal(true, Db("select M_HasReply from u_Message where M_ID=@m", "@m", mid));
+            Assert.Contains("回复成功", b.PostBack(Form("messageinfotitle", "回复：你好" + uid, "rcontent", "好的")));
+            Assert.Equal("好的", Db("select M_Content from u_Message where U_ID=@u and UR_ID=1 and M_Title=@t", "@u", uid, "@t", "回复：你好" + uid));
+            Assert.Contains("系统消息，不能回复", b.Get("person/receivemessageinfo.aspx?M_ID=" + MessageTo(uid, "通知", "user", -1)));
+        }
+
+        [Fact]
+        public void SendMessageInfoShowsAMessageSent()
+        {
+            long uid;
+            var b = Member(out uid);
+            long mid = MessageTo(0, "发出" + uid, "user", uid);
+            string html = b.Get("person/sendmessageinfo.aspx?M_ID=" + mid);
+            Assert.Contains("发出" + uid, html);
+            Assert.Contains("未查看", html);
+            Assert.Contains("+86-021-5550000", html);
+        }
+
+        [Fact]
+        public void RemitStoresTheRemittance()
+        {
+            long uid;
+            var b = Member(out uid);
+            Assert.Contains("name=\"R_Email\"", b.Get("person/remit.aspx"));
+            string html = b.Post("person/remit.aspx", Form("R_Name", "张三", "guohao", "+86", "quhao", "010", "haoma", "123", "fenjiahao", "", "R_Email", "a@example.com",
+                "R_Time", "2026-12-01", "R_Money", "100.50", "R_Bank", "工行", "R_Account", "6222", "R_CName", "网站", "R_CAccount", "9999"));
+            Assert.Contains("汇款确认信息发送成功", html);
+            Assert.Contains("href=\"" + Browser.Site + "person/index.aspx\"", html);
+            Assert.Equal(100.50m, Db("select R_Money from u_Remit where U_ID=@u and R_RName='网站' and R_Bank='工行'", "@u", uid));
+        }
+
+        [Fact]
+        public void InvoiceStoresTheRequest()
+        {
+            long uid;
+            var b = Member(out uid);
+            Assert.Contains("申请成功", b.Post("person/invoice.aspx", Form("I_Title", "抬头" + uid, "I_Money", "88", "I_Product", "会员费",
+                "I_Name", "张三", "I_Address", "北京", "I_PostCode", "100000", "I_Content", "")));
+            Assert.Equal(88m, Db("select I_Money from u_Invoice where I_Title=@t and I_Card='100000'", "@t", "抬头" + uid));
+        }
+
+        [Fact]
+        public void PayMathodListsThePaymentMethods()
+        {
+            long uid;
+            var b = Member(out uid);
+            DbPublic.ExecuteSqlNoneQuery("insert into b_PayMathod (PM_Name, PM_Remark) values (@n, '开户行')", "@n", "方式" + uid);
+            Assert.Contains("<th>方式" + uid + "</th><td>开户行</td>", b.Get("person/paymathod.aspx"));
+        }
+    }
+}

@@ -158,5 +158,137 @@ namespace Tests
             DbPublic.ExecuteSqlNoneQuery("insert into b_PayMathod (PM_Name, PM_Remark) values (@n, '开户行')", "@n", "方式" + uid);
             Assert.Contains("<th>方式" + uid + "</th><td>开户行</td>", b.Get("person/paymathod.aspx"));
         }
+        [Fact]
+        public void IndexShowsTheMembersCountsAndMoney()
+        {
+            long uid;
+            var b = Member(out uid);
+            DbPublic.ExecuteSqlNoneQuery("insert into u_UserAccount (U_ID, UGR_Money, UGR_LeftMoney) values (@u, 500, 320.5)", "@u", uid);
+            MessageTo(uid, "未读" + uid);
+            string html = b.Get("person/index.aspx");
+            Assert.Contains("欢迎您，" + Db("select U_Name from u_User where U_ID=@u", "@u", uid), html);
+            Assert.Contains("现金余额：320.50 元", html);
+            Assert.Contains("?nosee=0\">1</a> 条", html);
+        }
+
+        [Fact]
+        public void ReceiveMessageListShowsFiltersAndDeletesTheMembersMessages()
+        {
+            long uid, other;
+            var b = Member(out uid);
+            Member(out other);
+            long seen = MessageTo(uid, "已看" + uid), unseen = MessageTo(uid, "未看" + uid);
+            MessageTo(other, "别人的" + other);
+            DbPublic.ExecuteSqlNoneQuery("update u_Message set M_HasReply=1 where M_ID=@m", "@m", seen);
+            string html = b.Get("person/receivemessagelist.aspx");
+            Assert.Contains("已看" + uid, html);
+            Assert.Contains("未看" + uid, html);
+            Assert.DoesNotContain("别人的" + other, html);
+            html = b.Get("person/receivemessagelist.aspx?nosee=1");
+            Assert.Contains("已看" + uid, html);
+            Assert.DoesNotContain("未看" + uid, html);
+            Assert.Contains("删除成功", b.Post("person/receivemessagelist.aspx", Form("sd_id", unseen.ToString(), "message", "删除")));
+            Assert.Equal(0L, Convert.ToInt64(Db("select count(*) from u_Message where M_ID=@m", "@m", unseen)));
+            Assert.Equal(1L, Convert.ToInt64(Db("select count(*) from u_Message where M_ID=@m", "@m", seen)));
+        }
+
+        [Fact]
+        public void ReceiveOfferMessageListShowsMessagesAboutTheMembersOffersAndDeletes()
+        {
+            long uid;
+            var b = Member(out uid);
+            long sd = DbPublic.Insert("insert into i_Supply (U_ID, SD_Title) values (@u, @t)", "@u", uid, "@t", "钢材" + uid);
+            long mid = Convert.ToInt64(DbPublic.Insert("insert into u_Message (U_ID, UR_ID, M_Title, M_SenderType, M_UserName) values (1, @sd, @t, '1', '王')",
+                "@sd", sd, "@t", "询价" + uid));
+            MessageTo(uid, "直接" + uid);
+            string html = b.Get("person/receiveoffermessagelist.aspx");
+            Assert.Contains("询价" + uid, html);
+            Assert.Contains("钢材" + uid, html);
+            Assert.DoesNotContain("直接" + uid, html);
+            html = b.Post("person/receiveoffermessagelist.aspx", Form("sd_id", mid.ToString(), "message", "删除"));
+            Assert.Contains("删除成功", html);
+            Assert.Contains("url=" + Browser.Site + "person/receiveoffermessagelist.aspx", html);
+            Assert.Equal(0L, Convert.ToInt64(Db("select count(*) from u_Message where M_ID=@m", "@m", mid)));
+        }
+
+        [Fact]
+        public void SendMessageListShowsAndDeletesTheMembersMessages()
+        {
+            long uid, other;
+            var b = Member(out uid);
+            Member(out other);
+            DbPublic.ExecuteSqlNoneQuery("update u_Individual set UI_Name=@n where U_ID=@u", "@n", "收信人" + other, "@u", other);
+            long mid = MessageTo(other, "发给" + other, "user", uid);
+            string html = b.Get("person/sendmessagelist.aspx");
+            Assert.Contains("发给" + other + "</a></td><td>收信人" + other, html);
+            Assert.Contains("删除成功", b.Post("person/sendmessagelist.aspx", Form("sd_id", mid.ToString(), "message", "删除")));
+            Assert.DoesNotContain("发给" + other, b.Get("person/sendmessagelist.aspx"));
+        }
+
+        [Fact]
+        public void ResumeSendListsAndDeletesTheMembersApplications()
+        {
+            long uid;
+            var b = Member(out uid);
+            long ei = DbPublic.Insert("insert into i_engageinfo (U_ID, EI_Job) values (1, @j)", "@j", "程序员" + uid);
+            long er = DbPublic.Insert("insert into u_JobResume (U_ID, EI_ID) values (@u, @e)", "@u", uid, "@e", ei);
+            string html = b.Get("person/resumesend.aspx");
+            Assert.Contains("共 1 份申请", html);
+            Assert.Contains("程序员" + uid, html);
+            Assert.Contains("删除成功", b.Post("person/resumesend.aspx", Form("SD_ID", er.ToString())));
+            Assert.Equal(0L, Convert.ToInt64(Db("select count(*) from u_JobResume where U_ID=@u", "@u", uid)));
+        }
+
+        [Fact]
+        public void CashAcountShowsTheMembersAccount()
+        {
+            long uid;
+            var b = Member(out uid);
+            DbPublic.ExecuteSqlNoneQuery("insert into u_UserAccount (U_ID, UGR_Money, UGR_LeftMoney) values (@u, 600, 450)", "@u", uid);
+            Assert.Contains("<td>" + Db("select U_Name from u_User where U_ID=@u", "@u", uid) + "</td><td>600.00</td><td>450.00</td>", b.Get("person/cashacount.aspx"));
+        }
+
+        [Fact]
+        public void InputMoneyListsTheTopUpsAndPagesOnItself()
+        {
+            long uid;
+            var b = Member(out uid);
+            long pm = DbPublic.Insert("insert into b_PayMathod (PM_Name) values (@n)", "@n", "邮局" + uid);
+            for (int i = 1; i <= 11; i++)
+                DbPublic.ExecuteSqlNoneQuery("insert into u_InputMoney (U_ID, IM_Count, PM_ID) values (@u, @c, @p)", "@u", uid, "@c", i, "@p", pm);
+            string html = b.Get("person/inputmoney.aspx");
+            Assert.Contains("</td><td>邮局" + uid + "</td>", html);
+            Assert.Contains("href=\"" + Browser.Site + "person/inputmoney.aspx?PageIndex=2\"", html);
+        }
+
+        [Fact]
+        public void ConsumptionInfoListsWhatWasSpent()
+        {
+            long uid;
+            var b = Member(out uid);
+            DbPublic.ExecuteSqlNoneQuery("insert into u_AccountConsumption (U_ID, AC_Money, AC_Content) values (@u, 12.5, @c)", "@u", uid, "@c", "新闻" + uid);
+            Assert.Contains("<td>12.50</td><td>新闻" + uid + "</td>", b.Get("person/consumptioninfo.aspx"));
+        }
+
+        [Fact]
+        public void FictitiouAcountShowsTheAccountOpenedAtSignUp()
+        {
+            long uid;
+            var b = Member(out uid);
+            DbPublic.ExecuteSqlNoneQuery("update u_FictitiouCount set C_SumMoney=30, C_LeftMoney=25 where U_ID=@u", "@u", uid);
+            Assert.Contains("<td>" + Db("select U_Name from u_User where U_ID=@u", "@u", uid) + "</td><td>30.00</td><td>25.00</td>", b.Get("person/fictitiouacount.aspx"));
+        }
+
+        [Fact]
+        public void FictitiouConsumptionInfoListsTheRecordsAndPagesOnItself()
+        {
+            long uid;
+            var b = Member(out uid);
+            for (int i = 1; i <= 11; i++)
+                DbPublic.ExecuteSqlNoneQuery("insert into u_FictitiouConsumption (U_ID, FC_Money, FC_Content) values (@u, @m, @c)", "@u", uid, "@m", i, "@c", "查看" + uid);
+            string html = b.Get("person/FictitiouConsumptionInfo.aspx");
+            Assert.Contains("<td>查看" + uid + "</td>", html);
+            Assert.Contains("href=\"" + Browser.Site + "person/FictitiouConsumptionInfo.aspx?PageIndex=2\"", html);
+        }
     }
 }

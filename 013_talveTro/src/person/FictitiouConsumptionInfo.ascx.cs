@@ -57,7 +57,7 @@ namespace talveTro.person
                 }
                 Count = Function.GetRows("uv_FictitiouConsumptionlist", "FC_ID", " where U_ID=" + U_ID + "");
                 BPageIndex = XYRequest.GetInt("PageIndex", 1);
-                FPage(BPageIndex, "" + WebURL + "person/cashacount." + Suffix + "", Count, BPageSize);
+                FPage(BPageIndex, "" + WebURL + "person/FictitiouConsumptionInfo." + Suffix + "", Count, BPageSize);
                 dt = Function.GetPages(BPageSize, BPageIndex, " where U_ID=" + U_ID + "", " order by FC_Time desc", "uv_FictitiouConsumptionlist", "*", "FC_ID");
             }
             catch (Exception e)

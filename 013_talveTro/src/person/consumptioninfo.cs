@@ -67,7 +67,7 @@ namespace talveTro.person
 
                 Count = draleviaCommon.Function.GetRows(" uv_u_AccountConsumptionList ", "AC_ID", where);
                 BPageIndex = XYRequest.GetInt("PageIndex", 1);
-                this.FPage(BPageIndex, "" + WebURL + "user/consumptioninfo." + Suffix + "", Count, BPageSize);
+                this.FPage(BPageIndex, "" + WebURL + "person/consumptioninfo." + Suffix + "", Count, BPageSize);
                 DT = draleviaCommon.Function.GetPages(BPageSize, BPageIndex, where, " order by AC_Time desc", " uv_u_AccountConsumptionList ", "*", "AC_ID");
 
             }

@@ -49,7 +49,7 @@ namespace talveTro.person
                 }
                 Count = draleviaCommon.Function.GetRows("uv_InputMoneyInfo_PayMathod", "IM_Id", " where U_Id=" + U_ID);
                 BPageIndex = draleviaCommon.XYRequest.GetInt("PageIndex", 1);
-                FPage(BPageIndex,WebURL+"user/inputmoney."+ Suffix + "", Count, BPageSize);
+                FPage(BPageIndex,WebURL+"person/inputmoney."+ Suffix + "", Count, BPageSize);
                 DT = draleviaCommon.Function.GetPages(BPageSize, BPageIndex, " where U_Id=" + U_ID, " order by IM_Time asc", "uv_InputMoneyInfo_PayMathod"," IM_Id,IM_Count,PM_Name,IM_Time ","IM_Id");
             }
             catch (Exception exc)

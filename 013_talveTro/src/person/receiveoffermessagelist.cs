@@ -62,13 +62,13 @@ namespace talveTro.person
                                 {
                                     this.page_err = 1;
                                     this.msgbox_text = "删除成功！\n 系统会在5秒后自动跳转到指定页面！";
-                                    this.meta = this.meta + "<meta http-equiv=refresh content=\"5; url=" + WebURL + "user/receivemessageList." + Suffix + "\"> ";
-                                    this.msgbox_url = "" + WebURL + "user/receivemessageList." + Suffix + "";
+                                    this.meta = this.meta + "<meta http-equiv=refresh content=\"5; url=" + WebURL + "person/receiveoffermessagelist." + Suffix + "\"> ";
+                                    this.msgbox_url = "" + WebURL + "person/receiveoffermessagelist." + Suffix + "";
                                 }
                                 else
                                 {
                                     this.msgbox_text = "删除失败！";
-                                    this.msgbox_url = "" + WebURL + "user/receivemessageList." + Suffix + "";
+                                    this.msgbox_url = "" + WebURL + "person/receiveoffermessagelist." + Suffix + "";
                                 }
                             }
                         }
@@ -150,7 +150,7 @@ namespace talveTro.person
 
                 Count = draleviaCommon.Function.GetRows(" uv_receivebusinessmessage", "M_ID", wherestr);
                 BPageIndex = XYRequest.GetInt("PageIndex", 1);
-                this.FPage(BPageIndex, "" + WebURL + "user/receivemessagelist." + Suffix + "", Count, BPageSize);
+                this.FPage(BPageIndex, "" + WebURL + "person/receiveoffermessagelist." + Suffix + "", Count, BPageSize);
                 //生成分页数据  
 
                 dt = draleviaCommon.Function.GetPages(BPageSize, BPageIndex, wherestr, " order by M_AddTime  desc ", " uv_receivebusinessmessage", "M_ID, Title,M_AddTime,M_HasReply,type,UR_ID,M_Title,U_ID,M_UserName,M_CompanyName,type,S_URL,At_Path", " M_ID ");

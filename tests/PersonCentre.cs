@@ -168,7 +168,8 @@ namespace Tests
             string html = b.Get("person/index.aspx");
             Assert.Contains("欢迎您，" + Db("select U_Name from u_User where U_ID=@u", "@u", uid), html);
             Assert.Contains("现金余额：320.50 元", html);
-            Assert.Contains("?nosee=0\">1</a> 条", html);
+            // sign-up may have left a welcome notice too (WI_IsNote)
+            Assert.Contains("?nosee=0\">" + Db("select count(*) from uv_RecverManage where M_HasReply=0 and R_ID=@u", "@u", uid) + "</a> 条", html);
         }
 
         [Fact]

@@ -163,8 +163,8 @@ public class fenvatia_InviteBusinessman_TyepInfo : System.Web.UI.Page
             {
                 if (int.Parse(Request.QueryString["Type"]) == 0)
                 {
-                    if (Session["CT_BID"] != null)
-                        inviteinfo.IT_BID = long.Parse(Session["CT_BID"].ToString());
+                    if (Session["IT_BID"] != null)
+                        inviteinfo.IT_BID = long.Parse(Session["IT_BID"].ToString());
                     inviteinfo.IT_ParentID = Convert.ToInt64(Request.QueryString["IT_ID"]);
 
                     n = inviteb.Insert(inviteinfo);

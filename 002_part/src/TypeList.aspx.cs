@@ -229,7 +229,7 @@ public class fenvatia_InviteBusinessman_TypeList : System.Web.UI.Page, System.We
             ClientScript.RegisterClientScriptBlock(GetType(), "01", "<script>window.location.href(\"" + "InviteBusinessTypeList.aspx?IT_ID=" + long.Parse(Request.QueryString["IT_ParentID"].ToString()) + "\");</script>");
         }
         else
-            Response.Redirect("InviteBusinessTyepInfo.aspx");
+            Response.Redirect("TyepInfo.aspx");
     }
 
     //全选删除任务

@@ -147,7 +147,7 @@ public partial class fenvatia_ShowInfoManage_ShowInfoShow : System.Web.UI.Page
                 lbaddtime.Text = "";
             }
 
-            if (dt.Rows[0]["A_IsAudited"] != null || dt.Rows[0]["A_ID"] != null)
+            if (dt.Rows[0]["A_IsAudited"] != DBNull.Value || dt.Rows[0]["A_ID"] != DBNull.Value)
             {
                 if (Convert.ToBoolean(dt.Rows[0]["A_IsAudited"]) == true)
                 {

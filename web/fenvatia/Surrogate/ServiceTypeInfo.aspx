@@ -1,0 +1,12 @@
+<%@ Page Language="C#" Inherits="fenvatia_Surrogate_ServiceTypeInfo" %>
+<html>
+<head><title>服务类别</title></head>
+<body>
+<form id="form1" runat="server">
+上级类别 <asp:TextBox ID="tbpstname" runat="server" /><input type="hidden" id="hdstid" runat="server" /><input type="hidden" id="hdmid" runat="server" /><br />
+类别名称 <asp:TextBox ID="tbstname" runat="server" /><br />
+模块 <asp:DropDownList ID="ddlmodul" runat="server" /><br />
+<asp:Button ID="btadd" runat="server" Text="保存" OnClick="btadd_Click" /> <input type="button" id="btcancol" runat="server" value="取消" />
+</form>
+</body>
+</html>

@@ -326,7 +326,7 @@ public partial class fenvatia_engaggeinfo_list : System.Web.UI.Page, System.Web.
         }
         else if (e.CommandName == "look")
         {
-            Response.Redirect("lookenage.aspx?EI_ID=" + Convert.ToInt32(GV1.DataKeys[Convert.ToInt32(e.CommandArgument)].Value.ToString()));
+            Response.Redirect("Lookengage.aspx?EI_ID=" + Convert.ToInt32(GV1.DataKeys[Convert.ToInt32(e.CommandArgument)].Value.ToString()));
         }
         else
         {

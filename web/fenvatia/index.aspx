@@ -9,6 +9,10 @@
 <li><a href="Supply/list.aspx">供求信息管理</a></li>
 <li><a href="Demand/MachiningTypeList.aspx">加工类别管理</a></li>
 <li><a href="BrandManage/BranList.aspx">品牌管理</a></li>
+<li><a href="ShowInfoManage/ShowInfoList.aspx">展会信息</a> <a href="ShowInfoManage/ShowTypeList.aspx">展会类别</a></li>
+<li><a href="Surrogate/ServiceList.aspx">服务信息</a> <a href="Surrogate/ServiceTypeList.aspx">服务类别</a></li>
+<li><a href="InviteBusinessman/InfoList.aspx">招商代理信息</a> <a href="InviteBusinessman/TypeList.aspx">招商代理类别</a></li>
+<li><a href="engaggeinfo/list.aspx">招聘信息</a></li>
 </ul>
 </body>
 </html>

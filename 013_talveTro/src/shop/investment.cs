@@ -39,8 +39,9 @@ namespace talveTro.shop
 						year=Utils.GetYear(eu.U_RegDate,System.DateTime.Now);
 						this.BPageIndex=XYRequest.GetInt("pageindex", 1);
 						this.BPageSize = 10;
-						base.listnonumpage(this.BPageIndex,"investment",Count,this.BPageSize);
 						string str=" where U_ID="+eu.U_ID+" and IBI_Pause=1 and A_IsAudited=1 ";
+						Count=Function.GetRows("Uv_BusinessListInfo","IBI_ID",str);
+						base.listnonumpage(this.BPageIndex,"investment",Count,this.BPageSize);
 						dt=Function.GetPages(this.BPageSize,this.BPageIndex,str," order by IBI_PublishDate DESC ","Uv_BusinessListInfo"," IBI_ID,IBI_Title,IBI_HTMLPage,IBI_Description,IBI_PublishDate,S_URL,At_Path,IBI_Content,IBI_Sign ","IBI_ID");
 						if(eu.UGP_IsShop.ToString().ToLower()=="true")
 						{

@@ -1,0 +1,13 @@
+<%@ Page Language="C#" MasterPageFile="~/site.master" Inherits="talveTro.shop.brandlist" %>
+<%@ Import Namespace="System.Data" %>
+<asp:Content ContentPlaceHolderID="main" runat="server">
+<% if (eu != null && eu.U_ID > 0) { %>
+<h1><%=eui == null ? "" : eui.UI_Name%></h1>
+<p><a href="index.<%=Suffix%>?u_name=<%=Server.UrlEncode(eu.U_Name)%>">商铺首页</a> 会员：<%=eu.U_Name%> <%=eu.UG_Name%><%=gradeimgurl == "" ? "" : "<img src=\"" + gradeimgurl + "\" alt=\"\" />"%> 第<%=year%>年<%=isshop == "0" ? " 未开通商铺" : ""%></p>
+<h2>品牌</h2>
+<ul><% foreach (DataRow r in dt.Rows) { %><li><%=r["At_Path"].ToString() == "" ? "" : "<img src=\"" + WebURL + r["At_Path"] + "\" alt=\"\" />"%><a href="brandinfo.<%=Suffix%>?b_id=<%=r["B_ID"]%>"><%=r["B_Type"]%></a> 点击<%=r["B_ClickNum"]%> <%=r["Addtime"]%> <%=r["B_Remark"]%></li><% } %></ul>
+<p><%=pagelist%></p>
+<% } else { %>
+<p>没有这个会员。</p>
+<% } %>
+</asp:Content>

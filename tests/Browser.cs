@@ -11,6 +11,7 @@ namespace Tests
     /// <summary>
     /// Fetches pages of the started site with its own cookies, and posts forms back with the hidden
     /// __VIEWSTATE/__EVENTVALIDATION fields of the page it fetched last.
+    /// It encodes with WebUtility: Mono's HttpUtility loads System.Web's configuration, after which AppSettings (WebDAL) reads empty.
     /// </summary>
     public class Browser
     {
@@ -31,7 +32,7 @@ namespace Tests
             string b = "--" + Guid.NewGuid().ToString("N");
             foreach (var f in fields)
                 if (fileField != null) sb.Append("--" + b + "\r\nContent-Disposition: form-data; name=\"" + f.Key + "\"\r\n\r\n" + f.Value + "\r\n");
-                else sb.Append(sb.Length == 0 ? "" : "&").Append(HttpUtility.UrlEncode(f.Key)).Append('=').Append(HttpUtility.UrlEncode(f.Value ?? ""));
+                else sb.Append(sb.Length == 0 ? "" : "&").Append(WebUtility.UrlEncode(f.Key)).Append('=').Append(WebUtility.UrlEncode(f.Value ?? ""));
             var req = Request(path, "POST");
             req.ContentType = fileField == null ? "application/x-www-form-urlencoded" : "multipart/form-data; boundary=" + b;
             byte[] body = Encoding.UTF8.GetBytes(sb.ToString());
@@ -54,7 +55,7 @@ namespace Tests
             foreach (Match m in Regex.Matches(Html, "<input[^>]*type=\"hidden\"[^>]*>", RegexOptions.IgnoreCase))
             {
                 var name = Regex.Match(m.Value, "name=\"([^\"]*)\"").Groups[1].Value;
-                if (name.StartsWith("__")) all[name] = HttpUtility.HtmlDecode(Regex.Match(m.Value, "value=\"([^\"]*)\"").Groups[1].Value);
+                if (name.StartsWith("__")) all[name] = WebUtility.HtmlDecode(Regex.Match(m.Value, "value=\"([^\"]*)\"").Groups[1].Value);
             }
             foreach (var f in fields) all[f.Key] = f.Value;
             return Post(Url.PathAndQuery, all, fileField, fileName, file);

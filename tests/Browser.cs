@@ -11,7 +11,6 @@ namespace Tests
     /// <summary>
     /// Fetches pages of the started site with its own cookies, and posts forms back with the hidden
     /// __VIEWSTATE/__EVENTVALIDATION fields of the page it fetched last.
-    /// It encodes with WebUtility: Mono's HttpUtility loads System.Web's configuration, after which AppSettings (WebDAL) reads empty.
     /// </summary>
     public class Browser
     {

@@ -1,5 +1,4 @@
 <%@ Page Language="C#" MasterPageFile="~/site.master" Inherits="talveTro.shop.introduction" %>
-<%@ Import Namespace="System.Data" %>
 <asp:Content ContentPlaceHolderID="main" runat="server">
 <% if (eu != null && eu.U_ID > 0) { %>
 <h1><%=eui == null ? "" : eui.UI_Name%></h1>

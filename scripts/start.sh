@@ -36,13 +36,17 @@ tar -C web --exclude=./obj --exclude=./Web.csproj -cf - . | tar -C "$RUN/site" -
 # folders install step1 checks that hold nothing yet, and ad/ for the scripts of flash ads
 mkdir -p "$RUN/site/aspx" "$RUN/site/DataBase" "$RUN/site/icon" "$RUN/site/Upload" "$RUN/site/templates" "$RUN/site/fenvatia" "$RUN/site/ad"
 
-# MariaDB on a fresh data folder, with an empty database for the program
+# MariaDB on a fresh data folder, with an empty database for the program. Once, under load, MariaDB 10.11
+# crashed dropping an on-disk temporary table of a view query: temporary tables stay in memory where
+# they can, in this copy's own folder otherwise, and subqueries are not cached in temporary tables.
 rm -rf "$RUN/mysql"
+mkdir -p "$RUN/mysqltmp"
 mariadb-install-db --datadir="$RUN/mysql" --user=root --lower-case-table-names=1 \
   --auth-root-authentication-method=normal > "$RUN/mysql-install.log" 2>&1
 setsid mariadbd --datadir="$RUN/mysql" --socket="$RUN/mysql.sock" --port=3306 --bind-address="$HOST" \
   --user=root --lower-case-table-names=1 --character-set-server=utf8mb4 --collation-server=utf8mb4_general_ci \
-  --pid-file="$RUN/mysql.pid" > "$RUN/mysql.log" 2>&1 &
+  --pid-file="$RUN/mysql.pid" --tmpdir="$RUN/mysqltmp" --optimizer-switch=subquery_cache=off \
+  --max-heap-table-size=256M --tmp-memory-table-size=256M > "$RUN/mysql.log" 2>&1 &
 echo $! >> "$RUN/pids"
 for i in $(seq 60); do [ -S "$RUN/mysql.sock" ] && break; sleep 1; done
 mariadb -S "$RUN/mysql.sock" -uroot -e "ALTER USER root@localhost IDENTIFIED BY '$DB_PASSWORD';

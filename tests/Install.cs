@@ -39,6 +39,8 @@ namespace Tests
             Assert.Contains("step2.aspx", html);
 
             string file = Path.Combine(SiteDir, "config/urls.config");
+            // read-only for the site's user; root writes read-only files, so also immutable where that is allowed
+            Shell.Run("chmod", "a-w " + file);
             Shell.Run("chattr", "+i " + file);
             try
             {
@@ -49,6 +51,7 @@ namespace Tests
             finally
             {
                 Shell.Run("chattr", "-i " + file);
+                Shell.Run("chmod", "u+w " + file);
             }
         }
 

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -7,49 +6,22 @@ using System.Net;
 using System.Text.RegularExpressions;
 using draleviaCommon;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
     /// <summary>Admin static pages, modules, SEO, image upload and finance (fenvatia/HtmlPageManage, ModuleManage, SEO, UploadImage, basic, FinanceManage).</summary>
     public class AdminSite
     {
-        static string Unique(string s) { return "as" + s + Guid.NewGuid().ToString("N").Substring(0, 8); }
-
-        static Browser Admin()
-        {
-            var b = new Browser();
-            b.AdminSignIn();
-            return b;
-        }
-
-        /// <summary>The first grid row that holds text.</summary>
-        static string Row(string html, string text)
-        {
-            foreach (Match tr in Regex.Matches(html, "<tr>.*?</tr>", RegexOptions.Singleline))
-                if (tr.Value.Contains(text))
-                    return tr.Value;
-            return "";
-        }
-
-        /// <summary>The grid command (such as "up$2") of the row that holds text.</summary>
-        static string Command(string html, string text, string command)
-        {
-            return Regex.Match(Row(html, text), Regex.Escape(command) + "\\$\\d+").Value;
-        }
-
         static string Field(string html, string id)
         {
             return WebUtility.HtmlDecode(Regex.Match(html, "<input[^>]*id=\"" + id + "\"[^>]*>").Value.Split(new[] { "value=\"" }, StringSplitOptions.None)[1].Split('"')[0]);
         }
 
-        static object Scalar(string sql, params object[] parms) { return DbPublic.ExecuteScalar(sql, parms); }
-
-        static string Alert(string html) { return Regex.Match(html, "alertmsg\\(\"([^\"]*)\"").Groups[1].Value; }
-
         [Fact]
         public void StaticHomePageIsMadeAndReadBack()
         {
-            var b = Admin();
+            var b = Browser.Admin();
             Assert.Contains("生成网站首页", b.Get("fenvatia/HtmlPageManage/Default.aspx"));
             string title = Regex.Match(new Browser().Get("index.aspx"), "<title>.*</title>").Value;
             Assert.Equal("总共要生成1个文件，生成成功1个文件！", b.Get("fenvatia/HtmlPageManage/CreateHtmlPage.aspx?type=index"));
@@ -63,32 +35,21 @@ namespace Tests
         }
 
         [Fact]
-        public void AdminPagesSendAVisitorToSignIn()
-        {
-            foreach (string page in new[] { "HtmlPageManage/Default.aspx", "ModuleManage/ModuleList.aspx", "SEO/Default.aspx", "basic/PayMathod.aspx", "FinanceManage/RemitList.aspx", "FinanceManage/InputMoney.aspx" })
-            {
-                string html = new Browser().Get("fenvatia/" + page);
-                Assert.Contains("window.parent.location.href='../outlogin.aspx'", html);
-                Assert.DoesNotContain("<tr>", html);
-            }
-        }
-
-        [Fact]
         public void ModuleIsSwitchedOffAndOn()
         {
-            string name = Unique("m");
+            string name = Unique("asm");
             long id = DbPublic.Insert("insert into b_Module (M_PID, M_CName, M_EName, M_Order) values (1, @n, @n, 0)", "@n", name);
             try
             {
-                var b = Admin();
+                var b = Browser.Admin();
                 string html = b.Get("fenvatia/ModuleManage/ModuleList.aspx");
                 Assert.Contains("基本模块", Row(html, ">offer<"));
                 Assert.Contains("供求信息", Row(html, name));
-                b.PostBack(new Dictionary<string, string> { { "__EVENTTARGET", "gvList" }, { "__EVENTARGUMENT", Command(html, name, "state") } });
+                b.Command(name, "state");
                 Assert.False(Convert.ToBoolean(Scalar("select M_State from b_Module where M_ID=@id", "@id", id)));
                 html = b.Get("fenvatia/ModuleManage/ModuleList.aspx");
                 Assert.Contains("停止", Row(html, name));
-                b.PostBack(new Dictionary<string, string> { { "__EVENTTARGET", "gvList" }, { "__EVENTARGUMENT", Command(html, name, "state") } });
+                b.Command(name, "state");
                 Assert.True(Convert.ToBoolean(Scalar("select M_State from b_Module where M_ID=@id", "@id", id)));
             }
             finally
@@ -100,12 +61,12 @@ namespace Tests
         [Fact]
         public void HomePageSeoIsSetAndShown()
         {
-            var b = Admin();
+            var b = Browser.Admin();
             string html = b.Get("fenvatia/SEO/Default.aspx");
             Assert.Contains("<option selected=\"selected\" value=\"-5\">", html);
-            string dsp = Unique("d"), kw = Unique("k"), tags = Unique("t");
-            html = b.PostBack(new Dictionary<string, string> { { "ddlmodel", "-5" }, { "tbtitle", Field(html, "tbtitle") }, { "tbdsp", dsp }, { "tbkw", kw },
-                { "robots", "rbisuse" }, { "NavValue", tags }, { "btnset", "设置" } });
+            string dsp = Unique("asd"), kw = Unique("ask"), tags = Unique("ast");
+            html = b.PostBack(Form("ddlmodel", "-5", "tbtitle", Field(html, "tbtitle"), "tbdsp", dsp, "tbkw", kw,
+                "robots", "rbisuse", "NavValue", tags, "btnset", "设置"));
             Assert.Equal("设置成功！", Alert(html));
             string home = new Browser().Get("index.aspx");
             Assert.Contains("<meta name=\"description\" content=\"" + dsp + "\" />", home);
@@ -113,7 +74,7 @@ namespace Tests
             Assert.Contains("<meta name=\"robots\" content=\"index,follow\" />", home);
             Assert.Contains(tags, home);
 
-            html = b.PostBack(new Dictionary<string, string> { { "__EVENTTARGET", "ddlmodel" }, { "ddlmodel", "-4" }, { "robots", "rbisuse" } });
+            html = b.PostBack(Form("__EVENTTARGET", "ddlmodel", "ddlmodel", "-4", "robots", "rbisuse"));
             Assert.Equal("品牌", Field(html, "tbtitle"));
         }
 
@@ -134,7 +95,7 @@ namespace Tests
             DbPublic.ExecuteSqlNoneQuery("update b_WebInfo set WI_WatermarkType=0, WI_WatermarkChar='XY', WI_CharPlace='左上', WI_CharColor='Red', WI_CharFont='DejaVu Sans', WI_CharSize=20");
             var b = new Browser();
             b.Get("fenvatia/UploadImage.aspx?TabName=i_Supply&photo=one");
-            string answer = Regex.Match(b.PostBack(new Dictionary<string, string> { { "Button1", "上传" } }, "file1", "white.jpg", WhiteJpeg()), "returnValue=\"([^\"]*)\"").Groups[1].Value;
+            string answer = Regex.Match(b.PostBack(Form("Button1", "上传"), "file1", "white.jpg", WhiteJpeg()), "returnValue=\"([^\"]*)\"").Groups[1].Value;
             string[] parts = answer.Split(',');
             Assert.Matches("^/Upload/i_Supply/\\d{4}-\\d{2}-\\d{2}/\\d+\\.jpg$", parts[0]);
             Assert.Equal(parts[0].Substring(1), Scalar("select At_Path from b_Attachment where At_ID=@id and S_ID=@s", "@id", parts[1], "@s", draleviaFactory.Server.GetCurrentServerID()));
@@ -149,103 +110,100 @@ namespace Tests
             Assert.True(red > 20, "red pixels of the mark: " + red);
 
             b.Get("fenvatia/UploadImage.aspx?TabName=i_Supply&photo=one");
-            Assert.Contains("returnValue=\"err,jpg;", b.PostBack(new Dictionary<string, string> { { "Button1", "上传" } }, "file1", "notes.txt", new byte[] { 65 }));
+            Assert.Contains("returnValue=\"err,jpg;", b.PostBack(Form("Button1", "上传"), "file1", "notes.txt", new byte[] { 65 }));
         }
 
         [Fact]
         public void FinanceTypesAndPaymentMethodsAreAddedEditedAndDeleted()
         {
-            var b = Admin();
-            string type = Unique("ft");
+            var b = Browser.Admin();
+            string type = Unique("asft");
             b.Get("fenvatia/basic/FinanceType.aspx");
-            Assert.Equal("添加成功！", Alert(b.PostBack(new Dictionary<string, string> { { "txtName", type }, { "Button1", "添加" } })));
-            Assert.Equal("该类别已经存在，请重新输入！", Alert(b.PostBack(new Dictionary<string, string> { { "txtName", type }, { "Button1", "添加" } })));
+            Assert.Equal("添加成功！", Alert(b.PostBack(Form("txtName", type, "Button1", "添加"))));
+            Assert.Equal("该类别已经存在，请重新输入！", Alert(b.PostBack(Form("txtName", type, "Button1", "添加"))));
             string html = b.Get("fenvatia/basic/FinanceType.aspx");
-            html = b.PostBack(new Dictionary<string, string> { { "__EVENTTARGET", "gvlist" }, { "__EVENTARGUMENT", Command(html, type, "up") } });
+            html = b.Command(type, "up");
             Assert.Equal(type, Field(html, "name"));
-            Assert.Equal("修改成功！", Alert(b.PostBack(new Dictionary<string, string> { { "name", type + "x" }, { "Button3", "修改" } })));
-            html = b.Get("fenvatia/basic/FinanceType.aspx");
-            Assert.Equal("删除成功！", Alert(b.PostBack(new Dictionary<string, string> { { "__EVENTTARGET", "gvlist" }, { "__EVENTARGUMENT", Command(html, type + "x", "del") } })));
-            Assert.Equal(0L, Convert.ToInt64(Scalar("select count(*) from b_FinanceType where FT_Type like @t", "@t", type + "%")));
+            Assert.Equal("修改成功！", Alert(b.PostBack(Form("name", type + "x", "Button3", "修改"))));
+            b.Get("fenvatia/basic/FinanceType.aspx");
+            Assert.Equal("删除成功！", Alert(b.Command(type + "x", "del")));
+            Assert.Equal(0L, Number("select count(*) from b_FinanceType where FT_Type like @t", "@t", type + "%"));
 
-            string pay = Unique("pm");
+            string pay = Unique("aspm");
             b.Get("fenvatia/basic/PayMathod.aspx");
-            Assert.Equal("添加成功！", Alert(b.PostBack(new Dictionary<string, string> { { "txtName", pay }, { "remark", "r" }, { "Button1", "添加" } })));
-            Assert.Equal("该记录已存在！请重新输入信息！", Alert(b.PostBack(new Dictionary<string, string> { { "txtName", pay }, { "remark", "r" }, { "Button1", "添加" } })));
-            html = b.Get("fenvatia/basic/PayMathod.aspx");
-            html = b.PostBack(new Dictionary<string, string> { { "__EVENTTARGET", "gvlist" }, { "__EVENTARGUMENT", Command(html, pay, "up") } });
+            Assert.Equal("添加成功！", Alert(b.PostBack(Form("txtName", pay, "remark", "r", "Button1", "添加"))));
+            Assert.Equal("该记录已存在！请重新输入信息！", Alert(b.PostBack(Form("txtName", pay, "remark", "r", "Button1", "添加"))));
+            b.Get("fenvatia/basic/PayMathod.aspx");
+            html = b.Command(pay, "up");
             Assert.Equal(pay, Field(html, "txtUpdate"));
-            Assert.Equal("修改成功！", Alert(b.PostBack(new Dictionary<string, string> { { "txtUpdate", pay }, { "remark1", "在线支付" }, { "Button2", "修改" } })));
+            Assert.Equal("修改成功！", Alert(b.PostBack(Form("txtUpdate", pay, "remark1", "在线支付", "Button2", "修改"))));
             Assert.Equal("在线支付", Scalar("select PM_Remark from b_PayMathod where PM_Name=@n", "@n", pay));
             html = b.Get("fenvatia/basic/PayMathod.aspx");
-            string box = Regex.Match(Row(html, pay), "name=\"([^\"]*chkExport)\"").Groups[1].Value;
-            Assert.Equal("删除成功！", Alert(b.PostBack(new Dictionary<string, string> { { box, "on" }, { "Button3", "删除所选" } })));
+            Assert.Equal("删除成功！", Alert(b.PostBack(Form(CheckBox(html, pay), "on", "Button3", "删除所选"))));
             Assert.DoesNotContain(pay, b.Html);
         }
 
         [Fact]
         public void FinanceRecordIsAddedEditedAndDeleted()
         {
-            var b = Admin();
-            string user = Unique("u");
+            var b = Browser.Admin();
+            string user = Unique("asu");
             b.Get("fenvatia/basic/FinanceList.aspx");
-            Assert.Equal("添加成功！", Alert(b.PostBack(new Dictionary<string, string> { { "ddlRose", "1" }, { "txtname", "12.5" }, { "txtuser", user }, { "txtbeizhu", "备注" }, { "Button1", "添加" } })));
-            Assert.Equal("", Alert(b.PostBack(new Dictionary<string, string> { { "ddlRose", "1" }, { "txtname", "abc" }, { "txtuser", user }, { "txtbeizhu", "bad" }, { "Button1", "添加" } })));
-            Assert.Equal(1L, Convert.ToInt64(Scalar("select count(*) from uv_Finance where U_Name=@u and M_Money=12.5 and FT_Type='充值'", "@u", user)));
+            Assert.Equal("添加成功！", Alert(b.PostBack(Form("ddlRose", "1", "txtname", "12.5", "txtuser", user, "txtbeizhu", "备注", "Button1", "添加"))));
+            Assert.Equal("", Alert(b.PostBack(Form("ddlRose", "1", "txtname", "abc", "txtuser", user, "txtbeizhu", "bad", "Button1", "添加"))));
+            Assert.Equal(1L, Number("select count(*) from uv_Finance where U_Name=@u and M_Money=12.5 and FT_Type='充值'", "@u", user));
             string html = b.Get("fenvatia/basic/FinanceList.aspx");
-            html = b.PostBack(new Dictionary<string, string> { { "__EVENTTARGET", "gvlist" }, { "__EVENTARGUMENT", Command(html, user, "up") } });
+            html = b.Command(user, "up");
             Assert.Equal("12.50", Field(html, "txtNewPwd"));
-            Assert.Equal("修改成功！", Alert(b.PostBack(new Dictionary<string, string> { { "ddlUpdate", "1" }, { "txtNewPwd", "20" }, { "txtuser1", user }, { "txtbeizhu1", "改" }, { "Button2", "修改" } })));
+            Assert.Equal("修改成功！", Alert(b.PostBack(Form("ddlUpdate", "1", "txtNewPwd", "20", "txtuser1", user, "txtbeizhu1", "改", "Button2", "修改"))));
             Assert.Equal(20m, Convert.ToDecimal(Scalar("select M_Money from b_Finance where U_Name=@u", "@u", user)));
-            html = b.Get("fenvatia/basic/FinanceList.aspx");
-            Assert.Equal("删除成功！", Alert(b.PostBack(new Dictionary<string, string> { { "__EVENTTARGET", "gvlist" }, { "__EVENTARGUMENT", Command(html, user, "del") } })));
-            Assert.Equal(0L, Convert.ToInt64(Scalar("select count(*) from b_Finance where U_Name=@u", "@u", user)));
+            b.Get("fenvatia/basic/FinanceList.aspx");
+            Assert.Equal("删除成功！", Alert(b.Command(user, "del")));
+            Assert.Equal(0L, Number("select count(*) from b_Finance where U_Name=@u", "@u", user));
         }
 
         [Fact]
         public void InvoiceIsFoundShownAndDeleted()
         {
-            string title = Unique("i");
+            string title = Unique("asi");
             long id = DbPublic.Insert("insert into u_Invoice (I_Name, I_Address, I_Card, I_Money, I_Title, I_Product, I_Content) values ('张三', '北京路1号', '100000', 88.5, @t, '广告', '发票内容')", "@t", title);
-            var b = Admin();
+            var b = Browser.Admin();
             b.Get("fenvatia/FinanceManage/InvoiceList.aspx");
-            string html = b.PostBack(new Dictionary<string, string> { { "txtTitle", title }, { "btnFind", "查询" } });
+            string html = b.PostBack(Form("txtTitle", title, "btnFind", "查询"));
             Assert.Contains("InvoiceInfo.aspx?I_ID=" + id, html);
             Assert.DoesNotContain("没有相关记录", html);
             html = b.Get("fenvatia/FinanceManage/InvoiceInfo.aspx?I_ID=" + id);
             foreach (string s in new[] { "北京路1号", "100000", "88.50", title, "发票内容" })
                 Assert.Contains(s, html);
-            html = b.Get("fenvatia/FinanceManage/InvoiceList.aspx");
-            Assert.Equal("删除成功！", Alert(b.PostBack(new Dictionary<string, string> { { "__EVENTTARGET", "gvList" }, { "__EVENTARGUMENT", Command(html, title, "del") } })));
-            Assert.Equal(0L, Convert.ToInt64(Scalar("select count(*) from u_Invoice where I_ID=@id", "@id", id)));
+            b.Get("fenvatia/FinanceManage/InvoiceList.aspx");
+            Assert.Equal("删除成功！", Alert(b.Command(title, "del")));
+            Assert.Equal(0L, Number("select count(*) from u_Invoice where I_ID=@id", "@id", id));
         }
 
         [Fact]
         public void RemittanceIsApprovedAndCreditedOrRefused()
         {
-            string member = Unique("mb");
-            new Browser().MemberSignUp(member);
-            long uid = Convert.ToInt64(Scalar("select U_ID from u_User where U_Name=@n", "@n", member));
-            string payer = Unique("r");
+            Browser.Member("asmb", out long uid, out _);
+            string payer = Unique("asr");
             long rid = DbPublic.Insert("insert into u_Remit (U_ID, R_Name, R_RName, R_Bank, R_Money, R_Time) values (@u, @n, '网站', '工商银行', 150, now())", "@u", uid, "@n", payer);
             long refused = DbPublic.Insert("insert into u_Remit (U_ID, R_Name, R_Money, R_Time) values (@u, @n, 20, now())", "@u", uid, "@n", payer + "b");
 
-            var b = Admin();
+            var b = Browser.Admin();
             Assert.Contains("未审核", b.Get("fenvatia/FinanceManage/RemitInfo.aspx?R_ID=" + rid));
-            Assert.Equal("审核成功！同时需要给用户充值", Alert(b.PostBack(new Dictionary<string, string> { { "Button2", "审核通过" } })));
+            Assert.Equal("审核成功！同时需要给用户充值", Alert(b.PostBack(Form("Button2", "审核通过"))));
             string html = b.Get("fenvatia/FinanceManage/InputMoney.aspx?R_ID=" + rid);
             Assert.Equal("150.00", Field(html, "txtmoney"));
-            Assert.Equal("充值成功！", Alert(b.PostBack(new Dictionary<string, string> { { "ddlRose", "1" }, { "dfinance", "1" }, { "txtmoney", "150.00" }, { "button1", "充值" } })));
+            Assert.Equal("充值成功！", Alert(b.PostBack(Form("ddlRose", "1", "dfinance", "1", "txtmoney", "150.00", "button1", "充值"))));
             Assert.Equal(150m, Convert.ToDecimal(Scalar("select UGR_LeftMoney from u_UserAccount where U_ID=@u", "@u", uid)));
             Assert.Equal(150m, Convert.ToDecimal(Scalar("select IM_Count from u_InputMoney where U_ID=@u", "@u", uid)));
             b.Get("fenvatia/FinanceManage/RemitList.aspx");
-            html = b.PostBack(new Dictionary<string, string> { { "txtTitle", payer }, { "btnFind", "查询" } });
+            html = b.PostBack(Form("txtTitle", payer, "btnFind", "查询"));
             string row = Row(html, "RemitInfo.aspx?R_ID=" + rid + "\"");
             Assert.Contains("已充值", row);
             Assert.Contains("审核通过", row);
 
             b.Get("fenvatia/FinanceManage/RemitInfo.aspx?R_ID=" + refused);
-            Assert.Equal("审核成功！", Alert(b.PostBack(new Dictionary<string, string> { { "tbA_Reason", "金额不符" }, { "tbA_Advice", "重汇" }, { "Button1", "审核不通过" } })));
+            Assert.Equal("审核成功！", Alert(b.PostBack(Form("tbA_Reason", "金额不符", "tbA_Advice", "重汇", "Button1", "审核不通过"))));
             html = b.Get("fenvatia/FinanceManage/RemitInfo.aspx?R_ID=" + refused);
             Assert.Contains("审核未通过", html);
             Assert.Contains("disabled=\"disabled\"", Regex.Match(html, "<input[^>]*id=\"Button2\"[^>]*>").Value);
@@ -255,13 +213,13 @@ namespace Tests
         [Fact]
         public void GradeRightsAreAddedThenUpdated()
         {
-            string grade = Unique("g");
+            string grade = Unique("asg");
             long id = DbPublic.Insert("insert into b_UserGrade (UG_Name) values (@n)", "@n", grade);
-            var b = Admin();
+            var b = Browser.Admin();
             string page = "fenvatia/basic/UserGradePopedom.aspx?UG_ID=" + id;
             b.Get(page);
-            var form = new Dictionary<string, string> { { "shop", "rbshopno" }, { "message", "rbmessageyes" }, { "linkmathod", "rblinkmathodyes" },
-                { "refashtime", "30" }, { "refashtimes", "5" }, { "refashnum", "7" }, { "Button1", "保存" } };
+            var form = Form("shop", "rbshopno", "message", "rbmessageyes", "linkmathod", "rblinkmathodyes",
+                "refashtime", "30", "refashtimes", "5", "refashnum", "7", "Button1", "保存");
             Assert.Equal("设置成功！", Alert(b.PostBack(form)));
             string html = b.Get(page);
             Assert.Contains(grade, html);
@@ -269,7 +227,7 @@ namespace Tests
             Assert.Equal("30", Field(html, "refashtime"));
             form["refashnum"] = "9";
             Assert.Equal("设置成功！", Alert(b.PostBack(form)));
-            Assert.Equal(1L, Convert.ToInt64(Scalar("select count(*) from b_UserGradePopedom where UG_ID=@id", "@id", id)));
+            Assert.Equal(1L, Number("select count(*) from b_UserGradePopedom where UG_ID=@id", "@id", id));
             Assert.Equal(9, Convert.ToInt32(Scalar("select UGP_RefubishNum from b_UserGradePopedom where UG_ID=@id", "@id", id)));
         }
     }

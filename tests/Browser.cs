@@ -67,6 +67,37 @@ namespace Tests
             return PostBack(new Dictionary<string, string> { { "txtname", name }, { "txtpwd", pwd }, { "btnlogin", "登录" } });
         }
 
+        /// <summary>A new browser with the administrator (or the given one) signed in.</summary>
+        public static Browser Admin(string name = Install.AdminName, string pwd = Install.AdminPwd)
+        {
+            var b = new Browser();
+            b.AdminSignIn(name, pwd);
+            return b;
+        }
+
+        /// <summary>Clicks the grid link of the command (such as "del") in the row of the last page that holds text, posting the fields with it.</summary>
+        public string Command(string text, string command, IDictionary<string, string> fields = null)
+        {
+            Match m = Regex.Match(Shared.Row(Html, text), "__doPostBack\\(&#39;([^&]*)&#39;,&#39;(" + command + "\\$\\d+)&#39;");
+            return PostBack(Shared.With(fields ?? new Dictionary<string, string>(), "__EVENTTARGET", m.Groups[1].Value, "__EVENTARGUMENT", m.Groups[2].Value));
+        }
+
+        /// <summary>The value of the site's cookie, or null.</summary>
+        public string Cookie(string name)
+        {
+            Cookie c = Cookies.GetCookies(new Uri(Site))[name];
+            return c == null ? null : c.Value;
+        }
+
+        /// <summary>A new browser signed in as a new member (MemberSignUp) named Unique(prefix); uid is its U_ID.</summary>
+        public static Browser Member(string prefix, out long uid, out string name, bool company = true)
+        {
+            var b = new Browser();
+            b.MemberSignUp(name = Shared.Unique(prefix), company);
+            uid = long.Parse(b.Cookie("U_ID"));
+            return b;
+        }
+
         /// <summary>
         /// Signs a new member up through GetCheckLoginInfo.aspx, as register.aspx's form does: a company
         /// member, or an individual when company is false. Its U_ID cookie signs this browser in.

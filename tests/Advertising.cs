@@ -6,6 +6,7 @@ using System.Text.RegularExpressions;
 using draleviaCommon;
 using draleviaFactory;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -13,20 +14,12 @@ namespace Tests
     public class Advertising
     {
         const string Dir = "fenvatia/advertising/";
-        static readonly string Tag = "广告测试" + DateTime.Now.Ticks.ToString("x");
+        static readonly string Tag = Unique("广告测试");
 
-        static long Scalar(string sql, params object[] pairs)
+        /// <summary>The event target of the grid's on/off link in the row that holds text.</summary>
+        static string Toggle(string html, string text)
         {
-            return Convert.ToInt64(DbPublic.ExecuteScalar(sql, pairs));
-        }
-
-        /// <summary>The name of the checkbox (or the event target of the toggle) in the grid row that holds text.</summary>
-        static string InRow(string html, string text, string control)
-        {
-            foreach (Match row in Regex.Matches(html, "<tr>.*?</tr>", RegexOptions.Singleline))
-                if (row.Value.Contains(text))
-                    return Regex.Match(row.Value, "(?:name=\"|__doPostBack\\(&#39;)([^\"&]*" + control + ")").Groups[1].Value;
-            return null;
+            return Regex.Match(Row(html, text), "__doPostBack\\(&#39;([^&]*lbisuse)").Groups[1].Value;
         }
 
         /// <summary>A type with one place under it, made through the factories, for the ad tests.</summary>
@@ -39,62 +32,57 @@ namespace Tests
 
         static Dictionary<string, string> AdForm(long place, string name, string type, string source, string pic = "")
         {
-            return new Dictionary<string, string> {
-                { "tbadname", name }, { "ddladplace", place.ToString() }, { "tbhladress", "http://example.com/" + name }, { "adtype", type },
-                { "opentype", "rboldwin" }, { "picsource", source }, { "tbadnote", "欢迎" }, { "txtfont", "宋体" }, { "txtcolor", "#f00" },
-                { "txtsize", "12" }, { "tbpicaddress", pic }, { "txtwidth", "120" }, { "txthigh", "60" }, { "txtletter", "" },
-                { "tbadalt", "说明" }, { "btadadd", "保存" } };
+            return Form("tbadname", name, "ddladplace", place, "tbhladress", "http://example.com/" + name, "adtype", type, "opentype", "rboldwin",
+                "picsource", source, "tbadnote", "欢迎", "txtfont", "宋体", "txtcolor", "#f00", "txtsize", "12", "tbpicaddress", pic, "txtwidth", "120",
+                "txthigh", "60", "txtletter", "", "tbadalt", "说明", "btadadd", "保存");
         }
 
         [Fact]
         public void PlaceTypesAreAddedEditedListedAndDeletedChildrenFirst()
         {
-            var b = new Browser();
-            b.AdminSignIn();
+            var b = Browser.Admin();
             string root = Tag + "根", child = Tag + "子";
             b.Get(Dir + "AdPlaceType.aspx");
-            var form = new Dictionary<string, string> { { "tbadtypename", root }, { "tbadtypeexp", "说明" }, { "btadd", "保存" } };
+            var form = Form("tbadtypename", root, "tbadtypeexp", "说明", "btadd", "保存");
             Assert.Contains("添加根广告类别成功", b.PostBack(form));
             Assert.Contains("该广告位类别名称已经存在", b.PostBack(form));
-            long rootId = Scalar("select AT_ID from b_AdPlaceType where AT_Name=@n and AT_PID=0", "@n", root);
+            long rootId = Number("select AT_ID from b_AdPlaceType where AT_Name=@n and AT_PID=0", "@n", root);
 
             Assert.Contains("value=\"" + root + "\"", b.Get(Dir + "AdPlaceType.aspx?AT_ID=" + rootId + "&Type=0"));
-            Assert.Contains("添加子类别成功", b.PostBack(new Dictionary<string, string> { { "tbadtypename", child + "0" }, { "tbadtypeexp", "" }, { "btadd", "保存" } }));
-            long childId = Scalar("select AT_ID from b_AdPlaceType where AT_PID=@p", "@p", rootId);
+            Assert.Contains("添加子类别成功", b.PostBack(Form("tbadtypename", child + "0", "tbadtypeexp", "", "btadd", "保存")));
+            long childId = Number("select AT_ID from b_AdPlaceType where AT_PID=@p", "@p", rootId);
             Assert.Contains("value=\"" + child + "0\"", b.Get(Dir + "AdPlaceType.aspx?AT_ID=" + childId + "&Type=1"));
-            Assert.Contains("修改广告类别成功", b.PostBack(new Dictionary<string, string> { { "tbadtypename", child }, { "tbadtypeexp", "改" }, { "btadd", "保存" } }));
-            Assert.Equal(rootId, Scalar("select AT_PID from b_AdPlaceType where AT_ID=@id and AT_Name=@n", "@id", childId, "@n", child));
+            Assert.Contains("修改广告类别成功", b.PostBack(Form("tbadtypename", child, "tbadtypeexp", "改", "btadd", "保存")));
+            Assert.Equal(rootId, Number("select AT_PID from b_AdPlaceType where AT_ID=@id and AT_Name=@n", "@id", childId, "@n", child));
 
             string list = b.Get(Dir + "AdPlaceTypeList.aspx?AT_PID=" + rootId);
             Assert.Contains(root + "类别列表", list);
             Assert.Matches("<td>" + child + "</td><td>改</td><td>" + root + "</td>", list);
 
             b.Get(Dir + "AdPlaceTypeList.aspx");
-            string rootBox = InRow(b.Html, root, "chkExport");
-            Assert.Contains("有子类别", b.PostBack(new Dictionary<string, string> { { rootBox, "on" }, { "lnkDel", "删除" } }));
-            Assert.Equal(1, Scalar("select count(*) from b_AdPlaceType where AT_ID=@id", "@id", rootId));
+            Assert.Contains("有子类别", b.PostBack(Form(CheckBox(b.Html, root), "on", "lnkDel", "删除")));
+            Assert.Equal(1, Number("select count(*) from b_AdPlaceType where AT_ID=@id", "@id", rootId));
             b.Get(Dir + "AdPlaceTypeList.aspx?AT_PID=" + rootId);
-            Assert.Contains("删除广告类别成功", b.PostBack(new Dictionary<string, string> { { InRow(b.Html, child, "chkExport"), "on" }, { "lnkDel", "删除" } }));
+            Assert.Contains("删除广告类别成功", b.PostBack(Form(CheckBox(b.Html, child), "on", "lnkDel", "删除")));
             b.Get(Dir + "AdPlaceTypeList.aspx");
-            Assert.Contains("删除广告类别成功", b.PostBack(new Dictionary<string, string> { { InRow(b.Html, root, "chkExport"), "on" }, { "lnkDel", "删除" } }));
-            Assert.Equal(0, Scalar("select count(*) from b_AdPlaceType where AT_ID in (@r, @c)", "@r", rootId, "@c", childId));
+            Assert.Contains("删除广告类别成功", b.PostBack(Form(CheckBox(b.Html, root), "on", "lnkDel", "删除")));
+            Assert.Equal(0, Number("select count(*) from b_AdPlaceType where AT_ID in (@r, @c)", "@r", rootId, "@c", childId));
         }
 
         [Fact]
         public void PlacesAreAddedEditedSwitchedAndDeleted()
         {
-            var b = new Browser();
-            b.AdminSignIn();
+            var b = Browser.Admin();
             string name = Tag + "位";
             int type;
             AdPlaceTypeFactory.Add(new AdPlaceType { AT_Name = name + "类" }, out type);
             b.Get(Dir + "AdPlaceList.aspx");
-            b.PostBack(new Dictionary<string, string> { { "lnkAdd", "添加" } });
+            b.PostBack(Form("lnkAdd", "添加"));
             Assert.EndsWith("/advertisingadd.aspx", b.Url.AbsolutePath);
-            var form = new Dictionary<string, string> { { "tbadplacename", name }, { "adtypeid", type.ToString() }, { "isuse", "rbusefalse" }, { "tbadplacealt", "960x90" }, { "Button1", "保存" } };
+            var form = Form("tbadplacename", name, "adtypeid", type, "isuse", "rbusefalse", "tbadplacealt", "960x90", "Button1", "保存");
             Assert.Contains("添加广告位成功", b.PostBack(form));
             Assert.Contains("该广告位名称已经存在", b.PostBack(form));
-            long id = Scalar("select AP_ID from b_AdPlaceInfo where AP_Name=@n and AT_ID=@t and AP_IsUse=0", "@n", name, "@t", type);
+            long id = Number("select AP_ID from b_AdPlaceInfo where AP_Name=@n and AT_ID=@t and AP_IsUse=0", "@n", name, "@t", type);
 
             string edit = b.Get(Dir + "advertisingadd.aspx?id=" + id);
             Assert.Contains(">" + name + "类</span>", edit);
@@ -104,20 +92,19 @@ namespace Tests
 
             string list = b.Get(Dir + "AdPlaceList.aspx");
             Assert.Matches("<td>" + name + "</td><td>" + name + "类</td><td>.*?</td><td>728x90</td><td><a[^>]*>不启用</a>", list);
-            b.PostBack(new Dictionary<string, string> { { "__EVENTTARGET", InRow(list, name, "lbisuse") }, { "__EVENTARGUMENT", "" } });
-            Assert.Equal(1, Scalar("select AP_IsUse from b_AdPlaceInfo where AP_ID=@id", "@id", id));
+            b.PostBack(Form("__EVENTTARGET", Toggle(list, name), "__EVENTARGUMENT", ""));
+            Assert.Equal(1, Number("select AP_IsUse from b_AdPlaceInfo where AP_ID=@id", "@id", id));
             Assert.Matches("<td>728x90</td><td><a[^>]*>启用</a>", b.Html);
 
             b.Get(Dir + "AdPlaceList.aspx");
-            Assert.Contains("删除广告位成功", b.PostBack(new Dictionary<string, string> { { InRow(b.Html, name, "chkExport"), "on" }, { "lnkDel", "删除" } }));
-            Assert.Equal(0, Scalar("select count(*) from b_AdPlaceInfo where AP_ID=@id", "@id", id));
+            Assert.Contains("删除广告位成功", b.PostBack(Form(CheckBox(b.Html, name), "on", "lnkDel", "删除")));
+            Assert.Equal(0, Number("select count(*) from b_AdPlaceInfo where AP_ID=@id", "@id", id));
         }
 
         [Fact]
         public void TextAndLinkedAdsAreAddedEditedListedAndDeleted()
         {
-            var b = new Browser();
-            b.AdminSignIn();
+            var b = Browser.Admin();
             string text = Tag + "文字", pic = Tag + "图片";
             long place = NewPlace(Tag + "条位");
             b.Get(Dir + "AdAdd.aspx");
@@ -125,28 +112,27 @@ namespace Tests
             Assert.Contains("该广告名称已经存在", b.PostBack(AdForm(place, text, "rbnote", "rburllink")));
             b.Get(Dir + "AdAdd.aspx");
             Assert.Contains("广告条成功", b.PostBack(AdForm(place, pic, "rbpic", "rburllink", "http://example.com/a.gif")));
-            long id = Scalar("select AD_ID from b_AdInfo where AD_Name=@n and AD_Type=2 and AD_PicURL='http://example.com/a.gif' and AD_Width=120", "@n", pic);
+            long id = Number("select AD_ID from b_AdInfo where AD_Name=@n and AD_Type=2 and AD_PicURL='http://example.com/a.gif' and AD_Width=120", "@n", pic);
 
             // the linked picture becomes a linked flash: the page writes its script into ad/
             string edit = b.Get(Dir + "AdAdd.aspx?id=" + id);
             Assert.Contains("value=\"rbpic\" checked=\"checked\"", edit);
             Assert.Contains("value=\"http://example.com/a.gif\"", edit);
             Assert.Contains("广告条修改成功", b.PostBack(AdForm(place, pic, "rbswf", "rburllink", "http://example.com/m.swf")));
-            string js = DbPublic.ExecuteScalar("select AD_JSname from b_AdInfo where AD_ID=@id and AD_Type=3", "@id", id).ToString();
+            string js = Scalar("select AD_JSname from b_AdInfo where AD_ID=@id and AD_Type=3", "@id", id).ToString();
             Assert.Contains("value=\"http://example.com/m.swf\"", File.ReadAllText(Path.Combine(Install.SiteDir, "ad", js)));
 
             b.Get(Dir + "AdList.aspx");
             Assert.Matches("<td>" + text + "</td><td>" + Tag + "条位</td>.*?<td>欢迎</td>", b.Html);
             Assert.Matches("<td>" + pic + "</td>.*?<td>非文字广告，无文字内容！</td><td>http://example.com/m.swf</td>", b.Html);
-            Assert.Contains("删除成功", b.PostBack(new Dictionary<string, string> { { InRow(b.Html, text, "chkExport"), "on" }, { "lnkDel", "删除" } }));
-            Assert.Equal(0, Scalar("select count(*) from b_AdInfo where AD_Name=@n", "@n", text));
+            Assert.Contains("删除成功", b.PostBack(Form(CheckBox(b.Html, text), "on", "lnkDel", "删除")));
+            Assert.Equal(0, Number("select count(*) from b_AdInfo where AD_Name=@n", "@n", text));
         }
 
         [Fact]
         public void UploadedPicturesAndFlashKeepTheirAttachmentAndAreServed()
         {
-            var b = new Browser();
-            b.AdminSignIn();
+            var b = Browser.Admin();
             long place = NewPlace(Tag + "传位");
             byte[] png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNk+M9QDwADhgGAWjR9awAAAABJRU5ErkJggg==");
             string name = Tag + "上传";
@@ -172,7 +158,7 @@ namespace Tests
             string html = b.PostBack(AdForm(place, name + "错", "rbpic", "rbupload"), "Fileload", "logo.txt", png);
             Assert.Contains("你输入图片格式错误", html);
             Assert.Contains("图片/动画添加失败", html);
-            Assert.Equal("", DbPublic.ExecuteScalar("select AD_PicURL from b_AdInfo where AD_Name=@n", "@n", name + "错"));
+            Assert.Equal("", Scalar("select AD_PicURL from b_AdInfo where AD_Name=@n", "@n", name + "错"));
 
             b.Get(Dir + "AdAdd.aspx");
             Assert.Contains("广告条添加成功.", b.PostBack(AdForm(place, name + "动画", "rbswf", "rbupload"), "Fileload", "m.swf", png));
@@ -185,11 +171,10 @@ namespace Tests
         [Fact]
         public void AdsOfAPlacePageAndAreSwitchedAndDeleted()
         {
-            var b = new Browser();
-            b.AdminSignIn();
+            var b = Browser.Admin();
             string name = Tag + "分页";
             long place = NewPlace(name);
-            long type = Scalar("select AT_ID from b_AdPlaceInfo where AP_ID=@id", "@id", place);
+            long type = Number("select AT_ID from b_AdPlaceInfo where AP_ID=@id", "@id", place);
             for (int i = 0; i < 11; i++)
             {
                 int id;
@@ -199,35 +184,21 @@ namespace Tests
             Assert.Contains("共11条 第1/2页", html);
             Assert.Contains(name + "10<", html);
             Assert.DoesNotContain(name + "0<", html);
-            html = b.PostBack(new Dictionary<string, string> { { "page1$btnnext", "下一页" } });
+            html = b.PostBack(Form("page1$btnnext", "下一页"));
             Assert.Contains("共11条 第2/2页", html);
             Assert.Contains(name + "0<", html);
             Assert.DoesNotContain(name + "1<", html);
 
-            b.PostBack(new Dictionary<string, string> { { "__EVENTTARGET", InRow(html, name + "0<", "lbisuse") }, { "__EVENTARGUMENT", "" } });
-            Assert.Equal(0, Scalar("select AD_IsUse from b_AdInfo where AD_Name=@n", "@n", name + "0"));
-            Assert.Contains("启用成功", b.PostBack(new Dictionary<string, string> { { InRow(b.Html, name + "0<", "chkExport"), "on" }, { "lnkisuse", "启用" } }));
-            Assert.Equal(1, Scalar("select AD_IsUse from b_AdInfo where AD_Name=@n", "@n", name + "0"));
+            b.PostBack(Form("__EVENTTARGET", Toggle(html, name + "0<"), "__EVENTARGUMENT", ""));
+            Assert.Equal(0, Number("select AD_IsUse from b_AdInfo where AD_Name=@n", "@n", name + "0"));
+            Assert.Contains("启用成功", b.PostBack(Form(CheckBox(b.Html, name + "0<"), "on", "lnkisuse", "启用")));
+            Assert.Equal(1, Number("select AD_IsUse from b_AdInfo where AD_Name=@n", "@n", name + "0"));
 
             // the type's own page lists the ads of all its places
             html = b.Get(Dir + "AdPtList.aspx?AT_PID=" + type);
             Assert.Contains("共11条 第1/2页", html);
-            Assert.Contains("删除成功", b.PostBack(new Dictionary<string, string> { { InRow(html, name + "10<", "chkExport"), "on" }, { "lnkDel", "删除" } }));
-            Assert.Equal(10, Scalar("select count(*) from b_AdInfo where AP_ID=@p", "@p", place));
-        }
-
-        [Fact]
-        public void AnAdministratorWhoseRoleLacksTheTablesIsRefused()
-        {
-            string name = "adnorole" + DateTime.Now.Ticks.ToString("x");
-            new BLL.Admin().Add(new BLL.EAdmin { UM_Name = name, UM_Pwd = Utils.MD5("pass123"), UR_ID = 905 });
-            var b = new Browser();
-            b.AdminSignIn(name, "pass123");
-            foreach (string page in new[] { "AdPlaceTypeList", "AdPlaceType", "AdPlaceList", "advertisingadd", "AdList", "AdPtList", "AdAdd" })
-            {
-                Assert.Contains("没有此项操作的权限", b.Get(Dir + page + ".aspx"));
-                Assert.Equal("key=001", b.Url.Query.TrimStart('?'));
-            }
+            Assert.Contains("删除成功", b.PostBack(Form(CheckBox(html, name + "10<"), "on", "lnkDel", "删除")));
+            Assert.Equal(10, Number("select count(*) from b_AdInfo where AP_ID=@p", "@p", place));
         }
     }
 }

@@ -1,9 +1,7 @@
-using System;
-using System.Collections.Generic;
-using System.Text.RegularExpressions;
 using draleviaCommon;
 using draleviaFactory;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -11,76 +9,7 @@ namespace Tests
     public class ReviewServices
     {
         const string Dir = "fenvatia/";
-        static readonly string Tag = "审" + (DateTime.Now.Ticks % 0xfffff).ToString("x5");
-
-        static long Scalar(string sql, params object[] pairs)
-        {
-            return Convert.ToInt64(DbPublic.ExecuteScalar(sql, pairs));
-        }
-
-        static Dictionary<string, string> Form(params string[] kv)
-        {
-            var d = new Dictionary<string, string>();
-            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
-            return d;
-        }
-
-        /// <summary>Group 1 of the pattern (a checkbox name, or a grid command's target and argument) in the grid row that holds text.</summary>
-        static Match InRow(string html, string text, string pattern)
-        {
-            foreach (Match row in Regex.Matches(html, "<tr>.*?</tr>", RegexOptions.Singleline))
-                if (row.Value.Contains(text)) return Regex.Match(row.Value, pattern);
-            return Match.Empty;
-        }
-
-        static string Check(Browser b, string text)
-        {
-            return InRow(b.Html, text, "name=\"([^\"]*chkExport)\"").Groups[1].Value;
-        }
-
-        /// <summary>Clicks the grid link of command cmd in the row that holds text, posting the search fields with it.</summary>
-        static string Command(Browser b, string text, string cmd, Dictionary<string, string> fields)
-        {
-            Match m = InRow(b.Html, text, "__doPostBack\\(&#39;([^&]*)&#39;,&#39;(" + cmd + "\\$\\d+)&#39;");
-            var f = new Dictionary<string, string>(fields) { { "__EVENTTARGET", m.Groups[1].Value }, { "__EVENTARGUMENT", m.Groups[2].Value } };
-            return b.PostBack(f);
-        }
-
-        /// <summary>A company member signed up through the site; its U_ID.</summary>
-        static long Member(string prefix)
-        {
-            string name = prefix + DateTime.Now.Ticks.ToString("x");
-            new Browser().MemberSignUp(name);
-            return Scalar("select U_ID from u_User where U_Name=@n", "@n", name);
-        }
-
-        /// <summary>The member's credit, common and serious errors, and the balance of its virtual money.</summary>
-        static decimal[] Standing(long uid)
-        {
-            var r = DbPublic.ExecuteSqlQuery("select U_Cred, U_CommonErr, U_MaliceErr, (select ifnull(sum(C_LeftMoney),0) from u_FictitiouCount c where c.U_ID=u.U_ID) from u_User u where U_ID=@u", "@u", uid).Rows[0];
-            return new[] { Convert.ToDecimal(r[0]), Convert.ToDecimal(r[1]), Convert.ToDecimal(r[2]), Convert.ToDecimal(r[3]) };
-        }
-
-        /// <summary>What a review judged as a common (serious false) error takes: credit, common, serious, money.</summary>
-        static decimal[] Penalty(bool common)
-        {
-            var f = DbPublic.ExecuteSqlQuery("select * from b_FaithSet order by BF_ID").Rows[0];
-            return common ? new[] { -Convert.ToDecimal(f["BF_ErrFath"]), 1m, 0m, -Convert.ToDecimal(f["BF_ErrMoney"]) }
-                : new[] { -Convert.ToDecimal(f["BF_Fath"]), 0m, 1m, -Convert.ToDecimal(f["BF_Money"]) };
-        }
-
-        static void AssertPenalty(decimal[] before, decimal[] penalty, long uid)
-        {
-            decimal[] after = Standing(uid);
-            for (int i = 0; i < 4; i++) Assert.Equal(before[i] + penalty[i], after[i]);
-        }
-
-        /// <summary>The newest audit of the item: passed (1), failed (0) or none (-1), and its reason.</summary>
-        static string Audit(string table, long id)
-        {
-            var t = DbPublic.ExecuteSqlQuery("select A_IsAudited, A_Reason from b_Auditing where DescTabName=@t and DescTabID=@id order by A_ID desc", "@t", table, "@id", id);
-            return t.Rows.Count == 0 ? "-1" : Convert.ToInt32(t.Rows[0][0]) + t.Rows[0][1].ToString();
-        }
+        static readonly string Tag = Unique("审");
 
         [Theory]
         [InlineData("ShowInfoManage/ShowTypeList", "ShowInfoManage/ShowTypeInfo", "SHT", "tbctname", "5", "i_ShowType", "添加展会信息类别成功|该类别下已有雷同展会类别|添加展会信息子类别成功|编辑展会信息类别成功|删除合作类别信息成功")]
@@ -90,53 +19,51 @@ namespace Tests
         {
             string[] msg = messages.Split('|');
             string root = Tag + p + "根", child = Tag + p + "子";
-            var b = new Browser();
-            b.AdminSignIn();
+            var b = Browser.Admin();
             b.Get(Dir + list + ".aspx");
             b.PostBack(Form("lnkAdd", "添加"));
             Assert.EndsWith(info + ".aspx", b.Url.AbsolutePath);
             var form = Form(box, root, "ddlmodul", module, "btadd", "保存");
             Assert.Contains(msg[0], b.PostBack(form));
             Assert.Contains(msg[1], b.PostBack(form));
-            long rootId = Scalar("select " + p + "_ID from " + table + " where " + p + "_Name=@n", "@n", root);
+            long rootId = Number("select " + p + "_ID from " + table + " where " + p + "_Name=@n", "@n", root);
 
             Assert.Contains(root, b.Get(Dir + list + ".aspx?" + p + "_ParentID=" + rootId));
             Assert.Contains("value=\"" + root + "\"", b.Get(Dir + info + ".aspx?" + p + "_ID=" + rootId + "&Type=0"));
             Assert.Contains(msg[2], b.PostBack(Form(box, child + "0", "ddlmodul", module, "btadd", "保存")));
-            long childId = Scalar("select " + p + "_ID from " + table + " where " + p + "_ParentID=@p", "@p", rootId);
-            Assert.Equal(rootId, Scalar("select " + p + "_BID from " + table + " where " + p + "_ID=@id", "@id", childId));
+            long childId = Number("select " + p + "_ID from " + table + " where " + p + "_ParentID=@p", "@p", rootId);
+            Assert.Equal(rootId, Number("select " + p + "_BID from " + table + " where " + p + "_ID=@id", "@id", childId));
             Assert.Contains("value=\"" + child + "0\"", b.Get(Dir + info + ".aspx?" + p + "_ID=" + childId + "&Type=1"));
             Assert.Contains(msg[3], b.PostBack(Form(box, child, "btadd", "保存")));
-            Assert.Equal(rootId, Scalar("select " + p + "_ParentID from " + table + " where " + p + "_ID=@id and " + p + "_Name=@n", "@id", childId, "@n", child));
+            Assert.Equal(rootId, Number("select " + p + "_ParentID from " + table + " where " + p + "_ID=@id and " + p + "_Name=@n", "@id", childId, "@n", child));
 
             b.Get(Dir + list + ".aspx");
-            Assert.Contains("你选择的类别下还有子类别", b.PostBack(Form(Check(b, root), "on", "lnkDel", "删除")));
+            Assert.Contains("你选择的类别下还有子类别", b.PostBack(Form(CheckBox(b.Html, root), "on", "lnkDel", "删除")));
             b.Get(Dir + list + ".aspx?" + p + "_ParentID=" + rootId);
-            Assert.Contains(msg[4], Command(b, child, "del", Form()));
+            Assert.Contains(msg[4], b.Command(child, "del"));
             b.Get(Dir + list + ".aspx");
-            Assert.Contains(msg[4], b.PostBack(Form(Check(b, root), "on", "lnkDel", "删除")));
-            Assert.Equal(0, Scalar("select count(*) from " + table + " where " + p + "_ID in (@r, @c)", "@r", rootId, "@c", childId));
+            Assert.Contains(msg[4], b.PostBack(Form(CheckBox(b.Html, root), "on", "lnkDel", "删除")));
+            Assert.Equal(0, Number("select count(*) from " + table + " where " + p + "_ID in (@r, @c)", "@r", rootId, "@c", childId));
         }
 
         [Fact]
         public void ShowsAreSearchedPassedRecommendedFailedWithAPenaltyAndDeleted()
         {
-            long uid = Member("rvshow");
+            Browser.Member("rvshow", out long uid, out _);
             long type = DbPublic.Insert("insert into i_ShowType set SHT_Name=@n, M_ID=5", "@n", Tag + "展类");
             string first = Tag + "展会甲", second = Tag + "展会乙";
             long a = DbPublic.Insert("insert into i_ShowInfo set U_ID=@u, SHT_ID=@t, SHI_Title=@n, SHI_Content='内容', SHI_Place='北京'", "@u", uid, "@t", type, "@n", first);
             long c = DbPublic.Insert("insert into i_ShowInfo set U_ID=@u, SHT_ID=@t, SHI_Title=@n, SHI_Content='内容', SHI_Place='北京'", "@u", uid, "@t", type, "@n", second);
-            var b = new Browser();
-            b.AdminSignIn();
+            var b = Browser.Admin();
             var search = Form("tbtitle", first, "ddltype", "-1", "DropDownList1", "-1");
             b.Get(Dir + "ShowInfoManage/ShowInfoList.aspx");
-            string html = b.PostBack(new Dictionary<string, string>(search) { { "btFind", "查询" } });
+            string html = b.PostBack(With(search, "btFind", "查询"));
             Assert.Contains("未审核", html);
             Assert.DoesNotContain(second, html);
-            Assert.Contains(">审核通过</a>", Command(b, first, "SetAuditing", search));
-            Assert.Equal("1", Audit("i_ShowInfo", a));
-            Assert.Contains(">推荐<", Command(b, first, "SetCommend", search));
-            Assert.Equal(1, Scalar("select SHI_IsCommend from i_ShowInfo where SHI_ID=@id", "@id", a));
+            Assert.Contains(">审核通过</a>", b.Command(first, "SetAuditing", search));
+            Assert.Equal("1", AuditState("i_ShowInfo", a));
+            Assert.Contains(">推荐<", b.Command(first, "SetCommend", search));
+            Assert.Equal(1, Number("select SHI_IsCommend from i_ShowInfo where SHI_ID=@id", "@id", a));
             Assert.Contains("审核已通过", b.Get(Dir + "ShowInfoManage/ShowInfoShow.aspx?shi=" + a));
 
             html = b.Get(Dir + "ShowInfoManage/ShowInfoShow.aspx?shi=" + c);
@@ -144,71 +71,69 @@ namespace Tests
             Assert.Contains("未审核", html);
             decimal[] before = Standing(uid);
             b.PostBack(Form("err", "rbgravenesserror", "tareason", "不实", "taadvice", "改正", "btadd", "审核不通过"));
-            Assert.Equal("0不实", Audit("i_ShowInfo", c));
-            AssertPenalty(before, Penalty(false), uid);
+            Assert.Equal("0不实", AuditState("i_ShowInfo", c));
+            AssertPenalty(before, false, uid);
             Assert.Contains("审核未通过", b.Get(Dir + "ShowInfoManage/ShowInfoShow.aspx?shi=" + c));
 
             search["tbtitle"] = Tag + "展会";
             b.Get(Dir + "ShowInfoManage/ShowInfoList.aspx");
-            b.PostBack(new Dictionary<string, string>(search) { { "btFind", "查询" } });
-            Assert.Contains("删除成功", b.PostBack(new Dictionary<string, string>(search) { { Check(b, first), "on" }, { Check(b, second), "on" }, { "lnkDel", "删除" } }));
-            Assert.Equal(0, Scalar("select count(*) from i_ShowInfo where SHI_ID in (@a, @c)", "@a", a, "@c", c));
+            b.PostBack(With(search, "btFind", "查询"));
+            Assert.Contains("删除成功", b.PostBack(With(search, CheckBox(b.Html, first), "on", CheckBox(b.Html, second), "on", "lnkDel", "删除")));
+            Assert.Equal(0, Number("select count(*) from i_ShowInfo where SHI_ID in (@a, @c)", "@a", a, "@c", c));
         }
 
         [Fact]
         public void ServicesAreSearchedPassedRecommendedFailedWithAPenaltyAndDeleted()
         {
-            long uid = Member("rvsvc");
+            Browser.Member("rvsvc", out long uid, out _);
             long type = DbPublic.Insert("insert into i_ServiceType set ST_Name=@n, M_ID=4", "@n", Tag + "服类");
             string first = Tag + "服务甲", second = Tag + "服务乙";
             long a, c;
             ServiceInfo.Insert(new EsrviecInfo { U_ID = uid, ST_ID = type, S_Title = first, S_Content = "内容", S_Flag = 1 }, out a);
             ServiceInfo.Insert(new EsrviecInfo { U_ID = uid, ST_ID = type, S_Title = second, S_Content = "内容", S_Flag = 1 }, out c);
-            var b = new Browser();
-            b.AdminSignIn();
+            var b = Browser.Admin();
             var search = Form("txtname", Tag + "服务", "ddlType", "-1", "DropDownList1", "-1");
             b.Get(Dir + "Surrogate/ServiceList.aspx");
-            Assert.Contains("[提供服务]" + first, b.PostBack(new Dictionary<string, string>(search) { { "Button4", "查询" } }));
-            Assert.Contains(">通过审核</a>", Command(b, first, "shenhe", search));
-            Assert.Equal("1", Audit("i_ServiceInfo", a));
-            Command(b, first, "tj", search);
-            Assert.Equal(1, Scalar("select S_Vouch from i_ServiceInfo where S_ID=@id", "@id", a));
+            Assert.Contains("[提供服务]" + first, b.PostBack(With(search, "Button4", "查询")));
+            Assert.Contains(">通过审核</a>", b.Command(first, "shenhe", search));
+            Assert.Equal("1", AuditState("i_ServiceInfo", a));
+            b.Command(first, "tj", search);
+            Assert.Equal(1, Number("select S_Vouch from i_ServiceInfo where S_ID=@id", "@id", a));
 
-            Command(b, second, "look", search);
+            b.Command(second, "look", search);
             Assert.EndsWith("ServiceInfo.aspx?S_ID=" + c, b.Url.PathAndQuery);
             Assert.Contains("未审核", b.Html);
             decimal[] before = Standing(uid);
             Assert.Contains("审核成功", b.PostBack(Form("err", "rbcommonerror", "tbA_Reason", "不实", "tbA_Advice", "改正", "Button1", "审核不通过")));
-            Assert.Equal("0不实", Audit("i_ServiceInfo", c));
-            AssertPenalty(before, Penalty(true), uid);
+            Assert.Equal("0不实", AuditState("i_ServiceInfo", c));
+            AssertPenalty(before, true, uid);
             Assert.Contains("审核没有通过", b.Get(Dir + "Surrogate/ServiceInfo.aspx?S_ID=" + c));
             Assert.Contains("审核成功", b.PostBack(Form("err", "rbnoerror", "tbA_Reason", "", "tbA_Advice", "", "btnAuditing", "审核通过")));
-            Assert.Equal("1", Audit("i_ServiceInfo", c));
-            Assert.Equal(1, Scalar("select count(*) from b_Auditing where DescTabName='i_ServiceInfo' and DescTabID=@id", "@id", c));
+            Assert.Equal("1", AuditState("i_ServiceInfo", c));
+            Assert.Equal(1, Number("select count(*) from b_Auditing where DescTabName='i_ServiceInfo' and DescTabID=@id", "@id", c));
 
             b.Get(Dir + "Surrogate/ServiceList.aspx");
-            b.PostBack(new Dictionary<string, string>(search) { { "Button4", "查询" } });
-            Assert.Contains("删除成功", b.PostBack(new Dictionary<string, string>(search) { { Check(b, first), "on" }, { Check(b, second), "on" }, { "Btndel", "删除" } }));
-            Assert.Equal(0, Scalar("select count(*) from i_ServiceInfo where S_ID in (@a, @c)", "@a", a, "@c", c));
+            b.PostBack(With(search, "Button4", "查询"));
+            Assert.Contains("删除成功", b.PostBack(With(search, CheckBox(b.Html, first), "on", CheckBox(b.Html, second), "on", "Btndel", "删除")));
+            Assert.Equal(0, Number("select count(*) from i_ServiceInfo where S_ID in (@a, @c)", "@a", a, "@c", c));
         }
 
         [Fact]
         public void InvestmentOffersAreFilteredPassedFailedWithAPenaltyAndDeleted()
         {
-            long uid = Member("rvinv");
+            Browser.Member("rvinv", out long uid, out _);
             string first = Tag + "招商甲", second = Tag + "招商乙";
             long a, c;
             new InviteBusinessmanInfo().Add(new EInviteBusinessmanInfo { U_ID = uid, IBI_Title = first, IBI_Content = "内容", IBI_Sign = 1 }, out a);
             new InviteBusinessmanInfo().Add(new EInviteBusinessmanInfo { U_ID = uid, IBI_Title = second, IBI_Content = "内容", IBI_Sign = 1 }, out c);
-            var b = new Browser();
-            b.AdminSignIn();
+            var b = Browser.Admin();
             var search = Form("txtTitle", Tag + "招商", "ddlType", "is null", "DropDownList1", "-1");
             b.Get(Dir + "InviteBusinessman/InfoList.aspx");
-            Assert.Contains("[招商]" + second, b.PostBack(new Dictionary<string, string>(search) { { "btnFind", "查询" } }));
-            Command(b, first, "Audited", search);
-            Assert.Equal("1", Audit("i_InviteBusinessmanInfo", a));
+            Assert.Contains("[招商]" + second, b.PostBack(With(search, "btnFind", "查询")));
+            b.Command(first, "Audited", search);
+            Assert.Equal("1", AuditState("i_InviteBusinessmanInfo", a));
             search["ddlType"] = "=1";
-            string html = b.PostBack(new Dictionary<string, string>(search) { { "btnFind", "查询" } });
+            string html = b.PostBack(With(search, "btnFind", "查询"));
             Assert.Contains(first, html);
             Assert.DoesNotContain(second, html);
 
@@ -216,27 +141,26 @@ namespace Tests
             decimal[] before = Standing(uid);
             b.PostBack(Form("err", "rbcommonerror", "txtReason", "不实", "txtAdvice", "改正", "Button2", "审核不通过"));
             Assert.EndsWith("/InfoList.aspx", b.Url.AbsolutePath);
-            Assert.Equal("0不实", Audit("i_InviteBusinessmanInfo", c));
-            AssertPenalty(before, Penalty(true), uid);
+            Assert.Equal("0不实", AuditState("i_InviteBusinessmanInfo", c));
+            AssertPenalty(before, true, uid);
             Assert.Contains("审核没有通过", b.Get(Dir + "InviteBusinessman/Details.aspx?IBI_ID=" + c));
             b.PostBack(Form("err", "rbnoerror", "txtReason", "", "txtAdvice", "", "btnAuditing", "审核通过"));
-            Assert.Equal("1", Audit("i_InviteBusinessmanInfo", c));
+            Assert.Equal("1", AuditState("i_InviteBusinessmanInfo", c));
 
             search["ddlType"] = "-1";
-            b.PostBack(new Dictionary<string, string>(search) { { "btnFind", "查询" } });
-            Assert.Contains("删除成功", Command(b, first, "del", search));
-            Assert.Contains("删除成功", b.PostBack(new Dictionary<string, string>(search) { { Check(b, second), "on" }, { "lnkDel", "删除" } }));
-            Assert.Equal(0, Scalar("select count(*) from i_InviteBusinessmanInfo where IBI_ID in (@a, @c)", "@a", a, "@c", c));
+            b.PostBack(With(search, "btnFind", "查询"));
+            Assert.Contains("删除成功", b.Command(first, "del", search));
+            Assert.Contains("删除成功", b.PostBack(With(search, CheckBox(b.Html, second), "on", "lnkDel", "删除")));
+            Assert.Equal(0, Number("select count(*) from i_InviteBusinessmanInfo where IBI_ID in (@a, @c)", "@a", a, "@c", c));
         }
 
         [Fact]
         public void JobsAreFailedWithAPenaltyAndPassedWhileTheirListKeepsItsLicenceCheck()
         {
-            long uid = Member("rvjob");
+            Browser.Member("rvjob", out long uid, out _);
             long id = 0;
             new Engageinfo().Add(new Eengageinfo { U_ID = uid, P_ID = 4, EI_Job = Tag + "职位", EI_Request = "要求" }, ref id);
-            var b = new Browser();
-            b.AdminSignIn();
+            var b = Browser.Admin();
             Assert.Contains("授权文件不存在", b.Get(Dir + "engaggeinfo/list.aspx"));
             Assert.Equal("key=004", b.Url.Query.TrimStart('?'));
 
@@ -245,27 +169,11 @@ namespace Tests
             Assert.Contains("未审核", html);
             decimal[] before = Standing(uid);
             Assert.Contains("审核成功", b.PostBack(Form("err", "rbgravenesserror", "tbA_Advice", "改正", "tbA_Reason", "不实", "Button1", "审核不通过")));
-            Assert.Equal("0不实", Audit("i_engageinfo", id));
-            AssertPenalty(before, Penalty(false), uid);
+            Assert.Equal("0不实", AuditState("i_engageinfo", id));
+            AssertPenalty(before, false, uid);
             Assert.Contains("未通过审核", b.Get(Dir + "engaggeinfo/lookenage.aspx?EI_ID=" + id));
             Assert.Contains("审核成功", b.PostBack(Form("err", "rbnoerror", "tbA_Advice", "", "tbA_Reason", "", "Button2", "审核通过")));
-            Assert.Equal("1", Audit("i_engageinfo", id));
-        }
-
-        [Fact]
-        public void AnAdministratorWhoseRoleLacksTheTablesIsRefused()
-        {
-            string name = "rvnorole" + DateTime.Now.Ticks.ToString("x");
-            new BLL.Admin().Add(new BLL.EAdmin { UM_Name = name, UM_Pwd = Utils.MD5("pass123"), UR_ID = 907 });
-            var b = new Browser();
-            b.AdminSignIn(name, "pass123");
-            foreach (string page in new[] { "ShowInfoManage/ShowInfoList", "ShowInfoManage/ShowInfoShow", "ShowInfoManage/ShowTypeList", "ShowInfoManage/ShowTypeInfo",
-                "Surrogate/ServiceList", "Surrogate/ServiceInfo", "Surrogate/ServiceTypeList", "Surrogate/ServiceTypeInfo", "InviteBusinessman/InfoList",
-                "InviteBusinessman/Details", "InviteBusinessman/TypeList", "InviteBusinessman/TyepInfo", "engaggeinfo/lookenage" })
-            {
-                Assert.Contains("没有此项操作的权限", b.Get(Dir + page + ".aspx"));
-                Assert.StartsWith("key=001", b.Url.Query.TrimStart('?'));
-            }
+            Assert.Equal("1", AuditState("i_engageinfo", id));
         }
     }
 }

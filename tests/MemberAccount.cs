@@ -1,7 +1,7 @@
 using System;
-using System.Collections.Generic;
 using draleviaCommon;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -10,28 +10,6 @@ namespace Tests
     /// </summary>
     public class MemberAccount
     {
-        /// <summary>A new company member signed in on its own browser; its name starts with "ma".</summary>
-        static Browser Member(out long uid, out string name)
-        {
-            var b = new Browser();
-            name = "ma" + Guid.NewGuid().ToString("N").Substring(0, 12);
-            b.MemberSignUp(name);
-            uid = Convert.ToInt64(b.Cookies.GetCookies(new Uri(Browser.Site))["U_ID"].Value);
-            return b;
-        }
-
-        static object Scalar(string sql, params object[] parms)
-        {
-            return DbPublic.ExecuteScalar(sql, parms);
-        }
-
-        static Dictionary<string, string> Form(params string[] kv)
-        {
-            var d = new Dictionary<string, string>();
-            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
-            return d;
-        }
-
         /// <summary>An order of buyer for a supply of seller, as search/orderadd stores it, at state type.</summary>
         static long Order(long seller, long buyer, string code, int type)
         {
@@ -43,27 +21,34 @@ namespace Tests
             return of;
         }
 
-        static int OrderType(long of)
+        static long OrderType(long of)
         {
-            return Convert.ToInt32(Scalar("select OF_Type from o_OrderForm where OF_ID=@id", "@id", of));
+            return Number("select OF_Type from o_OrderForm where OF_ID=@id", "@id", of);
         }
 
         [Fact]
         public void CentrePagesAskAVisitorToSignIn()
         {
             var b = new Browser();
-            foreach (string page in new[] { "index", "edituserinfo", "receivemessagelist", "cashacount", "searchkeyword", "resume" })
-                Assert.Contains("您还没有登录", b.Get("user/" + page + ".aspx"));
-            Assert.Contains("您没有登录", b.Get("user/orderbuylist.aspx"));
+            foreach (string page in new[] { "user/index", "user/edituserinfo", "user/receivemessagelist", "user/cashacount", "user/searchkeyword", "user/resume",
+                "user/infoselect", "user/dis_post_step_2", "user/supplylist", "user/brandadd", "user/engageadd", "user/certificatelist", "user/addnews",
+                "user/FictitiouConsumptionInfo", "person/cashacount" })
+            {
+                string html = b.Get(page + ".aspx");
+                Assert.Contains("您还没有登录", html);
+                Assert.Contains(Browser.Site + "login.aspx", html);
+            }
+            Assert.Contains("url=" + Browser.Site + "login.aspx", b.Html);
+            Assert.DoesNotContain("现金帐号列表</h1>", b.Html);
+            foreach (string page in new[] { "orderbuylist", "favoriteallbusinesslist" })
+                Assert.Contains("您没有登录！", b.Get("user/" + page + ".aspx"));
         }
 
         [Fact]
         public void AccountDetailsPasswordAndShopTemplate()
         {
-            long uid; string name;
-            var b = Member(out uid, out name);
+            var b = Browser.Member("ma", out long uid, out string name);
             Assert.Contains("欢迎您，" + name, b.Get("user/index.aspx"));
-            b.Get("user/edituserinfo.aspx");
             Assert.Contains("资料完善成功", b.Post("user/edituserinfo.aspx", Form("companyname", "Acme " + name, "linkman", "Li Lei", "sext", "1", "email", name + "@example.com",
                 "guohao", "86", "quhao", "10", "haoma", "5550000", "lbMobile", "13900000000", "txtarea", "1 Road", "txtpostcard", "100000")));
             Assert.Contains("资料完善成功", b.Post("user/edituserinfomore.aspx", Form("companyname", "Acme " + name, "pt", "bolts", "pt1", "nuts", "companynian", "1999", "renshu", "50")));
@@ -88,9 +73,8 @@ namespace Tests
         [Fact]
         public void BuyerPaysReceivesAndCompletesAnOrder()
         {
-            long seller, buyer; string sname, bname;
-            var s = Member(out seller, out sname);
-            var b = Member(out buyer, out bname);
+            var s = Browser.Member("ma", out long seller, out _);
+            var b = Browser.Member("ma", out long buyer, out string bname);
             string code = "MA" + bname.Substring(2, 8);
             long of = Order(seller, buyer, code, 2);
             Assert.Contains(code, b.Get("user/orderbuylist.aspx"));
@@ -117,10 +101,9 @@ namespace Tests
         [Fact]
         public void AnOrderCannotSkipAStateNorBeMovedByAnother()
         {
-            long seller, buyer, other; string n;
-            Member(out seller, out n);
-            var b = Member(out buyer, out n);
-            var o = Member(out other, out n);
+            Browser.Member("ma", out long seller, out _);
+            var b = Browser.Member("ma", out long buyer, out _);
+            var o = Browser.Member("ma", out long other, out string n);
             long of = Order(seller, buyer, "MB" + n.Substring(2, 8), 1);
             // not paid before the seller adds the carriage, not received before it is shipped
             Assert.Contains("修改失败", b.Post("user/orderbuyinfo.aspx?OF_ID=" + of + "&type=2", Form("pay", "1")));
@@ -135,14 +118,13 @@ namespace Tests
         [Fact]
         public void MessagesBetweenMembersAndFavourites()
         {
-            long seller, buyer; string sname, bname;
-            var s = Member(out seller, out sname);
-            var b = Member(out buyer, out bname);
+            var s = Browser.Member("ma", out long seller, out _);
+            var b = Browser.Member("ma", out long buyer, out string bname);
             long of = Order(seller, buyer, "MC" + bname.Substring(2, 8), 1);
             string title = "ship " + bname;
             Assert.Contains("给卖家留言", b.Get("user/ordermessageinfo.aspx?of_id=" + of));
             Assert.Contains("留言成功", b.Post("user/ordermessageinfo.aspx?of_id=" + of, Form("messtitle", title, "admincontent", "when do you ship")));
-            long mid = Convert.ToInt64(Scalar("select M_ID from u_Message where U_ID=@u and UR_ID=@r", "@u", buyer, "@r", seller));
+            long mid = Number("select M_ID from u_Message where U_ID=@u and UR_ID=@r", "@u", buyer, "@r", seller);
             Assert.Contains(title, b.Get("user/sendmessagelist.aspx"));
             Assert.Contains(title, s.Get("user/receivemessagelist.aspx"));
             Assert.Contains("when do you ship", s.Get("user/receivemessageinfo.aspx?M_ID=" + mid));
@@ -158,7 +140,7 @@ namespace Tests
             Assert.Contains("留言成功", b.Post("user/postadministratormessage.aspx", Form("messtitle", "to admin " + bname, "admincontent", "hello")));
             Assert.Equal("administrator", Scalar("select M_SenderType from u_Message where U_ID=@u and M_Title=@t", "@u", buyer, "@t", "to admin " + bname));
 
-            long sd = Convert.ToInt64(Scalar("select SD_ID from o_OrderForm where OF_ID=@id", "@id", of));
+            long sd = Number("select SD_ID from o_OrderForm where OF_ID=@id", "@id", of);
             // a message left on the seller's offer, as message.aspx stores it
             int offer = 0;
             new draleviaFactory.Message().Add(new draleviaFactory.EMessage { U_ID = buyer, UR_ID = sd, M_SenderType = "1", M_Title = "price " + bname }, ref offer);
@@ -166,7 +148,7 @@ namespace Tests
             Assert.Contains("price " + bname, offers);
             Assert.Contains("bolts MC" + bname.Substring(2, 8), offers);
             new draleviaFactory.Favorite().Add(new draleviaFactory.EFavorite { U_ID = buyer, DescTabID = sd, DescTabName = "i_Supply" });
-            long fa = Convert.ToInt64(Scalar("select Fa_ID from u_Favorite where U_ID=@u", "@u", buyer));
+            long fa = Number("select Fa_ID from u_Favorite where U_ID=@u", "@u", buyer);
             Assert.Contains("bolts MC" + bname.Substring(2, 8), b.Get("user/favoritelist.aspx"));
             Assert.Contains("删除成功", b.Post("user/favoritelist.aspx", Form("sd_id", fa.ToString(), "buy", "删除")));
             Assert.Null(Scalar("select Fa_ID from u_Favorite where Fa_ID=@id", "@id", fa));
@@ -175,8 +157,7 @@ namespace Tests
         [Fact]
         public void RemitInvoiceAndTheCashAccount()
         {
-            long uid; string name;
-            var b = Member(out uid, out name);
+            var b = Browser.Member("ma", out long uid, out string name);
             Assert.Contains("银行汇款", b.Get("user/paymathod.aspx"));
             b.Post("user/remit.aspx", Form("R_Name", name, "R_Time", "2026-12-01", "R_Money", "many", "R_Bank", "BOC"));
             Assert.Null(Scalar("select R_ID from u_Remit where U_ID=@u", "@u", uid));
@@ -197,9 +178,8 @@ namespace Tests
         [Fact]
         public void KeywordBidsRunningWonAndLost()
         {
-            long uid, other; string name, n;
-            var b = Member(out uid, out name);
-            Member(out other, out n);
+            var b = Browser.Member("ma", out long uid, out string name);
+            Browser.Member("ma", out long other, out _);
             long ki = DbPublic.Insert("insert into b_Keyword (KI_Name, KI_SearchNum) values (@n, 30)", "@n", "kw" + name);
             Func<string, int, int, long, long> period = (title, from, to, winner) => DbPublic.Insert("insert into b_KeywordTimes (KI_ID, KT_Title, KT_BeginTime, KT_EndTime,"
                 + " KT_BasePrice, KT_EndSign, KT_EndPrice, U_ID1) values (@ki, @t, @b, @e, 10, @end, 20, @w)", "@ki", ki, "@t", title + name,
@@ -227,34 +207,30 @@ namespace Tests
         [Fact]
         public void ResumesReceivedForAJob()
         {
-            long company, person; string cname, pname;
-            var c = Member(out company, out cname);
-            var p = new Browser();
-            pname = "mp" + cname.Substring(2);
-            p.MemberSignUp(pname, false);
-            person = Convert.ToInt64(Scalar("select U_ID from u_User where U_Name=@n", "@n", pname));
+            var c = Browser.Member("ma", out long company, out string cname);
+            Browser.Member("ma", out long person, out string pname, false);
             new BLL.Individual().Update(new Model.Individual { U_ID = person, UI_Name = "Zhang " + pname, UI_Sex = true, UI_Flag = 1 });
             new BLL.Resume().Update(new Model.Resume { U_ID = person, RE_School = "PKU", RE_Schoolage = 5, RE_Intentjob = "engineer" });
             long ei = 0;
             new draleviaFactory.Engageinfo().Add(new draleviaFactory.Eengageinfo { U_ID = company, EI_Job = "job " + cname, EI_EndDate = DateTime.Now.AddDays(30) }, ref ei);
             new BLL.Resume().AddResume(person, ei);
-            long er = Convert.ToInt64(Scalar("select ER_ID from u_JobResume where EI_ID=@e", "@e", ei));
+            long er = Number("select ER_ID from u_JobResume where EI_ID=@e", "@e", ei);
 
             Assert.Contains("Zhang " + pname, c.Get("user/resumelist.aspx?ei_id=" + ei));
             Assert.Contains("没有选择记录", c.Get("user/resumelist.aspx"));
             string info = c.Get("user/resumeinfo.aspx?RE_ID=" + er);
             Assert.Contains("Zhang " + pname, info);
             Assert.Contains("PKU", info);
-            Assert.Equal(2, Convert.ToInt32(Scalar("select RE_LookType from u_JobResume where ER_ID=@id", "@id", er)));
+            Assert.Equal(2, Number("select RE_LookType from u_JobResume where ER_ID=@id", "@id", er));
             Assert.Contains("修改成功", c.Post("user/resumeinfo.aspx?RE_ID=" + er, Form("Type", "4")));
-            Assert.Equal(4, Convert.ToInt32(Scalar("select RE_Estate from u_JobResume where ER_ID=@id", "@id", er)));
+            Assert.Equal(4, Number("select RE_Estate from u_JobResume where ER_ID=@id", "@id", er));
 
             // the company's own résumé and the jobs it applied for
             Assert.Contains("修改成功", c.Post("user/resume.aspx", Form("schoolname", "THU", "Speciality", "CS", "Schoolage", "5", "Gyear", "2010", "Gmonth", "7",
                 "Gday", "1", "JobYear", "3", "Intentjob", "manager", "txtResume", "me")));
             Assert.Contains("value=\"THU\"", c.Get("user/resume.aspx"));
             new BLL.Resume().AddResume(company, ei);
-            long mine = Convert.ToInt64(Scalar("select ER_ID from u_JobResume where U_ID=@u", "@u", company));
+            long mine = Number("select ER_ID from u_JobResume where U_ID=@u", "@u", company);
             Assert.Contains("job " + cname, c.Get("user/resumesend.aspx"));
             Assert.Contains("删除成功", c.Post("user/resumesend.aspx", Form("SD_ID", mine.ToString())));
             Assert.Contains("删除成功", c.Post("user/resumelist.aspx?ei_id=" + ei, Form("SD_ID", er.ToString())));

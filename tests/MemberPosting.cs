@@ -65,18 +65,6 @@ namespace Tests
         }
 
         [Fact]
-        public void MemberPagesWithoutSignInShowTheSignInMessage()
-        {
-            var b = new Browser();
-            foreach (string page in new[] { "infoselect", "dis_post_step_2", "supplylist", "brandadd", "engageadd", "certificatelist", "addnews" })
-            {
-                string html = b.Get("user/" + page + ".aspx");
-                Assert.Contains("您还没有登录", html);
-                Assert.Contains("login.aspx", html);
-            }
-        }
-
-        [Fact]
         public void SupplyIsPostedStepByStepWithItsPicture()
         {
             var b = new Browser();

@@ -40,15 +40,6 @@ namespace Tests
         }
 
         [Fact]
-        public void WithoutTheCookieAPageGivesTheSignInMessage()
-        {
-            string html = new Browser().Get("person/cashacount.aspx");
-            Assert.Contains("您还没有登录", html);
-            Assert.Contains("url=" + Browser.Site + "login.aspx", html);
-            Assert.DoesNotContain("现金帐号列表</h1>", html);
-        }
-
-        [Fact]
         public void IndividualInfoSavesTheDetails()
         {
             long uid;

@@ -221,7 +221,6 @@ namespace Tests
             Assert.Contains("name=\"sd_id\" value=\"" + fa + "\" /></td><td>" + title + "</td>", b.Get("user/favoriteallbusinesslist.aspx"));
             Assert.Contains("删除成功", b.Post("user/favoriteallbusinesslist.aspx", new System.Collections.Generic.Dictionary<string, string> { { "sd_id", fa.ToString() }, { "buy", "删除" } }));
             Assert.Equal(0L, Convert.ToInt64(DbPublic.ExecuteScalar("select count(*) from u_Favorite where Fa_ID=@fa", "@fa", fa)));
-            Assert.Contains("您没有登录！", new Browser().Get("user/favoriteallbusinesslist.aspx"));
         }
 
         [Fact]
@@ -245,7 +244,6 @@ namespace Tests
         [Fact]
         public void MemberPagesOfTheRootListConsumptionAndCredit()
         {
-            Assert.Contains("您还没有登录", new Browser().Get("user/FictitiouConsumptionInfo.aspx"));
             var b = new Browser();
             string name = Unique("fc");
             b.MemberSignUp(name);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using draleviaCommon;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -11,40 +12,12 @@ namespace Tests
     /// </summary>
     public class MemberPosting
     {
-        static int seq;
-
-        static string Unique(string prefix)
+        /// <summary>A new company member (its name starts with "mp") with its company name filled in, signed in on its own browser.</summary>
+        static Browser Member(out long uid)
         {
-            return prefix + DateTime.Now.ToString("HHmmssfff") + System.Threading.Interlocked.Increment(ref seq);
-        }
-
-        /// <summary>Signs a new company member up on b, with its company name filled in; returns its U_ID.</summary>
-        static long Member(Browser b)
-        {
-            string name = Unique("mp");
-            b.MemberSignUp(name);
-            long id = long.Parse(b.Cookies.GetCookies(new Uri(Browser.Site))["U_ID"].Value);
-            DbPublic.ExecuteSqlNoneQuery("update u_UserInfo set UI_Name=@n, UI_LinkMan='张三' where U_ID=@id", "@n", name + "公司", "@id", id);
-            return id;
-        }
-
-        static Dictionary<string, string> F(params object[] kv)
-        {
-            var d = new Dictionary<string, string>();
-            for (int i = 0; i + 1 < kv.Length; i += 2)
-                d[kv[i].ToString()] = kv[i + 1].ToString();
-            return d;
-        }
-
-        static string Q(string sql, params object[] parms)
-        {
-            return Convert.ToString(DbPublic.ExecuteScalar(sql, parms));
-        }
-
-        static void Audit(string table, object id, bool passed, string reason = "")
-        {
-            DbPublic.ExecuteSqlNoneQuery("insert into b_Auditing (DescTabName, DescTabID, A_IsAudited, A_Reason) values (@t, @id, @a, @r)",
-                "@t", table, "@id", id, "@a", passed, "@r", reason);
+            var b = Browser.Member("mp", out uid, out string name);
+            DbPublic.ExecuteSqlNoneQuery("update u_UserInfo set UI_Name=@n, UI_LinkMan='张三' where U_ID=@id", "@n", name + "公司", "@id", uid);
+            return b;
         }
 
         /// <summary>Registers a picture of table tab through ForUpload.aspx; returns its At_ID.</summary>
@@ -58,17 +31,14 @@ namespace Tests
         /// <summary>Posts step 2 of module mid (category 1, kind 1) for the signed-in member.</summary>
         static string Post(Browser b, int mid, string title, string end, params object[] kv)
         {
-            var f = F(kv);
-            f["EndDate"] = end;
-            f["dralevia"] = "<p>内容</p>";
-            return b.Post("user/dis_post_step_2.aspx?mid=" + mid + "&flag=1&productype=1&productname=" + Uri.EscapeDataString(title), f);
+            return b.Post("user/dis_post_step_2.aspx?mid=" + mid + "&flag=1&productype=1&productname=" + Uri.EscapeDataString(title),
+                With(Form(kv), "EndDate", end, "dralevia", "<p>内容</p>"));
         }
 
         [Fact]
         public void SupplyIsPostedStepByStepWithItsPicture()
         {
-            var b = new Browser();
-            long uid = Member(b);
+            var b = Member(out long uid);
             Assert.Contains("href=\"dis_post_step.aspx?mid=1\"", b.Get("user/infoselect.aspx"));
             Assert.Contains("name=\"dralevia\"", b.Get("user/kindediter.aspx"));
             Assert.Contains("<option value=\"2\">[求购]</option>", b.Get("user/dis_post_step.aspx?mid=1"));
@@ -78,60 +48,57 @@ namespace Tests
             Assert.Contains("[供应]" + title, html);
             Assert.Contains("公司：mp", html);
             string at = Upload("i_Supply");
-            html = b.Post(step2, F("dralevia", "<p>好钢</p>", "EndDate", "2030-01-31", "txtsprice", "12.5", "At_ID", at, "rbIsPayMent", "1"));
+            html = b.Post(step2, Form("dralevia", "<p>好钢</p>", "EndDate", "2030-01-31", "txtsprice", "12.5", "At_ID", at, "rbIsPayMent", "1"));
             Assert.Contains("dis_post_step_3.aspx?type=success", html);
-            string id = Q("select SD_ID from i_Supply where U_ID=@u and SD_Title=@t and PT_ID=2 and SD_Price=12.5 and SD_IsPayMent=1 and SD_EndDate='2030-01-31'", "@u", uid, "@t", title);
+            string id = Text("select SD_ID from i_Supply where U_ID=@u and SD_Title=@t and PT_ID=2 and SD_Price=12.5 and SD_IsPayMent=1 and SD_EndDate='2030-01-31'", "@u", uid, "@t", title);
             Assert.NotEqual("", id);
-            Assert.Equal(id, Q("select DescTabID from b_Attachment where At_ID=@a", "@a", at));
+            Assert.Equal(id, Text("select DescTabID from b_Attachment where At_ID=@a", "@a", at));
             Assert.StartsWith("/Upload/i_Supply/", b.Get("ForUpload.aspx?At_ID=" + at));
             Assert.Contains("发布成功", b.Get("user/dis_post_step_3.aspx?type=success"));
             // the same title again is refused
-            Assert.Contains("dis_post_step_3.aspx?type=yes", b.Post(step2, F("dralevia", "x", "EndDate", "2030-01-31")));
-            Assert.Equal("1", Q("select count(*) from i_Supply where U_ID=@u", "@u", uid));
+            Assert.Contains("dis_post_step_3.aspx?type=yes", b.Post(step2, Form("dralevia", "x", "EndDate", "2030-01-31")));
+            Assert.Equal("1", Text("select count(*) from i_Supply where U_ID=@u", "@u", uid));
         }
 
         [Fact]
         public void PostingWithoutAnEndDateStoresNothing()
         {
-            var b = new Browser();
-            long uid = Member(b);
+            var b = Member(out long uid);
             Assert.DoesNotContain("dis_post_step_3", Post(b, 1, Unique("无期"), ""));
-            Assert.Equal("0", Q("select count(*) from i_Supply where U_ID=@u", "@u", uid));
+            Assert.Equal("0", Text("select count(*) from i_Supply where U_ID=@u", "@u", uid));
         }
 
         [Fact]
         public void DemandInvestmentServiceAndShowItemsArePosted()
         {
-            var b = new Browser();
-            long uid = Member(b);
+            var b = Member(out long uid);
             Assert.Contains("dis_post_step_3.aspx?type=success", Post(b, 2, "加工件", "2030-01-31", "txtcprice", "3", "txtcunit", "件"));
-            Assert.Equal("3.00", Q("select SD_Price from i_Demand where U_ID=@u and SD_Title='加工件' and SD_Unit='件'", "@u", uid));
+            Assert.Equal("3.00", Text("select SD_Price from i_Demand where U_ID=@u and SD_Title='加工件' and SD_Unit='件'", "@u", uid));
             Assert.Contains("name=\"ckarea\" value=\"北京\"", b.Get("user/dis_post_step_2.aspx?mid=3&flag=2&productype=1&productname=x"));
             Assert.Contains("dis_post_step_3.aspx?type=success", Post(b, 3, "招商", "2030-01-31", "ckarea", "北京,上海", "txtbrand", "好牌"));
-            Assert.Equal("北京,上海", Q("select A_Area from i_InviteBusinessmanInfo where U_ID=@u and IBI_Title='招商' and S_Name='好牌'", "@u", uid));
+            Assert.Equal("北京,上海", Text("select A_Area from i_InviteBusinessmanInfo where U_ID=@u and IBI_Title='招商' and S_Name='好牌'", "@u", uid));
             Assert.Contains("dis_post_step_3.aspx?type=success", Post(b, 4, "咨询", "2030-01-31"));
-            Assert.Equal("1", Q("select count(*) from i_ServiceInfo where U_ID=@u and S_Title='咨询' and S_EndTime='2030-01-31'", "@u", uid));
+            Assert.Equal("1", Text("select count(*) from i_ServiceInfo where U_ID=@u and S_Title='咨询' and S_EndTime='2030-01-31'", "@u", uid));
             Assert.Contains("dis_post_step_3.aspx?type=success", Post(b, 5, "博览会", "2030-01-31", "bgdate", "2030-01-02", "egdate", "2030-01-05", "showaddress", "上海", "showprice", "100"));
-            Assert.Equal("上海", Q("select SHI_Place from i_ShowInfo where U_ID=@u and SHI_Title='博览会' and SHI_BeginTime='2030-01-02' and SHI_Unitprice=100", "@u", uid));
+            Assert.Equal("上海", Text("select SHI_Place from i_ShowInfo where U_ID=@u and SHI_Title='博览会' and SHI_BeginTime='2030-01-02' and SHI_Unitprice=100", "@u", uid));
         }
 
         [Fact]
         public void AnEditedItemGoesBackToAudit()
         {
-            var b = new Browser();
-            long uid = Member(b);
+            var b = Member(out long uid);
             Post(b, 1, "原标题", "2030-01-31", "txtsprice", "5");
-            string id = Q("select SD_ID from i_Supply where U_ID=@u", "@u", uid);
-            Audit("i_Supply", id, true);
+            string id = Text("select SD_ID from i_Supply where U_ID=@u", "@u", uid);
+            Audit("i_Supply", id);
             string page = "user/adv_post.aspx?num=1&info_ID=" + id + "&flag=1";
             string html = b.Get(page);
             Assert.Contains("getsupplybuyproductname('1',", html);
             Assert.Contains("name=\"infotitle\" value=\"原标题\"", html);
             Assert.Contains("name=\"txtsprice\" value=\"5.00\"", html);
-            html = b.Post(page, F("items", "2", "infotitle", "新标题", "supplyid", "2", "txtsprice", "6", "dralevia", "新内容", "EndDate", "2031/1/31"));
+            html = b.Post(page, Form("items", "2", "infotitle", "新标题", "supplyid", "2", "txtsprice", "6", "dralevia", "新内容", "EndDate", "2031/1/31"));
             Assert.Contains("dis_post_step_3.aspx?type=editsuccess", html);
-            Assert.Equal("新标题|2|2|6.00|2031-01-31", Q("select concat_ws('|', SD_Title, SD_Flag, PT_ID, SD_Price, date(SD_EndDate)) from i_Supply where SD_ID=@id", "@id", id));
-            Assert.Equal("0", Q("select count(*) from b_Auditing where DescTabName='i_Supply' and DescTabID=@id", "@id", id));
+            Assert.Equal("新标题|2|2|6.00|2031-01-31", Text("select concat_ws('|', SD_Title, SD_Flag, PT_ID, SD_Price, date(SD_EndDate)) from i_Supply where SD_ID=@id", "@id", id));
+            Assert.Equal("0", Text("select count(*) from b_Auditing where DescTabName='i_Supply' and DescTabID=@id", "@id", id));
             Assert.Contains("新标题", b.Get("user/supplyisauditing.aspx"));
             Assert.DoesNotContain("新标题", b.Get("user/supplylist.aspx"));
         }
@@ -139,11 +106,10 @@ namespace Tests
         [Fact]
         public void TheCompanyPictureIsLinkedToTheMember()
         {
-            var b = new Browser();
-            long uid = Member(b);
+            var b = Member(out long uid);
             string at = Upload("u_User");
-            Assert.Contains("企业形象照上传成功", b.Post("user/loadimage.aspx", F("At_ID", at)));
-            Assert.Equal(uid.ToString(), Q("select DescTabID from b_Attachment where At_ID=@a", "@a", at));
+            Assert.Contains("企业形象照上传成功", b.Post("user/loadimage.aspx", Form("At_ID", at)));
+            Assert.Equal(uid.ToString(), Text("select DescTabID from b_Attachment where At_ID=@a", "@a", at));
             Assert.Contains("onload=\"getimageid(1," + at + ")\"", b.Get("user/loadimage.aspx"));
         }
 
@@ -173,15 +139,14 @@ namespace Tests
             string table = (string)f[1], key = (string)f[2], titleCol = (string)f[3], state = (string)f[4], publish = (string)f[5], end = (string)f[6], days = (string)f[7];
             string[] pages = (string[])f[8];
             string ids = (string)f[9], button = (string)f[10], delete = (string)f[11], refresh = (string)f[14];
-            var b = new Browser();
-            long uid = Member(b);
+            var b = Member(out long uid);
             var id = new Dictionary<string, string>();
             foreach (string s in new[] { "甲", "乙", "丙", "丁" })
             {
                 Post(b, (int)f[0], "条目" + s, s == "丁" ? "2020-01-31" : "2030-01-31");
-                id[s] = Q("select " + key + " from " + table + " where U_ID=@u and " + titleCol + "=@t", "@u", uid, "@t", "条目" + s);
+                id[s] = Text("select " + key + " from " + table + " where U_ID=@u and " + titleCol + "=@t", "@u", uid, "@t", "条目" + s);
             }
-            Audit(table, id["甲"], true);
+            Audit(table, id["甲"]);
             Audit(table, id["丙"], false, "资料不全");
             string html = b.Get("user/" + pages[0] + ".aspx");
             Assert.Contains("条目甲", html);
@@ -197,139 +162,132 @@ namespace Tests
             Assert.Contains("资料不全", html);
             Assert.Contains("adv_post.aspx?num=" + f[0] + "&amp;info_ID=" + id["丙"], html);
 
-            b.Post("user/" + pages[0] + ".aspx", F(button, f[12], ids, id["甲"]));
-            Assert.Equal("0", Q("select " + state + "+0 from " + table + " where " + key + "=@id", "@id", id["甲"]));
-            b.Post("user/" + pages[0] + ".aspx", F(button, f[13], ids, id["甲"]));
-            Assert.Equal("1", Q("select " + state + "+0 from " + table + " where " + key + "=@id", "@id", id["甲"]));
+            b.Post("user/" + pages[0] + ".aspx", Form(button, f[12], ids, id["甲"]));
+            Assert.Equal("0", Text("select " + state + "+0 from " + table + " where " + key + "=@id", "@id", id["甲"]));
+            b.Post("user/" + pages[0] + ".aspx", Form(button, f[13], ids, id["甲"]));
+            Assert.Equal("1", Text("select " + state + "+0 from " + table + " where " + key + "=@id", "@id", id["甲"]));
             if (refresh != null)
             {
                 DbPublic.ExecuteSqlNoneQuery("update " + table + " set " + publish + "='2020-01-01' where " + key + "=@id", "@id", id["甲"]);
-                b.Post("user/" + pages[0] + ".aspx", F(refresh, "刷新", ids, id["甲"]));
-                Assert.Equal("1", Q("select " + publish + ">now()-interval 1 hour from " + table + " where " + key + "=@id", "@id", id["甲"]));
+                b.Post("user/" + pages[0] + ".aspx", Form(refresh, "刷新", ids, id["甲"]));
+                Assert.Equal("1", Text("select " + publish + ">now()-interval 1 hour from " + table + " where " + key + "=@id", "@id", id["甲"]));
             }
             if (pages[3] != null)
             {
                 Assert.Contains("条目丁", b.Get("user/" + pages[3] + ".aspx"));
                 DbPublic.ExecuteSqlNoneQuery("update " + table + " set " + days + "=30 where " + key + "=@id", "@id", id["丁"]);
-                b.Post("user/" + pages[3] + ".aspx", F("setadd", "重发", ids, id["丁"]));
-                Assert.Equal("1", Q("select " + end + ">now()+interval 29 day from " + table + " where " + key + "=@id", "@id", id["丁"]));
+                b.Post("user/" + pages[3] + ".aspx", Form("setadd", "重发", ids, id["丁"]));
+                Assert.Equal("1", Text("select " + end + ">now()+interval 29 day from " + table + " where " + key + "=@id", "@id", id["丁"]));
                 Assert.DoesNotContain("条目丁", b.Get("user/" + pages[3] + ".aspx"));
             }
-            b.Post("user/" + pages[1] + ".aspx", F(button, delete, ids, id["乙"]));
-            Assert.Equal("0", Q("select count(*) from " + table + " where " + key + "=@id", "@id", id["乙"]));
-            Assert.Equal("3", Q("select count(*) from " + table + " where U_ID=@u", "@u", uid));
+            b.Post("user/" + pages[1] + ".aspx", Form(button, delete, ids, id["乙"]));
+            Assert.Equal("0", Text("select count(*) from " + table + " where " + key + "=@id", "@id", id["乙"]));
+            Assert.Equal("3", Text("select count(*) from " + table + " where U_ID=@u", "@u", uid));
         }
 
         [Fact]
         public void RefreshingMoreOftenThanTheGradeAllowsIsRefused()
         {
-            var b = new Browser();
-            long uid = Member(b);
+            var b = Member(out long uid);
             Post(b, 1, "常刷", "2030-01-31");
-            string id = Q("select SD_ID from i_Supply where U_ID=@u", "@u", uid);
-            Audit("i_Supply", id, true);
-            int times = int.Parse(Q("select UGP_RefubishTimes from b_UserGradePopedom p join u_User u on u.UG_ID=p.UG_ID where u.U_ID=@u", "@u", uid));
+            string id = Text("select SD_ID from i_Supply where U_ID=@u", "@u", uid);
+            Audit("i_Supply", id);
+            int times = int.Parse(Text("select UGP_RefubishTimes from b_UserGradePopedom p join u_User u on u.UG_ID=p.UG_ID where u.U_ID=@u", "@u", uid));
             for (int i = 0; i < times; i++)
-                Assert.Contains("您选择的信息已被刷新", b.Post("user/supplylist.aspx", F("refurbish", "刷新", "SD_ID", id)));
-            Assert.Contains("只能能刷新" + times + "次", b.Post("user/supplylist.aspx", F("refurbish", "刷新", "SD_ID", id)));
+                Assert.Contains("您选择的信息已被刷新", b.Post("user/supplylist.aspx", Form("refurbish", "刷新", "SD_ID", id)));
+            Assert.Contains("只能能刷新" + times + "次", b.Post("user/supplylist.aspx", Form("refurbish", "刷新", "SD_ID", id)));
         }
 
         [Fact]
         public void AnotherMembersShowIsNotDeleted()
         {
-            var owner = new Browser();
-            long uid = Member(owner);
+            var owner = Member(out long uid);
             Post(owner, 5, "别人的展会", "2030-01-31");
-            string id = Q("select SHI_ID from i_ShowInfo where U_ID=@u", "@u", uid);
+            string id = Text("select SHI_ID from i_ShowInfo where U_ID=@u", "@u", uid);
             Audit("i_ShowInfo", id, false);
-            var other = new Browser();
-            Member(other);
-            other.Post("user/shownotauditing.aspx", F("show", "永久删除", "SD_ID", id));
-            other.Post("user/showlist.aspx", F("show", "永久删除", "SD_ID", id));
-            Assert.Equal("1", Q("select count(*) from i_ShowInfo where SHI_ID=@id", "@id", id));
+            var other = Member(out _);
+            other.Post("user/shownotauditing.aspx", Form("show", "永久删除", "SD_ID", id));
+            other.Post("user/showlist.aspx", Form("show", "永久删除", "SD_ID", id));
+            Assert.Equal("1", Text("select count(*) from i_ShowInfo where SHI_ID=@id", "@id", id));
         }
 
         [Fact]
         public void BrandsAreAddedUpdatedListedAndDeleted()
         {
-            var b = new Browser();
-            long uid = Member(b);
+            var b = Member(out long uid);
             string at = Upload("u_Barnd");
-            Assert.Contains("添加成功", b.Post("user/brandadd.aspx", F("txtname", "好牌子", "supplyid", "2", "txtsm", "<b>说明</b>", "AT_ID", at)));
-            string id = Q("select B_ID from u_Barnd where U_ID=@u and B_Type='好牌子' and PT_ID=2 and B_Remark like '%说明%'", "@u", uid);
-            Assert.Equal(id, Q("select DescTabID from b_Attachment where At_ID=@a", "@a", at));
+            Assert.Contains("添加成功", b.Post("user/brandadd.aspx", Form("txtname", "好牌子", "supplyid", "2", "txtsm", "<b>说明</b>", "AT_ID", at)));
+            string id = Text("select B_ID from u_Barnd where U_ID=@u and B_Type='好牌子' and PT_ID=2 and B_Remark like '%说明%'", "@u", uid);
+            Assert.Equal(id, Text("select DescTabID from b_Attachment where At_ID=@a", "@a", at));
             Assert.Contains("好牌子", b.Get("user/barndisauditinglist.aspx"));
-            Audit("u_Barnd", id, true);
+            Audit("u_Barnd", id);
             string html = b.Get("user/brandupdate.aspx?B_ID=" + id);
             Assert.Contains("value=\"好牌子\"", html);
             Assert.Contains("name=\"AT_ID\" value=\"" + at + "\"", html);
-            Assert.Contains("修改成功", b.Post("user/brandupdate.aspx?B_ID=" + id, F("txtname", "新牌子", "supplyid", "1", "txtsm", "新说明")));
-            Assert.Equal("新牌子|1", Q("select concat(B_Type, '|', PT_ID) from u_Barnd where B_ID=@id", "@id", id));
+            Assert.Contains("修改成功", b.Post("user/brandupdate.aspx?B_ID=" + id, Form("txtname", "新牌子", "supplyid", "1", "txtsm", "新说明")));
+            Assert.Equal("新牌子|1", Text("select concat(B_Type, '|', PT_ID) from u_Barnd where B_ID=@id", "@id", id));
             Assert.Contains("新牌子", b.Get("user/barndisauditinglist.aspx"));
-            Audit("u_Barnd", id, true);
+            Audit("u_Barnd", id);
             Assert.Contains("新牌子", b.Get("user/brandlist.aspx"));
-            html = b.Post("user/brandlist.aspx", F("barnd", "删除", "sd_id", id));
+            html = b.Post("user/brandlist.aspx", Form("barnd", "删除", "sd_id", id));
             Assert.Contains("user/brandlist.aspx", html);
-            Assert.Equal("0", Q("select count(*) from u_Barnd where B_ID=@id", "@id", id));
+            Assert.Equal("0", Text("select count(*) from u_Barnd where B_ID=@id", "@id", id));
         }
 
         [Fact]
         public void JobsArePostedShownEditedPausedAndDeleted()
         {
-            var b = new Browser();
-            long uid = Member(b);
-            Assert.Contains("发布招聘信息成功", b.Post("user/engageadd.aspx", F("EI_Job", "会计", "engageaid", "5", "EI_EndDate", "2030-06-30", "EI_Number", "2", "provinceid", "1", "citytypeid", "1")));
-            string id = Q("select EI_ID from i_engageinfo where U_ID=@u and EI_Job='会计' and P_ID=5 and EI_Number=2", "@u", uid);
-            Assert.Contains("已经发过", b.Post("user/engageadd.aspx", F("EI_Job", "会计", "EI_EndDate", "2030-06-30")));
+            var b = Member(out long uid);
+            Assert.Contains("发布招聘信息成功", b.Post("user/engageadd.aspx", Form("EI_Job", "会计", "engageaid", "5", "EI_EndDate", "2030-06-30", "EI_Number", "2", "provinceid", "1", "citytypeid", "1")));
+            string id = Text("select EI_ID from i_engageinfo where U_ID=@u and EI_Job='会计' and P_ID=5 and EI_Number=2", "@u", uid);
+            Assert.Contains("已经发过", b.Post("user/engageadd.aspx", Form("EI_Job", "会计", "EI_EndDate", "2030-06-30")));
             Assert.Contains("会计", b.Get("user/engagelist.aspx"));
             string html = b.Get("user/engageinfo.aspx?ei_id=" + id);
             Assert.Contains("岗位：行政人员", html);
             Assert.Contains("有效期至：2030/6/30", html);
             Assert.Contains("name=\"EI_Job\" value=\"会计\"", b.Get("user/engageedit.aspx?EI_ID=" + id));
-            Assert.Contains("修改成功", b.Post("user/engageedit.aspx?EI_ID=" + id, F("EI_Job", "出纳", "engageaid", "5", "EI_EndDate", "2030/7/31", "EI_Number", "1", "ProvinceID", "1", "citytypeid", "1")));
-            Assert.Equal("出纳|2030-07-31", Q("select concat(EI_Job, '|', date(EI_EndDate)) from i_engageinfo where EI_ID=@id", "@id", id));
-            Audit("i_engageinfo", id, true);
-            b.Post("user/engagelist.aspx", F("engage", "暂停", "SD_ID", id));
+            Assert.Contains("修改成功", b.Post("user/engageedit.aspx?EI_ID=" + id, Form("EI_Job", "出纳", "engageaid", "5", "EI_EndDate", "2030/7/31", "EI_Number", "1", "ProvinceID", "1", "citytypeid", "1")));
+            Assert.Equal("出纳|2030-07-31", Text("select concat(EI_Job, '|', date(EI_EndDate)) from i_engageinfo where EI_ID=@id", "@id", id));
+            Audit("i_engageinfo", id);
+            b.Post("user/engagelist.aspx", Form("engage", "暂停", "SD_ID", id));
             Assert.Contains("出纳", b.Get("user/engagelist.aspx?puach=0"));
-            b.Post("user/engagelist.aspx", F("engage", "启用", "SD_ID", id));
+            b.Post("user/engagelist.aspx", Form("engage", "启用", "SD_ID", id));
             Assert.DoesNotContain("出纳", b.Get("user/engagelist.aspx?puach=0"));
-            b.Post("user/engagelist.aspx", F("engage", "删除", "SD_ID", id));
-            Assert.Equal("0", Q("select count(*) from i_engageinfo where EI_ID=@id", "@id", id));
+            b.Post("user/engagelist.aspx", Form("engage", "删除", "SD_ID", id));
+            Assert.Equal("0", Text("select count(*) from i_engageinfo where EI_ID=@id", "@id", id));
         }
 
         [Fact]
         public void CertificatesAreListedEditedClosedAndDeleted()
         {
-            var b = new Browser();
-            long uid = Member(b);
+            var b = Member(out long uid);
             long id = DbPublic.Insert("insert into u_Certificate (U_ID, CE_Name, CE_Organ, CE_Type, CE_Begin, CE_Upto) values (@u, 'ISO9001', '质检局', 2, '2026-01-01', '2029-01-01')", "@u", uid);
             string at = Upload("u_Certificate");
             DbPublic.ExecuteSqlNoneQuery("update b_Attachment set DescTabID=@id where At_ID=@a", "@id", id, "@a", at);
             Assert.Contains("ISO9001", b.Get("user/certificatelist.aspx"));
-            Assert.DoesNotContain("ISO9001", b.Post("user/certificatelist.aspx", F("txttype", "1")));
+            Assert.DoesNotContain("ISO9001", b.Post("user/certificatelist.aspx", Form("txttype", "1")));
             string html = b.Get("user/certificateinfo.aspx?ce_id=" + id);
             Assert.Contains("name=\"txtorgan\" value=\"质检局\"", html);
             Assert.Contains("getimageid(1," + at + ")", html);
-            html = b.Post("user/certificateinfo.aspx?ce_id=" + id, F("txtname", "ISO14001", "txtorgan", "认证中心", "txttype", "3", "txtbegin", "2026/2/1", "txtupto", "2030/1/1"));
+            html = b.Post("user/certificateinfo.aspx?ce_id=" + id, Form("txtname", "ISO14001", "txtorgan", "认证中心", "txttype", "3", "txtbegin", "2026/2/1", "txtupto", "2030/1/1"));
             Assert.Contains("url=" + Browser.Site + "user/certificatelist.aspx", html);
-            Assert.Equal("ISO14001|3|2030-01-01", Q("select concat_ws('|', CE_Name, CE_Type, date(CE_Upto)) from u_Certificate where CE_ID=@id", "@id", id));
-            b.Post("user/certificatelist.aspx", F("isSetPause", "notopen", "sd_id", id));
-            Assert.Equal("0", Q("select CE_Isopen+0 from u_Certificate where CE_ID=@id", "@id", id));
-            Assert.Contains("删除成功", b.Post("user/certificatelist.aspx", F("isDelete", "Delete", "sd_id", id)));
-            Assert.Equal("0", Q("select count(*) from u_Certificate where CE_ID=@id", "@id", id));
+            Assert.Equal("ISO14001|3|2030-01-01", Text("select concat_ws('|', CE_Name, CE_Type, date(CE_Upto)) from u_Certificate where CE_ID=@id", "@id", id));
+            b.Post("user/certificatelist.aspx", Form("isSetPause", "notopen", "sd_id", id));
+            Assert.Equal("0", Text("select CE_Isopen+0 from u_Certificate where CE_ID=@id", "@id", id));
+            Assert.Contains("删除成功", b.Post("user/certificatelist.aspx", Form("isDelete", "Delete", "sd_id", id)));
+            Assert.Equal("0", Text("select count(*) from u_Certificate where CE_ID=@id", "@id", id));
         }
 
         [Fact]
         public void CompanyNewsIsAddedOnceAndEdited()
         {
-            var b = new Browser();
-            long uid = Member(b);
-            Assert.Contains("发布成功", b.Post("user/addnews.aspx", F("title", "开业", "dralevia", "<p>今日开业</p>")));
-            Assert.Contains("该用户已发布次信息", b.Post("user/addnews.aspx", F("title", "开业", "dralevia", "again")));
-            string id = Q("select N_ID from u_News where U_ID=@u and N_title='开业' and N_content like '%今日开业%'", "@u", uid);
+            var b = Member(out long uid);
+            Assert.Contains("发布成功", b.Post("user/addnews.aspx", Form("title", "开业", "dralevia", "<p>今日开业</p>")));
+            Assert.Contains("该用户已发布次信息", b.Post("user/addnews.aspx", Form("title", "开业", "dralevia", "again")));
+            string id = Text("select N_ID from u_News where U_ID=@u and N_title='开业' and N_content like '%今日开业%'", "@u", uid);
             Assert.Contains("name=\"title\" value=\"开业\"", b.Get("user/editnew.aspx?N_ID=" + id));
-            Assert.Contains("修改成功", b.Post("user/editnew.aspx?N_ID=" + id, F("title", "周年", "dralevia", "一周年")));
-            Assert.Equal("周年", Q("select N_title from u_News where N_ID=@id", "@id", id));
+            Assert.Contains("修改成功", b.Post("user/editnew.aspx?N_ID=" + id, Form("title", "周年", "dralevia", "一周年")));
+            Assert.Equal("周年", Text("select N_title from u_News where N_ID=@id", "@id", id));
         }
     }
 }

@@ -1,9 +1,9 @@
 using System;
 using System.Text.RegularExpressions;
-using System.Threading;
 using draleviaCommon;
 using draleviaFactory;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -13,20 +13,10 @@ namespace Tests
     /// </summary>
     public class MemberShops
     {
-        static int seq;
-
-        static string Unique(string prefix)
-        {
-            return prefix + DateTime.Now.ToString("HHmmssfff") + Interlocked.Increment(ref seq);
-        }
-
         /// <summary>Signs a new company member up and fills in its company name and synopsis; returns its name.</summary>
         static string Member(out long uid)
         {
-            var b = new Browser();
-            string name = Unique("ms");
-            b.MemberSignUp(name);
-            uid = long.Parse(b.Cookies.GetCookies(new Uri(Browser.Site))["U_ID"].Value);
+            Browser.Member("ms", out uid, out string name);
             var ui = new UserInfo();
             EUserInfo e = ui.GetEUserInfo(uid);
             e.UI_Name = name + "公司";
@@ -38,7 +28,7 @@ namespace Tests
         /// <summary>Passes the item's audit and gives it a picture; returns the picture's path.</summary>
         static string Audited(string tab, long id)
         {
-            new Auditing().Add(new EAuditing { DescTabName = tab, DescTabID = id, A_IsAudited = true });
+            Audit(tab, id);
             long at = 0;
             string path = "Upload/" + tab + "/" + id + ".jpg";
             new Attachment().Add(new EAttachment { At_Path = path, At_Index = 1, DescTabName = tab, DescTabID = id, S_ID = 1 }, ref at);
@@ -61,8 +51,7 @@ namespace Tests
         [Fact]
         public void ShopHomeShowsTheCompanyAndItsRecommendedSupply()
         {
-            long uid;
-            string name = Member(out uid);
+            string name = Member(out long uid);
             long id = Supply(uid, name + "推荐", 1, true);
             new Supply().UpdateSD_Vouch(new ESupply { SD_ID = id, SD_Vouch = true });
             Supply(uid, name + "普通", 1, true);
@@ -78,8 +67,7 @@ namespace Tests
         [Fact]
         public void IntroductionShowsTheCompanySynopsis()
         {
-            long uid;
-            string name = Member(out uid);
+            string name = Member(out long uid);
             string html = Shop("introduction.aspx?u_name=" + name);
             Assert.Contains(name + "公司", html);
             Assert.Contains("<div>专业生产" + name + "</div>", html);
@@ -89,8 +77,7 @@ namespace Tests
         [Fact]
         public void ProductListsTheAuditedSupplyOffersOnly()
         {
-            long uid;
-            string name = Member(out uid);
+            string name = Member(out long uid);
             long id = Supply(uid, name + "甲", 1, true);
             Supply(uid, name + "求购", 2, true);
             Supply(uid, name + "待审", 1, false);
@@ -104,8 +91,7 @@ namespace Tests
         [Fact]
         public void OfferListsSupplyAndBuyingWithTheirKinds()
         {
-            long uid;
-            string name = Member(out uid);
+            string name = Member(out long uid);
             Supply(uid, name + "卖", 1, true);
             Supply(uid, name + "买", 2, true);
             string html = Shop("offer.aspx?u_name=" + name);
@@ -117,8 +103,8 @@ namespace Tests
         [Fact]
         public void MachiningListsTheAuditedMachiningOffers()
         {
-            long uid, id, id2;
-            string name = Member(out uid);
+            long id, id2;
+            string name = Member(out long uid);
             new Demand().Add(new EDemand { U_ID = uid, SD_Title = name + "加工", SD_Flag = 2, SD_Description = "数控" }, out id);
             Audited("i_Demand", id);
             new Demand().Add(new EDemand { U_ID = uid, SD_Title = name + "待审", SD_Flag = 1 }, out id2);
@@ -130,8 +116,8 @@ namespace Tests
         [Fact]
         public void ServiceListsTheAuditedServices()
         {
-            long uid, id;
-            string name = Member(out uid);
+            long id;
+            string name = Member(out long uid);
             ServiceInfo.Insert(new EsrviecInfo { U_ID = uid, S_Title = name + "服务", S_Flag = 1, S_Content = "上门维修" }, out id);
             Audited("i_ServiceInfo", id);
             string html = Shop("service.aspx?u_name=" + name);
@@ -142,8 +128,8 @@ namespace Tests
         [Fact]
         public void InvestmentListsTheAuditedOffersTenToAPage()
         {
-            long uid, id;
-            string name = Member(out uid);
+            long id;
+            string name = Member(out long uid);
             for (int i = 0; i < 11; i++)
             {
                 new InviteBusinessmanInfo().Add(new EInviteBusinessmanInfo { U_ID = uid, IBI_Title = name + "招商" + i + "号", IBI_Sign = 1 }, out id);
@@ -160,8 +146,8 @@ namespace Tests
         [Fact]
         public void ExhibitionListsTheAuditedShows()
         {
-            long uid, id;
-            string name = Member(out uid);
+            long id;
+            string name = Member(out long uid);
             new BLL.Show().Insert(new Model.ShowInfo { U_ID = uid, SHI_Title = name + "展会", SHI_Content = "国际会展中心" }, out id);
             Audited("i_ShowInfo", id);
             string html = Shop("exhibition.aspx?u_name=" + name);
@@ -172,8 +158,8 @@ namespace Tests
         [Fact]
         public void BrandListLinksToTheBrandWithItsPicture()
         {
-            long uid, id = 0;
-            string name = Member(out uid);
+            long id = 0;
+            string name = Member(out long uid);
             new Brand().add(new EBrand { U_ID = uid, PT_ID = 1, B_Type = name + "牌", B_Remark = "百年品牌" }, ref id);
             string path = Audited("u_Barnd", id);
             Assert.Contains("brandinfo.aspx?b_id=" + id + "\">" + name + "牌</a>", Shop("brandlist.aspx?u_name=" + name));
@@ -187,8 +173,8 @@ namespace Tests
         [Fact]
         public void JobListLinksToTheJobWhichCountsItsClicks()
         {
-            long uid, id = 0, other = 0;
-            string name = Member(out uid);
+            long id = 0, other = 0;
+            string name = Member(out long uid);
             new Engageinfo().Add(new Eengageinfo { U_ID = uid, P_ID = 1, EI_Job = name + "焊工", EI_Number = 3, EI_Request = "持证上岗" }, ref id);
             Audited("i_engageinfo", id);
             new Engageinfo().Add(new Eengageinfo { U_ID = uid, P_ID = 1, EI_Job = name + "电工" }, ref other);
@@ -202,14 +188,13 @@ namespace Tests
             Assert.Contains("持证上岗", html);
             Assert.Contains("浏览：2次", html);
             Assert.Contains("job.aspx?ei_id=" + other + "\">" + name + "电工</a>", html);
-            Assert.Equal("2", DbPublic.ExecuteScalar("select EI_ClickNum from i_engageinfo where EI_ID=@id", "@id", id).ToString());
+            Assert.Equal("2", Scalar("select EI_ClickNum from i_engageinfo where EI_ID=@id", "@id", id).ToString());
         }
 
         [Fact]
         public void NewsListLinksToTheNews()
         {
-            long uid;
-            string name = Member(out uid);
+            string name = Member(out long uid);
             UserNews.Addnews(new Enews { U_ID = uid, N_title = name + "动态", N_content = "<p>新厂房落成</p>" });
             string html = Shop("newslist.aspx?u_name=" + name);
             var m = Regex.Match(html, "newsinfo.aspx\\?n_id=(\\d+)\">" + name + "动态</a>");
@@ -222,8 +207,7 @@ namespace Tests
         [Fact]
         public void CertificateInfoShowsItsPicture()
         {
-            long uid;
-            Member(out uid);
+            Member(out long uid);
             // no class of the program adds a certificate: the row is stored as the member centre lists it
             long id = DbPublic.Insert("insert into u_Certificate (U_ID, CE_Name, CE_Organ) values (@u, 'ISO9001', '质检局')", "@u", uid);
             string path = Audited("u_Certificate", id);

@@ -17,8 +17,8 @@ namespace Tests
         /// <summary>A message from the member from to the member uid; returns its M_ID.</summary>
         static long MessageTo(long uid, string title, string sender = "user", long from = 1)
         {
-            return (DbPublic.Insert("insert into u_Message (U_ID, UR_ID, M_Title, M_Content, M_UserName, M_CompanyName, M_Phone, M_PQHao, M_PHMa, M_SenderType, M_RecverType)"
-                + " values (@from, @to, @t, '内容', '李四', '某公司', '+86', '021', '5550000', @s, 'user')", "@from", from, "@to", uid, "@t", title, "@s", sender));
+            return DbPublic.Insert("insert into u_Message (U_ID, UR_ID, M_Title, M_Content, M_UserName, M_CompanyName, M_Phone, M_PQHao, M_PHMa, M_SenderType, M_RecverType)"
+                + " values (@from, @to, @t, '内容', '李四', '某公司', '+86', '021', '5550000', @s, 'user')", "@from", from, "@to", uid, "@t", title, "@s", sender);
         }
 
         [Fact]
@@ -99,8 +99,8 @@ namespace Tests
             Assert.Contains("已看" + uid, html);
             Assert.DoesNotContain("未看" + uid, html);
             Assert.Contains("删除成功", b.Post("person/receivemessagelist.aspx", Form("sd_id", unseen, "message", "删除")));
-            Assert.Equal(0L, Convert.ToInt64(Scalar("select count(*) from u_Message where M_ID=@m", "@m", unseen)));
-            Assert.Equal(1L, Convert.ToInt64(Scalar("select count(*) from u_Message where M_ID=@m", "@m", seen)));
+            Assert.Equal(0L, Number("select count(*) from u_Message where M_ID=@m", "@m", unseen));
+            Assert.Equal(1L, Number("select count(*) from u_Message where M_ID=@m", "@m", seen));
         }
 
         [Fact]
@@ -108,8 +108,8 @@ namespace Tests
         {
             var b = Member(out long uid);
             long sd = DbPublic.Insert("insert into i_Supply (U_ID, SD_Title) values (@u, @t)", "@u", uid, "@t", "钢材" + uid);
-            long mid = (DbPublic.Insert("insert into u_Message (U_ID, UR_ID, M_Title, M_SenderType, M_UserName) values (1, @sd, @t, '1', '王')",
-                "@sd", sd, "@t", "询价" + uid));
+            long mid = DbPublic.Insert("insert into u_Message (U_ID, UR_ID, M_Title, M_SenderType, M_UserName) values (1, @sd, @t, '1', '王')",
+                "@sd", sd, "@t", "询价" + uid);
             MessageTo(uid, "直接" + uid);
             string html = b.Get("person/receiveoffermessagelist.aspx");
             Assert.Contains("询价" + uid, html);
@@ -118,7 +118,7 @@ namespace Tests
             html = b.Post("person/receiveoffermessagelist.aspx", Form("sd_id", mid, "message", "删除"));
             Assert.Contains("删除成功", html);
             Assert.Contains("url=" + Browser.Site + "person/receiveoffermessagelist.aspx", html);
-            Assert.Equal(0L, Convert.ToInt64(Scalar("select count(*) from u_Message where M_ID=@m", "@m", mid)));
+            Assert.Equal(0L, Number("select count(*) from u_Message where M_ID=@m", "@m", mid));
         }
 
         [Fact]
@@ -131,7 +131,7 @@ namespace Tests
             Assert.Contains("共 1 份申请", html);
             Assert.Contains("程序员" + uid, html);
             Assert.Contains("删除成功", b.Post("person/resumesend.aspx", Form("SD_ID", er)));
-            Assert.Equal(0L, Convert.ToInt64(Scalar("select count(*) from u_JobResume where U_ID=@u", "@u", uid)));
+            Assert.Equal(0L, Number("select count(*) from u_JobResume where U_ID=@u", "@u", uid));
         }
 
         [Fact]

@@ -1,8 +1,8 @@
 using System;
-using System.Collections.Generic;
 using draleviaCommon;
 using draleviaFactory;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -12,30 +12,10 @@ namespace Tests
     /// </summary>
     public class PublicChannels
     {
-        static string Unique()
-        {
-            return "pc" + Guid.NewGuid().ToString("N").Substring(0, 12);
-        }
-
-        /// <summary>A new company member signed in on its own browser.</summary>
-        static Browser Member(out long uid, out string name)
-        {
-            var b = new Browser();
-            name = Unique();
-            b.MemberSignUp(name);
-            uid = Convert.ToInt64(b.Cookies.GetCookies(new Uri(Browser.Site))["U_ID"].Value);
-            return b;
-        }
-
         /// <summary>Sets the code the site's code image would have shown (cookie VNum).</summary>
         static void Code(Browser b, string code)
         {
             b.Cookies.Add(new Uri(Browser.Site), new System.Net.Cookie("VNum", code, "/"));
-        }
-
-        static void Audit(string table, long id)
-        {
-            new Auditing().Add(new EAuditing { DescTabName = table, DescTabID = id, A_IsAudited = true });
         }
 
         /// <summary>An audited supply offer (flag 1, sell) or demand for it (flag 2, buy) of category 2.</summary>
@@ -54,11 +34,6 @@ namespace Tests
                 "@nt", nt, "@t", title, "@note", "body of " + title);
         }
 
-        static long Scalar(string sql, params object[] parms)
-        {
-            return Convert.ToInt64(DbPublic.ExecuteScalar(sql, parms));
-        }
-
         [Fact]
         public void ChannelHomesAndCategoryPages()
         {
@@ -71,9 +46,9 @@ namespace Tests
             }
             Assert.Contains("channel.aspx?nt_id=1\">行业资讯", b.Get("news/index.aspx"));
 
-            string n = Unique();
+            string n = Unique("pc");
             new BLL.ShowType().Insert(new Model.ShowTypeInfo { SHT_Name = n + "show", M_ID = 5 });
-            long sht = Scalar("select SHT_ID from i_ShowType where SHT_Name=@n", "@n", n + "show");
+            long sht = Number("select SHT_ID from i_ShowType where SHT_Name=@n", "@n", n + "show");
             new BLL.ShowType().Insert(new Model.ShowTypeInfo { SHT_Name = n + "fair", SHT_ParentID = sht, M_ID = 5 });
             new BLL.InviteBusinessType().Insert(new Model.InviteBusinessTypeInfo { IT_Name = n + "agent", M_ID = 3 });
             new BLL.MachiningType().Insert(new Model.MachiningTypeInfo { MT_Name = n + "cnc", M_ID = 2 });
@@ -94,10 +69,9 @@ namespace Tests
         [Fact]
         public void ExhibitionInfoAndJobList()
         {
-            long uid; string name;
-            Member(out uid, out name);
+            Browser.Member("pc", out long uid, out string name);
             new BLL.ShowType().Insert(new Model.ShowTypeInfo { SHT_Name = name, M_ID = 5 });
-            long sht = Scalar("select SHT_ID from i_ShowType where SHT_Name=@n", "@n", name);
+            long sht = Number("select SHT_ID from i_ShowType where SHT_Name=@n", "@n", name);
             long shi;
             new BLL.Show().Insert(new Model.ShowInfo { U_ID = uid, SHT_ID = sht, SHI_Title = name + "expo", SHI_Place = "Hall " + name, SHI_Content = "about " + name }, out shi);
             string info = new Browser().Get("exhibition/info.aspx?infoid=" + shi);
@@ -120,8 +94,7 @@ namespace Tests
         [Fact]
         public void KeywordListAndBidding()
         {
-            long uid; string name;
-            Member(out uid, out name);
+            Browser.Member("pc", out long uid, out string name);
             long ki = DbPublic.Insert("insert into b_Keyword (KI_Name, KI_SearchNum) values (@n, 7)", "@n", name);
             long kt = DbPublic.Insert("insert into b_KeywordTimes (KI_ID, KT_Title, KT_BeginTime, KT_EndTime, KT_BasePrice, KT_AddMin, KT_AddMax) values (@ki, @n, @b, @e, 10, 1, 5)",
                 "@ki", ki, "@n", name, "@b", DateTime.Now.AddDays(-1), "@e", DateTime.Now.AddDays(10));
@@ -129,10 +102,10 @@ namespace Tests
 
             var b = new Browser();
             Assert.Contains("action=\"list.aspx\"", b.Get("keyword/index.aspx"));
-            string list = b.Post("keyword/list.aspx", new Dictionary<string, string> { { "keyword", name } });
+            string list = b.Post("keyword/list.aspx", Form("keyword", name));
             Assert.Contains("<td>" + name + "</td><td>7</td>", list);
             Assert.Contains("info.aspx?ktid=" + kt, list);
-            Assert.Equal(8, Scalar("select KI_SearchNum from b_Keyword where KI_ID=@id", "@id", ki));
+            Assert.Equal(8, Number("select KI_SearchNum from b_Keyword where KI_ID=@id", "@id", ki));
 
             string info = b.Get("keyword/info.aspx?ktid=" + kt);
             Assert.Contains("关键字“" + name + "”的竞价", info);
@@ -144,7 +117,7 @@ namespace Tests
         [Fact]
         public void NewsChannelContentAndComments()
         {
-            string n = Unique();
+            string n = Unique("pc");
             long first = News(n + "first");
             for (int i = 0; i < 20; i++) News(n + "more" + i);
             long last = News(n + "last");
@@ -165,8 +138,7 @@ namespace Tests
             Code(b, "4321");
             Assert.Equal("验证码错误.", b.Get("news/GetNewsDiscuss.aspx?ns_id=" + first + "&ND_Content=hi&txtCode=1111"));
             Assert.Equal("OK", b.Get("news/GetNewsDiscuss.aspx?ns_id=" + first + "&U_Name=" + n + "guest&ND_Content=" + n + "said&txtCode=4321"));
-            long uid; string name;
-            var m = Member(out uid, out name);
+            var m = Browser.Member("pc", out long uid, out string name);
             Code(m, "5555");
             Assert.Equal("OK", m.Get("news/GetNewsDiscuss.aspx?ns_id=" + first + "&ND_Content=" + name + "said&txtCode=5555"));
             string top = b.Get("news/GetNewsDiscuss.aspx?type=0&ns_id=" + first);
@@ -182,28 +154,26 @@ namespace Tests
         [Fact]
         public void ChargedNewsIsSoldToMembersOnce()
         {
-            long ns = News(Unique());
+            long ns = News(Unique("pc"));
             DbPublic.ExecuteSqlNoneQuery("insert into n_ChargeNewsSet (NS_ID, CN_ConsumeWebMoney) values (@ns, 5)", "@ns", ns);
-            Assert.Equal("ok$0", new Browser().Get("news/GetChargeNews.aspx?type=0&nsid=" + News(Unique())));
+            Assert.Equal("ok$0", new Browser().Get("news/GetChargeNews.aspx?type=0&nsid=" + News(Unique("pc"))));
             Assert.Equal("err$0", new Browser().Get("news/GetChargeNews.aspx?type=0&nsid=" + ns));
             Assert.Equal("err$-3", new Browser().Get("news/GetChargeNews.aspx?type=1&ns_id=" + ns + "&webmoney=5&money=0"));
 
-            long uid; string name;
-            var b = Member(out uid, out name);
+            var b = Browser.Member("pc", out long uid, out string name);
             Assert.Equal("err$-1$5$0", b.Get("news/GetChargeNews.aspx?type=0&nsid=" + ns));
             Assert.Equal("err$-1", b.Get("news/GetChargeNews.aspx?type=1&ns_id=" + ns + "&webmoney=5&money=0"));
             UserFictitiouCount.updateUserFictitiouCount(uid, 8);
             Assert.Equal("ok$1", b.Get("news/GetChargeNews.aspx?type=1&ns_id=" + ns + "&webmoney=5&money=0"));
             Assert.Equal("ok$1", b.Get("news/GetChargeNews.aspx?type=0&nsid=" + ns));
-            Assert.Equal(3, Scalar("select C_LeftMoney from u_FictitiouCount where U_ID=@u", "@u", uid));
-            Assert.Equal(5, Scalar("select FC_Money from u_FictitiouConsumption where U_ID=@u", "@u", uid));
+            Assert.Equal(3, Number("select C_LeftMoney from u_FictitiouCount where U_ID=@u", "@u", uid));
+            Assert.Equal(5, Number("select FC_Money from u_FictitiouConsumption where U_ID=@u", "@u", uid));
         }
 
         [Fact]
         public void SearchByKeywordCategoryAndArea()
         {
-            long uid; string name;
-            Member(out uid, out name);
+            Browser.Member("pc", out long uid, out string name);
             var ui = new UserInfo();
             EUserInfo e = ui.GetEUserInfo(uid);
             e.UI_Name = name + "co"; e.Province_ID = 19;
@@ -226,7 +196,7 @@ namespace Tests
             Assert.Contains(name + "valve</a>", b.Get("search/buyer_search.aspx?flag=offer&keyword=" + name));
             Assert.Contains(name + "co</a>", b.Get("search/seller_search.aspx?flag=company&keyword=" + name));
 
-            string none = b.Get("search/seller_search.aspx?flag=offer&keyword=" + Unique());
+            string none = b.Get("search/seller_search.aspx?flag=offer&keyword=" + Unique("pc"));
             Assert.Contains("共0条", none);
             Assert.Contains("没有找到相关信息。", none);
         }
@@ -234,8 +204,7 @@ namespace Tests
         [Fact]
         public void BuyersFindServiceSeekersAndBrandsTheirCategory()
         {
-            long uid; string name;
-            Member(out uid, out name);
+            Browser.Member("pc", out long uid, out string name);
             Audit("u_User", uid);
             long offer, seek, brand = 0;
             ServiceInfo.Insert(new EsrviecInfo { U_ID = uid, S_Title = name + "offers", S_Flag = 1, S_EndTime = DateTime.Now.AddDays(9) }, out offer);
@@ -258,8 +227,7 @@ namespace Tests
         [Fact]
         public void OfferPageAndCompare()
         {
-            long uid; string name;
-            Member(out uid, out name);
+            Browser.Member("pc", out long uid, out string name);
             long a = Offer(uid, name + "pump"), c = Offer(uid, name + "hose");
             var b = new Browser();
             string sell = b.Get("search/sell.aspx?flag=offer&infoid=" + a);
@@ -279,9 +247,8 @@ namespace Tests
         [Fact]
         public void OrderOnAnOffer()
         {
-            long seller, buyer; string sname, bname;
-            var s = Member(out seller, out sname);
-            var b = Member(out buyer, out bname);
+            var s = Browser.Member("pc", out long seller, out string sname);
+            var b = Browser.Member("pc", out long buyer, out _);
             long sd = Offer(seller, sname + "pump");
             Assert.Contains("订购：" + sname + "pump", b.Get("search/orderadd.aspx?flag=offer&infoid=" + sd));
             Assert.Contains("name=\"sd_id\" value=\"" + sd + "\"", b.Html);
@@ -302,7 +269,7 @@ namespace Tests
             Assert.Equal("Li", row[0]["LinkMan"]);
             string code = row[0]["OF_Code"].ToString();
             Assert.Matches("^" + DateTime.Now.ToString("yyyyMMdd") + "[0-9]{4}$", code);
-            Assert.Equal(2, Scalar("select count(*) from u_Message where M_Content like @c and UR_ID in (@s, @b)", "@c", "订单：" + code + "%", "@s", seller, "@b", buyer));
+            Assert.Equal(2, Number("select count(*) from u_Message where M_Content like @c and UR_ID in (@s, @b)", "@c", "订单：" + code + "%", "@s", seller, "@b", buyer));
         }
     }
 }

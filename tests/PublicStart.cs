@@ -1,34 +1,23 @@
 using System;
-using System.Net;
 using draleviaCommon;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
     /// <summary>The public site start: home page, sign-up, sign-in with the code image, sign-out, password recovery, notices and the site-wide handlers.</summary>
     public class PublicStart
     {
-        static string Unique(string s) { return "ps" + s + Guid.NewGuid().ToString("N").Substring(0, 8); }
-
-        static string Cookie(Browser b, string name)
-        {
-            Cookie c = b.Cookies.GetCookies(new Uri(Browser.Site))[name];
-            return c == null ? null : c.Value;
-        }
-
         static long MemberId(string name)
         {
-            return Convert.ToInt64(DbPublic.ExecuteScalar("select U_ID from u_User where U_Name=@n", "@n", name));
+            return Number("select U_ID from u_User where U_Name=@n", "@n", name);
         }
 
         /// <summary>Fetches the code image (its VNum cookie) and signs in as login.aspx's form does; returns the answer.</summary>
         static string SignIn(Browser b, string name, string pwd, bool rightCode = true)
         {
-            Assert.Contains("<img src=\"getkey.aspx\"", b.Get("login.aspx"));
             b.Get("getkey.aspx");
-            Assert.Contains("PNG", b.Html);
-            string code = rightCode ? Cookie(b, "VNum") : "x";
-            return b.Get("GetCheckLoginInfo.aspx?UserName=" + name + "&Pwd=" + pwd + "&Code=" + code);
+            return b.Get("GetCheckLoginInfo.aspx?UserName=" + name + "&Pwd=" + pwd + "&Code=" + (rightCode ? b.Cookie("VNum") : "x"));
         }
 
         [Fact]
@@ -48,67 +37,69 @@ namespace Tests
             string form = b.Get("register.aspx");
             foreach (string field in new[] { "action=\"GetCheckLoginInfo.aspx\"", "name=\"type\" value=\"register\"", "name=\"UserName\"", "name=\"Pwd\"", "name=\"txtEmail\"", "name=\"txtKey\"", "name=\"txtwenti\"", "name=\"uflag\" value=\"1\"" })
                 Assert.Contains(field, form);
-            string name = Unique("co");
+            string name = Unique("psco");
             Assert.Equal("index,True,", b.MemberSignUp(name));
             long id = MemberId(name);
-            Assert.Equal(id.ToString(), Cookie(b, "U_ID"));
-            Assert.Equal(Utils.MD5("pass123"), DbPublic.ExecuteScalar("select U_PassWord from u_User where U_ID=@id", "@id", id));
-            Assert.Equal(1L, Convert.ToInt64(DbPublic.ExecuteScalar("select count(*) from u_UserInfo where U_ID=@id", "@id", id)));
+            Assert.Equal(id.ToString(), b.Cookie("U_ID"));
+            Assert.Equal(Utils.MD5("pass123"), Scalar("select U_PassWord from u_User where U_ID=@id", "@id", id));
+            Assert.Equal(1L, Number("select count(*) from u_UserInfo where U_ID=@id", "@id", id));
             Assert.Equal("company", b.Get("GetValues.aspx?flag=ifuser"));
 
             var p = new Browser();
-            string person = Unique("pe");
+            string person = Unique("pspe");
             Assert.Equal("index,True,", p.MemberSignUp(person, false));
-            Assert.Equal(1L, Convert.ToInt64(DbPublic.ExecuteScalar("select count(*) from u_Individual where U_ID=@id", "@id", MemberId(person))));
+            Assert.Equal(1L, Number("select count(*) from u_Individual where U_ID=@id", "@id", MemberId(person)));
             Assert.Equal("individual", p.Get("GetValues.aspx?flag=ifuser"));
         }
 
         [Fact]
         public void ATakenNameIsRefusedAndSignsNothingIn()
         {
-            string name = Unique("tk");
+            string name = Unique("pstk");
             new Browser().MemberSignUp(name);
             var b = new Browser();
             Assert.Equal("1", b.Get("uin.aspx?UserName=" + name));
-            Assert.Equal("0", b.Get("uin.aspx?UserName=" + Unique("fr")));
+            Assert.Equal("0", b.Get("uin.aspx?UserName=" + Unique("psfr")));
             Assert.Equal("index,False,", b.MemberSignUp(name));
-            Assert.Null(Cookie(b, "U_ID"));
-            Assert.Equal(1L, Convert.ToInt64(DbPublic.ExecuteScalar("select count(*) from u_User where U_Name=@n", "@n", name)));
+            Assert.Null(b.Cookie("U_ID"));
+            Assert.Equal(1L, Number("select count(*) from u_User where U_Name=@n", "@n", name));
         }
 
         [Fact]
         public void SignInWithTheCodeImageAndSignOut()
         {
-            string name = Unique("in");
+            string name = Unique("psin");
             new Browser().MemberSignUp(name);
             var b = new Browser();
+            Assert.Contains("<img src=\"getkey.aspx\"", b.Get("login.aspx"));
+            Assert.Contains("PNG", b.Get("getkey.aspx"));
             Assert.Equal("company", SignIn(b, name, "pass123"));
-            Assert.Equal(MemberId(name).ToString(), Cookie(b, "U_ID"));
-            Assert.Equal(name, Cookie(b, "U_Name"));
-            Assert.Equal(1L, Convert.ToInt64(DbPublic.ExecuteScalar("select count(*) from u_UserLogin where U_ID=@id", "@id", MemberId(name))));
+            Assert.Equal(MemberId(name).ToString(), b.Cookie("U_ID"));
+            Assert.Equal(name, b.Cookie("U_Name"));
+            Assert.Equal(1L, Number("select count(*) from u_UserLogin where U_ID=@id", "@id", MemberId(name)));
             Assert.Equal("OK", b.Get("GetValues.aspx?flag=order"));
             Assert.Equal("loginout", b.Get("getloginout.aspx"));
-            Assert.Null(Cookie(b, "U_ID"));
+            Assert.Null(b.Cookie("U_ID"));
             Assert.Equal("Not", b.Get("GetValues.aspx?flag=order"));
         }
 
         [Fact]
         public void AWrongCodeNameOrPasswordSignsNothingIn()
         {
-            string name = Unique("wr");
+            string name = Unique("pswr");
             new Browser().MemberSignUp(name);
             var b = new Browser();
             Assert.Equal("CodeErr", SignIn(b, name, "pass123", false));
             Assert.Equal("Err", SignIn(b, name, "wrong"));
-            Assert.Equal("noname", SignIn(b, Unique("no"), "pass123"));
-            Assert.Null(Cookie(b, "U_ID"));
+            Assert.Equal("noname", SignIn(b, Unique("psno"), "pass123"));
+            Assert.Null(b.Cookie("U_ID"));
             Assert.Equal("CodeErr", new Browser().Get("GetCheckLoginInfo.aspx?UserName=" + name + "&Pwd=pass123&Code=1234"));
         }
 
         [Fact]
         public void PasswordRecoverySetsANewPasswordOnlyForTheRightAnswer()
         {
-            string name = Unique("pw");
+            string name = Unique("pspw");
             new Browser().MemberSignUp(name);
             var b = new Browser();
             string form = b.Get("getPassword.aspx");
@@ -116,7 +107,7 @@ namespace Tests
                 Assert.Contains(field, form);
             // MemberSignUp sends txtKey=a (the question) and txtwenti=q (its answer)
             Assert.Equal("qerr", b.Get("GetValues.aspx?flag=password&username=" + name + "&question=a&key=x&password=new1"));
-            Assert.Equal("err", b.Get("GetValues.aspx?flag=password&username=" + Unique("no") + "&question=a&key=q&password=new1"));
+            Assert.Equal("err", b.Get("GetValues.aspx?flag=password&username=" + Unique("psno") + "&question=a&key=q&password=new1"));
             Assert.Equal("not", b.Get("GetValues.aspx?flag=password&username=" + name + "&question=&key=q&password=new1"));
             Assert.Equal("Err", SignIn(b, name, "new1"));
             Assert.Equal("ok", b.Get("GetValues.aspx?flag=password&username=" + name + "&question=a&key=q&password=new1"));
@@ -132,15 +123,13 @@ namespace Tests
             Assert.Contains("该信息已被暂停!", b.Get("redirect.aspx?msg=0"));
             Assert.Contains("该信息已被删除!", b.Get("redirect.aspx?msg=-1"));
 
-            string name = Unique("ms");
-            new Browser().MemberSignUp(name);
-            long id = MemberId(name);
+            Browser.Member("psms", out long id, out _);
             b.Get("getkey.aspx?key=MessVNum");
-            string title = Unique("t");
+            string title = Unique("pst");
             string send = "message.aspx?vs=visitor&ids=" + id + "&title=" + title + "&Content=hello&linkman=Tom&type=user&PassCode=";
             Assert.StartsWith("CodeErr,", b.Get(send + "x"));
-            Assert.StartsWith("ok,", b.Get(send + Cookie(b, "MessVNum")));
-            Assert.Equal(id, Convert.ToInt64(DbPublic.ExecuteScalar("select UR_ID from u_Message where M_Title=@t", "@t", title)));
+            Assert.StartsWith("ok,", b.Get(send + b.Cookie("MessVNum")));
+            Assert.Equal(id, Number("select UR_ID from u_Message where M_Title=@t", "@t", title));
             Assert.StartsWith("nologin,", new Browser().Get("message.aspx?title=x&PassCode=1"));
         }
 
@@ -178,7 +167,7 @@ namespace Tests
                 Assert.StartsWith("ps_p$", html);
                 Assert.Contains("," + "'ps_c')", html);
             }
-            long lt = Convert.ToInt64(DbPublic.ExecuteScalar("select max(LT_ID) from b_LabelType"));
+            long lt = Number("select max(LT_ID) from b_LabelType");
             Assert.Contains("canceltype(" + lt + ");", b.Get("GetType.aspx?type=selectlabel&LT_IDS=" + lt));
             DbPublic.Insert("insert into u_sysmessage (SM_Type, SM_Title, SM_Content) values (991, @t, 'c')", "@t", "ps_sm");
             Assert.Contains("selectmsinfo('ps_sm','c')", b.Get("GetType.aspx?type=messagetype&sm_typeid=991"));
@@ -192,7 +181,7 @@ namespace Tests
             Assert.Equal("0", b.Get("GetValues.aspx?flag=infotitle&ptName=abc"));
             Assert.Equal("nouser", b.Get("GetValues.aspx?flag=acticebbs"));
             Assert.Equal("Not", b.Get("GetValues.aspx?flag=ifuser"));
-            string key = Unique("k"), module = Unique("m");
+            string key = Unique("psk"), module = Unique("psm");
             DbPublic.Insert("insert into b_SearchKey (SK_Name, SK_Module) values (@k, @m)", "@k", key, "@m", module);
             Assert.Contains("search/seller_search.aspx?flag=" + module + "&keyword=" + key + "\"", b.Get("GetSearchKey.aspx?module=" + module));
             Assert.Equal("错误,请稍后重试.", b.Get("GetSearchKey.aspx"));
@@ -204,7 +193,7 @@ namespace Tests
             var b = new Browser();
             Assert.Equal("login", b.Get("GetFavorite.aspx?Table_ID=1&Table_Name=i_Supply"));
             Assert.Equal("nologin", b.Get("SetFavorite.aspx?Table_ID=1&type=i_Supply&U_ID=1"));
-            string name = Unique("fv");
+            string name = Unique("psfv");
             b.MemberSignUp(name);
             long id = MemberId(name);
             Assert.Equal("ok", b.Get("GetFavorite.aspx?Table_ID=7&Table_Name=i_Supply"));
@@ -212,29 +201,27 @@ namespace Tests
             Assert.Equal("ok", b.Get("SetFavorite.aspx?Table_ID=8&type=i_Demand&U_ID=0"));
             Assert.Equal("exis", b.Get("SetFavorite.aspx?Table_ID=8&type=i_Demand&U_ID=0"));
             Assert.Equal("nomessage", b.Get("SetFavorite.aspx?Table_ID=9&type=u_User&U_ID=" + id));
-            Assert.Equal(2L, Convert.ToInt64(DbPublic.ExecuteScalar("select count(*) from u_Favorite where U_ID=@id", "@id", id)));
+            Assert.Equal(2L, Number("select count(*) from u_Favorite where U_ID=@id", "@id", id));
 
-            string title = Unique("sd");
+            string title = Unique("pssd");
             long sd = DbPublic.Insert("insert into i_Supply (U_ID, SD_Title) values (0, @t)", "@t", title);
             Assert.Equal("ok", b.Get("GetFavorite.aspx?Table_ID=" + sd + "&Table_Name=i_Supply"));
-            long fa = Convert.ToInt64(DbPublic.ExecuteScalar("select Fa_ID from u_Favorite where U_ID=@id and DescTabID=@sd and DescTabName='i_Supply'", "@id", id, "@sd", sd));
+            long fa = Number("select Fa_ID from u_Favorite where U_ID=@id and DescTabID=@sd and DescTabName='i_Supply'", "@id", id, "@sd", sd);
             Assert.Contains("name=\"sd_id\" value=\"" + fa + "\" /></td><td>" + title + "</td>", b.Get("user/favoriteallbusinesslist.aspx"));
-            Assert.Contains("删除成功", b.Post("user/favoriteallbusinesslist.aspx", new System.Collections.Generic.Dictionary<string, string> { { "sd_id", fa.ToString() }, { "buy", "删除" } }));
-            Assert.Equal(0L, Convert.ToInt64(DbPublic.ExecuteScalar("select count(*) from u_Favorite where Fa_ID=@fa", "@fa", fa)));
+            Assert.Contains("删除成功", b.Post("user/favoriteallbusinesslist.aspx", Form("sd_id", fa, "buy", "删除")));
+            Assert.Equal(0L, Number("select count(*) from u_Favorite where Fa_ID=@fa", "@fa", fa));
         }
 
         [Fact]
         public void UpDataNumCountsAShopsClicks()
         {
-            string name = Unique("cl");
-            new Browser().MemberSignUp(name);
-            long id = MemberId(name);
+            Browser.Member("pscl", out long id, out string name);
             var b = new Browser();
             Assert.StartsWith("1,,0,", b.Get("UpDataNum.aspx?Shop_ID=" + id));
             Assert.StartsWith("2,,0,", b.Get("UpDataNum.aspx?Shop_ID=" + id));
             foreach (string counter in new[] { "Shop_ID", "Supply_ID", "Buy_ID", "Buiness_ID", "Surrogate_ID", "Show_ID", "Brand_ID", "Job_ID" })
                 Assert.Equal("0,,0,-1,,", b.Get("UpDataNum.aspx?" + counter + "=999999"));
-            b.MemberSignUp(Unique("cv"));
+            b.MemberSignUp(Unique("pscv"));
             string[] contact = b.Get("UpDataNum.aspx?moduleflag=company&Shop_ID=" + id).Split(',');
             Assert.Contains("shop/" + name + "/index.aspx", contact[1]);
             Assert.Equal("1", contact[4]);
@@ -244,11 +231,9 @@ namespace Tests
         [Fact]
         public void MemberPagesOfTheRootListConsumptionAndCredit()
         {
-            var b = new Browser();
-            string name = Unique("fc");
-            b.MemberSignUp(name);
-            string content = Unique("c");
-            DbPublic.Insert("insert into u_FictitiouConsumption (U_ID, FC_Money, FC_Content) values (@id, 2.5, @c)", "@id", MemberId(name), "@c", content);
+            var b = Browser.Member("psfc", out long id, out string name);
+            string content = Unique("psc");
+            DbPublic.Insert("insert into u_FictitiouConsumption (U_ID, FC_Money, FC_Content) values (@id, 2.5, @c)", "@id", id, "@c", content);
             Assert.Contains("<td>2.50</td><td>" + content + "</td>", b.Get("user/FictitiouConsumptionInfo.aspx"));
             string html = new Browser().Get("shop/cred.aspx?u_name=" + name);
             Assert.Contains("会员：" + name + " 等级：普通会员", html);
@@ -265,17 +250,13 @@ namespace Tests
             Assert.Contains("news/content.aspx?ns_id=", news[1]);
             Assert.Equal("ps_slide", news[2]);
 
-            var company = new Browser();
-            string co = Unique("jc");
-            company.MemberSignUp(co);
-            long job = DbPublic.Insert("insert into i_engageinfo (U_ID, P_ID) values (@id, 4)", "@id", MemberId(co));
+            var company = Browser.Member("psjc", out long co, out _);
+            long job = DbPublic.Insert("insert into i_engageinfo (U_ID, P_ID) values (@id, 4)", "@id", co);
             string apply = "addjobre.aspx?job=user&EI_ID=" + job;
             Assert.Equal("self", company.Get(apply));
-            var person = new Browser();
-            string pe = Unique("jp");
-            person.MemberSignUp(pe, false);
+            var person = Browser.Member("psjp", out long pe, out _, false);
             Assert.Equal("resume", person.Get(apply));
-            DbPublic.Insert("insert into u_Resume (U_ID) values (@id)", "@id", MemberId(pe));
+            DbPublic.Insert("insert into u_Resume (U_ID) values (@id)", "@id", pe);
             Assert.Equal("ok3", person.Get(apply));
             Assert.Equal("not1", person.Get(apply));
         }
@@ -296,11 +277,11 @@ namespace Tests
         public void NewsRedirectAsksForThePriceOfAChargedNews()
         {
             long ns = DbPublic.Insert("insert into n_ChargeNewsSet (NS_ID, CN_ConsumeWebMoney, CN_ConsumeMoney, CN_VisitPopedom) select ifnull(max(NS_ID),0)+1000, 5, 3, 0 from n_ChargeNewsSet");
-            ns = Convert.ToInt64(DbPublic.ExecuteScalar("select NS_ID from n_ChargeNewsSet where CNS_ID=@id", "@id", ns));
+            ns = Number("select NS_ID from n_ChargeNewsSet where CNS_ID=@id", "@id", ns);
             string url = "news/Redirect.aspx?type=0&old=/news/a.aspx&new=/news/b.aspx&nsid=" + ns;
             Assert.Contains("至少成为会员才能查看该新闻", new Browser().Get(url));
             var b = new Browser();
-            b.MemberSignUp(Unique("nw"));
+            b.MemberSignUp(Unique("psnw"));
             string html = b.Get(url);
             Assert.Contains("将扣除虚拟货币：5", html);
             Assert.Contains("现金货币：3", html);

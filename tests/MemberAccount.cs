@@ -13,8 +13,7 @@ namespace Tests
         /// <summary>An order of buyer for a supply of seller, as search/orderadd stores it, at state type.</summary>
         static long Order(long seller, long buyer, string code, int type)
         {
-            long sd;
-            new draleviaFactory.Supply().Add(new draleviaFactory.ESupply { U_ID = seller, SD_Title = "bolts " + code, SD_Price = 2.5m, SD_Unit = "box", SD_EndDate = DateTime.Now.AddDays(30) }, out sd);
+            long sd = Offer(seller, "bolts " + code, audited: false);
             long of;
             new BLL.OrderForm().Insert(out of, new Model.o_OrderForm { OF_Code = code, SD_ID = sd, OF_UID = seller, Customer_ID = buyer, OF_Price = 2.5m, OF_Number = 4,
                 OF_Money = 10, OF_Type = type, OF_Achieye = true, OF_BeginTime = DateTime.Now, OF_AdateTime = DateTime.Now.AddDays(30), LinkMan = "Li" });

@@ -37,8 +37,7 @@ namespace Tests
 
         static long Supply(long uid, string title, int flag, bool audited)
         {
-            long id;
-            new Supply().Add(new ESupply { U_ID = uid, PT_ID = 1, SD_Title = title, SD_Flag = flag, SD_Description = "说明" + title }, out id);
+            long id = Offer(uid, title, flag, false);
             if (audited) Audited("i_Supply", id);
             return id;
         }

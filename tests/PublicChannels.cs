@@ -18,16 +18,6 @@ namespace Tests
             b.Cookies.Add(new Uri(Browser.Site), new System.Net.Cookie("VNum", code, "/"));
         }
 
-        /// <summary>An audited supply offer (flag 1, sell) or demand for it (flag 2, buy) of category 2.</summary>
-        static long Offer(long uid, string title, int flag = 1, int days = 30)
-        {
-            long id;
-            new Supply().Add(new ESupply { U_ID = uid, PT_ID = 2, SD_Title = title, SD_Description = "desc " + title, SD_Flag = flag,
-                SD_Price = 2.5m, SD_Unit = "box", SD_EndDate = DateTime.Now.AddDays(days) }, out id);
-            Audit("i_Supply", id);
-            return id;
-        }
-
         static long News(string title, int nt = 1)
         {
             return DbPublic.Insert("insert into n_News (NT_ID, NS_NewsName, NS_NewsAuthor, NS_KeyWord, NS_NewsNote, NS_IsAuditing) values (@nt, @t, 'pcauthor', @t, @note, 1)",
@@ -181,8 +171,7 @@ namespace Tests
             Audit("u_User", uid);
             long sell = Offer(uid, name + "pump");
             long buy = Offer(uid, name + "valve", 2);
-            long hidden;
-            new Supply().Add(new ESupply { U_ID = uid, PT_ID = 2, SD_Title = name + "unaudited", SD_Flag = 1, SD_EndDate = DateTime.Now.AddDays(30) }, out hidden);
+            Offer(uid, name + "unaudited", audited: false);
 
             var b = new Browser();
             string found = b.Get("search/seller_search.aspx?flag=offer&pt_id=2&provinceid=19&keyword=" + name);
@@ -258,7 +247,7 @@ namespace Tests
             Assert.Equal("CodeErr", b.Get(order + "1357"));
             Assert.Equal("Err1", s.Get(order + "2468"));
             Assert.Equal("Err2", b.Get(order.Replace("Number=4", "Number=") + "2468"));
-            Assert.Equal("Err3", b.Get(order.Replace("sd_id=" + sd, "sd_id=" + Offer(seller, sname + "old", 1, -1)) + "2468"));
+            Assert.Equal("Err3", b.Get(order.Replace("sd_id=" + sd, "sd_id=" + Offer(seller, sname + "old", days: -1)) + "2468"));
             Assert.Equal("OK", b.Get(order + "2468"));
 
             var row = DbPublic.ExecuteSqlQuery("select * from o_OrderForm where SD_ID=@sd", "@sd", sd).Rows;

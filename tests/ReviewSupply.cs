@@ -18,19 +18,12 @@ namespace Tests
         /// <summary>The text of a grid's command link, such as "shenhe$0".</summary>
         static string Cmd(string html, string arg) { return Regex.Match(html, Regex.Escape(arg) + "&#39;\\)\">([^<]*)<").Groups[1].Value; }
 
-        static long NewSupply(long uid, string title)
-        {
-            long id;
-            new Supply().Add(new ESupply { U_ID = uid, PT_ID = 1, SD_Title = title, SD_Flag = 1, SD_Description = "说明" }, out id);
-            return id;
-        }
-
         [Fact]
         public void SupplyListSearchesPagesAuditsRecommendsAndDeletes()
         {
             Browser.Member("rvs", out long uid, out _);
             string tag = Unique("供审");
-            var ids = Enumerable.Range(0, 11).Select(i => NewSupply(uid, tag + "-" + i)).ToList();
+            var ids = Enumerable.Range(0, 11).Select(i => Offer(uid, tag + "-" + i, audited: false)).ToList();
             var b = Browser.Admin();
             var search = Form("txtname", tag, "ddlType", "-1", "DropDownList1", "1");
             b.Get("fenvatia/Supply/list.aspx");
@@ -66,7 +59,7 @@ namespace Tests
             DbPublic.ExecuteSqlNoneQuery("update b_WebInfo set WI_IsNote=1");
             Browser.Member("rvl", out long uid, out _);
             string title = Unique("供看");
-            long id = NewSupply(uid, title);
+            long id = Offer(uid, title, audited: false);
             var b = Browser.Admin();
             string html = b.Get("fenvatia/Supply/LookSupply.aspx?SD_ID=" + id);
             Assert.Contains(title, html);

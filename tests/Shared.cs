@@ -51,6 +51,16 @@ namespace Tests
             new Auditing().Add(new EAuditing { DescTabName = table, DescTabID = Convert.ToInt64(id), A_IsAudited = passed, A_Reason = reason });
         }
 
+        /// <summary>A supply offer of the member (flag 1, sell; 2, buy) in category 2, at 2.50 a box until days from now, passed unless audited is false; returns its SD_ID.</summary>
+        public static long Offer(long uid, string title, int flag = 1, bool audited = true, int days = 30)
+        {
+            long id;
+            new Supply().Add(new ESupply { U_ID = uid, PT_ID = 2, SD_Title = title, SD_Description = "说明" + title, SD_Flag = flag,
+                SD_Price = 2.5m, SD_Unit = "box", SD_EndDate = DateTime.Now.AddDays(days) }, out id);
+            if (audited) Audit("i_Supply", id);
+            return id;
+        }
+
         /// <summary>The newest audit of the item: "1" passed, "0" and its reason failed, "-1" none.</summary>
         public static string AuditState(string table, long id)
         {

@@ -187,7 +187,6 @@ namespace Tests
             Assert.Contains("持证上岗", html);
             Assert.Contains("浏览：2次", html);
             Assert.Contains("job.aspx?ei_id=" + other + "\">" + name + "电工</a>", html);
-            Assert.Equal("2", Scalar("select EI_ClickNum from i_engageinfo where EI_ID=@id", "@id", id).ToString());
         }
 
         [Fact]

@@ -60,21 +60,6 @@ namespace Tests
             return Post(Url.PathAndQuery, all, fileField, fileName, file);
         }
 
-        /// <summary>Signs in at fenvatia/login.aspx; returns the page it lands on.</summary>
-        public string AdminSignIn(string name = Install.AdminName, string pwd = Install.AdminPwd)
-        {
-            Get("fenvatia/login.aspx");
-            return PostBack(new Dictionary<string, string> { { "txtname", name }, { "txtpwd", pwd }, { "btnlogin", "登录" } });
-        }
-
-        /// <summary>A new browser with the administrator (or the given one) signed in.</summary>
-        public static Browser Admin(string name = Install.AdminName, string pwd = Install.AdminPwd)
-        {
-            var b = new Browser();
-            b.AdminSignIn(name, pwd);
-            return b;
-        }
-
         /// <summary>Clicks the grid link of the command (such as "del") in the row of the last page that holds text, posting the fields with it.</summary>
         public string Command(string text, string command, IDictionary<string, string> fields = null)
         {
@@ -82,19 +67,18 @@ namespace Tests
             return PostBack(Shared.With(fields ?? new Dictionary<string, string>(), "__EVENTTARGET", m.Groups[1].Value, "__EVENTARGUMENT", m.Groups[2].Value));
         }
 
-        /// <summary>The value of the site's cookie, or null.</summary>
-        public string Cookie(string name)
+        /// <summary>Signs in at fenvatia/login.aspx; returns the page it lands on.</summary>
+        public string AdminSignIn(string name = Install.AdminName, string pwd = Install.AdminPwd)
         {
-            Cookie c = Cookies.GetCookies(new Uri(Site))[name];
-            return c == null ? null : c.Value;
+            Get("fenvatia/login.aspx");
+            return PostBack(Shared.Form("txtname", name, "txtpwd", pwd, "btnlogin", "登录"));
         }
 
-        /// <summary>A new browser signed in as a new member (MemberSignUp) named Unique(prefix); uid is its U_ID.</summary>
-        public static Browser Member(string prefix, out long uid, out string name, bool company = true)
+        /// <summary>A new browser with the administrator (or the given one) signed in.</summary>
+        public static Browser Admin(string name = Install.AdminName, string pwd = Install.AdminPwd)
         {
             var b = new Browser();
-            b.MemberSignUp(name = Shared.Unique(prefix), company);
-            uid = long.Parse(b.Cookie("U_ID"));
+            b.AdminSignIn(name, pwd);
             return b;
         }
 
@@ -106,6 +90,22 @@ namespace Tests
         {
             return Get("GetCheckLoginInfo.aspx?type=register&UserName=" + Uri.EscapeDataString(name) + "&Pwd=pass123&txtEmail="
                 + Uri.EscapeDataString(name) + "%40example.com&txtwenti=q&txtKey=a&uflag=" + (company ? "1" : "0"));
+        }
+
+        /// <summary>A new browser signed in as a new member (MemberSignUp) named Unique(prefix); uid is its U_ID.</summary>
+        public static Browser Member(string prefix, out long uid, out string name, bool company = true)
+        {
+            var b = new Browser();
+            b.MemberSignUp(name = Shared.Unique(prefix), company);
+            uid = long.Parse(b.Cookie("U_ID"));
+            return b;
+        }
+
+        /// <summary>The value of the site's cookie, or null.</summary>
+        public string Cookie(string name)
+        {
+            Cookie c = Cookies.GetCookies(new Uri(Site))[name];
+            return c == null ? null : c.Value;
         }
 
         HttpWebRequest Request(string path, string method)

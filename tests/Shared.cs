@@ -41,7 +41,7 @@ namespace Tests
         public static Dictionary<string, string> With(IDictionary<string, string> fields, params object[] pairs)
         {
             var d = new Dictionary<string, string>(fields);
-            for (int i = 0; i + 1 < pairs.Length; i += 2) d[pairs[i].ToString()] = pairs[i + 1].ToString();
+            for (int i = 0; i + 1 < pairs.Length; i += 2) d[pairs[i].ToString()] = Convert.ToString(pairs[i + 1]);
             return d;
         }
 

@@ -12,14 +12,6 @@ namespace Tests
     /// </summary>
     public class MemberPosting
     {
-        /// <summary>A new company member (its name starts with "mp") with its company name filled in, signed in on its own browser.</summary>
-        static Browser Member(out long uid)
-        {
-            var b = Browser.Member("mp", out uid, out string name);
-            DbPublic.ExecuteSqlNoneQuery("update u_UserInfo set UI_Name=@n, UI_LinkMan='张三' where U_ID=@id", "@n", name + "公司", "@id", uid);
-            return b;
-        }
-
         /// <summary>Registers a picture of table tab through ForUpload.aspx; returns its At_ID.</summary>
         static string Upload(string tab)
         {
@@ -38,7 +30,7 @@ namespace Tests
         [Fact]
         public void SupplyIsPostedStepByStepWithItsPicture()
         {
-            var b = Member(out long uid);
+            var b = Company("mp", out long uid, out _);
             Assert.Contains("href=\"dis_post_step.aspx?mid=1\"", b.Get("user/infoselect.aspx"));
             Assert.Contains("name=\"dralevia\"", b.Get("user/kindediter.aspx"));
             Assert.Contains("<option value=\"2\">[求购]</option>", b.Get("user/dis_post_step.aspx?mid=1"));
@@ -63,7 +55,7 @@ namespace Tests
         [Fact]
         public void PostingWithoutAnEndDateStoresNothing()
         {
-            var b = Member(out long uid);
+            var b = Company("mp", out long uid, out _);
             Assert.DoesNotContain("dis_post_step_3", Post(b, 1, Unique("无期"), ""));
             Assert.Equal("0", Text("select count(*) from i_Supply where U_ID=@u", "@u", uid));
         }
@@ -71,7 +63,7 @@ namespace Tests
         [Fact]
         public void DemandInvestmentServiceAndShowItemsArePosted()
         {
-            var b = Member(out long uid);
+            var b = Company("mp", out long uid, out _);
             Assert.Contains("dis_post_step_3.aspx?type=success", Post(b, 2, "加工件", "2030-01-31", "txtcprice", "3", "txtcunit", "件"));
             Assert.Equal("3.00", Text("select SD_Price from i_Demand where U_ID=@u and SD_Title='加工件' and SD_Unit='件'", "@u", uid));
             Assert.Contains("name=\"ckarea\" value=\"北京\"", b.Get("user/dis_post_step_2.aspx?mid=3&flag=2&productype=1&productname=x"));
@@ -86,7 +78,7 @@ namespace Tests
         [Fact]
         public void AnEditedItemGoesBackToAudit()
         {
-            var b = Member(out long uid);
+            var b = Company("mp", out long uid, out _);
             Post(b, 1, "原标题", "2030-01-31", "txtsprice", "5");
             string id = Text("select SD_ID from i_Supply where U_ID=@u", "@u", uid);
             Audit("i_Supply", id);
@@ -106,7 +98,7 @@ namespace Tests
         [Fact]
         public void TheCompanyPictureIsLinkedToTheMember()
         {
-            var b = Member(out long uid);
+            var b = Company("mp", out long uid, out _);
             string at = Upload("u_User");
             Assert.Contains("企业形象照上传成功", b.Post("user/loadimage.aspx", Form("At_ID", at)));
             Assert.Equal(uid.ToString(), Text("select DescTabID from b_Attachment where At_ID=@a", "@a", at));
@@ -139,7 +131,7 @@ namespace Tests
             string table = (string)f[1], key = (string)f[2], titleCol = (string)f[3], state = (string)f[4], publish = (string)f[5], end = (string)f[6], days = (string)f[7];
             string[] pages = (string[])f[8];
             string ids = (string)f[9], button = (string)f[10], delete = (string)f[11], refresh = (string)f[14];
-            var b = Member(out long uid);
+            var b = Company("mp", out long uid, out _);
             var id = new Dictionary<string, string>();
             foreach (string s in new[] { "甲", "乙", "丙", "丁" })
             {
@@ -188,7 +180,7 @@ namespace Tests
         [Fact]
         public void RefreshingMoreOftenThanTheGradeAllowsIsRefused()
         {
-            var b = Member(out long uid);
+            var b = Company("mp", out long uid, out _);
             Post(b, 1, "常刷", "2030-01-31");
             string id = Text("select SD_ID from i_Supply where U_ID=@u", "@u", uid);
             Audit("i_Supply", id);
@@ -201,11 +193,11 @@ namespace Tests
         [Fact]
         public void AnotherMembersShowIsNotDeleted()
         {
-            var owner = Member(out long uid);
+            var owner = Company("mp", out long uid, out _);
             Post(owner, 5, "别人的展会", "2030-01-31");
             string id = Text("select SHI_ID from i_ShowInfo where U_ID=@u", "@u", uid);
             Audit("i_ShowInfo", id, false);
-            var other = Member(out _);
+            var other = Company("mp", out _, out _);
             other.Post("user/shownotauditing.aspx", Form("show", "永久删除", "SD_ID", id));
             other.Post("user/showlist.aspx", Form("show", "永久删除", "SD_ID", id));
             Assert.Equal("1", Text("select count(*) from i_ShowInfo where SHI_ID=@id", "@id", id));
@@ -214,7 +206,7 @@ namespace Tests
         [Fact]
         public void BrandsAreAddedUpdatedListedAndDeleted()
         {
-            var b = Member(out long uid);
+            var b = Company("mp", out long uid, out _);
             string at = Upload("u_Barnd");
             Assert.Contains("添加成功", b.Post("user/brandadd.aspx", Form("txtname", "好牌子", "supplyid", "2", "txtsm", "<b>说明</b>", "AT_ID", at)));
             string id = Text("select B_ID from u_Barnd where U_ID=@u and B_Type='好牌子' and PT_ID=2 and B_Remark like '%说明%'", "@u", uid);
@@ -237,7 +229,7 @@ namespace Tests
         [Fact]
         public void JobsArePostedShownEditedPausedAndDeleted()
         {
-            var b = Member(out long uid);
+            var b = Company("mp", out long uid, out _);
             Assert.Contains("发布招聘信息成功", b.Post("user/engageadd.aspx", Form("EI_Job", "会计", "engageaid", "5", "EI_EndDate", "2030-06-30", "EI_Number", "2", "provinceid", "1", "citytypeid", "1")));
             string id = Text("select EI_ID from i_engageinfo where U_ID=@u and EI_Job='会计' and P_ID=5 and EI_Number=2", "@u", uid);
             Assert.Contains("已经发过", b.Post("user/engageadd.aspx", Form("EI_Job", "会计", "EI_EndDate", "2030-06-30")));
@@ -260,7 +252,7 @@ namespace Tests
         [Fact]
         public void CertificatesAreListedEditedClosedAndDeleted()
         {
-            var b = Member(out long uid);
+            var b = Company("mp", out long uid, out _);
             long id = DbPublic.Insert("insert into u_Certificate (U_ID, CE_Name, CE_Organ, CE_Type, CE_Begin, CE_Upto) values (@u, 'ISO9001', '质检局', 2, '2026-01-01', '2029-01-01')", "@u", uid);
             string at = Upload("u_Certificate");
             DbPublic.ExecuteSqlNoneQuery("update b_Attachment set DescTabID=@id where At_ID=@a", "@id", id, "@a", at);
@@ -281,7 +273,7 @@ namespace Tests
         [Fact]
         public void CompanyNewsIsAddedOnceAndEdited()
         {
-            var b = Member(out long uid);
+            var b = Company("mp", out long uid, out _);
             Assert.Contains("发布成功", b.Post("user/addnews.aspx", Form("title", "开业", "dralevia", "<p>今日开业</p>")));
             Assert.Contains("该用户已发布次信息", b.Post("user/addnews.aspx", Form("title", "开业", "dralevia", "again")));
             string id = Text("select N_ID from u_News where U_ID=@u and N_title='开业' and N_content like '%今日开业%'", "@u", uid);

@@ -13,18 +13,6 @@ namespace Tests
     /// </summary>
     public class MemberShops
     {
-        /// <summary>Signs a new company member up and fills in its company name and synopsis; returns its name.</summary>
-        static string Member(out long uid)
-        {
-            Browser.Member("ms", out uid, out string name);
-            var ui = new UserInfo();
-            EUserInfo e = ui.GetEUserInfo(uid);
-            e.UI_Name = name + "公司";
-            e.UI_Synopsis = "专业生产" + name;
-            ui.Update(e);
-            return name;
-        }
-
         /// <summary>Passes the item's audit and gives it a picture; returns the picture's path.</summary>
         static string Audited(string tab, long id)
         {
@@ -50,7 +38,7 @@ namespace Tests
         [Fact]
         public void ShopHomeShowsTheCompanyAndItsRecommendedSupply()
         {
-            string name = Member(out long uid);
+            Company("ms", out long uid, out string name);
             long id = Supply(uid, name + "推荐", 1, true);
             new Supply().UpdateSD_Vouch(new ESupply { SD_ID = id, SD_Vouch = true });
             Supply(uid, name + "普通", 1, true);
@@ -66,7 +54,7 @@ namespace Tests
         [Fact]
         public void IntroductionShowsTheCompanySynopsis()
         {
-            string name = Member(out long uid);
+            Company("ms", out long uid, out string name);
             string html = Shop("introduction.aspx?u_name=" + name);
             Assert.Contains(name + "公司", html);
             Assert.Contains("<div>专业生产" + name + "</div>", html);
@@ -76,7 +64,7 @@ namespace Tests
         [Fact]
         public void ProductListsTheAuditedSupplyOffersOnly()
         {
-            string name = Member(out long uid);
+            Company("ms", out long uid, out string name);
             long id = Supply(uid, name + "甲", 1, true);
             Supply(uid, name + "求购", 2, true);
             Supply(uid, name + "待审", 1, false);
@@ -90,7 +78,7 @@ namespace Tests
         [Fact]
         public void OfferListsSupplyAndBuyingWithTheirKinds()
         {
-            string name = Member(out long uid);
+            Company("ms", out long uid, out string name);
             Supply(uid, name + "卖", 1, true);
             Supply(uid, name + "买", 2, true);
             string html = Shop("offer.aspx?u_name=" + name);
@@ -103,7 +91,7 @@ namespace Tests
         public void MachiningListsTheAuditedMachiningOffers()
         {
             long id, id2;
-            string name = Member(out long uid);
+            Company("ms", out long uid, out string name);
             new Demand().Add(new EDemand { U_ID = uid, SD_Title = name + "加工", SD_Flag = 2, SD_Description = "数控" }, out id);
             Audited("i_Demand", id);
             new Demand().Add(new EDemand { U_ID = uid, SD_Title = name + "待审", SD_Flag = 1 }, out id2);
@@ -116,7 +104,7 @@ namespace Tests
         public void ServiceListsTheAuditedServices()
         {
             long id;
-            string name = Member(out long uid);
+            Company("ms", out long uid, out string name);
             ServiceInfo.Insert(new EsrviecInfo { U_ID = uid, S_Title = name + "服务", S_Flag = 1, S_Content = "上门维修" }, out id);
             Audited("i_ServiceInfo", id);
             string html = Shop("service.aspx?u_name=" + name);
@@ -128,7 +116,7 @@ namespace Tests
         public void InvestmentListsTheAuditedOffersTenToAPage()
         {
             long id;
-            string name = Member(out long uid);
+            Company("ms", out long uid, out string name);
             for (int i = 0; i < 11; i++)
             {
                 new InviteBusinessmanInfo().Add(new EInviteBusinessmanInfo { U_ID = uid, IBI_Title = name + "招商" + i + "号", IBI_Sign = 1 }, out id);
@@ -146,7 +134,7 @@ namespace Tests
         public void ExhibitionListsTheAuditedShows()
         {
             long id;
-            string name = Member(out long uid);
+            Company("ms", out long uid, out string name);
             new BLL.Show().Insert(new Model.ShowInfo { U_ID = uid, SHI_Title = name + "展会", SHI_Content = "国际会展中心" }, out id);
             Audited("i_ShowInfo", id);
             string html = Shop("exhibition.aspx?u_name=" + name);
@@ -158,7 +146,7 @@ namespace Tests
         public void BrandListLinksToTheBrandWithItsPicture()
         {
             long id = 0;
-            string name = Member(out long uid);
+            Company("ms", out long uid, out string name);
             new Brand().add(new EBrand { U_ID = uid, PT_ID = 1, B_Type = name + "牌", B_Remark = "百年品牌" }, ref id);
             string path = Audited("u_Barnd", id);
             Assert.Contains("brandinfo.aspx?b_id=" + id + "\">" + name + "牌</a>", Shop("brandlist.aspx?u_name=" + name));
@@ -173,7 +161,7 @@ namespace Tests
         public void JobListLinksToTheJobWhichCountsItsClicks()
         {
             long id = 0, other = 0;
-            string name = Member(out long uid);
+            Company("ms", out long uid, out string name);
             new Engageinfo().Add(new Eengageinfo { U_ID = uid, P_ID = 1, EI_Job = name + "焊工", EI_Number = 3, EI_Request = "持证上岗" }, ref id);
             Audited("i_engageinfo", id);
             new Engageinfo().Add(new Eengageinfo { U_ID = uid, P_ID = 1, EI_Job = name + "电工" }, ref other);
@@ -192,7 +180,7 @@ namespace Tests
         [Fact]
         public void NewsListLinksToTheNews()
         {
-            string name = Member(out long uid);
+            Company("ms", out long uid, out string name);
             UserNews.Addnews(new Enews { U_ID = uid, N_title = name + "动态", N_content = "<p>新厂房落成</p>" });
             string html = Shop("newslist.aspx?u_name=" + name);
             var m = Regex.Match(html, "newsinfo.aspx\\?n_id=(\\d+)\">" + name + "动态</a>");
@@ -205,7 +193,7 @@ namespace Tests
         [Fact]
         public void CertificateInfoShowsItsPicture()
         {
-            Member(out long uid);
+            Company("ms", out long uid, out _);
             // no class of the program adds a certificate: the row is stored as the member centre lists it
             long id = DbPublic.Insert("insert into u_Certificate (U_ID, CE_Name, CE_Organ) values (@u, 'ISO9001', '质检局')", "@u", uid);
             string path = Audited("u_Certificate", id);

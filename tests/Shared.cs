@@ -51,6 +51,14 @@ namespace Tests
             new Auditing().Add(new EAuditing { DescTabName = table, DescTabID = Convert.ToInt64(id), A_IsAudited = passed, A_Reason = reason });
         }
 
+        /// <summary>A new browser signed in as a new company member (Browser.Member) whose company is name + "公司", its link man 张三 and its synopsis "专业生产" + name.</summary>
+        public static Browser Company(string prefix, out long uid, out string name)
+        {
+            var b = Browser.Member(prefix, out uid, out name);
+            DbPublic.ExecuteSqlNoneQuery("update u_UserInfo set UI_Name=@n, UI_LinkMan='张三', UI_Synopsis=@s where U_ID=@id", "@n", name + "公司", "@s", "专业生产" + name, "@id", uid);
+            return b;
+        }
+
         /// <summary>A supply offer of the member (flag 1, sell; 2, buy) in category 2, at 2.50 a box until days from now, passed unless audited is false; returns its SD_ID.</summary>
         public static long Offer(long uid, string title, int flag = 1, bool audited = true, int days = 30)
         {

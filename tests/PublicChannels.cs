@@ -163,11 +163,8 @@ namespace Tests
         [Fact]
         public void SearchByKeywordCategoryAndArea()
         {
-            Browser.Member("pc", out long uid, out string name);
-            var ui = new UserInfo();
-            EUserInfo e = ui.GetEUserInfo(uid);
-            e.UI_Name = name + "co"; e.Province_ID = 19;
-            ui.Update(e);
+            Company("pc", out long uid, out string name);
+            DbPublic.ExecuteSqlNoneQuery("update u_UserInfo set Province_ID=19 where U_ID=@u", "@u", uid);
             Audit("u_User", uid);
             long sell = Offer(uid, name + "pump");
             long buy = Offer(uid, name + "valve", 2);
@@ -176,14 +173,14 @@ namespace Tests
             var b = new Browser();
             string found = b.Get("search/seller_search.aspx?flag=offer&pt_id=2&provinceid=19&keyword=" + name);
             Assert.Contains("sell.aspx?flag=offer&infoid=" + sell + "\">" + name + "pump</a>", found);
-            Assert.Contains(name + "co", found);
+            Assert.Contains(name + "公司", found);
             Assert.DoesNotContain(name + "valve", found);
             Assert.DoesNotContain(name + "unaudited", found);
             Assert.Contains("共1条", found);
             Assert.Contains("<title>" + name + "</title>", found);
             Assert.DoesNotContain(name + "pump<", b.Get("search/seller_search.aspx?flag=offer&provinceid=1&keyword=" + name));
             Assert.Contains(name + "valve</a>", b.Get("search/buyer_search.aspx?flag=offer&keyword=" + name));
-            Assert.Contains(name + "co</a>", b.Get("search/seller_search.aspx?flag=company&keyword=" + name));
+            Assert.Contains(name + "公司</a>", b.Get("search/seller_search.aspx?flag=company&keyword=" + name));
 
             string none = b.Get("search/seller_search.aspx?flag=offer&keyword=" + Unique("pc"));
             Assert.Contains("共0条", none);

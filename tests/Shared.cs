@@ -16,6 +16,7 @@ namespace Tests
             return prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
         }
 
+        /// <summary>The first value the SQL selects (its values as @name, value pairs): as it is, as a number (Number), as text (Text).</summary>
         public static object Scalar(string sql, params object[] pairs)
         {
             return DbPublic.ExecuteScalar(sql, pairs);

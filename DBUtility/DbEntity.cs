@@ -52,11 +52,21 @@ namespace draleviaCommon
             return DbPublic.Insert("insert into " + table + " (" + cols + ") values (@" + cols.Replace(",", ",@") + ")", Pairs(e, cols));
         }
 
-        /// <summary>Sets the named properties of e on the rows whose key column equals e's key property; returns the rows found.</summary>
-        public static int Update(string table, object e, string cols, string key)
+        static string Set(string cols)
         {
-            return DbPublic.ExecuteSqlNoneQuery("update " + table + " set " + System.Text.RegularExpressions.Regex.Replace(cols, @"\w+", "$0=@$0")
-                + " where " + key + "=@" + key, Pairs(e, cols + "," + key));
+            return System.Text.RegularExpressions.Regex.Replace(cols, @"\w+", "$0=@$0");
+        }
+
+        /// <summary>Whether table has a row whose named columns equal e's properties of those names.</summary>
+        public static bool Exists(string table, object e, string keys)
+        {
+            return Convert.ToInt32(DbPublic.ExecuteScalar("select count(*) from " + table + " where " + Set(keys).Replace(",", " and "), Pairs(e, keys))) > 0;
+        }
+
+        /// <summary>Sets the named properties of e on the rows whose key columns (keys, comma separated) equal e's key properties; returns the rows found.</summary>
+        public static int Update(string table, object e, string cols, string keys)
+        {
+            return DbPublic.ExecuteSqlNoneQuery("update " + table + " set " + Set(cols) + " where " + Set(keys).Replace(",", " and "), Pairs(e, cols + "," + keys));
         }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Data;
 using draleviaCommon;
 
@@ -18,14 +17,7 @@ namespace SQLServerDAL
 
         public Model.ModuleInfo GetInfo(int M_ID)
         {
-            DataTable dt = DbPublic.ExecuteSqlQuery("select * from b_Module where M_ID=@id", "@id", M_ID);
-            if (dt.Rows.Count == 0)
-                return null;
-            Model.ModuleInfo info = new Model.ModuleInfo();
-            info.M_ID = Convert.ToInt32(dt.Rows[0]["M_ID"]);
-            info.M_CName = dt.Rows[0]["M_CName"].ToString();
-            info.M_EName = dt.Rows[0]["M_EName"].ToString();
-            return info;
+            return DbEntity.Get<Model.ModuleInfo>("select * from b_Module where M_ID=@id", "@id", M_ID);
         }
 
         public int Delete(int M_ID)

@@ -17,8 +17,7 @@ namespace SQLServerDAL
 
         public int Insert(Model.NewsDiscussInfo model)
         {
-            return (int)DbPublic.Insert("insert into n_NewsDiscuss (NS_ID, U_ID, U_Name, ND_Content, ND_IsShow, ND_AddTime) values (@ns, @uid, @uname, @content, @show, now())",
-                "@ns", model.NS_ID, "@uid", model.U_ID, "@uname", model.U_Name, "@content", model.ND_Content, "@show", model.ND_IsShow);
+            return (int)DbEntity.Insert("n_NewsDiscuss", model, "NS_ID,U_ID,U_Name,ND_Content,ND_IsShow");
         }
     }
 }

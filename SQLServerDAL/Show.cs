@@ -1,4 +1,3 @@
-using System;
 using System.Data;
 using draleviaCommon;
 
@@ -10,22 +9,8 @@ namespace SQLServerDAL
     /// </summary>
     public class Show : IDAL.IShow
     {
-        const string Fields = "SHT_ID=@sht, P_ID=@pid, SHI_Title=@title, SHI_Content=@content, SHI_BeginTime=@begin, SHI_EndTime=@end, "
-            + "SHI_Place=@place, SHI_Stadiums=@stadiums, SHI_Sponsor=@sponsor, SHI_Undertake=@undertake, SHI_Coorganizor=@coorganizor, "
-            + "SHI_Sustain=@sustain, SHI_ShowSycle=@sycle, SHI_ShowURL=@url, SHI_Landmeasure=@landmeasure, SHI_Unitprice=@unitprice, "
-            + "SHI_Minration=@minration, SHI_TotalArea=@totalarea, SHI_ShowCharacter=@character, SHI_IsCommend=@commend, SHI_Pause=@pause, "
-            + "SHI_InfoEndTime=@infoend, SHI_EndDate=@enddate";
-
-        static object[] Parms(Model.ShowInfo m)
-        {
-            return new object[] { "@id", m.SHI_ID, "@uid", m.U_ID, "@sht", m.SHT_ID, "@pid", m.P_ID, "@title", m.SHI_Title,
-                "@content", m.SHI_Content, "@begin", m.SHI_Begintime, "@end", m.SHI_Endtime, "@place", m.SHI_Place,
-                "@stadiums", m.SHI_Stadiums, "@sponsor", m.SHI_Sponsor, "@undertake", m.SHI_Undertake, "@coorganizor", m.SHI_Coorganizor,
-                "@sustain", m.SHI_Sustain, "@sycle", m.SHI_ShowSycle, "@url", m.SHI_ShowURL, "@landmeasure", m.SHI_Landmeasure,
-                "@unitprice", m.SHI_Unitprice, "@minration", m.SHI_Minration, "@totalarea", m.SHI_TotalArea,
-                "@character", m.SHI_ShowCharacter, "@commend", m.SHI_IsCommend, "@pause", m.SHI_Pause,
-                "@infoend", m.SHI_InfoEndTime, "@enddate", m.SHI_EndDate };
-        }
+        const string Cols = "SHT_ID,P_ID,SHI_Title,SHI_Content,SHI_Begintime,SHI_Endtime,SHI_Place,SHI_Stadiums,SHI_Sponsor,SHI_Undertake,SHI_Coorganizor,"
+            + "SHI_Sustain,SHI_ShowSycle,SHI_ShowURL,SHI_Landmeasure,SHI_Unitprice,SHI_Minration,SHI_TotalArea,SHI_ShowCharacter,SHI_IsCommend,SHI_Pause,SHI_InfoEndTime,SHI_EndDate";
 
         public DataTable GetDataTable(string strWhere, string strOrder)
         {
@@ -37,7 +22,7 @@ namespace SQLServerDAL
         /// </summary>
         public Model.ShowInfo GetCooperateInfo(long SHI_ID)
         {
-            return DbEntity.First<Model.ShowInfo>(DbPublic.ExecuteSqlQuery("select * from i_ShowInfo where SHI_ID=@id", "@id", SHI_ID));
+            return DbEntity.Get<Model.ShowInfo>("select * from i_ShowInfo where SHI_ID=@id", "@id", SHI_ID);
         }
 
         /// <summary>
@@ -46,10 +31,9 @@ namespace SQLServerDAL
         public int Insert(Model.ShowInfo model, out long SHI_ID)
         {
             SHI_ID = 0;
-            if (DbPublic.ExecuteScalar("select SHI_ID from i_ShowInfo where U_ID=@uid and SHI_Title=@title",
-                "@uid", model.U_ID, "@title", model.SHI_Title) != null)
+            if (DbEntity.Exists("i_ShowInfo", model, "U_ID,SHI_Title"))
                 return -1;
-            SHI_ID = DbPublic.Insert("insert into i_ShowInfo set U_ID=@uid, " + Fields, Parms(model));
+            SHI_ID = DbEntity.Insert("i_ShowInfo", model, "U_ID," + Cols);
             return 1;
         }
 
@@ -58,15 +42,12 @@ namespace SQLServerDAL
         /// </summary>
         public int Update(Model.ShowInfo model)
         {
-            return DbPublic.ExecuteSqlNoneQuery("update i_ShowInfo set " + Fields + " where SHI_ID=@id and U_ID=@uid", Parms(model));
+            return DbEntity.Update("i_ShowInfo", model, Cols, "SHI_ID,U_ID");
         }
 
         public int Delete(string ids)
         {
-            int n = 0;
-            foreach (string id in ids.Split(','))
-                n += DbPublic.ExecuteSqlNoneQuery("delete from i_ShowInfo where SHI_ID=@id", "@id", long.Parse(id));
-            return n;
+            return DbPublic.ExecuteSqlNoneQuery("delete from i_ShowInfo where SHI_ID in (" + DbEntity.IdList(ids) + ")");
         }
 
         public int SetIsCommend(long SHI_ID, bool isCommend)

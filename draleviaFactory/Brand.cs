@@ -40,7 +40,7 @@ namespace draleviaFactory
         /// </summary>
         public EBrand getBrandInfo(long B_ID)
         {
-            return DbEntity.First<EBrand>(DbPublic.ExecuteSqlQuery("select * from u_Barnd where B_ID=@id", "@id", B_ID));
+            return DbEntity.Get<EBrand>("select * from u_Barnd where B_ID=@id", "@id", B_ID);
         }
 
         /// <summary>

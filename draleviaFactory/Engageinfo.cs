@@ -1,4 +1,3 @@
-using System;
 using System.Data;
 using draleviaCommon;
 
@@ -9,27 +8,16 @@ namespace draleviaFactory
     /// </summary>
     public class Engageinfo
     {
-        const string Fields = "P_ID=@pid, Province_ID=@province, C_ID=@city, Area_ID=@area, EI_Job=@job, EI_Branch=@branch, EI_Type=@type, "
-            + "EI_Request=@request, EI_Pay=@pay, EI_Eb=@eb, EI_Age=@age, EI_Sex=@sex, EI_Experience=@experience, "
-            + "EI_Nationality=@nationality, EI_Number=@number, EI_EndDate=@end";
-
-        static object[] Parms(Eengageinfo m)
-        {
-            return new object[] { "@id", m.EI_ID, "@uid", m.U_ID, "@pid", m.P_ID, "@province", m.Province_ID, "@city", m.C_ID,
-                "@area", m.Area_ID, "@job", m.EI_Job, "@branch", m.EI_Branch, "@type", m.EI_Type, "@request", m.EI_Request,
-                "@pay", m.EI_Pay, "@eb", m.EI_Eb, "@age", m.EI_Age, "@sex", m.EI_Sex, "@experience", m.EI_Experience,
-                "@nationality", m.EI_Nationality, "@number", m.EI_Number, "@end", m.EI_EndDate };
-        }
+        const string Cols = "P_ID,Province_ID,C_ID,Area_ID,EI_Job,EI_Branch,EI_Type,EI_Request,EI_Pay,EI_Eb,EI_Age,EI_Sex,EI_Experience,EI_Nationality,EI_Number,EI_EndDate";
 
         /// <summary>
         /// 该会员已发布过同职位名的招聘信息时返回 -1 ，否则新增并返回 1 。
         /// </summary>
         public int Add(Eengageinfo model, ref long EI_ID)
         {
-            if (DbPublic.ExecuteScalar("select EI_ID from i_engageinfo where U_ID=@uid and EI_Job=@job",
-                "@uid", model.U_ID, "@job", model.EI_Job) != null)
+            if (DbEntity.Exists("i_engageinfo", model, "U_ID,EI_Job"))
                 return -1;
-            EI_ID = DbPublic.Insert("insert into i_engageinfo set U_ID=@uid, " + Fields, Parms(model));
+            EI_ID = DbEntity.Insert("i_engageinfo", model, "U_ID," + Cols);
             return 1;
         }
 
@@ -38,15 +26,12 @@ namespace draleviaFactory
         /// </summary>
         public int Update(Eengageinfo model)
         {
-            return DbPublic.ExecuteSqlNoneQuery("update i_engageinfo set " + Fields + " where EI_ID=@id and U_ID=@uid", Parms(model));
+            return DbEntity.Update("i_engageinfo", model, Cols, "EI_ID,U_ID");
         }
 
         public int Deletes(string ids)
         {
-            int n = 0;
-            foreach (string id in ids.Split(','))
-                n += DbPublic.ExecuteSqlNoneQuery("delete from i_engageinfo where EI_ID=@id", "@id", long.Parse(id));
-            return n;
+            return DbPublic.ExecuteSqlNoneQuery("delete from i_engageinfo where EI_ID in (" + DbEntity.IdList(ids) + ")");
         }
 
         /// <summary>
@@ -54,35 +39,7 @@ namespace draleviaFactory
         /// </summary>
         public Eengageinfo GetDataReaderInfo(long EI_ID, string tableName)
         {
-            DataTable dt = DbPublic.ExecuteSqlQuery("select * from " + tableName + " where EI_ID=@id", "@id", EI_ID);
-            if (dt.Rows.Count == 0)
-                return null;
-            DataRow r = dt.Rows[0];
-            Eengageinfo m = new Eengageinfo();
-            m.EI_ID = Convert.ToInt64(r["EI_ID"]);
-            m.U_ID = Convert.ToInt64(r["U_ID"]);
-            m.P_ID = Convert.ToInt32(r["P_ID"]);
-            m.P_Name = r["P_Name"].ToString();
-            m.Province_ID = Convert.ToInt32(r["Province_ID"]);
-            m.C_ID = Convert.ToInt32(r["C_ID"]);
-            m.C_Name = r["C_Name"].ToString();
-            m.Area_ID = Convert.ToInt32(r["Area_ID"]);
-            m.EI_Job = r["EI_Job"].ToString();
-            m.EI_Branch = r["EI_Branch"].ToString();
-            m.EI_Type = r["EI_Type"].ToString();
-            m.EI_Request = r["EI_Request"].ToString();
-            m.EI_Pay = r["EI_Pay"].ToString();
-            m.EI_Eb = r["EI_Eb"].ToString();
-            m.EI_Age = r["EI_Age"].ToString();
-            m.EI_Sex = r["EI_Sex"].ToString();
-            m.EI_Experience = r["EI_Experience"].ToString();
-            m.EI_Nationality = r["EI_Nationality"].ToString();
-            m.EI_Number = Convert.ToInt32(r["EI_Number"]);
-            m.EI_EndDate = Convert.ToDateTime(r["EI_EndDate"]);
-            m.EI_AddDate = Convert.ToDateTime(r["EI_AddDate"]);
-            m.EI_ClickNum = Convert.ToInt32(r["EI_ClickNum"]);
-            m.EI_Puach = Convert.ToBoolean(r["EI_Puach"]);
-            return m;
+            return DbEntity.Get<Eengageinfo>("select * from " + tableName + " where EI_ID=@id", "@id", EI_ID);
         }
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace draleviaFactory
         /// </summary>
         public EProductType GetDataReader(long PT_ID)
         {
-            return DbEntity.First<EProductType>(DbPublic.ExecuteSqlQuery("select * from b_ProductType where PT_ID=@id", "@id", PT_ID))
+            return DbEntity.Get<EProductType>("select * from b_ProductType where PT_ID=@id", "@id", PT_ID)
                 ?? new EProductType();
         }
 

@@ -8,20 +8,18 @@ namespace draleviaFactory
     /// </summary>
     public class Supply
     {
+        const string Cols = "PT_ID,P_ID,SD_Title,SD_Description,SD_Flag,SD_Price,SD_Unit,SD_SmallNum,SD_CountNum,SD_IsPayMent,SD_Date,SD_EndDate";
+
         /// <summary>
         /// 发布供应信息，id 为新信息的编号；同一会员已发布过同标题的信息时返回 -1 。
         /// </summary>
         public int Add(ESupply model, out long id)
         {
             id = 0;
-            if (Convert.ToInt32(DbPublic.ExecuteScalar("select count(*) from i_Supply where U_ID=@uid and SD_Title=@title",
-                "@uid", model.U_ID, "@title", model.SD_Title)) > 0)
+            if (DbEntity.Exists("i_Supply", model, "U_ID,SD_Title"))
                 return -1;
-            id = DbPublic.Insert("insert into i_Supply (U_ID, PT_ID, P_ID, SD_Title, SD_Description, SD_Flag, SD_Price, SD_Unit, SD_SmallNum, SD_CountNum, SD_IsPayMent, SD_Date, SD_EndDate, SD_PublishDate)"
-                + " values (@uid, @ptid, @pid, @title, @desc, @flag, @price, @unit, @small, @count, @pay, @date, @end, now())",
-                "@uid", model.U_ID, "@ptid", model.PT_ID, "@pid", model.P_ID, "@title", model.SD_Title, "@desc", model.SD_Description,
-                "@flag", model.SD_Flag, "@price", model.SD_Price, "@unit", model.SD_Unit, "@small", model.SD_SmallNum,
-                "@count", model.SD_CountNum, "@pay", model.SD_IsPayMent, "@date", model.SD_Date, "@end", model.SD_EndDate);
+            model.SD_PublishDate = DateTime.Now;
+            id = DbEntity.Insert("i_Supply", model, "U_ID,SD_PublishDate," + Cols);
             return 1;
         }
 
@@ -30,13 +28,7 @@ namespace draleviaFactory
         /// </summary>
         public int Update(ESupply model)
         {
-            return DbPublic.ExecuteSqlNoneQuery("update i_Supply set PT_ID=@ptid, P_ID=@pid, SD_Title=@title, SD_Description=@desc, SD_Flag=@flag,"
-                + " SD_Price=@price, SD_Unit=@unit, SD_SmallNum=@small, SD_CountNum=@count, SD_IsPayMent=@pay, SD_Date=@date, SD_EndDate=@end"
-                + " where SD_ID=@id and U_ID=@uid",
-                "@ptid", model.PT_ID, "@pid", model.P_ID, "@title", model.SD_Title, "@desc", model.SD_Description,
-                "@flag", model.SD_Flag, "@price", model.SD_Price, "@unit", model.SD_Unit, "@small", model.SD_SmallNum,
-                "@count", model.SD_CountNum, "@pay", model.SD_IsPayMent, "@date", model.SD_Date, "@end", model.SD_EndDate,
-                "@id", model.SD_ID, "@uid", model.U_ID);
+            return DbEntity.Update("i_Supply", model, Cols, "SD_ID,U_ID");
         }
 
         /// <summary>
@@ -44,8 +36,7 @@ namespace draleviaFactory
         /// </summary>
         public ESupply GetDataReader(long SD_ID)
         {
-            return DbEntity.First<ESupply>(DbPublic.ExecuteSqlQuery(
-                "select s.*, p.PT_Name from i_Supply s left join b_ProductType p on p.PT_ID=s.PT_ID where s.SD_ID=@id", "@id", SD_ID));
+            return DbEntity.Get<ESupply>("select s.*, p.PT_Name from i_Supply s left join b_ProductType p on p.PT_ID=s.PT_ID where s.SD_ID=@id", "@id", SD_ID);
         }
 
         /// <summary>

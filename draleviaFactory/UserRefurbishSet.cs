@@ -40,7 +40,7 @@ namespace draleviaFactory
         /// </summary>
         public EUserRefurbishSet getbishSet(long R_ID)
         {
-            return DbEntity.First<EUserRefurbishSet>(DbPublic.ExecuteSqlQuery("select * from u_UserRefurbishSet where R_ID=@id", "@id", R_ID));
+            return DbEntity.Get<EUserRefurbishSet>("select * from u_UserRefurbishSet where R_ID=@id", "@id", R_ID);
         }
 
         public static int Delete(string R_ID)

@@ -1,4 +1,3 @@
-using System;
 using System.Data;
 using draleviaCommon;
 
@@ -19,13 +18,7 @@ namespace draleviaFactory
         /// </summary>
         public static ELabelType GetInfo(int LT_ID)
         {
-            DataTable dt = DbPublic.ExecuteSqlQuery("select * from b_LabelType where LT_ID=@id", "@id", LT_ID);
-            if (dt.Rows.Count == 0)
-                return null;
-            ELabelType model = new ELabelType();
-            model.LT_ID = Convert.ToInt32(dt.Rows[0]["LT_ID"]);
-            model.LT_Name = dt.Rows[0]["LT_Name"].ToString();
-            return model;
+            return DbEntity.Get<ELabelType>("select * from b_LabelType where LT_ID=@id", "@id", LT_ID);
         }
     }
 }

@@ -17,7 +17,7 @@ namespace draleviaFactory
         /// <summary>关键字，以逗号分开。</summary>
         public string NS_KeyWord { get; set; }
         /// <summary>正文，分页处用分页标记隔开。</summary>
-        public string NS_NewsNote { get; set; }
+        public string NS_NewsNote { get; set; } = "";
         public DateTime NS_AddTime { get; set; }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Data;
 using draleviaCommon;
 
@@ -14,16 +13,15 @@ namespace draleviaFactory
         /// </summary>
         public int Add(EPayMonth model)
         {
-            if (Convert.ToInt32(DbPublic.ExecuteScalar("select count(*) from b_PayMathod where PM_Name=@name", "@name", model.PM_Name)) > 0)
+            if (DbEntity.Exists("b_PayMathod", model, "PM_Name"))
                 return -1;
-            return DbPublic.ExecuteSqlNoneQuery("insert into b_PayMathod (PM_Name, PM_Remark) values (@name, @remark)",
-                "@name", model.PM_Name, "@remark", model.PM_Remark);
+            DbEntity.Insert("b_PayMathod", model, "PM_Name,PM_Remark");
+            return 1;
         }
 
         public int Update(EPayMonth model)
         {
-            return DbPublic.ExecuteSqlNoneQuery("update b_PayMathod set PM_Name=@name, PM_Remark=@remark where PM_ID=@id",
-                "@name", model.PM_Name, "@remark", model.PM_Remark, "@id", model.PM_ID);
+            return DbEntity.Update("b_PayMathod", model, "PM_Name,PM_Remark", "PM_ID");
         }
 
         /// <summary>
@@ -31,15 +29,7 @@ namespace draleviaFactory
         /// </summary>
         public EPayMonth datareader(int PM_ID)
         {
-            EPayMonth model = new EPayMonth();
-            DataTable dt = DbPublic.ExecuteSqlQuery("select * from b_PayMathod where PM_ID=@id", "@id", PM_ID);
-            if (dt.Rows.Count > 0)
-            {
-                model.PM_ID = Convert.ToInt32(dt.Rows[0]["PM_ID"]);
-                model.PM_Name = dt.Rows[0]["PM_Name"].ToString();
-                model.PM_Remark = dt.Rows[0]["PM_Remark"].ToString();
-            }
-            return model;
+            return DbEntity.Get<EPayMonth>("select * from b_PayMathod where PM_ID=@id", "@id", PM_ID) ?? new EPayMonth();
         }
 
         public DataTable getdatatable()
@@ -57,7 +47,7 @@ namespace draleviaFactory
         /// </summary>
         public static int Deletes(string ids)
         {
-            return DbPublic.ExecuteSqlNoneQuery("delete from b_PayMathod where PM_ID in (" + string.Join(",", Array.ConvertAll(ids.Split(','), long.Parse)) + ")");
+            return DbPublic.ExecuteSqlNoneQuery("delete from b_PayMathod where PM_ID in (" + DbEntity.IdList(ids) + ")");
         }
     }
 }

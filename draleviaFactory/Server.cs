@@ -1,5 +1,4 @@
 using System;
-using System.Data;
 using System.IO;
 using draleviaCommon;
 
@@ -21,17 +20,9 @@ namespace draleviaFactory
 
         public EServer GetDataReader(int S_ID)
         {
-            EServer model = new EServer();
-            DataTable dt = DbPublic.ExecuteSqlQuery("select * from b_Server where S_ID=@id", "@id", S_ID);
-            if (dt.Rows.Count > 0)
-            {
-                model.S_ID = Convert.ToInt32(dt.Rows[0]["S_ID"]);
-                model.S_Name = dt.Rows[0]["S_Name"].ToString();
-                model.S_Path = dt.Rows[0]["S_Path"].ToString();
-                model.S_URL = dt.Rows[0]["S_URL"].ToString();
-                if (!Path.IsPathRooted(model.S_Path))
-                    model.S_Path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, model.S_Path);
-            }
+            EServer model = DbEntity.Get<EServer>("select * from b_Server where S_ID=@id", "@id", S_ID) ?? new EServer();
+            if (model.S_Path != null && !Path.IsPathRooted(model.S_Path))
+                model.S_Path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, model.S_Path);
             return model;
         }
     }

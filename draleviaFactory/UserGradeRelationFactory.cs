@@ -1,5 +1,3 @@
-using System;
-using System.Data;
 using draleviaCommon;
 
 namespace draleviaFactory
@@ -19,16 +17,7 @@ namespace draleviaFactory
         /// <summary>该会员最近开通的等级期限；没有时为 null 。</summary>
         public static EUserGradeRelationFactory GetUserGradeRelationFactory(long U_ID)
         {
-            DataTable dt = DbPublic.ExecuteSqlQuery("select * from u_UserGradeRelation where U_ID=@id order by U_BeginTime desc", "@id", U_ID);
-            if (dt.Rows.Count == 0)
-                return null;
-            EUserGradeRelationFactory model = new EUserGradeRelationFactory();
-            model.UGR_ID = Convert.ToInt16(dt.Rows[0]["UGR_ID"]);
-            model.U_ID = U_ID;
-            model.U_BeginTime = Convert.ToDateTime(dt.Rows[0]["U_BeginTime"]);
-            model.U_EndTime = dt.Rows[0]["U_EndTime"].ToString();
-            model._U_Money = Convert.ToDecimal(dt.Rows[0]["U_Money"]);
-            return model;
+            return DbEntity.Get<EUserGradeRelationFactory>("select *, U_Money _U_Money from u_UserGradeRelation where U_ID=@id order by U_BeginTime desc", "@id", U_ID);
         }
     }
 }

@@ -26,7 +26,7 @@ namespace draleviaFactory
         /// </summary>
         public static int Deletes(string ids)
         {
-            return DbPublic.ExecuteSqlNoneQuery("delete from u_Invoice where I_ID in (" + string.Join(",", Array.ConvertAll(ids.Split(','), long.Parse)) + ")");
+            return DbPublic.ExecuteSqlNoneQuery("delete from u_Invoice where I_ID in (" + DbEntity.IdList(ids) + ")");
         }
 
         public IDataReader getreader(int I_ID)

@@ -28,7 +28,7 @@ namespace draleviaFactory
         /// </summary>
         public static int Deletes(string ids)
         {
-            return DbPublic.ExecuteSqlNoneQuery("delete from u_Remit where R_ID in (" + string.Join(",", Array.ConvertAll(ids.Split(','), long.Parse)) + ")");
+            return DbPublic.ExecuteSqlNoneQuery("delete from u_Remit where R_ID in (" + DbEntity.IdList(ids) + ")");
         }
 
         /// <summary>

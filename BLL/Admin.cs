@@ -1,4 +1,3 @@
-using System.Data;
 using draleviaCommon;
 
 namespace BLL
@@ -10,8 +9,7 @@ namespace BLL
     {
         public long Add(EAdmin model)
         {
-            return DbPublic.Insert("insert into b_UserManager (UM_Name, UM_Pwd, UR_ID) values (@name, @pwd, @role)",
-                "@name", model.UM_Name, "@pwd", model.UM_Pwd, "@role", model.UR_ID);
+            return DbEntity.Insert("b_UserManager", model, "UM_Name,UM_Pwd,UR_ID");
         }
 
         /// <summary>
@@ -19,16 +17,7 @@ namespace BLL
         /// </summary>
         public EAdmin Login(string name, string md5Pwd)
         {
-            DataTable dt = DbPublic.ExecuteSqlQuery("select UM_ID, UM_Name, UM_Pwd, UR_ID from b_UserManager where UM_Name=@name and UM_Pwd=@pwd",
-                "@name", name, "@pwd", md5Pwd);
-            if (dt.Rows.Count == 0)
-                return null;
-            EAdmin model = new EAdmin();
-            model.UM_ID = System.Convert.ToInt64(dt.Rows[0]["UM_ID"]);
-            model.UM_Name = dt.Rows[0]["UM_Name"].ToString();
-            model.UM_Pwd = dt.Rows[0]["UM_Pwd"].ToString();
-            model.UR_ID = System.Convert.ToInt32(dt.Rows[0]["UR_ID"]);
-            return model;
+            return DbEntity.Get<EAdmin>("select UM_ID, UM_Name, UM_Pwd, UR_ID from b_UserManager where UM_Name=@name and UM_Pwd=@pwd", "@name", name, "@pwd", md5Pwd);
         }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Data;
 using draleviaCommon;
 
@@ -9,6 +8,8 @@ namespace draleviaFactory
     /// </summary>
     public class AdPlaceFactory
     {
+        const string Cols = "AP_Name,AT_ID,AP_Alt,AP_IsUse";
+
         public static DataTable GetAdPlace(string strWhere, string strOrder)
         {
             return Function.GetDataTable(strWhere, strOrder, "b_AdPlaceInfo");
@@ -19,10 +20,9 @@ namespace draleviaFactory
         /// </summary>
         public static int Add(AdPlace model)
         {
-            if (Convert.ToInt32(DbPublic.ExecuteScalar("select count(*) from b_AdPlaceInfo where AP_Name=@name", "@name", model.AP_Name)) > 0)
+            if (DbEntity.Exists("b_AdPlaceInfo", model, "AP_Name"))
                 return -1;
-            return (int)DbPublic.Insert("insert into b_AdPlaceInfo (AP_Name, AT_ID, AP_Alt, AP_IsUse) values (@name, @type, @alt, @use)",
-                "@name", model.AP_Name, "@type", model.AT_ID, "@alt", model.AP_Alt, "@use", model.AP_IsUse);
+            return (int)DbEntity.Insert("b_AdPlaceInfo", model, Cols);
         }
 
         /// <summary>
@@ -30,8 +30,7 @@ namespace draleviaFactory
         /// </summary>
         public static int Update(AdPlace model)
         {
-            int n = DbPublic.ExecuteSqlNoneQuery("update b_AdPlaceInfo set AP_Name=@name, AT_ID=@type, AP_Alt=@alt, AP_IsUse=@use where AP_ID=@id",
-                "@name", model.AP_Name, "@type", model.AT_ID, "@alt", model.AP_Alt, "@use", model.AP_IsUse, "@id", model.AP_ID);
+            int n = DbEntity.Update("b_AdPlaceInfo", model, Cols, "AP_ID");
             return n > 0 ? n : -2;
         }
 

@@ -1,4 +1,3 @@
-using System;
 using System.Data;
 using draleviaCommon;
 
@@ -9,6 +8,8 @@ namespace draleviaFactory
     /// </summary>
     public class AdPlaceTypeFactory
     {
+        const string Cols = "AT_Name,AT_PID,AT_Alt";
+
         public static DataTable GetDataTable(string strWhere, string strOrder)
         {
             return Function.GetDataTable(strWhere, strOrder, "b_AdPlaceType");
@@ -38,17 +39,15 @@ namespace draleviaFactory
         public static int Add(AdPlaceType model, out int id)
         {
             id = 0;
-            if (Convert.ToInt32(DbPublic.ExecuteScalar("select count(*) from b_AdPlaceType where AT_Name=@name", "@name", model.AT_Name)) > 0)
+            if (DbEntity.Exists("b_AdPlaceType", model, "AT_Name"))
                 return -1;
-            id = (int)DbPublic.Insert("insert into b_AdPlaceType (AT_Name, AT_PID, AT_Alt) values (@name, @pid, @alt)",
-                "@name", model.AT_Name, "@pid", model.AT_PID, "@alt", model.AT_Alt);
+            id = (int)DbEntity.Insert("b_AdPlaceType", model, Cols);
             return id;
         }
 
         public static int Update(AdPlaceType model)
         {
-            return DbPublic.ExecuteSqlNoneQuery("update b_AdPlaceType set AT_Name=@name, AT_PID=@pid, AT_Alt=@alt where AT_ID=@id",
-                "@name", model.AT_Name, "@pid", model.AT_PID, "@alt", model.AT_Alt, "@id", model.AT_ID);
+            return DbEntity.Update("b_AdPlaceType", model, Cols, "AT_ID");
         }
 
         /// <summary>

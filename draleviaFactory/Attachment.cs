@@ -15,10 +15,7 @@ namespace draleviaFactory
         /// </summary>
         public int Add(EAttachment model, ref long id)
         {
-            id = DbPublic.Insert("insert into b_Attachment (At_Path, At_FileType, At_FileFormat, At_Index, At_Remark, At_PulishDate, DescTabName, DescTabID, S_ID)"
-                + " values (@path, @type, @format, @index, @remark, @date, @tab, @tabid, @sid)",
-                "@path", model.At_Path, "@type", model.At_FileType, "@format", model.At_FileFormat, "@index", model.At_Index,
-                "@remark", model.At_Remark, "@date", model.At_PulishDate, "@tab", model.DescTabName, "@tabid", model.DescTabID, "@sid", model.S_ID);
+            id = DbEntity.Insert("b_Attachment", model, "At_Path,At_FileType,At_FileFormat,At_Index,At_Remark,At_PulishDate,DescTabName,DescTabID,S_ID");
             return 1;
         }
 

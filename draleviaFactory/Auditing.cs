@@ -9,9 +9,8 @@ namespace draleviaFactory
     {
         public int Add(EAuditing model)
         {
-            return DbPublic.ExecuteSqlNoneQuery(
-                "insert into b_Auditing (DescTabName, DescTabID, A_IsAudited, A_Reason, A_Advice) values (@tab, @tabid, @audited, @reason, @advice)",
-                "@tab", model.DescTabName, "@tabid", model.DescTabID, "@audited", model.A_IsAudited, "@reason", model.A_Reason, "@advice", model.A_Advice);
+            DbEntity.Insert("b_Auditing", model, "DescTabName,DescTabID,A_IsAudited,A_Reason,A_Advice");
+            return 1;
         }
 
         /// <summary>
@@ -19,10 +18,7 @@ namespace draleviaFactory
         /// </summary>
         public int Update(EAuditing model)
         {
-            return DbPublic.ExecuteSqlNoneQuery(
-                "update b_Auditing set DescTabName=@tab, DescTabID=@tabid, A_IsAudited=@audited, A_Reason=@reason, A_Advice=@advice where A_ID=@id",
-                "@tab", model.DescTabName, "@tabid", model.DescTabID, "@audited", model.A_IsAudited, "@reason", model.A_Reason, "@advice", model.A_Advice,
-                "@id", model.A_ID);
+            return DbEntity.Update("b_Auditing", model, "DescTabName,DescTabID,A_IsAudited,A_Reason,A_Advice", "A_ID");
         }
 
         /// <summary>
@@ -30,8 +26,7 @@ namespace draleviaFactory
         /// </summary>
         public int UpdateIsAuditing(EAuditing model)
         {
-            return DbPublic.ExecuteSqlNoneQuery("update b_Auditing set A_IsAudited=@audited, A_Reason=@reason, A_Advice=@advice where A_ID=@id",
-                "@audited", model.A_IsAudited, "@reason", model.A_Reason, "@advice", model.A_Advice, "@id", model.A_ID);
+            return DbEntity.Update("b_Auditing", model, "A_IsAudited,A_Reason,A_Advice", "A_ID");
         }
 
         /// <summary>
@@ -39,8 +34,7 @@ namespace draleviaFactory
         /// </summary>
         public int UpdateReason(EAuditing model)
         {
-            return DbPublic.ExecuteSqlNoneQuery("update b_Auditing set A_Reason=@reason, A_Advice=@advice where A_ID=@id",
-                "@reason", model.A_Reason, "@advice", model.A_Advice, "@id", model.A_ID);
+            return DbEntity.Update("b_Auditing", model, "A_Reason,A_Advice", "A_ID");
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using System;
 using draleviaCommon;
 
 namespace draleviaFactory
@@ -11,8 +10,7 @@ namespace draleviaFactory
         /// <summary>收藏；已收藏过时为 -1，否则为 1 。</summary>
         public int Add(EFavorite model)
         {
-            if (Convert.ToInt32(DbPublic.ExecuteScalar("select count(*) from u_Favorite where U_ID=@uid and DescTabID=@id and DescTabName=@tab",
-                "@uid", model.U_ID, "@id", model.DescTabID, "@tab", model.DescTabName)) > 0)
+            if (DbEntity.Exists("u_Favorite", model, "U_ID,DescTabID,DescTabName"))
                 return -1;
             DbEntity.Insert("u_Favorite", model, "U_ID,DescTabID,DescTabName");
             return 1;

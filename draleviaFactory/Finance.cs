@@ -10,8 +10,8 @@ namespace draleviaFactory
     {
         public int add(EFinance model)
         {
-            return DbPublic.ExecuteSqlNoneQuery("insert into b_Finance (FT_ID, UM_ID, M_Money, U_Name, F_Remark) values (@ft, @um, @money, @name, @remark)",
-                "@ft", model.FT_ID, "@um", model.UM_ID, "@money", model.M_Money, "@name", model.U_Name, "@remark", model.F_Remark);
+            DbEntity.Insert("b_Finance", model, "FT_ID,UM_ID,M_Money,U_Name,F_Remark");
+            return 1;
         }
 
         public int update(int F_ID, int FT_ID, decimal M_Money, string U_Name, string F_Remark)

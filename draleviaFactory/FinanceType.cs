@@ -1,4 +1,3 @@
-using System;
 using System.Data;
 using draleviaCommon;
 
@@ -14,14 +13,15 @@ namespace draleviaFactory
         /// </summary>
         public int add(EFinanceType model)
         {
-            if (Convert.ToInt32(DbPublic.ExecuteScalar("select count(*) from b_FinanceType where FT_Type=@type", "@type", model.FT_Type)) > 0)
+            if (DbEntity.Exists("b_FinanceType", model, "FT_Type"))
                 return -1;
-            return DbPublic.ExecuteSqlNoneQuery("insert into b_FinanceType (FT_Type) values (@type)", "@type", model.FT_Type);
+            DbEntity.Insert("b_FinanceType", model, "FT_Type");
+            return 1;
         }
 
         public int update(EFinanceType model)
         {
-            return DbPublic.ExecuteSqlNoneQuery("update b_FinanceType set FT_Type=@type where FT_ID=@id", "@type", model.FT_Type, "@id", model.FT_ID);
+            return DbEntity.Update("b_FinanceType", model, "FT_Type", "FT_ID");
         }
 
         public int delete(int FT_ID)

@@ -9,8 +9,8 @@ namespace draleviaFactory
     {
         public static int add(EUserInputMoney model)
         {
-            return DbPublic.ExecuteSqlNoneQuery("insert into u_InputMoney (U_ID, IM_Count, PM_ID, FT_ID, UM_ID) values (@uid, @count, @pm, @ft, @um)",
-                "@uid", model.U_ID, "@count", model.IM_Count, "@pm", model.PM_ID, "@ft", model.FT_ID, "@um", model.UM_ID);
+            DbEntity.Insert("u_InputMoney", model, "U_ID,IM_Count,PM_ID,FT_ID,UM_ID");
+            return 1;
         }
     }
 }

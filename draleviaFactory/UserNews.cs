@@ -13,16 +13,15 @@ namespace draleviaFactory
         /// </summary>
         public static int Addnews(Enews model)
         {
-            if (DbPublic.ExecuteScalar("select N_ID from u_News where U_ID=@uid and N_title=@title", "@uid", model.U_ID, "@title", model.N_title) != null)
+            if (DbEntity.Exists("u_News", model, "U_ID,N_title"))
                 return -1;
-            return DbPublic.ExecuteSqlNoneQuery("insert into u_News (U_ID, N_title, N_content) values (@uid, @title, @content)",
-                "@uid", model.U_ID, "@title", model.N_title, "@content", model.N_content);
+            DbEntity.Insert("u_News", model, "U_ID,N_title,N_content");
+            return 1;
         }
 
         public static int editnew(Enews model)
         {
-            return DbPublic.ExecuteSqlNoneQuery("update u_News set N_title=@title, N_content=@content where N_ID=@id",
-                "@title", model.N_title, "@content", model.N_content, "@id", model.N_ID);
+            return DbEntity.Update("u_News", model, "N_title,N_content", "N_ID");
         }
 
         /// <summary>

@@ -10,10 +10,8 @@ namespace draleviaFactory
     {
         public static int add(EUserRefurbishSet model)
         {
-            return DbPublic.ExecuteSqlNoneQuery(
-                "insert into u_UserRefurbishSet (U_ID, S_ID, S_Type, S_Bdate, S_Edate, S_Cnum, S_Tnum) values (@uid, @sid, @type, @bdate, @edate, @cnum, @tnum)",
-                "@uid", model.U_ID, "@sid", model.S_ID, "@type", model.S_Type, "@bdate", model.S_Bdate, "@edate", model.S_Edate,
-                "@cnum", model.S_Cnum, "@tnum", model.S_Tnum);
+            DbEntity.Insert("u_UserRefurbishSet", model, "U_ID,S_ID,S_Type,S_Bdate,S_Edate,S_Cnum,S_Tnum");
+            return 1;
         }
 
         /// <summary>

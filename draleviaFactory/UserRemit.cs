@@ -11,11 +11,8 @@ namespace draleviaFactory
     {
         public int add(EUserRemit model)
         {
-            return DbPublic.ExecuteSqlNoneQuery("insert into u_Remit (U_ID, R_Name, R_RName, R_Email, R_Bank, R_Account, R_CAccount, R_Money, R_Time, R_GB, R_QH, R_Tephone, R_FJH)"
-                + " values (@uid, @name, @rname, @email, @bank, @account, @caccount, @money, @time, @gb, @qh, @tel, @fjh)",
-                "@uid", model.U_ID, "@name", model.R_Name, "@rname", model.R_RName, "@email", model.R_Email, "@bank", model.R_Bank,
-                "@account", model.R_Account, "@caccount", model.R_CAccount, "@money", model.R_Money, "@time", model.R_Time,
-                "@gb", model.R_GB, "@qh", model.R_QH, "@tel", model.R_Tephone, "@fjh", model.R_FJH);
+            DbEntity.Insert("u_Remit", model, "U_ID,R_Name,R_RName,R_Email,R_Bank,R_Account,R_CAccount,R_Money,R_Time,R_GB,R_QH,R_Tephone,R_FJH");
+            return 1;
         }
 
         public int delete(int R_ID)

@@ -13,12 +13,7 @@ namespace draleviaCommon
         /// <summary>The first row of the query as a T (columns without a property, and NULLs, are skipped); null when there is no row.</summary>
         public static T Get<T>(string sql, params object[] parms) where T : class, new()
         {
-            return First<T>(DbPublic.ExecuteSqlQuery(sql, parms));
-        }
-
-        /// <summary>The first row of dt as a T; null when there is no row.</summary>
-        public static T First<T>(DataTable dt) where T : class, new()
-        {
+            DataTable dt = DbPublic.ExecuteSqlQuery(sql, parms);
             if (dt.Rows.Count == 0)
                 return null;
             T e = new T();
@@ -52,21 +47,22 @@ namespace draleviaCommon
             return DbPublic.Insert("insert into " + table + " (" + cols + ") values (@" + cols.Replace(",", ",@") + ")", Pairs(e, cols));
         }
 
-        static string Set(string cols)
+        /// <summary>"a,b" as "a=@a,b=@b", or with and for a where clause.</summary>
+        static string Set(string cols, string and = ",")
         {
-            return System.Text.RegularExpressions.Regex.Replace(cols, @"\w+", "$0=@$0");
+            return System.Text.RegularExpressions.Regex.Replace(cols, @"\w+", "$0=@$0").Replace(",", and);
         }
 
         /// <summary>Whether table has a row whose named columns equal e's properties of those names.</summary>
         public static bool Exists(string table, object e, string keys)
         {
-            return Convert.ToInt32(DbPublic.ExecuteScalar("select count(*) from " + table + " where " + Set(keys).Replace(",", " and "), Pairs(e, keys))) > 0;
+            return Convert.ToInt32(DbPublic.ExecuteScalar("select count(*) from " + table + " where " + Set(keys, " and "), Pairs(e, keys))) > 0;
         }
 
         /// <summary>Sets the named properties of e on the rows whose key columns (keys, comma separated) equal e's key properties; returns the rows found.</summary>
         public static int Update(string table, object e, string cols, string keys)
         {
-            return DbPublic.ExecuteSqlNoneQuery("update " + table + " set " + Set(cols) + " where " + Set(keys).Replace(",", " and "), Pairs(e, cols + "," + keys));
+            return DbPublic.ExecuteSqlNoneQuery("update " + table + " set " + Set(cols) + " where " + Set(keys, " and "), Pairs(e, cols + "," + keys));
         }
     }
 }

@@ -18,12 +18,11 @@ namespace SQLServerDAL
                 return info;
             XmlDocument doc = new XmlDocument();
             doc.Load(file);
-            Func<string, string> node = n => doc.DocumentElement.SelectSingleNode(n) == null ? "" : doc.DocumentElement.SelectSingleNode(n).InnerText;
-            info.CName = node("cname");
-            info.Author = node("author");
-            info.CreateDate = node("createdate");
-            info.Ver = node("ver");
-            info.Copyright = node("copyright");
+            info.CName = WebConfig.Node(doc, "cname");
+            info.Author = WebConfig.Node(doc, "author");
+            info.CreateDate = WebConfig.Node(doc, "createdate");
+            info.Ver = WebConfig.Node(doc, "ver");
+            info.Copyright = WebConfig.Node(doc, "copyright");
             return info;
         }
     }

@@ -21,7 +21,8 @@ namespace SQLServerDAL
             return doc;
         }
 
-        static string Node(XmlDocument doc, string name)
+        /// <summary>根元素下 name 元素的文字；没有时为空串。</summary>
+        internal static string Node(XmlDocument doc, string name)
         {
             XmlNode node = doc.DocumentElement.SelectSingleNode(name);
             return node == null ? "" : node.InnerText;

@@ -53,7 +53,7 @@ namespace draleviaCommon
         /// </summary>
         public static int UpdateSD_refurbish(string tableName, string strWhere, string strSet)
         {
-            return DbPublic.ExecuteSqlNoneQuery("update " + tableName + " set " + strSet + " " + strWhere);
+            return UpdateSD_Pause(tableName, strWhere, strSet);
         }
 
         /// <summary>

@@ -38,28 +38,24 @@ namespace draleviaCommon
 
         public static void WriteCookie(string strName, string strValue)
         {
-            HttpCookie cookie = new HttpCookie(strName, HttpUtility.UrlEncode(strValue));
-            cookie.Path = "/";
-            HttpContext.Current.Response.AppendCookie(cookie);
+            WriteCookie(strName, strValue, 0);
         }
 
         /// <summary>
-        /// 写 Cookie，expires 为过期分钟数。
+        /// 写 Cookie，expires 为过期分钟数：0 为关闭浏览器时过期，负数为已过期。
         /// </summary>
         public static void WriteCookie(string strName, string strValue, int expires)
         {
             HttpCookie cookie = new HttpCookie(strName, HttpUtility.UrlEncode(strValue));
             cookie.Path = "/";
-            cookie.Expires = DateTime.Now.AddMinutes(expires);
+            if (expires != 0)
+                cookie.Expires = DateTime.Now.AddMinutes(expires);
             HttpContext.Current.Response.AppendCookie(cookie);
         }
 
         public static void clearcookie(string strName)
         {
-            HttpCookie cookie = new HttpCookie(strName, "");
-            cookie.Path = "/";
-            cookie.Expires = DateTime.Now.AddDays(-1);
-            HttpContext.Current.Response.AppendCookie(cookie);
+            WriteCookie(strName, "", -1440);
         }
 
         public static string GetDate()

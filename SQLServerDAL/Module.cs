@@ -10,9 +10,7 @@ namespace SQLServerDAL
     {
         public DataTable GetDataTable(int M_PID)
         {
-            if (M_PID == -1)
-                return DbPublic.ExecuteSqlQuery("select * from b_Module order by M_Order, M_ID");
-            return DbPublic.ExecuteSqlQuery("select * from b_Module where M_PID=@pid order by M_Order, M_ID", "@pid", M_PID);
+            return DbPublic.ExecuteSqlQuery("select * from b_Module where @pid=-1 or M_PID=@pid order by M_Order, M_ID", "@pid", M_PID);
         }
 
         public Model.ModuleInfo GetInfo(int M_ID)

@@ -73,8 +73,7 @@ namespace draleviaFactory
         /// </summary>
         public static int AddAuditState(long IBI_ID, bool isAudited, string advice, string reason)
         {
-            return DbPublic.ExecuteSqlNoneQuery("insert into b_Auditing (DescTabName, DescTabID, A_IsAudited, A_Advice, A_Reason) values ('i_InviteBusinessmanInfo', @id, @a, @advice, @reason)",
-                "@id", IBI_ID, "@a", isAudited, "@advice", advice, "@reason", reason);
+            return new Auditing().Add(new EAuditing { DescTabName = "i_InviteBusinessmanInfo", DescTabID = IBI_ID, A_IsAudited = isAudited, A_Advice = advice, A_Reason = reason });
         }
 
         /// <summary>

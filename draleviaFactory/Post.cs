@@ -13,9 +13,7 @@ namespace draleviaFactory
         /// </summary>
         public DataTable GetDataTable(int P_ParentID)
         {
-            if (P_ParentID == -1)
-                return DbPublic.ExecuteSqlQuery("select * from i_Post order by P_ID");
-            return DbPublic.ExecuteSqlQuery("select * from i_Post where P_ParentID=@pid order by P_ID", "@pid", P_ParentID);
+            return DbPublic.ExecuteSqlQuery("select * from i_Post where @pid=-1 or P_ParentID=@pid order by P_ID", "@pid", P_ParentID);
         }
 
         /// <summary>

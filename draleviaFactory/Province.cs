@@ -11,8 +11,7 @@ namespace draleviaFactory
         /// <summary>该省份；-1 为全部省份。</summary>
         public DataTable GetProvince(int Province_ID)
         {
-            return Province_ID == -1 ? new BLL.Area().ProvinceTable()
-                : DbPublic.ExecuteSqlQuery("select * from b_Province where Province_ID=@id", "@id", Province_ID);
+            return DbPublic.ExecuteSqlQuery("select * from b_Province where @id=-1 or Province_ID=@id order by Province_ID", "@id", Province_ID);
         }
     }
 }

@@ -17,7 +17,7 @@ namespace draleviaFactory
         /// <summary>UT_PID 的下级类型（0 为顶级类型）；-1 为全部类型。</summary>
         public DataTable GetDataTable(long UT_PID)
         {
-            return DbPublic.ExecuteSqlQuery("select * from u_UserType" + (UT_PID == -1 ? "" : " where UT_PID=@pid") + " order by UT_ID", "@pid", UT_PID);
+            return DbPublic.ExecuteSqlQuery("select * from u_UserType where @pid=-1 or UT_PID=@pid order by UT_ID", "@pid", UT_PID);
         }
     }
 }

@@ -23,8 +23,7 @@ namespace draleviaFactory
         /// </summary>
         public int update(EBrand model)
         {
-            return DbPublic.ExecuteSqlNoneQuery("update u_Barnd set PT_ID=@ptid, B_Type=@type, B_Remark=@remark where B_ID=@id and U_ID=@uid",
-                "@ptid", model.PT_ID, "@type", model.B_Type, "@remark", model.B_Remark, "@id", model.B_ID, "@uid", model.U_ID);
+            return DbEntity.Update("u_Barnd", model, "PT_ID,B_Type,B_Remark", "B_ID,U_ID");
         }
 
         /// <summary>

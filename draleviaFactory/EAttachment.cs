@@ -8,7 +8,6 @@ namespace draleviaFactory
     /// </summary>
     public class EAttachment
     {
-        public long At_ID { get; set; }
         public string At_Path { get; set; } = "";
         public string At_FileType { get; set; } = "";
         public string At_FileFormat { get; set; } = "";

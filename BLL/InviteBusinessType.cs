@@ -1,18 +1,11 @@
-using System.Data;
-
 namespace BLL
 {
     /// <summary>
     /// 招商代理类别。
     /// </summary>
-    public class InviteBusinessType
+    public class InviteBusinessType : TypeTable<Model.InviteBusinessTypeInfo, IDAL.IInviteBusinessType>
     {
-        private readonly IDAL.IInviteBusinessType dal = DALFactory.DataAccess.CreateInviteBusinessType();
-
-        public DataTable GetDataTable(string strWhere, string strOrder)
-        {
-            return dal.GetDataTable(strWhere, strOrder);
-        }
+        public InviteBusinessType() : base(DALFactory.DataAccess.CreateInviteBusinessType()) { }
 
         public Model.InviteBusinessTypeInfo GetInviteBusinessType(long IT_ID)
         {
@@ -22,32 +15,6 @@ namespace BLL
         public string GetInviteBusinessTypeName(long IT_ID)
         {
             return dal.GetInviteBusinessTypeName(IT_ID);
-        }
-
-        /// <summary>
-        /// 同一父类别下已有同名类别时返回 -1 。
-        /// </summary>
-        public int Insert(Model.InviteBusinessTypeInfo model)
-        {
-            return dal.Insert(model);
-        }
-
-        public int Update(Model.InviteBusinessTypeInfo model)
-        {
-            return dal.Update(model);
-        }
-
-        public int Delete(string ids)
-        {
-            return dal.Delete(ids);
-        }
-
-        /// <summary>
-        /// ids（"1,2,3"）下子类别的个数。
-        /// </summary>
-        public int IsHaveSonType(string ids)
-        {
-            return dal.IsHaveSonType(ids);
         }
     }
 }

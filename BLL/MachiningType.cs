@@ -1,18 +1,11 @@
-using System.Data;
-
 namespace BLL
 {
     /// <summary>
     /// 加工类别。
     /// </summary>
-    public class MachiningType
+    public class MachiningType : TypeTable<Model.MachiningTypeInfo, IDAL.IMachiningType>
     {
-        private readonly IDAL.IMachiningType dal = DALFactory.DataAccess.CreateMachiningType();
-
-        public DataTable GetDataTable(string strWhere, string strOrder)
-        {
-            return dal.GetDataTable(strWhere, strOrder);
-        }
+        public MachiningType() : base(DALFactory.DataAccess.CreateMachiningType()) { }
 
         public Model.MachiningTypeInfo GetMachiningType(long MT_ID)
         {
@@ -22,26 +15,6 @@ namespace BLL
         public string GetMachiningTypeName(long MT_ID)
         {
             return dal.GetMachiningTypeName(MT_ID);
-        }
-
-        public int Insert(Model.MachiningTypeInfo model)
-        {
-            return dal.Insert(model);
-        }
-
-        public int Update(Model.MachiningTypeInfo model)
-        {
-            return dal.Update(model);
-        }
-
-        public int Delete(string ids)
-        {
-            return dal.Delete(ids);
-        }
-
-        public int IsHaveSonType(string ids)
-        {
-            return dal.IsHaveSonType(ids);
         }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Data;
 using draleviaCommon;
 
@@ -11,21 +10,12 @@ namespace SQLServerDAL
     {
         public DataTable GetDataTable(int M_PID)
         {
-            if (M_PID == -1)
-                return DbPublic.ExecuteSqlQuery("select * from b_Module order by M_Order, M_ID");
-            return DbPublic.ExecuteSqlQuery("select * from b_Module where M_PID=@pid order by M_Order, M_ID", "@pid", M_PID);
+            return DbPublic.ExecuteSqlQuery("select * from b_Module where @pid=-1 or M_PID=@pid order by M_Order, M_ID", "@pid", M_PID);
         }
 
         public Model.ModuleInfo GetInfo(int M_ID)
         {
-            DataTable dt = DbPublic.ExecuteSqlQuery("select * from b_Module where M_ID=@id", "@id", M_ID);
-            if (dt.Rows.Count == 0)
-                return null;
-            Model.ModuleInfo info = new Model.ModuleInfo();
-            info.M_ID = Convert.ToInt32(dt.Rows[0]["M_ID"]);
-            info.M_CName = dt.Rows[0]["M_CName"].ToString();
-            info.M_EName = dt.Rows[0]["M_EName"].ToString();
-            return info;
+            return DbEntity.Get<Model.ModuleInfo>("select * from b_Module where M_ID=@id", "@id", M_ID);
         }
 
         public int Delete(int M_ID)

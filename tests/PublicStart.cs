@@ -196,16 +196,15 @@ namespace Tests
             string name = Unique("psfv");
             b.MemberSignUp(name);
             long id = MemberId(name);
-            Assert.Equal("ok", b.Get("GetFavorite.aspx?Table_ID=7&Table_Name=i_Supply"));
-            Assert.Equal("no", b.Get("GetFavorite.aspx?Table_ID=7&Table_Name=i_Supply"));
+            string title = Unique("pssd");
+            long sd = DbPublic.Insert("insert into i_Supply (U_ID, SD_Title) values (0, @t)", "@t", title);
+            Assert.Equal("ok", b.Get("GetFavorite.aspx?Table_ID=" + sd + "&Table_Name=i_Supply"));
+            Assert.Equal("no", b.Get("GetFavorite.aspx?Table_ID=" + sd + "&Table_Name=i_Supply"));
             Assert.Equal("ok", b.Get("SetFavorite.aspx?Table_ID=8&type=i_Demand&U_ID=0"));
             Assert.Equal("exis", b.Get("SetFavorite.aspx?Table_ID=8&type=i_Demand&U_ID=0"));
             Assert.Equal("nomessage", b.Get("SetFavorite.aspx?Table_ID=9&type=u_User&U_ID=" + id));
             Assert.Equal(2L, Number("select count(*) from u_Favorite where U_ID=@id", "@id", id));
 
-            string title = Unique("pssd");
-            long sd = DbPublic.Insert("insert into i_Supply (U_ID, SD_Title) values (0, @t)", "@t", title);
-            Assert.Equal("ok", b.Get("GetFavorite.aspx?Table_ID=" + sd + "&Table_Name=i_Supply"));
             long fa = Number("select Fa_ID from u_Favorite where U_ID=@id and DescTabID=@sd and DescTabName='i_Supply'", "@id", id, "@sd", sd);
             Assert.Contains("name=\"sd_id\" value=\"" + fa + "\" /></td><td>" + title + "</td>", b.Get("user/favoriteallbusinesslist.aspx"));
             Assert.Contains("删除成功", b.Post("user/favoriteallbusinesslist.aspx", Form("sd_id", fa, "buy", "删除")));

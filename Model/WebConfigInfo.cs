@@ -12,5 +12,7 @@ namespace Model
         public string Suffix { get; set; }
         /// <summary>是否使用伪静态地址。</summary>
         public bool BogusStatic { get; set; }
+        /// <summary>发布信息时选有效天数（true）还是填截止日期（false）。</summary>
+        public bool DateType { get; set; }
     }
 }

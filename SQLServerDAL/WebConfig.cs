@@ -37,6 +37,7 @@ namespace SQLServerDAL
             info.Templatepath = Node(doc, "templatepath");
             info.Suffix = Node(doc, "suffix");
             info.BogusStatic = Node(doc, "bogusstatic").ToLower() == "true";
+            info.DateType = Node(doc, "datetype").ToLower() == "true";
             return info;
         }
 

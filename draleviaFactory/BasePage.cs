@@ -81,6 +81,7 @@ namespace draleviaFactory
             Suffix = config.Suffix;
             templatepath = config.Templatepath;
             bogusstatic = config.BogusStatic;
+            datetype = config.DateType;
             pagetitle = webname;
         }
 

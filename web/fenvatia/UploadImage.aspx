@@ -1,6 +1,11 @@
 <%@ Page Language="C#" Inherits="UploadImage" %>
 <html>
-<head><title>上传图片</title></head>
+<head><title>上传图片</title>
+<script type="text/javascript">
+// the upload sets window.returnValue and closes this window: the page that opened it gets the value
+window.onunload = function () { if (window.returnValue && window.opener) window.opener.postMessage(window.returnValue, location.origin); };
+</script>
+</head>
 <body>
 <form id="form1" runat="server">
 <asp:FileUpload ID="file1" runat="server" />

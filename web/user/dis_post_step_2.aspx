@@ -22,8 +22,23 @@
 <p>展位单价：<input name="showprice" /> 面积单位：<input name="showareaunit" /> 最小面积：<input name="showunit" /> 总面积：<input name="showarea" /></p>
 <% } %>
 <p>内容：<textarea name="dralevia" cols="60" rows="8"></textarea></p>
-<p>有效期至：<input name="EndDate" /></p>
-<p>主图编号：<input name="At_ID" /> 其他图片编号：<input name="AT_IDs" /></p>
+<% if (datetype) { %><p>有效天数：<% foreach (int d in new int[] { 10, 30, 90, 180, 365 }) { %><input type="radio" name="rad" value="<%=d%>"<%= d == 30 ? " checked=\"checked\"" : "" %> /><%=d%>天 <% } %></p>
+<% } else { %><p>有效期至：<input name="EndDate" /></p><% } %>
+<p>主图：<span id="At_IDimg"></span><input type="hidden" name="At_ID" /> <input type="button" value="上传" onclick="upload('At_ID', 'one')" /> 其他图片：<span id="AT_IDsimg"></span><input type="hidden" name="AT_IDs" /> <input type="button" value="上传" onclick="upload('AT_IDs', 'two')" /></p>
+<script type="text/javascript">
+// fenvatia/UploadImage.aspx hands back "picture address,At_ID", "big,largest size in K", "err,picture types" or an error message
+function upload(field, photo) {
+    var w = window.open("<%=WebURL%>fenvatia/UploadImage.aspx?TabName=<%=TabName%>&photo=" + photo, "upload", "width=420,height=160");
+    window.onmessage = function (e) {
+        var a = String(e.data).split(","), f = document.getElementsByName(field)[0], s = document.getElementById(field + "img");
+        if (e.source != w) return;
+        if (a[0] == "big") alert("图片不能大于" + a[1] + "K");
+        else if (a[0] == "err") alert("只能上传这些类型的图片：" + a[1]);
+        else if (a.length != 2) alert(e.data);
+        else { f.value = photo == "two" && f.value ? f.value + "," + a[1] : a[1]; s.innerHTML = (photo == "two" ? s.innerHTML : "") + "<img src=\"" + a[0] + "\" alt=\"\" />"; }
+    };
+}
+</script>
 <p>联系人：<%=linkman%> 电话：<%=tephone%> 传真：<%=fax%> 邮箱：<%=Email%> 公司：<%=UI_Name%></p>
 <p><input type="submit" value="发布" /></p>
 </form>

@@ -4,7 +4,24 @@
 <form method="post" action="individualinfo.<%=Suffix%>">
 <input type="hidden" name="type" value="<%= Ind == null ? "insert" : "update" %>" />
 <input type="hidden" name="oldEmail" value="<%=uemail%>" />
-<input type="hidden" name="At_ID" value="" />
+<p>照片：<img id="img" alt="" src="" /><span id="At_IDimg"></span><input type="hidden" name="At_ID" value="" /> <input type="button" value="上传" onclick="upload('At_ID', 'one')" /></p>
+<script type="text/javascript">
+function getimageid(i, id) { var x = new XMLHttpRequest(); x.open("GET", "<%=WebURL%>ForUpload.aspx?At_ID=" + id); x.onload = function () { document.getElementById("img").src = x.responseText; }; x.send(); }
+</script>
+<script type="text/javascript">
+// fenvatia/UploadImage.aspx hands back "picture address,At_ID", "big,largest size in K", "err,picture types" or an error message
+function upload(field, photo) {
+    var w = window.open("<%=WebURL%>fenvatia/UploadImage.aspx?TabName=<%=TabName%>&photo=" + photo, "upload", "width=420,height=160");
+    window.onmessage = function (e) {
+        var a = String(e.data).split(","), f = document.getElementsByName(field)[0], s = document.getElementById(field + "img");
+        if (e.source != w) return;
+        if (a[0] == "big") alert("图片不能大于" + a[1] + "K");
+        else if (a[0] == "err") alert("只能上传这些类型的图片：" + a[1]);
+        else if (a.length != 2) alert(e.data);
+        else { f.value = photo == "two" && f.value ? f.value + "," + a[1] : a[1]; s.innerHTML = (photo == "two" ? s.innerHTML : "") + "<img src=\"" + a[0] + "\" alt=\"\" />"; }
+    };
+}
+</script>
 <p>会员名：<%=username%></p>
 <p>姓名：<input name="txtname" value="<%=name%>" /></p>
 <p>性别：<input type="radio" name="sext" value="1"<%= sex != "2" ? " checked" : "" %> />先生 <input type="radio" name="sext" value="2"<%= sex == "2" ? " checked" : "" %> />女士</p>

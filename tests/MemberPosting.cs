@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using draleviaCommon;
 using Xunit;
 using static Tests.Shared;
@@ -12,66 +13,68 @@ namespace Tests
     /// </summary>
     public class MemberPosting
     {
-        /// <summary>Registers a picture of table tab through ForUpload.aspx; returns its At_ID.</summary>
+        /// <summary>Uploads a picture (a 1x1 gif) of table tab through fenvatia/UploadImage.aspx, as the posting pages open it; returns its At_ID.</summary>
         static string Upload(string tab)
         {
-            string answer = new Browser().Get("ForUpload.aspx?TabName=" + tab + "&FilePath=p.jpg&photo=one");
-            Assert.StartsWith("Upload/" + tab + "/", answer);
+            var b = new Browser();
+            b.Get("fenvatia/UploadImage.aspx?TabName=" + tab + "&photo=one");
+            string answer = Regex.Match(b.PostBack(Form("Button1", "上传"), "file1", "p.gif",
+                Convert.FromBase64String("R0lGODlhAQABAIAAAP///wAAACH5BAEAAAAALAAAAAABAAEAAAICRAEAOw==")), "returnValue=\"([^\"]*)\"").Groups[1].Value;
+            Assert.StartsWith("/Upload/" + tab + "/", answer);
             return answer.Split(',')[1];
         }
 
-        /// <summary>Posts step 2 of module mid (category 1, kind 1) for the signed-in member.</summary>
-        static string Post(Browser b, int mid, string title, string end, params object[] kv)
+        /// <summary>Posts step 2 of module mid (category 1, kind 1) for the signed-in member, for the day count days (common.config's datetype is on).</summary>
+        static string Post(Browser b, int mid, string title, string days, params object[] kv)
         {
             return b.Post("user/dis_post_step_2.aspx?mid=" + mid + "&flag=1&productype=1&productname=" + Uri.EscapeDataString(title),
-                With(Form(kv), "EndDate", end, "dralevia", "<p>内容</p>"));
+                With(Form(kv), "rad", days, "dralevia", "<p>内容</p>"));
         }
 
         [Fact]
         public void SupplyIsPostedStepByStepWithItsPicture()
         {
-            var b = Company("mp", out long uid, out _);
+            var b = Company("mp", out long uid, out string name);
+            Assert.Contains("href=\"infoselect.aspx\"", b.Get("user/index.aspx"));
             Assert.Contains("href=\"dis_post_step.aspx?mid=1\"", b.Get("user/infoselect.aspx"));
             Assert.Contains("name=\"dralevia\"", b.Get("user/kindediter.aspx"));
             Assert.Contains("<option value=\"2\">[求购]</option>", b.Get("user/dis_post_step.aspx?mid=1"));
+            // step 1's script opens category 1 to choose category 2
+            Assert.Contains("selecttypeinfo(2,'其他')", b.Get("GetType.aspx?m_id=1&type=productlist&PT_ID=1"));
             string title = Unique("钢材");
             string step2 = "user/dis_post_step_2.aspx?mid=1&flag=1&productype=2&productname=" + Uri.EscapeDataString(title);
             string html = b.Get(step2);
             Assert.Contains("[供应]" + title, html);
             Assert.Contains("公司：mp", html);
             string at = Upload("i_Supply");
-            html = b.Post(step2, Form("dralevia", "<p>好钢</p>", "EndDate", "2030-01-31", "txtsprice", "12.5", "At_ID", at, "rbIsPayMent", "1"));
+            html = b.Post(step2, Form("dralevia", "<p>好钢</p>", "rad", "30", "txtsprice", "12.5", "At_ID", at, "rbIsPayMent", "1"));
             Assert.Contains("dis_post_step_3.aspx?type=success", html);
-            string id = Text("select SD_ID from i_Supply where U_ID=@u and SD_Title=@t and PT_ID=2 and SD_Price=12.5 and SD_IsPayMent=1 and SD_EndDate='2030-01-31'", "@u", uid, "@t", title);
+            string id = Text("select SD_ID from i_Supply where U_ID=@u and SD_Title=@t and PT_ID=2 and SD_Price=12.5 and SD_IsPayMent=1 and SD_Date=30 and SD_EndDate>now()+interval 29 day", "@u", uid, "@t", title);
             Assert.NotEqual("", id);
             Assert.Equal(id, Text("select DescTabID from b_Attachment where At_ID=@a", "@a", at));
-            Assert.StartsWith("/Upload/i_Supply/", b.Get("ForUpload.aspx?At_ID=" + at));
+            // the shop shows the picture, and the file is there
+            Audit("i_Supply", id);
+            string path = Text("select At_Path from b_Attachment where At_ID=@a", "@a", at);
+            Assert.Contains("<img src=\"/" + path + "\"", new Browser().Get("shop/offer.aspx?u_name=" + name));
+            Assert.Equal(43, new System.Net.WebClient().DownloadData(Browser.Site + path).Length);
             Assert.Contains("发布成功", b.Get("user/dis_post_step_3.aspx?type=success"));
             // the same title again is refused
-            Assert.Contains("dis_post_step_3.aspx?type=yes", b.Post(step2, Form("dralevia", "x", "EndDate", "2030-01-31")));
+            Assert.Contains("dis_post_step_3.aspx?type=yes", b.Post(step2, Form("dralevia", "x", "rad", "30")));
             Assert.Equal("1", Text("select count(*) from i_Supply where U_ID=@u", "@u", uid));
-        }
-
-        [Fact]
-        public void PostingWithoutAnEndDateStoresNothing()
-        {
-            var b = Company("mp", out long uid, out _);
-            Assert.DoesNotContain("dis_post_step_3", Post(b, 1, Unique("无期"), ""));
-            Assert.Equal("0", Text("select count(*) from i_Supply where U_ID=@u", "@u", uid));
         }
 
         [Fact]
         public void DemandInvestmentServiceAndShowItemsArePosted()
         {
             var b = Company("mp", out long uid, out _);
-            Assert.Contains("dis_post_step_3.aspx?type=success", Post(b, 2, "加工件", "2030-01-31", "txtcprice", "3", "txtcunit", "件"));
+            Assert.Contains("dis_post_step_3.aspx?type=success", Post(b, 2, "加工件", "30", "txtcprice", "3", "txtcunit", "件"));
             Assert.Equal("3.00", Text("select SD_Price from i_Demand where U_ID=@u and SD_Title='加工件' and SD_Unit='件'", "@u", uid));
             Assert.Contains("name=\"ckarea\" value=\"北京\"", b.Get("user/dis_post_step_2.aspx?mid=3&flag=2&productype=1&productname=x"));
-            Assert.Contains("dis_post_step_3.aspx?type=success", Post(b, 3, "招商", "2030-01-31", "ckarea", "北京,上海", "txtbrand", "好牌"));
+            Assert.Contains("dis_post_step_3.aspx?type=success", Post(b, 3, "招商", "30", "ckarea", "北京,上海", "txtbrand", "好牌"));
             Assert.Equal("北京,上海", Text("select A_Area from i_InviteBusinessmanInfo where U_ID=@u and IBI_Title='招商' and S_Name='好牌'", "@u", uid));
-            Assert.Contains("dis_post_step_3.aspx?type=success", Post(b, 4, "咨询", "2030-01-31"));
-            Assert.Equal("1", Text("select count(*) from i_ServiceInfo where U_ID=@u and S_Title='咨询' and S_EndTime='2030-01-31'", "@u", uid));
-            Assert.Contains("dis_post_step_3.aspx?type=success", Post(b, 5, "博览会", "2030-01-31", "bgdate", "2030-01-02", "egdate", "2030-01-05", "showaddress", "上海", "showprice", "100"));
+            Assert.Contains("dis_post_step_3.aspx?type=success", Post(b, 4, "咨询", "30"));
+            Assert.Equal("1", Text("select count(*) from i_ServiceInfo where U_ID=@u and S_Title='咨询' and S_EndDate=30 and S_EndTime>now()+interval 29 day", "@u", uid));
+            Assert.Contains("dis_post_step_3.aspx?type=success", Post(b, 5, "博览会", "30", "bgdate", "2030-01-02", "egdate", "2030-01-05", "showaddress", "上海", "showprice", "100"));
             Assert.Equal("上海", Text("select SHI_Place from i_ShowInfo where U_ID=@u and SHI_Title='博览会' and SHI_BeginTime='2030-01-02' and SHI_Unitprice=100", "@u", uid));
         }
 
@@ -79,7 +82,7 @@ namespace Tests
         public void AnEditedItemGoesBackToAudit()
         {
             var b = Company("mp", out long uid, out _);
-            Post(b, 1, "原标题", "2030-01-31", "txtsprice", "5");
+            Post(b, 1, "原标题", "30", "txtsprice", "5");
             string id = Text("select SD_ID from i_Supply where U_ID=@u", "@u", uid);
             Audit("i_Supply", id);
             string page = "user/adv_post.aspx?num=1&info_ID=" + id + "&flag=1";
@@ -87,9 +90,10 @@ namespace Tests
             Assert.Contains("getsupplybuyproductname('1',", html);
             Assert.Contains("name=\"infotitle\" value=\"原标题\"", html);
             Assert.Contains("name=\"txtsprice\" value=\"5.00\"", html);
-            html = b.Post(page, Form("items", "2", "infotitle", "新标题", "supplyid", "2", "txtsprice", "6", "dralevia", "新内容", "EndDate", "2031/1/31"));
+            html = b.Post(page, Form("items", "2", "infotitle", "新标题", "supplyid", "2", "txtsprice", "6", "dralevia", "新内容", "rad", "10"));
             Assert.Contains("dis_post_step_3.aspx?type=editsuccess", html);
-            Assert.Equal("新标题|2|2|6.00|2031-01-31", Text("select concat_ws('|', SD_Title, SD_Flag, PT_ID, SD_Price, date(SD_EndDate)) from i_Supply where SD_ID=@id", "@id", id));
+            // the day count lengthens the item's time
+            Assert.Equal("新标题|2|2|6.00|10|1", Text("select concat_ws('|', SD_Title, SD_Flag, PT_ID, SD_Price, SD_Date, SD_EndDate>now()+interval 39 day) from i_Supply where SD_ID=@id", "@id", id));
             Assert.Equal("0", Text("select count(*) from b_Auditing where DescTabName='i_Supply' and DescTabID=@id", "@id", id));
             Assert.Contains("新标题", b.Get("user/supplyisauditing.aspx"));
             Assert.DoesNotContain("新标题", b.Get("user/supplylist.aspx"));
@@ -135,9 +139,10 @@ namespace Tests
             var id = new Dictionary<string, string>();
             foreach (string s in new[] { "甲", "乙", "丙", "丁" })
             {
-                Post(b, (int)f[0], "条目" + s, s == "丁" ? "2020-01-31" : "2030-01-31");
+                Post(b, (int)f[0], "条目" + s, "30");
                 id[s] = Text("select " + key + " from " + table + " where U_ID=@u and " + titleCol + "=@t", "@u", uid, "@t", "条目" + s);
             }
+            DbPublic.ExecuteSqlNoneQuery("update " + table + " set " + end + "='2020-01-31' where " + key + "=@id", "@id", id["丁"]);
             Audit(table, id["甲"]);
             Audit(table, id["丙"], false, "资料不全");
             string html = b.Get("user/" + pages[0] + ".aspx");
@@ -166,8 +171,9 @@ namespace Tests
             }
             if (pages[3] != null)
             {
+                // 重发 gives 丁 its 30 days again
+                Assert.Equal("30", Text("select " + days + " from " + table + " where " + key + "=@id", "@id", id["丁"]));
                 Assert.Contains("条目丁", b.Get("user/" + pages[3] + ".aspx"));
-                DbPublic.ExecuteSqlNoneQuery("update " + table + " set " + days + "=30 where " + key + "=@id", "@id", id["丁"]);
                 b.Post("user/" + pages[3] + ".aspx", Form("setadd", "重发", ids, id["丁"]));
                 Assert.Equal("1", Text("select " + end + ">now()+interval 29 day from " + table + " where " + key + "=@id", "@id", id["丁"]));
                 Assert.DoesNotContain("条目丁", b.Get("user/" + pages[3] + ".aspx"));
@@ -181,7 +187,7 @@ namespace Tests
         public void RefreshingMoreOftenThanTheGradeAllowsIsRefused()
         {
             var b = Company("mp", out long uid, out _);
-            Post(b, 1, "常刷", "2030-01-31");
+            Post(b, 1, "常刷", "30");
             string id = Text("select SD_ID from i_Supply where U_ID=@u", "@u", uid);
             Audit("i_Supply", id);
             int times = int.Parse(Text("select UGP_RefubishTimes from b_UserGradePopedom p join u_User u on u.UG_ID=p.UG_ID where u.U_ID=@u", "@u", uid));
@@ -194,7 +200,7 @@ namespace Tests
         public void AnotherMembersShowIsNotDeleted()
         {
             var owner = Company("mp", out long uid, out _);
-            Post(owner, 5, "别人的展会", "2030-01-31");
+            Post(owner, 5, "别人的展会", "30");
             string id = Text("select SHI_ID from i_ShowInfo where U_ID=@u", "@u", uid);
             Audit("i_ShowInfo", id, false);
             var other = Company("mp", out _, out _);
@@ -233,7 +239,7 @@ namespace Tests
             Assert.Contains("发布招聘信息成功", b.Post("user/engageadd.aspx", Form("EI_Job", "会计", "engageaid", "5", "EI_EndDate", "2030-06-30", "EI_Number", "2", "provinceid", "1", "citytypeid", "1")));
             string id = Text("select EI_ID from i_engageinfo where U_ID=@u and EI_Job='会计' and P_ID=5 and EI_Number=2", "@u", uid);
             Assert.Contains("已经发过", b.Post("user/engageadd.aspx", Form("EI_Job", "会计", "EI_EndDate", "2030-06-30")));
-            Assert.Contains("会计", b.Get("user/engagelist.aspx"));
+            Assert.Contains("resumelist.aspx?ei_id=" + id, b.Get("user/engagelist.aspx"));
             string html = b.Get("user/engageinfo.aspx?ei_id=" + id);
             Assert.Contains("岗位：行政人员", html);
             Assert.Contains("有效期至：2030/6/30", html);

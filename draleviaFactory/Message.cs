@@ -19,11 +19,14 @@ namespace draleviaFactory
         }
 
         /// <summary>
-        /// 一条留言；没有时为 null 。
+        /// 一条留言；没有时为 null 。对信息的留言，UR_ID 为信息的发布会员（同 uv_RecverManage 的 R_ID），信息已不在时为 0 。
         /// </summary>
         public static EMessage GetDataReader(long M_ID)
         {
-            return DbEntity.Get<EMessage>("select * from u_Message where M_ID=@id", "@id", M_ID);
+            EMessage e = DbEntity.Get<EMessage>("select * from u_Message where M_ID=@id", "@id", M_ID);
+            if (e != null)
+                e.UR_ID = Convert.ToInt64(DbPublic.ExecuteScalar("select ifnull(R_ID, 0) from uv_RecverManage where M_ID=@id", "@id", M_ID));
+            return e;
         }
 
         /// <summary>

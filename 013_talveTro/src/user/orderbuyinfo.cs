@@ -297,7 +297,7 @@ namespace talveTro.user
                 BLL.ErrMessage.WriteErrFile(ex, "user");
             }
         }
-        private void EmailRemind(long OF_ID)
+        internal static void EmailRemind(long OF_ID)
         {
             try
             {
@@ -391,7 +391,7 @@ namespace talveTro.user
                 BLL.ErrMessage.WriteErrFile(ex, "index");
             }
         }
-        private void SendMessage(long OF_ID)
+        internal static void SendMessage(long OF_ID)
         {
             try
             {

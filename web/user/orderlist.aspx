@@ -15,4 +15,14 @@
 <tr><th>备注</th><td><%=euid.OF_remark%></td></tr>
 <tr><th>卖家</th><td><%=eu == null ? "" : eu.U_Name%> <%=euii == null ? "" : euii.UI_Name + " " + euii.UI_LinkMan%> <%=tephone%></td></tr>
 </table>
+<script>
+// the seller confirms the money (3) or the shipping (4) on ordersaleinfo, the buyer pays (2) or receives (5) on orderbuyinfo
+function onupdateof(id, type) {
+  var f = document.createElement("form");
+  f.method = "post";
+  f.action = (type == 2 || type == 5 ? "orderbuyinfo" : "ordersaleinfo") + ".<%=Suffix%>?OF_ID=" + id + "&type=" + type;
+  document.body.appendChild(f);
+  f.submit();
+}
+</script>
 </asp:Content>

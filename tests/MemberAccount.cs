@@ -70,21 +70,29 @@ namespace Tests
         }
 
         [Fact]
-        public void BuyerPaysReceivesAndCompletesAnOrder()
+        public void SellerAndBuyerTakeAnOrderThroughEveryState()
         {
             var s = Browser.Member("ma", out long seller, out _);
             var b = Browser.Member("ma", out long buyer, out string bname);
             string code = "MA" + bname.Substring(2, 8);
-            long of = Order(seller, buyer, code, 2);
+            long of = Order(seller, buyer, code, 1);
             Assert.Contains(code, b.Get("user/orderbuylist.aspx"));
             Assert.Contains(code, s.Get("user/ordersalelist.aspx"));
-            Assert.Contains("等待您确认运费", b.Get("user/orderlist.aspx?OF_ID=" + of));
+            Assert.Contains("ordersaleinfo.aspx?OF_ID=" + of, s.Get("user/orderlist.aspx?OF_ID=" + of));
+            Assert.Contains("修改订单 " + code, s.Get("user/ordersaleinfo.aspx?OF_ID=" + of));
 
+            Assert.Contains("修改成功", s.Post("user/ordersaleinfo.aspx?OF_ID=" + of, Form("txtPrice", "3", "txtNumber", "5", "txtCarriage", "12", "cbear", "1", "cbegin", "0")));
+            Assert.Equal(2, OrderType(of));
+            Assert.Equal(15m, Convert.ToDecimal(Scalar("select OF_Money from o_OrderForm where OF_ID=@id and OF_Carriage=12 and OF_CBear=1", "@id", of)));
+            Assert.Contains("等待您确认运费", b.Get("user/orderlist.aspx?OF_ID=" + of));
             Assert.Contains("成功确认已经付款", b.Post("user/orderbuyinfo.aspx?OF_ID=" + of + "&type=2", Form("pay", "1")));
             Assert.Equal(3, OrderType(of));
-            Assert.Contains("等待您确认收款", s.Get("user/orderlist.aspx?OF_ID=" + of));
-            // the seller confirms the money and ships
-            new BLL.OrderForm().UpdateType(" where OF_ID=" + of, "o_OrderForm", " OF_Type=5, OF_AmoneyTime=getdate(), OF_BgoodsTime=getdate()");
+            Assert.Contains("onupdateof(" + of + ",3)", s.Get("user/orderlist.aspx?OF_ID=" + of));
+            Assert.Contains("成功确认已经收款", s.Post("user/ordersaleinfo.aspx?OF_ID=" + of + "&type=3", Form("money", "1")));
+            Assert.Equal(4, OrderType(of));
+            Assert.Contains("成功确认已经发货", s.Post("user/ordersaleinfo.aspx?OF_ID=" + of + "&type=4", Form("goods", "1")));
+            Assert.Equal(5, OrderType(of));
+            Assert.Equal(1, Number("select count(*) from o_OrderForm where OF_ID=@id and OF_AmoneyTime is not null and OF_BgoodsTime is not null", "@id", of));
             Assert.Contains("成功确认已经收货", b.Post("user/orderbuyinfo.aspx?OF_ID=" + of + "&type=5", Form("receive", "1")));
             Assert.Equal(6, OrderType(of));
             Assert.Contains("交易完成", b.Post("user/orderbuyinfo.aspx?OF_ID=" + of + "&type=6", Form("finish", "1")));
@@ -94,19 +102,22 @@ namespace Tests
             Assert.Contains(code, s.Get("user/ordersalethrulist.aspx"));
 
             Assert.Contains("订货数量修改成功", b.Post("user/orderbuyinfo.aspx?OF_ID=" + of, Form("txtNumber", "8", "txtLinkMan", "Wang")));
-            Assert.Equal(20m, Convert.ToDecimal(Scalar("select OF_Money from o_OrderForm where OF_ID=@id", "@id", of)));
+            Assert.Equal(24m, Convert.ToDecimal(Scalar("select OF_Money from o_OrderForm where OF_ID=@id", "@id", of)));
         }
 
         [Fact]
         public void AnOrderCannotSkipAStateNorBeMovedByAnother()
         {
-            Browser.Member("ma", out long seller, out _);
+            var s = Browser.Member("ma", out long seller, out _);
             var b = Browser.Member("ma", out long buyer, out _);
             var o = Browser.Member("ma", out long other, out string n);
             long of = Order(seller, buyer, "MB" + n.Substring(2, 8), 1);
-            // not paid before the seller adds the carriage, not received before it is shipped
+            // not paid before the seller adds the carriage, not received nor shipped before it is paid; the terms are the seller's
             Assert.Contains("修改失败", b.Post("user/orderbuyinfo.aspx?OF_ID=" + of + "&type=2", Form("pay", "1")));
             Assert.Contains("修改失败", b.Post("user/orderbuyinfo.aspx?OF_ID=" + of + "&type=5", Form("receive", "1")));
+            Assert.Contains("修改失败", s.Post("user/ordersaleinfo.aspx?OF_ID=" + of + "&type=4", Form("goods", "1")));
+            Assert.Contains("修改失败", o.Post("user/ordersaleinfo.aspx?OF_ID=" + of, Form("txtPrice", "1")));
+            Assert.Contains("您不能查看此订单", b.Get("user/ordersaleinfo.aspx?OF_ID=" + of));
             Assert.Equal(1, OrderType(of));
             new BLL.OrderForm().UpdateType(" where OF_ID=" + of, "o_OrderForm", " OF_Type=2");
             Assert.DoesNotContain("成功确认已经付款", o.Post("user/orderbuyinfo.aspx?OF_ID=" + of + "&type=2", Form("pay", "1")));
@@ -143,6 +154,8 @@ namespace Tests
             // a message left on the seller's offer, as message.aspx stores it
             int offer = 0;
             new draleviaFactory.Message().Add(new draleviaFactory.EMessage { U_ID = buyer, UR_ID = sd, M_SenderType = "1", M_Title = "price " + bname }, ref offer);
+            Assert.Contains("price " + bname, s.Get("user/receivemessageinfo.aspx?M_ID=" + offer));
+            Assert.DoesNotContain("price " + bname, b.Get("user/receivemessageinfo.aspx?M_ID=" + offer));
             string offers = s.Get("user/receiveoffermessagelist.aspx");
             Assert.Contains("price " + bname, offers);
             Assert.Contains("bolts MC" + bname.Substring(2, 8), offers);

@@ -64,7 +64,7 @@ public partial class fenvatia_BrandManage_BarndInfo : System.Web.UI.Page
             lbB_MessageNum.Text = Blist.Rows[0]["B_MessageNum"].ToString();
             lbPT_Name.Text = HttpUtility.HtmlEncode(Blist.Rows[0]["PT_Name"].ToString());
             lbB_Reamrk.Text = HttpUtility.HtmlEncode(Blist.Rows[0]["B_Remark"].ToString());
-            lbU_Name.Text = "<a href='/shop/index.aspx?U_ID=" + HttpUtility.HtmlAttributeEncode(Blist.Rows[0]["U_ID"].ToString()) + "'target ='_blank' >" + HttpUtility.HtmlEncode(Blist.Rows[0]["U_Name"].ToString())+"</a>";
+            lbU_Name.Text = "<a href='/shop/" + HttpUtility.HtmlAttributeEncode(Blist.Rows[0]["U_Name"].ToString()) + "/index.aspx'target ='_blank' >" + HttpUtility.HtmlEncode(Blist.Rows[0]["U_Name"].ToString())+"</a>";
             if (Blist.Rows[0]["UI_FaxGuoBao"].ToString() != "")
             {
                 lbUI_Fax.Text = HttpUtility.HtmlEncode(Blist.Rows[0]["UI_FaxGuoBao"].ToString()) ;
@@ -100,7 +100,7 @@ public partial class fenvatia_BrandManage_BarndInfo : System.Web.UI.Page
             }
 
             lbUI_Mobil.Text = HttpUtility.HtmlEncode(Blist.Rows[0]["UI_Mobil"].ToString());
-            lbUI_Name.Text = "<a href='/shop/index.aspx?U_ID=" + HttpUtility.HtmlAttributeEncode(Blist.Rows[0]["U_ID"].ToString()) + "'target ='_blank' >" + HttpUtility.HtmlEncode(Blist.Rows[0]["UI_Name"].ToString())+"</a>";
+            lbUI_Name.Text = "<a href='/shop/" + HttpUtility.HtmlAttributeEncode(Blist.Rows[0]["U_Name"].ToString()) + "/index.aspx'target ='_blank' >" + HttpUtility.HtmlEncode(Blist.Rows[0]["UI_Name"].ToString())+"</a>";
             if (Blist.Rows[0]["A_ID"].ToString() != "")
             {
                 A_ID.Value = Blist.Rows[0]["A_ID"].ToString() ;

@@ -201,6 +201,21 @@ namespace Tests
         }
 
         [Fact]
+        public void ShopAddressesWithTheMemberInThePathReachItsShop()
+        {
+            long id = 0;
+            var b = Company("ms", out long uid, out string name);
+            new Engageinfo().Add(new Eengageinfo { U_ID = uid, P_ID = 1, EI_Job = name + "焊工" }, ref id);
+            var link = Regex.Match(b.Get("user/index.aspx"), "href=\"([^\"]*)\">我的商铺");
+            Assert.Equal(Browser.Site + "shop/" + name + "/index.aspx", link.Groups[1].Value);
+            Assert.Contains("<h1>" + name + "公司</h1>", b.Get(link.Groups[1].Value));
+            // the shop's own links, relative to that address, name the member again
+            Assert.Contains("<div>专业生产" + name + "</div>", Shop(name + "/introduction.aspx?u_name=" + name));
+            Assert.Contains("<h2>" + name + "焊工</h2>", Shop(name + "/job.aspx?ei_id=" + id));
+            Assert.Contains("没有这个会员。", Shop(Unique("nobody") + "/index.aspx"));
+        }
+
+        [Fact]
         public void UnknownMemberIsSaidSo()
         {
             Assert.Contains("没有这个会员。", Shop("index.aspx?u_name=" + Unique("nobody")));

@@ -145,7 +145,7 @@ namespace talveTro.search
                         if (XYRequest.GetQueryString("infoid") != "")
                         {
                             infoid = XYRequest.GetQueryString("infoid");
-                            dtimg = Function.GetDataTable(" where DescTabID=" + System.Convert.ToInt64(XYRequest.GetQueryString("infoid")) + " and DescTabName='i_Surrogate' and At_Index > 1 ", " ", "uv_Attachment");
+                            dtimg = Function.GetDataTable(" where DescTabID=" + System.Convert.ToInt64(XYRequest.GetQueryString("infoid")) + " and DescTabName='i_InviteBusinessmaninfo' and At_Index > 1 ", " ", "uv_Attachment");
                             Model.SEOInfoInfo ssie = ssi.GetSEOInfoInfo(3);
                             ibi = InviteBusinessmanInfo.GetEntity(Convert.ToInt32(XYRequest.GetQueryString("infoid")));//调用招商信息
                             if (ibi != null)
@@ -186,7 +186,7 @@ namespace talveTro.search
                         if (XYRequest.GetQueryString("infoid") != "")
                         {
                             infoid = XYRequest.GetQueryString("infoid");
-                            dtimg = Function.GetDataTable(" where DescTabID=" + System.Convert.ToInt64(XYRequest.GetQueryString("infoid")) + " and DescTabName='i_Surrogate' and At_Index > 1 ", " ", "uv_Attachment");
+                            dtimg = Function.GetDataTable(" where DescTabID=" + System.Convert.ToInt64(XYRequest.GetQueryString("infoid")) + " and DescTabName='i_ServiceInfo' and At_Index > 1 ", " ", "uv_Attachment");
                             Model.SEOInfoInfo ssie = ssi.GetSEOInfoInfo(4);
                             esi = ServiceInfo.getdatareader(System.Convert.ToInt64(XYRequest.GetQueryString("infoid")));//获取服务信息
                             if (esi != null)

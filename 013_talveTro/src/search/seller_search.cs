@@ -319,7 +319,7 @@ namespace talveTro.search
                                 strWhere = strWhere + " and C_ID=" + cid;
                                 strSearchWhere = strSearchWhere + "&cid=" + cid;
                             }
-                            if (date != "" && date != "" && Utils.IsNumber(date))
+                            if (date != "0" && date != "" && Utils.IsNumber(date))
                             {
                                 string sdate = "";
                                 string edate = "";

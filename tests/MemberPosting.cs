@@ -137,6 +137,8 @@ namespace Tests
             {
                 Post(b, (int)f[0], "条目" + s, s == "丁" ? "2020-01-31" : "2030-01-31");
                 id[s] = Text("select " + key + " from " + table + " where U_ID=@u and " + titleCol + "=@t", "@u", uid, "@t", "条目" + s);
+                // the install data's automatic audit passes what is posted; these lists start from items under audit
+                DbPublic.ExecuteSqlNoneQuery("delete from b_Auditing where DescTabName=@t and DescTabID=@id", "@t", table, "@id", id[s]);
             }
             Audit(table, id["甲"]);
             Audit(table, id["丙"], false, "资料不全");
@@ -211,8 +213,7 @@ namespace Tests
             Assert.Contains("添加成功", b.Post("user/brandadd.aspx", Form("txtname", "好牌子", "supplyid", "2", "txtsm", "<b>说明</b>", "AT_ID", at)));
             string id = Text("select B_ID from u_Barnd where U_ID=@u and B_Type='好牌子' and PT_ID=2 and B_Remark like '%说明%'", "@u", uid);
             Assert.Equal(id, Text("select DescTabID from b_Attachment where At_ID=@a", "@a", at));
-            Assert.Contains("好牌子", b.Get("user/barndisauditinglist.aspx"));
-            Audit("u_Barnd", id);
+            Assert.Contains("好牌子", b.Get("user/brandlist.aspx"));
             string html = b.Get("user/brandupdate.aspx?B_ID=" + id);
             Assert.Contains("value=\"好牌子\"", html);
             Assert.Contains("name=\"AT_ID\" value=\"" + at + "\"", html);

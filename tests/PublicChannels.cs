@@ -165,7 +165,6 @@ namespace Tests
         {
             Company("pc", out long uid, out string name);
             DbPublic.ExecuteSqlNoneQuery("update u_UserInfo set Province_ID=19 where U_ID=@u", "@u", uid);
-            Audit("u_User", uid);
             long sell = Offer(uid, name + "pump");
             long buy = Offer(uid, name + "valve", 2);
             Offer(uid, name + "unaudited", audited: false);
@@ -180,7 +179,6 @@ namespace Tests
             Assert.Contains("<title>" + name + "</title>", found);
             Assert.DoesNotContain(name + "pump<", b.Get("search/seller_search.aspx?flag=offer&provinceid=1&keyword=" + name));
             Assert.Contains(name + "valve</a>", b.Get("search/buyer_search.aspx?flag=offer&keyword=" + name));
-            Assert.Contains(name + "公司</a>", b.Get("search/seller_search.aspx?flag=company&keyword=" + name));
 
             string none = b.Get("search/seller_search.aspx?flag=offer&keyword=" + Unique("pc"));
             Assert.Contains("共0条", none);
@@ -188,10 +186,26 @@ namespace Tests
         }
 
         [Fact]
+        public void TheCompanyChannelListsANewMember()
+        {
+            Company("pc", out _, out string name);
+            Assert.Contains(name + "公司</a>", new Browser().Get("search/seller_search.aspx?flag=company&keyword=" + name));
+        }
+
+        [Fact]
+        public void MachiningSearchForAllDatesFindsTheItem()
+        {
+            Company("pc", out long uid, out string name);
+            long id;
+            new Demand().Add(new EDemand { U_ID = uid, SD_Title = name + "cnc", SD_Flag = 1, SD_EndDate = DateTime.Now.AddDays(30) }, out id);
+            Audit("i_Demand", id);
+            Assert.Contains(name + "cnc</a>", new Browser().Get("search/seller_search.aspx?flag=machining&keyword=" + name + "&provinceid=0&date=0"));
+        }
+
+        [Fact]
         public void BuyersFindServiceSeekersAndBrandsTheirCategory()
         {
             Browser.Member("pc", out long uid, out string name);
-            Audit("u_User", uid);
             long offer, seek, brand = 0;
             ServiceInfo.Insert(new EsrviecInfo { U_ID = uid, S_Title = name + "offers", S_Flag = 1, S_EndTime = DateTime.Now.AddDays(9) }, out offer);
             ServiceInfo.Insert(new EsrviecInfo { U_ID = uid, S_Title = name + "seeks", S_Flag = 2, S_EndTime = DateTime.Now.AddDays(9) }, out seek);

@@ -1,7 +1,7 @@
 -- The rows the program needs to run. Run by install step 3 as one batch.
 
-INSERT INTO b_WebInfo (WI_Name, WI_InputType, WI_InputSize, WI_WebMoney, WI_NoteText, WI_EmailText, WI_ForbidName)
-VALUES ('', 'jpg;jpeg;gif;png;bmp;swf', 2048, '商务币', '', '', '');
+INSERT INTO b_WebInfo (WI_Name, WI_InputType, WI_InputSize, WI_WebMoney, WI_MsAdtType, WI_NoteText, WI_EmailText, WI_ForbidName)
+VALUES ('', 'jpg;jpeg;gif;png;bmp;swf', 2048, '商务币', 1, '', '', '');
 
 INSERT INTO b_UserRole (UR_ID, UR_Name) VALUES (1, '超级管理员');
 INSERT INTO b_RolePopedom (UR_ID, RP_Table) VALUES

@@ -48,6 +48,14 @@ namespace draleviaFactory
         }
 
         /// <summary>
+        /// 设置是否推荐。
+        /// </summary>
+        public int UpdateSD_Vouch(T model)
+        {
+            return DbPublic.ExecuteSqlNoneQuery("update " + table + " set SD_Vouch=@vouch where SD_ID=@id", "@vouch", model.SD_Vouch, "@id", model.SD_ID);
+        }
+
+        /// <summary>
         /// 删除多条信息，ids 如 "1,2,3" 。
         /// </summary>
         public int Deletes(string ids)

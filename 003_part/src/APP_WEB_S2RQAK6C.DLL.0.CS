@@ -11,7 +11,7 @@ using System.Web.SessionState;
 using System.Diagnostics;
 using System.Text;
 
-public partial class fenvatia_Supply_list : System.Web.UI.Page, IRequiresSessionState {
+public class fenvatia_Supply_list : System.Web.UI.Page, IRequiresSessionState {
 
     private Model.ModuleConfigInfo mci=null;
 

@@ -7,7 +7,7 @@
 <li><a href="Define/BBS.aspx">论坛整合设置</a></li>
 <li><a href="advertising/AdPtList.aspx">广告管理</a> <a href="advertising/AdPlaceTypeList.aspx">广告位类别</a> <a href="advertising/AdPlaceList.aspx">广告位</a> <a href="advertising/AdList.aspx">广告条</a></li>
 <li><a href="Supply/list.aspx">供求信息管理</a></li>
-<li><a href="Demand/MachiningTypeList.aspx">加工类别管理</a></li>
+<li><a href="Demand/list.aspx">加工信息管理</a> <a href="Demand/MachiningTypeList.aspx">加工类别管理</a></li>
 <li><a href="BrandManage/BranList.aspx">品牌管理</a></li>
 <li><a href="ShowInfoManage/ShowInfoList.aspx">展会信息</a> <a href="ShowInfoManage/ShowTypeList.aspx">展会类别</a></li>
 <li><a href="Surrogate/ServiceList.aspx">服务信息</a> <a href="Surrogate/ServiceTypeList.aspx">服务类别</a></li>

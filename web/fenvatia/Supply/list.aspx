@@ -28,7 +28,7 @@
 <asp:HyperLinkField Text="查看" DataNavigateUrlFields="SD_ID" DataNavigateUrlFormatString="LookSupply.aspx?SD_ID={0}" />
 </Columns>
 </asp:GridView>
-<asp:Label ID="lbmanage" runat="server" /><asp:Label ID="lblMessage" runat="server" />
+<asp:Label ID="lbmanage" runat="server" />
 <asp:Button ID="Btndel" runat="server" Text="删除所选" OnClick="Btndel_Click" />
 <uc1:page ID="Page1" runat="server" />
 </form>

@@ -26,8 +26,8 @@
 <asp:BoundField DataField="SD_EndDate" HeaderText="截止时间" />
 <asp:BoundField DataField="UI_Name" HeaderText="公司" />
 <asp:BoundField DataField="SD_PublishDate" HeaderText="发布时间" />
-<asp:ButtonField DataTextField="A_IsAudited" CommandName="shenhe" HeaderText="审核" />
-<asp:ButtonField DataTextField="SD_Vouch" CommandName="tj" HeaderText="推荐" />
+<asp:TemplateField HeaderText="审核"><ItemTemplate><asp:LinkButton ID="lbshenhe" runat="server" Text='<%# Eval("A_IsAudited") %>' CommandName="shenhe" CommandArgument='<%# Container.DataItemIndex %>' /></ItemTemplate></asp:TemplateField>
+<asp:TemplateField HeaderText="推荐"><ItemTemplate><asp:LinkButton ID="lbtj" runat="server" Text='<%# Eval("SD_Vouch") %>' CommandName="tj" CommandArgument='<%# Container.DataItemIndex %>' /></ItemTemplate></asp:TemplateField>
 <asp:ButtonField Text="查看" CommandName="look" />
 </Columns>
 </asp:GridView>

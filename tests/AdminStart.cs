@@ -32,7 +32,7 @@ namespace Tests
         public void AdminPagesSendAVisitorToSignInAndRefuseAnAdministratorWithoutTheirTables()
         {
             string[] pages = { "HtmlPageManage/Default.aspx", "ModuleManage/ModuleList.aspx", "SEO/Default.aspx", "basic/PayMathod.aspx", "FinanceManage/RemitList.aspx",
-                "FinanceManage/InputMoney.aspx", "Supply/list.aspx", "Supply/LookSupply.aspx?SD_ID=0", "Demand/LookDemand.aspx?SD_ID=0", "Demand/MachiningTypeList.aspx",
+                "FinanceManage/InputMoney.aspx", "Supply/list.aspx", "Supply/LookSupply.aspx?SD_ID=0", "Demand/LookDemand.aspx?SD_ID=0", "Demand/list.aspx", "Demand/MachiningTypeList.aspx",
                 "Demand/MachiningTypeInfo.aspx", "BrandManage/BranList.aspx", "BrandManage/BarndInfo.aspx?B_ID=0", "advertising/AdPlaceTypeList.aspx",
                 "advertising/AdPlaceType.aspx", "advertising/AdPlaceList.aspx", "advertising/advertisingadd.aspx", "advertising/AdList.aspx", "advertising/AdPtList.aspx",
                 "advertising/AdAdd.aspx", "ShowInfoManage/ShowInfoList.aspx", "ShowInfoManage/ShowInfoShow.aspx", "ShowInfoManage/ShowTypeList.aspx",

@@ -105,6 +105,42 @@ namespace Tests
         }
 
         [Fact]
+        public void DemandListSearchesPagesAuditsRecommendsLooksAndDeletes()
+        {
+            Browser.Member("rvm", out long uid, out _);
+            string tag = Unique("求审");
+            DbPublic.ExecuteSqlNoneQuery("insert into i_MachiningType (MT_Name, M_ID) values (@n, 2)", "@n", tag);
+            long mt = Number("select MT_ID from i_MachiningType where MT_Name=@n", "@n", tag);
+            var ids = Enumerable.Range(0, 11).Select(i => { long id; new Demand().Add(new EDemand { U_ID = uid, MT_ID = mt, SD_Title = tag + "-" + i, SD_Flag = 2 }, out id); return id; }).ToList();
+            var b = Browser.Admin();
+            var search = Form("txtname", tag, "ddlType", "-1", "DropDownList1", "2");
+            b.Get("fenvatia/Demand/list.aspx");
+            string html = b.PostBack(With(search, "Button4", "查询"));
+            Assert.Contains("共11条 第1/2页", html);
+            Assert.Contains("<td>[寻求加工]" + tag + "-10</td>", html);
+            html = b.PostBack(With(search, "Page1$btnnext", "下一页"));
+            Assert.Contains("<td>[寻求加工]" + tag + "-0</td>", html);
+
+            Assert.Contains(">未审核</a>", Row(html, tag + "-0<"));
+            b.PostBack(With(search, "__EVENTTARGET", "GV1$ctl02$lbshenhe"));
+            Assert.Equal("1", AuditState("i_Demand", ids[0]));
+            html = b.PostBack(With(search, "__EVENTTARGET", "GV1$ctl02$lbshenhe"));
+            Assert.Contains(">审核未通过</a>", Row(html, tag + "-0<"));
+            Assert.Equal("0", AuditState("i_Demand", ids[0]));
+            Assert.Contains(">推荐</a>", Row(b.PostBack(With(search, "__EVENTTARGET", "GV1$ctl02$lbtj")), tag + "-0<"));
+            Assert.Equal(1, Number("select SD_Vouch from i_Demand where SD_ID=@id", "@id", ids[0]));
+
+            search = With(search, "ddlType", "A_IsAudited=0");
+            Assert.Contains("共1条", b.PostBack(With(search, "Button4", "查询")));
+            Assert.Contains("lbSD_Title\">" + tag + "-0<", b.PostBack(With(search, "__EVENTTARGET", "GV1", "__EVENTARGUMENT", "look$0")));
+            b.PostBack(Form("err", "rbnoerror", "Btnexit", "返回"));
+            Assert.EndsWith("/fenvatia/Demand/list.aspx", b.Url.AbsolutePath);
+            b.PostBack(With(search, "Button4", "查询"));
+            Assert.Equal("删除成功！", Alert(b.PostBack(With(search, "GV1$ctl02$chkExport", "on", "Btndel", "删除所选"))));
+            Assert.Equal(0, Number("select count(*) from i_Demand where SD_ID=@id", "@id", ids[0]));
+        }
+
+        [Fact]
         public void MachiningTypesAreAddedEditedAndDeletedAsATree()
         {
             string top = Unique("加工"), child = Unique("子类");

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/site.master" Inherits="talveTro.getPassword" %>
 <asp:Content ContentPlaceHolderID="main" runat="server">
 <h1>找回密码</h1>
-<form method="get" action="GetValues.<%=Suffix%>">
+<form method="get" action="GetValues.<%=Suffix%>" onsubmit="return getpassword(this)">
 <input type="hidden" name="flag" value="password" />
 <p>用户名：<input name="username" /></p>
 <p>密码提示问题：<input name="question" /></p>
@@ -9,4 +9,15 @@
 <p>新密码：<input type="password" name="password" /></p>
 <p><input type="submit" value="设置新密码" /></p>
 </form>
+<script type="text/javascript">
+function getpassword(f) {
+  var x = new XMLHttpRequest();
+  x.onload = function () {
+    var a = x.responseText;
+    alert({ ok: "新密码已设置，请用它登录", qerr: "密码提示问题或答案不对", err: "没有这个用户名", not: "请填写每一项" }[a] || a);
+    if (a == "ok") location = "login.<%=Suffix%>";
+  };
+  x.open("GET", f.action + "?" + new URLSearchParams(new FormData(f))); x.send(); return false;
+}
+</script>
 </asp:Content>

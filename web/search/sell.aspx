@@ -17,6 +17,13 @@ case "service": title = esi.S_Title; text = esi.S_Content; type = esi.ST_Name; t
 <table><%=strfiled%></table>
 <h2>联系方式</h2>
 <p><%=eui.UI_Name%> 联系人：<%=eui.UI_LinkMan%> 电话：<%=ghao%>-<%=eui.UI_LinkQuHao%>-<%=eui.UI_LinkCard%> 手机：<%=eui.UI_Mobil%> 邮件：<%=eu.U_Email%></p>
-<p><a href="../SetFavorite.<%=Suffix%>?type=<%=table%>&Table_ID=<%=infoid%>&U_ID=<%=uids%>">收藏</a></p>
+<p><a href="../SetFavorite.<%=Suffix%>?type=<%=table%>&Table_ID=<%=infoid%>&U_ID=<%=uids%>" onclick="return favorite(this)">收藏</a></p>
+<script type="text/javascript">
+function favorite(l) {
+  var x = new XMLHttpRequest();
+  x.onload = function () { alert({ ok: "已收藏", exis: "已经收藏过了", nologin: "请先登录", nomessage: "不能收藏自己的信息", err: "未能收藏" }[x.responseText] || x.responseText); };
+  x.open("GET", l.href); x.send(); return false;
+}
+</script>
 <% mf.type = mtype; mf.ids = infoid; mf.uid = uids; mf.title = titleinfo; mf.num = num; mf.dtm = dtm; %><uc1:messageform ID="mf" runat="server" />
 </asp:Content>

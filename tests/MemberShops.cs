@@ -178,6 +178,24 @@ namespace Tests
         }
 
         [Fact]
+        public void AMemberWithAResumeAppliesForAJobOnce()
+        {
+            long id = 0;
+            var poster = Company("ms", out long uid, out string name);
+            new Engageinfo().Add(new Eengageinfo { U_ID = uid, P_ID = 1, EI_Job = name + "焊工" }, ref id);
+            Audited("i_engageinfo", id);
+            Assert.Contains("name=\"job\" value=\"user\" /><input type=\"hidden\" name=\"EI_ID\" value=\"" + id + "\"", Shop("job.aspx?ei_id=" + id));
+            string apply = "addjobre.aspx?job=user&EI_ID=" + id;
+            var b = Browser.Member("ms", out long applicant, out _);
+            Assert.Equal("resume", b.Get(apply));
+            new BLL.Resume().Update(new Model.Resume { U_ID = applicant, RE_Intentjob = "welder" });
+            Assert.Equal("ok3", b.Get(apply));
+            Assert.Equal("not1", b.Get(apply));
+            Assert.Equal("self", poster.Get(apply));
+            Assert.Equal(1L, Number("select count(*) from u_JobResume where EI_ID=@e", "@e", id));
+        }
+
+        [Fact]
         public void NewsListLinksToTheNews()
         {
             Company("ms", out long uid, out string name);

@@ -92,7 +92,7 @@ namespace Tests
         {
             long id, id2;
             Company("ms", out long uid, out string name);
-            new Demand().Add(new EDemand { U_ID = uid, SD_Title = name + "加工", SD_Flag = 2, SD_Description = "数控" }, out id);
+            new Demand().Add(new EDemand { U_ID = uid, SD_Title = name + "加工", SD_Flag = 5, SD_Description = "数控" }, out id);
             Audited("i_Demand", id);
             new Demand().Add(new EDemand { U_ID = uid, SD_Title = name + "待审", SD_Flag = 1 }, out id2);
             string html = Shop("machining.aspx?u_name=" + name);
@@ -105,7 +105,7 @@ namespace Tests
         {
             long id;
             Company("ms", out long uid, out string name);
-            ServiceInfo.Insert(new EsrviecInfo { U_ID = uid, S_Title = name + "服务", S_Flag = 1, S_Content = "上门维修" }, out id);
+            ServiceInfo.Insert(new EsrviecInfo { U_ID = uid, S_Title = name + "服务", S_Flag = 9, S_Content = "上门维修" }, out id);
             Audited("i_ServiceInfo", id);
             string html = Shop("service.aspx?u_name=" + name);
             Assert.Matches("\\[提供服务\\] <a[^>]*>" + name + "服务</a>", html);
@@ -119,7 +119,7 @@ namespace Tests
             Company("ms", out long uid, out string name);
             for (int i = 0; i < 11; i++)
             {
-                new InviteBusinessmanInfo().Add(new EInviteBusinessmanInfo { U_ID = uid, IBI_Title = name + "招商" + i + "号", IBI_Sign = 1 }, out id);
+                new InviteBusinessmanInfo().Add(new EInviteBusinessmanInfo { U_ID = uid, IBI_Title = name + "招商" + i + "号", IBI_Sign = 7 }, out id);
                 Audited("i_InviteBusinessmanInfo", id);
             }
             string html = Shop("investment.aspx?u_name=" + name);

@@ -193,8 +193,8 @@ namespace Tests
             Browser.Member("pc", out long uid, out string name);
             Audit("u_User", uid);
             long offer, seek, brand = 0;
-            ServiceInfo.Insert(new EsrviecInfo { U_ID = uid, S_Title = name + "offers", S_Flag = 1, S_EndTime = DateTime.Now.AddDays(9) }, out offer);
-            ServiceInfo.Insert(new EsrviecInfo { U_ID = uid, S_Title = name + "seeks", S_Flag = 2, S_EndTime = DateTime.Now.AddDays(9) }, out seek);
+            ServiceInfo.Insert(new EsrviecInfo { U_ID = uid, S_Title = name + "offers", S_Flag = 9, S_EndTime = DateTime.Now.AddDays(9) }, out offer);
+            ServiceInfo.Insert(new EsrviecInfo { U_ID = uid, S_Title = name + "seeks", S_Flag = 10, S_EndTime = DateTime.Now.AddDays(9) }, out seek);
             Audit("i_ServiceInfo", offer);
             Audit("i_ServiceInfo", seek);
             var b = new Browser();

@@ -89,8 +89,8 @@ namespace Tests
             long type = DbPublic.Insert("insert into i_ServiceType set ST_Name=@n, M_ID=4", "@n", Tag + "服类");
             string first = Tag + "服务甲", second = Tag + "服务乙";
             long a, c;
-            ServiceInfo.Insert(new EsrviecInfo { U_ID = uid, ST_ID = type, S_Title = first, S_Content = "内容", S_Flag = 1 }, out a);
-            ServiceInfo.Insert(new EsrviecInfo { U_ID = uid, ST_ID = type, S_Title = second, S_Content = "内容", S_Flag = 1 }, out c);
+            ServiceInfo.Insert(new EsrviecInfo { U_ID = uid, ST_ID = type, S_Title = first, S_Content = "内容", S_Flag = 9 }, out a);
+            ServiceInfo.Insert(new EsrviecInfo { U_ID = uid, ST_ID = type, S_Title = second, S_Content = "内容", S_Flag = 9 }, out c);
             var b = Browser.Admin();
             var search = Form("txtname", Tag + "服务", "ddlType", "-1", "DropDownList1", "-1");
             b.Get(Dir + "Surrogate/ServiceList.aspx");
@@ -124,8 +124,8 @@ namespace Tests
             Browser.Member("rvinv", out long uid, out _);
             string first = Tag + "招商甲", second = Tag + "招商乙";
             long a, c;
-            new InviteBusinessmanInfo().Add(new EInviteBusinessmanInfo { U_ID = uid, IBI_Title = first, IBI_Content = "内容", IBI_Sign = 1 }, out a);
-            new InviteBusinessmanInfo().Add(new EInviteBusinessmanInfo { U_ID = uid, IBI_Title = second, IBI_Content = "内容", IBI_Sign = 1 }, out c);
+            new InviteBusinessmanInfo().Add(new EInviteBusinessmanInfo { U_ID = uid, IBI_Title = first, IBI_Content = "内容", IBI_Sign = 7 }, out a);
+            new InviteBusinessmanInfo().Add(new EInviteBusinessmanInfo { U_ID = uid, IBI_Title = second, IBI_Content = "内容", IBI_Sign = 7 }, out c);
             var b = Browser.Admin();
             var search = Form("txtTitle", Tag + "招商", "ddlType", "is null", "DropDownList1", "-1");
             b.Get(Dir + "InviteBusinessman/InfoList.aspx");

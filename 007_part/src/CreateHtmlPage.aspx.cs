@@ -515,7 +515,7 @@ public partial class fenvatia_HtmlPageManage_CreateHtmlPage : System.Web.UI.Page
                 }
                 else
                 {
-                    error = error + "," + dt.Rows[i]["SD_ID"].ToString();
+                    error = error + "," + dt.Rows[i][type == "investment" ? "IBI_ID" : type == "service" ? "S_ID" : type == "exhibition" ? "SHI_ID" : "SD_ID"].ToString();
                     errnum++;
                 }
             }

@@ -11,12 +11,12 @@ case "service": title = esi.S_Title; text = esi.S_Content; type = esi.ST_Name; t
 } %>
 <h1><%=title%></h1>
 <p>分类：<%=type%> 浏览：<span id="clicknum"></span></p>
-<% if (moduleflag == "offer") { %><p>价格：<%=es.SD_Price%>/<%=es.SD_Unit%> 有效期至：<%=es.SD_EndDate%> <a href="orderadd.<%=Suffix%>?flag=offer&infoid=<%=infoid%>">订购</a></p><% } %>
+<% if (moduleflag == "offer") { %><p>价格：<%=es.SD_Price%>/<%=es.SD_Unit%> 有效期至：<%=es.SD_EndDate%> <a href="<%=WebURL%>search/orderadd.<%=Suffix%>?flag=offer&infoid=<%=infoid%>">订购</a></p><% } %>
 <% foreach (DataRow r in dtimg.Rows) { %><img src="<%=r["S_URL"]%><%=r["At_Path"]%>" alt="" /> <% } %>
 <div><%=text%></div>
 <table><%=strfiled%></table>
 <h2>联系方式</h2>
 <p><%=eui.UI_Name%> 联系人：<%=eui.UI_LinkMan%> 电话：<%=ghao%>-<%=eui.UI_LinkQuHao%>-<%=eui.UI_LinkCard%> 手机：<%=eui.UI_Mobil%> 邮件：<%=eu.U_Email%></p>
-<p><a href="../SetFavorite.<%=Suffix%>?type=<%=table%>&Table_ID=<%=infoid%>&U_ID=<%=uids%>">收藏</a></p>
+<p><a href="<%=WebURL%>SetFavorite.<%=Suffix%>?type=<%=table%>&Table_ID=<%=infoid%>&U_ID=<%=uids%>">收藏</a></p>
 <% mf.type = mtype; mf.ids = infoid; mf.uid = uids; mf.title = titleinfo; mf.num = num; mf.dtm = dtm; %><uc1:messageform ID="mf" runat="server" />
 </asp:Content>

@@ -35,6 +35,23 @@ namespace Tests
         }
 
         [Fact]
+        public void InvestmentOffersAndAgenciesGetTheirStaticPages()
+        {
+            Browser.Member("ash", out long uid, out string name);
+            long type = DbPublic.Insert("insert into i_InviteBusinessType set IT_Name=@n, M_ID=3", "@n", name);
+            var ids = new long[2];
+            new draleviaFactory.InviteBusinessmanInfo().Add(new draleviaFactory.EInviteBusinessmanInfo { U_ID = uid, IT_ID = type, IBI_Title = name + "招商", IBI_Sign = 7 }, out ids[0]);
+            new draleviaFactory.InviteBusinessmanInfo().Add(new draleviaFactory.EInviteBusinessmanInfo { U_ID = uid, IT_ID = type, IBI_Title = name + "代理", IBI_Sign = 1 }, out ids[1]);
+            Assert.Matches("^总共要生成(\\d+)个文件，生成成功\\1个文件！$", Browser.Admin().Get("fenvatia/HtmlPageManage/CreateHtmlPage.aspx?type=investment&strWhere=$" + type));
+            foreach (long id in ids)
+            {
+                string page = Text("select IBI_HTMLPage from i_InviteBusinessmanInfo where IBI_ID=@id", "@id", id);
+                Assert.StartsWith("investment/", page);
+                Assert.Contains("<h1>" + Text("select IBI_Title from i_InviteBusinessmanInfo where IBI_ID=@id", "@id", id) + "</h1>", new Browser().Get(page));
+            }
+        }
+
+        [Fact]
         public void ModuleIsSwitchedOffAndOn()
         {
             string name = Unique("asm");
@@ -92,7 +109,7 @@ namespace Tests
         [Fact]
         public void UploadedImageGetsItsTextMarkOnTheFileServer()
         {
-            DbPublic.ExecuteSqlNoneQuery("update b_WebInfo set WI_WatermarkType=0, WI_WatermarkChar='XY', WI_CharPlace='左上', WI_CharColor='Red', WI_CharFont='DejaVu Sans', WI_CharSize=20");
+            DbPublic.ExecuteSqlNoneQuery("update b_WebInfo set WI_IsWaterMark=1, WI_WatermarkType=0, WI_WatermarkChar='XY', WI_CharPlace='左上', WI_CharColor='Red', WI_CharFont='DejaVu Sans', WI_CharSize=20");
             var b = new Browser();
             b.Get("fenvatia/UploadImage.aspx?TabName=i_Supply&photo=one");
             string answer = Regex.Match(b.PostBack(Form("Button1", "上传"), "file1", "white.jpg", WhiteJpeg()), "returnValue=\"([^\"]*)\"").Groups[1].Value;
@@ -111,6 +128,17 @@ namespace Tests
 
             b.Get("fenvatia/UploadImage.aspx?TabName=i_Supply&photo=one");
             Assert.Contains("returnValue=\"err,jpg;", b.PostBack(Form("Button1", "上传"), "file1", "notes.txt", new byte[] { 65 }));
+        }
+
+        [Fact]
+        public void UploadedImageIsKeptAsItIsWithTheMarkOff()
+        {
+            DbPublic.ExecuteSqlNoneQuery("update b_WebInfo set WI_IsWaterMark=0, WI_WatermarkType=0, WI_WatermarkChar='XY', WI_CharPlace='左上', WI_CharColor='Red', WI_CharFont='DejaVu Sans', WI_CharSize=20");
+            var b = new Browser();
+            b.Get("fenvatia/UploadImage.aspx?TabName=i_Supply&photo=one");
+            byte[] jpeg = WhiteJpeg();
+            string url = Regex.Match(b.PostBack(Form("Button1", "上传"), "file1", "white.jpg", jpeg), "returnValue=\"/([^\",]*),").Groups[1].Value;
+            Assert.Equal(jpeg, new WebClient().DownloadData(Browser.Site + url));
         }
 
         [Fact]

@@ -196,7 +196,7 @@ public class UploadImage : System.Web.UI.Page, System.Web.SessionState.IRequires
                 DataTable dt = WebInfoFactory.GetWebInfo();
                 if (dt.Rows.Count > 0)
                 {
-                    if (dt.Rows[0]["WI_IsWaterMark"].ToString() != "")
+                    if (dt.Rows[0]["WI_IsWaterMark"].ToString().ToLower() == "true")
                     {
                         if (dt.Rows[0]["WI_WatermarkType"].ToString().ToLower() == "false")
                         {

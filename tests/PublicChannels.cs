@@ -197,7 +197,7 @@ namespace Tests
         {
             Company("pc", out long uid, out string name);
             long id;
-            new Demand().Add(new EDemand { U_ID = uid, SD_Title = name + "cnc", SD_Flag = 1, SD_EndDate = DateTime.Now.AddDays(30) }, out id);
+            new Demand().Add(new EDemand { U_ID = uid, SD_Title = name + "cnc", SD_Flag = 4, SD_EndDate = DateTime.Now.AddDays(30) }, out id);
             Audit("i_Demand", id);
             Assert.Contains(name + "cnc</a>", new Browser().Get("search/seller_search.aspx?flag=machining&keyword=" + name + "&provinceid=0&date=0"));
         }

@@ -111,7 +111,7 @@ namespace Tests
             string tag = Unique("求审");
             DbPublic.ExecuteSqlNoneQuery("insert into i_MachiningType (MT_Name, M_ID) values (@n, 2)", "@n", tag);
             long mt = Number("select MT_ID from i_MachiningType where MT_Name=@n", "@n", tag);
-            var ids = Enumerable.Range(0, 11).Select(i => { long id; new Demand().Add(new EDemand { U_ID = uid, MT_ID = mt, SD_Title = tag + "-" + i, SD_Flag = 2 }, out id); return id; }).ToList();
+            var ids = Enumerable.Range(0, 11).Select(i => { long id; new Demand().Add(new EDemand { U_ID = uid, MT_ID = mt, SD_Title = tag + "-" + i, SD_Flag = 5 }, out id); return id; }).ToList();
             var b = Browser.Admin();
             var search = Form("txtname", tag, "ddlType", "-1", "DropDownList1", "2");
             b.Get("fenvatia/Demand/list.aspx");

@@ -92,7 +92,7 @@ namespace Tests
         {
             long id, id2;
             Company("ms", out long uid, out string name);
-            new Demand().Add(new EDemand { U_ID = uid, SD_Title = name + "加工", SD_Flag = 2, SD_Description = "数控" }, out id);
+            new Demand().Add(new EDemand { U_ID = uid, SD_Title = name + "加工", SD_Flag = 5, SD_Description = "数控" }, out id);
             Audited("i_Demand", id);
             new Demand().Add(new EDemand { U_ID = uid, SD_Title = name + "待审", SD_Flag = 1 }, out id2);
             string html = Shop("machining.aspx?u_name=" + name);
@@ -105,7 +105,7 @@ namespace Tests
         {
             long id;
             Company("ms", out long uid, out string name);
-            ServiceInfo.Insert(new EsrviecInfo { U_ID = uid, S_Title = name + "服务", S_Flag = 1, S_Content = "上门维修" }, out id);
+            ServiceInfo.Insert(new EsrviecInfo { U_ID = uid, S_Title = name + "服务", S_Flag = 9, S_Content = "上门维修" }, out id);
             Audited("i_ServiceInfo", id);
             string html = Shop("service.aspx?u_name=" + name);
             Assert.Matches("\\[提供服务\\] <a[^>]*>" + name + "服务</a>", html);
@@ -119,7 +119,7 @@ namespace Tests
             Company("ms", out long uid, out string name);
             for (int i = 0; i < 11; i++)
             {
-                new InviteBusinessmanInfo().Add(new EInviteBusinessmanInfo { U_ID = uid, IBI_Title = name + "招商" + i + "号", IBI_Sign = 1 }, out id);
+                new InviteBusinessmanInfo().Add(new EInviteBusinessmanInfo { U_ID = uid, IBI_Title = name + "招商" + i + "号", IBI_Sign = 7 }, out id);
                 Audited("i_InviteBusinessmanInfo", id);
             }
             string html = Shop("investment.aspx?u_name=" + name);
@@ -178,6 +178,24 @@ namespace Tests
         }
 
         [Fact]
+        public void AMemberWithAResumeAppliesForAJobOnce()
+        {
+            long id = 0;
+            var poster = Company("ms", out long uid, out string name);
+            new Engageinfo().Add(new Eengageinfo { U_ID = uid, P_ID = 1, EI_Job = name + "焊工" }, ref id);
+            Audited("i_engageinfo", id);
+            Assert.Contains("name=\"job\" value=\"user\" /><input type=\"hidden\" name=\"EI_ID\" value=\"" + id + "\"", Shop("job.aspx?ei_id=" + id));
+            string apply = "addjobre.aspx?job=user&EI_ID=" + id;
+            var b = Browser.Member("ms", out long applicant, out _);
+            Assert.Equal("resume", b.Get(apply));
+            new BLL.Resume().Update(new Model.Resume { U_ID = applicant, RE_Intentjob = "welder" });
+            Assert.Equal("ok3", b.Get(apply));
+            Assert.Equal("not1", b.Get(apply));
+            Assert.Equal("self", poster.Get(apply));
+            Assert.Equal(1L, Number("select count(*) from u_JobResume where EI_ID=@e", "@e", id));
+        }
+
+        [Fact]
         public void NewsListLinksToTheNews()
         {
             Company("ms", out long uid, out string name);
@@ -198,6 +216,21 @@ namespace Tests
             long id = DbPublic.Insert("insert into u_Certificate (U_ID, CE_Name, CE_Organ) values (@u, 'ISO9001', '质检局')", "@u", uid);
             string path = Audited("u_Certificate", id);
             Assert.Contains("<img src=\"/" + path + "\"", Shop("certificateinfo.aspx?ce_id=" + id));
+        }
+
+        [Fact]
+        public void ShopAddressesWithTheMemberInThePathReachItsShop()
+        {
+            long id = 0;
+            var b = Company("ms", out long uid, out string name);
+            new Engageinfo().Add(new Eengageinfo { U_ID = uid, P_ID = 1, EI_Job = name + "焊工" }, ref id);
+            var link = Regex.Match(b.Get("user/index.aspx"), "href=\"([^\"]*)\">我的商铺");
+            Assert.Equal(Browser.Site + "shop/" + name + "/index.aspx", link.Groups[1].Value);
+            Assert.Contains("<h1>" + name + "公司</h1>", b.Get(link.Groups[1].Value));
+            // the shop's own links, relative to that address, name the member again
+            Assert.Contains("<div>专业生产" + name + "</div>", Shop(name + "/introduction.aspx?u_name=" + name));
+            Assert.Contains("<h2>" + name + "焊工</h2>", Shop(name + "/job.aspx?ei_id=" + id));
+            Assert.Contains("没有这个会员。", Shop(Unique("nobody") + "/index.aspx"));
         }
 
         [Fact]

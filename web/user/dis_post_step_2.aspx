@@ -42,5 +42,5 @@ function upload(field, photo) {
 <p>联系人：<%=linkman%> 电话：<%=tephone%> 传真：<%=fax%> 邮箱：<%=Email%> 公司：<%=UI_Name%></p>
 <p><input type="submit" value="发布" /></p>
 </form>
-<% } else if (!ispost) { %><p>请先选择分类。<a href="javascript:history.back()">返回</a></p><% } %>
+<% } %>
 </asp:Content>

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" Inherits="fenvatia_BrandManage_BarndInfo" %>
 <html>
-<head><title>查看品牌</title></head>
+<head><title>查看品牌</title><script type="text/javascript" src="../js/admin.js"></script></head>
 <body>
 <form id="form1" runat="server">
 品牌名称 <asp:Label ID="LbB_Type" runat="server" /><br />

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" Inherits="fenvatia_BrandManage_BranList" AutoEventWireup="false" %>
 <%@ Register Src="~/fenvatia/UserControl/page.ascx" TagName="page" TagPrefix="uc1" %>
 <html>
-<head><title>品牌管理</title></head>
+<head><title>品牌管理</title><script type="text/javascript" src="../js/admin.js"></script></head>
 <body>
 <form id="Form1" runat="server">
 品牌名称 <asp:TextBox ID="brandtype" runat="server" />

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" Inherits="fenvatia_Demand_LookDemand" %>
 <html>
-<head><title>查看加工信息</title></head>
+<head><title>查看加工信息</title><script type="text/javascript" src="../js/admin.js"></script></head>
 <body>
 <form id="form1" runat="server">
 标题 <asp:Label ID="lbSD_Title" runat="server" /><br />

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" Inherits="fenvatia_Demand_MachiningTypeInfo" %>
 <html>
-<head><title>加工类别</title></head>
+<head><title>加工类别</title><script type="text/javascript" src="../js/admin.js"></script></head>
 <body>
 <form id="form1" runat="server">
 上级类别 <asp:TextBox ID="tbpmtname" runat="server" /><br />

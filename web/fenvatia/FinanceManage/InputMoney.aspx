@@ -1,6 +1,6 @@
 <%@ Page Language="C#" Inherits="fenvatia_FinanceManage_InputMoney" %>
 <html>
-<head id="Head1" runat="server"><title>会员充值</title></head>
+<head id="Head1" runat="server"><title>会员充值</title><script type="text/javascript" src="../js/admin.js"></script></head>
 <body>
 <form id="Form1" runat="server">
 <input type="hidden" id="U_ID" runat="server" /><input type="hidden" id="Email" runat="server" />

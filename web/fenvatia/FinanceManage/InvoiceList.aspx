@@ -1,7 +1,7 @@
 <%@ Page Language="C#" Inherits="fenvatia_FinanceManage_InvoiceList" AutoEventWireup="false" %>
 <%@ Register Src="~/fenvatia/UserControl/page.ascx" TagName="page" TagPrefix="uc1" %>
 <html>
-<head><title>发票信息管理</title></head>
+<head><title>发票信息管理</title><script type="text/javascript" src="../js/admin.js"></script></head>
 <body>
 <form id="form1" runat="server">
 抬头 <asp:TextBox ID="txtTitle" runat="server" /> 姓名 <asp:TextBox ID="txtname" runat="server" /> 产品 <asp:TextBox ID="txtproduct" runat="server" />

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" Inherits="fenvatia_FinanceManage_RemitInfo" %>
 <html>
-<head id="Head1" runat="server"><title>汇款确认信息</title></head>
+<head id="Head1" runat="server"><title>汇款确认信息</title><script type="text/javascript" src="../js/admin.js"></script></head>
 <body>
 <form id="form1" runat="server">
 <table>

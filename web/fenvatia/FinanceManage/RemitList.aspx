@@ -1,7 +1,7 @@
 <%@ Page Language="C#" Inherits="fenvatia_FinanceManage_RemitList" AutoEventWireup="false" %>
 <%@ Register Src="~/fenvatia/UserControl/page.ascx" TagName="page" TagPrefix="uc1" %>
 <html>
-<head><title>汇款确认信息管理</title></head>
+<head><title>汇款确认信息管理</title><script type="text/javascript" src="../js/admin.js"></script></head>
 <body>
 <form id="form1" runat="server">
 汇款人 <asp:TextBox ID="txtTitle" runat="server" /> 收款人 <asp:TextBox ID="txtname" runat="server" />

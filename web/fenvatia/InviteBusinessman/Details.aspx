@@ -1,6 +1,6 @@
 <%@ Page Language="C#" Inherits="fenvatia_InviteBusinessman_Details" %>
 <html>
-<head><title><%=title%></title></head>
+<head><title><%=title%></title><script type="text/javascript" src="../js/admin.js"></script></head>
 <body>
 <form id="form1" runat="server">
 <input type="hidden" id="hidA_ID" runat="server" /><input type="hidden" id="U_ID" runat="server" /><input type="hidden" id="Email" runat="server" />

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" Inherits="fenvatia_InviteBusinessman_InfoList" AutoEventWireup="false" %>
 <%@ Register Src="~/fenvatia/UserControl/page.ascx" TagName="page" TagPrefix="uc1" %>
 <html>
-<head><title>招商代理信息</title></head>
+<head><title>招商代理信息</title><script type="text/javascript" src="../js/admin.js"></script></head>
 <body>
 <form id="form1" runat="server">
 标题 <asp:TextBox ID="txtTitle" runat="server" />

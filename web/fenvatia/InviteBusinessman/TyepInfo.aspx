@@ -1,6 +1,6 @@
 <%@ Page Language="C#" Inherits="fenvatia_InviteBusinessman_TyepInfo" %>
 <html>
-<head><title>招商代理类别</title></head>
+<head><title>招商代理类别</title><script type="text/javascript" src="../js/admin.js"></script></head>
 <body>
 <form id="form1" runat="server">
 上级类别 <asp:TextBox ID="tbpitname" runat="server" /><input type="hidden" id="hditid" runat="server" /><input type="hidden" id="hdbid" runat="server" /><br />

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" Inherits="fenvatia_ModuleManage_ModuleList" AutoEventWireup="false" %>
 <%@ Register Src="~/fenvatia/UserControl/page.ascx" TagName="page" TagPrefix="uc1" %>
 <html>
-<head><title>模块管理</title></head>
+<head><title>模块管理</title><script type="text/javascript" src="../js/admin.js"></script></head>
 <body>
 <form id="form1" runat="server">
 <asp:GridView ID="gvList" runat="server" AutoGenerateColumns="false" DataKeyNames="M_ID,M_PID" OnRowDataBound="gvList_RowDataBound" OnRowCommand="gvList_RowCommand">

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" Inherits="fenvatia_SEO_Default" %>
 <html>
-<head><title>SEO设置</title></head>
+<head><title>SEO设置</title><script type="text/javascript" src="../js/admin.js"></script></head>
 <body>
 <form id="form1" runat="server">
 页面 <asp:DropDownList ID="ddlmodel" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlmodel_SelectedIndexChanged" /><br />

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" Inherits="fenvatia_ShowInfoManage_ShowInfoShow" %>
 <html>
-<head><title>展会信息</title></head>
+<head><title>展会信息</title><script type="text/javascript" src="../js/admin.js"></script></head>
 <body>
 <form id="form1" runat="server">
 <input type="hidden" id="hdCIID" runat="server" /><input type="hidden" id="hdAID" runat="server" /><input type="hidden" id="U_ID" runat="server" /><input type="hidden" id="Email" runat="server" />

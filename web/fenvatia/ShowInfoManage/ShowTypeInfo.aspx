@@ -1,6 +1,6 @@
 <%@ Page Language="C#" Inherits="fenvatia_ShowInfoManage_ShowTypeInfo" %>
 <html>
-<head><title>展会类别</title></head>
+<head><title>展会类别</title><script type="text/javascript" src="../js/admin.js"></script></head>
 <body>
 <form id="form1" runat="server">
 上级类别 <asp:TextBox ID="tbpctname" runat="server" /><input type="hidden" id="hdctid" runat="server" /><input type="hidden" id="hdmtid" runat="server" /><br />

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" Inherits="fenvatia_ShowInfoManage_ShowTypeList" %>
 <%@ Register Src="~/fenvatia/UserControl/page.ascx" TagName="page" TagPrefix="uc1" %>
 <html>
-<head><title>展会类别</title></head>
+<head><title>展会类别</title><script type="text/javascript" src="../js/admin.js"></script></head>
 <body>
 <form id="form1" runat="server">
 <h3 id="caption" runat="server">展会类别列表</h3>

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" Inherits="fenvatia_Supply_LookSupply" %>
 <html>
-<head id="Head1" runat="server"><title>查看供求信息</title></head>
+<head id="Head1" runat="server"><title>查看供求信息</title><script type="text/javascript" src="../js/admin.js"></script></head>
 <body>
 <form id="form1" runat="server">
 标题 <asp:Label ID="lbSD_Title" runat="server" /><br />

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" Inherits="fenvatia_Supply_list" AutoEventWireup="false" %>
 <%@ Register Src="~/fenvatia/UserControl/page.ascx" TagName="page" TagPrefix="uc1" %>
 <html>
-<head><title>供求信息管理</title></head>
+<head><title>供求信息管理</title><script type="text/javascript" src="../js/admin.js"></script></head>
 <body>
 <form id="Form1" runat="server">
 标题 <asp:TextBox ID="txtname" runat="server" />

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" Inherits="fenvatia_Surrogate_ServiceTypeInfo" %>
 <html>
-<head><title>服务类别</title></head>
+<head><title>服务类别</title><script type="text/javascript" src="../js/admin.js"></script></head>
 <body>
 <form id="form1" runat="server">
 上级类别 <asp:TextBox ID="tbpstname" runat="server" /><input type="hidden" id="hdstid" runat="server" /><input type="hidden" id="hdmid" runat="server" /><br />

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" Inherits="advertising_AdAdd" %>
 <html>
-<head><title>广告条</title></head>
+<head><title>广告条</title><script type="text/javascript" src="../js/admin.js"></script></head>
 <body>
 <form id="form1" runat="server">
 广告名称 <asp:TextBox ID="tbadname" runat="server" /><br />

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" Inherits="advertising_AdList" AutoEventWireup="false" %>
 <%@ Register Src="~/fenvatia/UserControl/page.ascx" TagName="page" TagPrefix="uc1" %>
 <html>
-<head><title>广告条</title></head>
+<head><title>广告条</title><script type="text/javascript" src="../js/admin.js"></script></head>
 <body>
 <form id="form1" runat="server">
 <asp:GridView ID="gvlist" runat="server" AutoGenerateColumns="false" DataKeyNames="AD_ID" OnRowDataBound="gvlist_RowDataBound">

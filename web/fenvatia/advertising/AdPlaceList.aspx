@@ -1,7 +1,7 @@
 <%@ Page Language="C#" Inherits="advertising_AdPlaceList" %>
 <%@ Register Src="~/fenvatia/UserControl/page.ascx" TagName="page" TagPrefix="uc1" %>
 <html>
-<head><title>广告位</title></head>
+<head><title>广告位</title><script type="text/javascript" src="../js/admin.js"></script></head>
 <body>
 <form id="form1" runat="server">
 <asp:GridView ID="gvlist" runat="server" AutoGenerateColumns="false" DataKeyNames="AP_ID" OnRowDataBound="gvlist_RowDataBound" OnRowCommand="gvlist_RowCommand">

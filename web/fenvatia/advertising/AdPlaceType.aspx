@@ -1,6 +1,6 @@
 <%@ Page Language="C#" Inherits="fenvatia_advertising_AdPlaceType" %>
 <html>
-<head><title>广告位类别</title></head>
+<head><title>广告位类别</title><script type="text/javascript" src="../js/admin.js"></script></head>
 <body>
 <form id="form1" runat="server">
 上级类别 <asp:TextBox ID="tbpadtypename" runat="server" /><input type="hidden" id="adtypeid" runat="server" /><br />

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" Inherits="advertising_advertisingadd" %>
 <html>
-<head><title>广告位</title></head>
+<head><title>广告位</title><script type="text/javascript" src="../js/admin.js"></script></head>
 <body>
 <form id="form1" runat="server">
 广告位名称 <asp:TextBox ID="tbadplacename" runat="server" /><br />

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" Inherits="fenvatia_basic_FinanceList" AutoEventWireup="false" %>
 <%@ Register Src="~/fenvatia/UserControl/page.ascx" TagName="page" TagPrefix="uc1" %>
 <html>
-<head><title>财务信息管理</title></head>
+<head><title>财务信息管理</title><script type="text/javascript" src="../js/admin.js"></script></head>
 <body>
 <form id="form1" runat="server">
 <asp:GridView ID="gvlist" runat="server" AutoGenerateColumns="false" DataKeyNames="F_ID" OnRowDataBound="gvlist_RowDataBound" OnRowCommand="gvlist_RowCommand">

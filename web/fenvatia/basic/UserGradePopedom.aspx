@@ -1,6 +1,6 @@
 <%@ Page Language="C#" Inherits="fenvatia_basic_UserGradePopedom" %>
 <html>
-<head><title>会员等级权限</title></head>
+<head><title>会员等级权限</title><script type="text/javascript" src="../js/admin.js"></script></head>
 <body>
 <form id="form1" runat="server">
 等级 <asp:Label ID="lbusergradetype" runat="server" /><br />

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" Inherits="fenvatia_engaggeinfo_list" AutoEventWireup="false" %>
 <%@ Register Src="~/fenvatia/UserControl/page.ascx" TagName="page" TagPrefix="uc1" %>
 <html>
-<head><title>招聘信息</title></head>
+<head><title>招聘信息</title><script type="text/javascript" src="../js/admin.js"></script></head>
 <body>
 <form id="form1" runat="server">
 职位 <asp:TextBox ID="txtTitle" runat="server" />

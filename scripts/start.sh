@@ -69,6 +69,8 @@ http {
   client_body_temp_path $RUN/nginx/b; fastcgi_temp_path $RUN/nginx/f; proxy_temp_path $RUN/nginx/p;
   uwsgi_temp_path $RUN/nginx/u; scgi_temp_path $RUN/nginx/s;
   include /etc/nginx/mime.types;
+  # Mono sends text/html without its charset: pages and scripts are utf-8 (web.config globalization)
+  charset utf-8;
   server {
     listen $HOST:8080;
     root $RUN/site;

@@ -8,10 +8,10 @@
 <p>岗位：<%=ei.P_Name%> 部门：<%=ei.EI_Branch%> 性质：<%=ei.EI_Type%> 地区：<%=ei.C_Name%> 人数：<%=ei.EI_Number%> 待遇：<%=ei.EI_Pay%> 学历：<%=ei.EI_Eb%> 年龄：<%=ei.EI_Age%> 性别：<%=ei.EI_Sex%> 经验：<%=ei.EI_Experience%> 国籍：<%=ei.EI_Nationality%></p>
 <p>发布：<%=ei.EI_AddDate%> 截止：<%=ei.EI_EndDate%> 浏览：<%=ei.EI_ClickNum%>次</p>
 <div><%=jobRequest%></div>
-<form method="get" action="../addjobre.<%=Suffix%>" onsubmit="return jobre(this)">
+<form method="get" action="<%=WebURL%>addjobre.<%=Suffix%>" onsubmit="return jobre(this)">
 <input type="hidden" name="job" value="user" /><input type="hidden" name="EI_ID" value="<%=ei_id%>" /><input type="submit" value="申请该职位" />
 </form>
-<form method="get" action="../addjobre.<%=Suffix%>" onsubmit="return jobre(this)">
+<form method="get" action="<%=WebURL%>addjobre.<%=Suffix%>" onsubmit="return jobre(this)">
 <input type="hidden" name="job" value="tuijian" /><input type="hidden" name="txtjobname" value="<%:ei.EI_Job%>" /><input type="hidden" name="str_url" value="<%=WebURL%>shop/job.<%=Suffix%>?ei_id=<%=ei_id%>" />
 <p>推荐给朋友：您的姓名 <input name="txtName" /> 您的邮件 <input name="txtemail1" /> 朋友的邮件 <input name="txtemail2" /> <input type="submit" value="推荐" /></p>
 </form>

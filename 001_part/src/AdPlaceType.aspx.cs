@@ -243,13 +243,13 @@ public class fenvatia_advertising_AdPlaceType : System.Web.UI.Page
         if (Request.QueryString["Type"] != null && Request.QueryString["AT_ID"] != null)
         {
             if (int.Parse(Request.QueryString["Type"]) == 0)
-                ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.location.href(\"AdPlaceTypeList.aspx\");</script>");
+                ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.location.href = \"AdPlaceTypeList.aspx\";</script>");
             else
-                ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.location.href(\"AdPlaceTypeList.aspx?AT_PID=" + int.Parse(adtypeid.Value.Trim()) + "\");</script>");
+                ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.location.href = \"AdPlaceTypeList.aspx?AT_PID=" + int.Parse(adtypeid.Value.Trim()) + "\";</script>");
         }
         else
         {
-            ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.location.href(\"AdPlaceTypeList.aspx\")</script>");
+            ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.location.href = \"AdPlaceTypeList.aspx\"</script>");
         }
     }
 }

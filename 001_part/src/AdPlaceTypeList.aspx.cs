@@ -164,7 +164,7 @@ public class fenvatia_advertising_AdPlaceTypeList : System.Web.UI.Page
         {
             // At child level this acts as back and passes the shown parent as AT_ID. At root it
             // opens the form to add a root category.
-            ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.location.href(\"AdPlaceTypeList.aspx?AT_ID=" + int.Parse(Request.QueryString["AT_PID"].ToString()) + "\")</script>");
+            ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.location.href = \"AdPlaceTypeList.aspx?AT_ID=" + int.Parse(Request.QueryString["AT_PID"].ToString()) + "\"</script>");
         }
         else
         {
@@ -221,6 +221,6 @@ public class fenvatia_advertising_AdPlaceTypeList : System.Web.UI.Page
     protected void lnkA_Click(object sender, EventArgs e)
     {
         // Opens the form with Type=0, adding a child under the category shown.
-        ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.location.href(\"AdPlaceType.aspx?AT_ID=" + int.Parse(Request.QueryString["AT_PID"].ToString()) + "&Type=0\")</script>");
+        ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.location.href = \"AdPlaceType.aspx?AT_ID=" + int.Parse(Request.QueryString["AT_PID"].ToString()) + "&Type=0\"</script>");
     }
 }

@@ -254,7 +254,7 @@ public partial class fenvatia_advertising_AdPtList : System.Web.UI.Page
     {
         // This requires AT_PID in the query string. Without it the Parse call throws, and nothing
         // here catches it.
-        ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.location.href(\"AdPlaceType.aspx?AT_ID=" + int.Parse(Request.QueryString["AT_PID"].ToString()) + "&Type=0\")</script>");
+        ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.location.href = \"AdPlaceType.aspx?AT_ID=" + int.Parse(Request.QueryString["AT_PID"].ToString()) + "&Type=0\"</script>");
     }
 
     #region   栏位模块

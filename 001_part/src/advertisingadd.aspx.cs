@@ -180,6 +180,6 @@ public partial class advertising_advertisingadd : System.Web.UI.Page
     }
     protected void btcancle_ServerClick(object sender, EventArgs e)
     {
-        ClientScript.RegisterClientScriptBlock(this.GetType(), "01", "<script>window.location.href(\"AdPlaceList.aspx\")</script>");
+        ClientScript.RegisterClientScriptBlock(this.GetType(), "01", "<script>window.location.href = \"AdPlaceList.aspx\"</script>");
     }
 }

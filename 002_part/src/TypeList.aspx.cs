@@ -218,7 +218,7 @@ public class fenvatia_InviteBusinessman_TypeList : System.Web.UI.Page, System.We
     //信息录入--一级栏目添加信息
     protected void lnkA_Click(object sender, EventArgs e)
     {
-        ClientScript.RegisterClientScriptBlock(GetType(), "01", "<script>window.location.href(\"" + "InviteBusinessTyepInfo.aspx?IT_ID=" + long.Parse(Request.QueryString["IT_ParentID"].ToString()) + "&Type=0\");</script>");
+        ClientScript.RegisterClientScriptBlock(GetType(), "01", "<script>window.location.href = \"" + "InviteBusinessTyepInfo.aspx?IT_ID=" + long.Parse(Request.QueryString["IT_ParentID"].ToString()) + "&Type=0\";</script>");
     }
 
     //添加
@@ -226,7 +226,7 @@ public class fenvatia_InviteBusinessman_TypeList : System.Web.UI.Page, System.We
     {
         if (Request.QueryString["IT_ParentID"] != null)
         {
-            ClientScript.RegisterClientScriptBlock(GetType(), "01", "<script>window.location.href(\"" + "InviteBusinessTypeList.aspx?IT_ID=" + long.Parse(Request.QueryString["IT_ParentID"].ToString()) + "\");</script>");
+            ClientScript.RegisterClientScriptBlock(GetType(), "01", "<script>window.location.href = \"" + "InviteBusinessTypeList.aspx?IT_ID=" + long.Parse(Request.QueryString["IT_ParentID"].ToString()) + "\";</script>");
         }
         else
             Response.Redirect("TyepInfo.aspx");

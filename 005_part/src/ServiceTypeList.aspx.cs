@@ -147,14 +147,14 @@ public partial class fenvatia_Surrogate_ServiceTypeList : System.Web.UI.Page
 	
 	protected void lnkA_Click(object sender, EventArgs e)
 	{
-		ClientScript.RegisterClientScriptBlock(this.GetType(), "01","<script>window.location.href(\"ServiceTypeInfo.aspx?ST_ID="+Int64.Parse(Request.QueryString["ST_ParentID"].ToString())+"&Type=0\");</script>");
+		ClientScript.RegisterClientScriptBlock(this.GetType(), "01","<script>window.location.href = \"ServiceTypeInfo.aspx?ST_ID="+Int64.Parse(Request.QueryString["ST_ParentID"].ToString())+"&Type=0\";</script>");
 	}
 
 	protected void lnkAdd_Click(object sender, EventArgs e)
 	{
 		if(Request.QueryString["ST_ParentID"] != null)
 		{
-			ClientScript.RegisterClientScriptBlock(this.GetType(), "01","<script>window.location.href(\"ServiceTypeList.aspx?ST_ID="+Int64.Parse(Request.QueryString["ST_ParentID"].ToString())+"\");</script>");
+			ClientScript.RegisterClientScriptBlock(this.GetType(), "01","<script>window.location.href = \"ServiceTypeList.aspx?ST_ID="+Int64.Parse(Request.QueryString["ST_ParentID"].ToString())+"\";</script>");
 		}
 		else Response.Redirect("ServiceTypeInfo.aspx");
 	}	

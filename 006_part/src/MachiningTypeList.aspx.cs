@@ -326,7 +326,7 @@ public partial class fenvatia_Demand_MachiningTypeList :System.Web.UI.Page
         if (Request.QueryString["MT_ParentID"] != null)
         {
             // BindData reads only MT_ParentID, not MT_ID, so this URL opens the top level.
-            ClientScript.RegisterClientScriptBlock(this.GetType(), "01", "<script>window.location.href(\"MachiningTypeList.aspx?MT_ID=" + long.Parse(Request.QueryString["MT_ParentID"].ToString()) + "\");</script>");
+            ClientScript.RegisterClientScriptBlock(this.GetType(), "01", "<script>window.location.href = \"MachiningTypeList.aspx?MT_ID=" + long.Parse(Request.QueryString["MT_ParentID"].ToString()) + "\";</script>");
         }
         else
             Response.Redirect("MachiningTypeInfo.aspx");
@@ -336,7 +336,7 @@ public partial class fenvatia_Demand_MachiningTypeList :System.Web.UI.Page
     {
         // Type=0 opens the form to add a child, with MT_ID carrying the current level as the
         // parent.
-        ClientScript.RegisterClientScriptBlock(this.GetType(), "01", "<script>window.location.href(\"MachiningTypeInfo.aspx?MT_ID=" + long.Parse(Request.QueryString["MT_ParentID"].ToString()) + "&Type=0\");</script>");
+        ClientScript.RegisterClientScriptBlock(this.GetType(), "01", "<script>window.location.href = \"MachiningTypeInfo.aspx?MT_ID=" + long.Parse(Request.QueryString["MT_ParentID"].ToString()) + "&Type=0\";</script>");
     }
 
 }

@@ -122,7 +122,7 @@ public partial class fenvatia_ShowInfoManage_ShowTypeList : System.Web.UI.Page
     protected void lnkA_Click(object sender, EventArgs e)
     {
         ClientScript.RegisterClientScriptBlock(GetType(), "01",
-            "<script>window.location.href(\"ShowTypeInfo.aspx?SHT_ID=" + long.Parse(Request.QueryString["SHT_ParentID"].ToString()) + "&Type=0\");</script>"
+            "<script>window.location.href = \"ShowTypeInfo.aspx?SHT_ID=" + long.Parse(Request.QueryString["SHT_ParentID"].ToString()) + "&Type=0\";</script>"
             );
     }
 
@@ -130,7 +130,7 @@ public partial class fenvatia_ShowInfoManage_ShowTypeList : System.Web.UI.Page
     {
         if (Request.QueryString["SHT_ParentID"] != null)
             ClientScript.RegisterClientScriptBlock(GetType(), "01",
-                    "<script>window.location.href(\"ShowTypeList.aspx?SHT_ID=" + long.Parse(Request.QueryString["SHT_ParentID"].ToString()) + "\");</script>"
+                    "<script>window.location.href = \"ShowTypeList.aspx?SHT_ID=" + long.Parse(Request.QueryString["SHT_ParentID"].ToString()) + "\";</script>"
                     );
         else
             Response.Redirect("ShowTypeInfo.aspx");

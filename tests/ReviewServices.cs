@@ -1,3 +1,5 @@
+using System;
+using System.Text.RegularExpressions;
 using draleviaCommon;
 using draleviaFactory;
 using Xunit;
@@ -44,6 +46,23 @@ namespace Tests
             b.Get(Dir + list + ".aspx");
             Assert.Contains(msg[4], b.PostBack(Form(CheckBox(b.Html, root), "on", "lnkDel", "删除")));
             Assert.Equal(0, Number("select count(*) from " + table + " where " + p + "_ID in (@r, @c)", "@r", rootId, "@c", childId));
+        }
+
+        [Fact]
+        public void InvestmentCategoryMessagesLeadToPagesThatAnswer()
+        {
+            string root = Tag + "招商根";
+            var b = Browser.Admin();
+            b.Get(Dir + "InviteBusinessman/TyepInfo.aspx");
+            string html = b.PostBack(Form("tbitname", root, "ddlmodul", "3", "btadd", "保存"));
+            Assert.Equal("添加招商代理类别成功.", Alert(html));
+            Assert.Contains(">" + root + "</a>", b.Get(new Uri(b.Url, Regex.Match(html, "alertmsg\\(\"[^\"]*\",\"([^\"]*)\"").Groups[1].Value).ToString()));
+            long rootId = Number("select IT_ID from i_InviteBusinessType where IT_Name=@n", "@n", root);
+
+            b.Get(Dir + "InviteBusinessman/TypeList.aspx?IT_ParentID=" + rootId);
+            html = b.PostBack(Form("lnkA", "添加子类别"));
+            string form = b.Get(new Uri(b.Url, Regex.Match(html, "window\\.location\\.href = \"([^\"]*)\"").Groups[1].Value).ToString());
+            Assert.Contains("value=\"" + root + "\" readonly", form);
         }
 
         [Fact]

@@ -3,7 +3,7 @@
 <asp:Content ContentPlaceHolderID="main" runat="server">
 <% if (eu != null && eu.U_ID > 0) { %>
 <h1><%=eui == null ? "" : eui.UI_Name%></h1>
-<p><a href="index.<%=Suffix%>?u_name=<%=Server.UrlEncode(eu.U_Name)%>">商铺首页</a> 会员：<%=eu.U_Name%> <%=eu.UG_Name%><%=gradeimgurl == "" ? "" : "<img src=\"" + gradeimgurl + "\" alt=\"\" />"%> 第<%=year%>年<%=isshop == "0" ? " 未开通商铺" : ""%></p>
+<p><a href="<%=WebURL%>shop/index.<%=Suffix%>?u_name=<%=Server.UrlEncode(eu.U_Name)%>">商铺首页</a> 会员：<%=eu.U_Name%> <%=eu.UG_Name%><%=gradeimgurl == "" ? "" : "<img src=\"" + gradeimgurl + "\" alt=\"\" />"%> 第<%=year%>年<%=isshop == "0" ? " 未开通商铺" : ""%></p>
 <h2><%=ei.EI_Job%></h2>
 <p>岗位：<%=ei.P_Name%> 部门：<%=ei.EI_Branch%> 性质：<%=ei.EI_Type%> 地区：<%=ei.C_Name%> 人数：<%=ei.EI_Number%> 待遇：<%=ei.EI_Pay%> 学历：<%=ei.EI_Eb%> 年龄：<%=ei.EI_Age%> 性别：<%=ei.EI_Sex%> 经验：<%=ei.EI_Experience%> 国籍：<%=ei.EI_Nationality%></p>
 <p>发布：<%=ei.EI_AddDate%> 截止：<%=ei.EI_EndDate%> 浏览：<%=ei.EI_ClickNum%>次</p>
@@ -23,7 +23,7 @@ function jobre(f) {
 }
 </script>
 <h3>其他职位</h3>
-<ul><% foreach (DataRow r in listinfo.Rows) { %><li><a href="job.<%=Suffix%>?ei_id=<%=r["EI_ID"]%>"><%=r["EI_Job"]%></a></li><% } %></ul>
+<ul><% foreach (DataRow r in listinfo.Rows) { %><li><a href="<%=WebURL%>shop/job.<%=Suffix%>?ei_id=<%=r["EI_ID"]%>"><%=r["EI_Job"]%></a></li><% } %></ul>
 <% } else { %>
 <p>没有这条招聘信息。</p>
 <% } %>

@@ -24,31 +24,35 @@ namespace Tests
             var b = Browser.Admin();
             Assert.Contains("生成网站首页", b.Get("fenvatia/HtmlPageManage/Default.aspx"));
             string title = Regex.Match(new Browser().Get("index.aspx"), "<title>.*</title>").Value;
-            Assert.Equal("总共要生成1个文件，生成成功1个文件！", b.Get("fenvatia/HtmlPageManage/CreateHtmlPage.aspx?type=index"));
+            Assert.StartsWith("总共要生成1个文件，生成成功1个文件！", b.Get("fenvatia/HtmlPageManage/CreateHtmlPage.aspx?type=index"));
             Assert.Contains(title, new Browser().Get("index.html"));
             string page = b.Get("fenvatia/HtmlPageManage/Default.aspx");
             Assert.Contains("value=\"重新生成网站首页\"", page);
             Assert.Contains("href=\"" + Browser.Site + "index.html\"", page);
 
             Assert.StartsWith("生成失败！", b.Get("fenvatia/HtmlPageManage/CreateHtmlPage.aspx?type=nosuchmodule"));
-            Assert.Equal("", new Browser().Get("fenvatia/HtmlPageManage/CreateHtmlPage.aspx?type=index"));
+            Assert.Contains("<script>window.parent.location.href='../outlogin.aspx'</script>", new Browser().Get("fenvatia/HtmlPageManage/CreateHtmlPage.aspx?type=index"));
         }
 
         [Fact]
-        public void InvestmentOffersAndAgenciesGetTheirStaticPages()
+        public void InvestmentOffersAgenciesAndBrandsGetTheirStaticPages()
         {
             Browser.Member("ash", out long uid, out string name);
             long type = DbPublic.Insert("insert into i_InviteBusinessType set IT_Name=@n, M_ID=3", "@n", name);
             var ids = new long[2];
             new draleviaFactory.InviteBusinessmanInfo().Add(new draleviaFactory.EInviteBusinessmanInfo { U_ID = uid, IT_ID = type, IBI_Title = name + "招商", IBI_Sign = 7 }, out ids[0]);
             new draleviaFactory.InviteBusinessmanInfo().Add(new draleviaFactory.EInviteBusinessmanInfo { U_ID = uid, IT_ID = type, IBI_Title = name + "代理", IBI_Sign = 1 }, out ids[1]);
-            Assert.Matches("^总共要生成(\\d+)个文件，生成成功\\1个文件！$", Browser.Admin().Get("fenvatia/HtmlPageManage/CreateHtmlPage.aspx?type=investment&strWhere=$" + type));
+            Assert.Matches("^总共要生成(\\d+)个文件，生成成功\\1个文件！<form", Browser.Admin().Get("fenvatia/HtmlPageManage/CreateHtmlPage.aspx?type=investment&strWhere=$" + type));
             foreach (long id in ids)
             {
                 string page = Text("select IBI_HTMLPage from i_InviteBusinessmanInfo where IBI_ID=@id", "@id", id);
                 Assert.StartsWith("investment/", page);
                 Assert.Contains("<h1>" + Text("select IBI_Title from i_InviteBusinessmanInfo where IBI_ID=@id", "@id", id) + "</h1>", new Browser().Get(page));
             }
+            long brand = 0;
+            new draleviaFactory.Brand().add(new draleviaFactory.EBrand { U_ID = uid, PT_ID = 1, B_Type = name + "牌" }, ref brand);
+            Assert.StartsWith("总共要生成1个文件，生成成功1个文件！", Browser.Admin().Get("fenvatia/HtmlPageManage/CreateHtmlPage.aspx?type=brand&strWhere=B_ID%3D" + brand + "%24"));
+            Assert.Contains("<h2>" + name + "牌</h2>", new Browser().Get(Text("select B_HTMLPage from u_Barnd where B_ID=@id", "@id", brand)));
         }
 
         [Fact]

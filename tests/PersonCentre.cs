@@ -1,5 +1,7 @@
 using System;
+using System.Text.RegularExpressions;
 using draleviaCommon;
+using draleviaFactory;
 using Xunit;
 using static Tests.Shared;
 
@@ -132,6 +134,25 @@ namespace Tests
             Assert.Contains("程序员" + uid, html);
             Assert.Contains("删除成功", b.Post("person/resumesend.aspx", Form("SD_ID", er)));
             Assert.Equal(0L, Number("select count(*) from u_JobResume where U_ID=@u", "@u", uid));
+        }
+
+        [Fact]
+        public void ResumeFromTheHomePageThenAnApplicationTheCompanyReads()
+        {
+            long ei = 0;
+            var c = Company("pc", out long company, out string cname);
+            new Engageinfo().Add(new Eengageinfo { U_ID = company, P_ID = 1, EI_Job = cname + "焊工" }, ref ei);
+            var b = Member(out long uid);
+            DbPublic.ExecuteSqlNoneQuery("update u_Individual set UI_Name=@n where U_ID=@u", "@n", "张三" + uid, "@u", uid);
+            string apply = "addjobre.aspx?job=user&EI_ID=" + ei;
+            Assert.Equal("resume", b.Get(apply));
+            string resume = Regex.Match(b.Get("person/index.aspx"), "href=\"([^\"]*)\">个人简历").Groups[1].Value;
+            Assert.Contains("修改成功", b.Post(resume, Form("schoolname", "北大" + uid, "Speciality", "机械", "Schoolage", "5", "Gyear", "2010", "Gmonth", "7",
+                "Gday", "1", "JobYear", "3", "Intentjob", "焊工", "txtResume", "认真")));
+            Assert.Equal("ok3", b.Get(apply));
+            string info = c.Get("user/resumeinfo.aspx?RE_ID=" + Number("select ER_ID from u_JobResume where EI_ID=@e", "@e", ei));
+            Assert.Contains("张三" + uid, info);
+            Assert.Contains("北大" + uid, info);
         }
 
         [Fact]

@@ -193,6 +193,17 @@ namespace Tests
         }
 
         [Fact]
+        public void TheCompanyChannelLeavesOutIndividuals()
+        {
+            Browser.Member("pc", out _, out string person, false);
+            Company("pc", out _, out string name);
+            // the whole list, newest first: the company, not the individual who signed up just before it
+            string html = new Browser().Get("search/seller_search.aspx?flag=company");
+            Assert.Contains("u_name=" + name + "\">" + name + "公司</a>", html);
+            Assert.DoesNotContain("u_name=" + person + "\"", html);
+        }
+
+        [Fact]
         public void MachiningSearchForAllDatesFindsTheItem()
         {
             Company("pc", out long uid, out string name);

@@ -153,7 +153,7 @@ namespace talveTro
                                     BLL.Individual individual = new BLL.Individual();
                                     Model.Individual ei = new Model.Individual();
                                     eu = userinfo.GetEUserInfo(Convert.ToInt64(Utils.GetCookie("U_ID")));
-                                    if (eu != null)
+                                    if (eu.U_ID != 0)
                                     {
                                         draleviaFactory.Message message = new draleviaFactory.Message();
                                         draleviaFactory.EMessage emessage = new draleviaFactory.EMessage();

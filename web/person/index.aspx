@@ -8,7 +8,7 @@
 <ul>
 <li><a href="individuallist.<%=Suffix%>">个人信息</a> <a href="individualinfo.<%=Suffix%>">修改个人信息</a> <a href="edituserpassword.<%=Suffix%>">修改密码</a></li>
 <li><a href="receivemessagelist.<%=Suffix%>">收到的留言</a> <a href="receiveoffermessagelist.<%=Suffix%>">收到的商业信息留言</a> <a href="sendmessagelist.<%=Suffix%>">发出的留言</a> <a href="postadministratormessage.<%=Suffix%>">给管理员留言</a></li>
-<li><a href="resumesend.<%=Suffix%>">职位申请记录</a></li>
+<li><a href="<%=WebURL%>user/resume.<%=Suffix%>">个人简历</a> <a href="resumesend.<%=Suffix%>">职位申请记录</a></li>
 <li><a href="cashacount.<%=Suffix%>">现金帐号</a> <a href="inputmoney.<%=Suffix%>">充值明细</a> <a href="paymathod.<%=Suffix%>">充值方式</a> <a href="remit.<%=Suffix%>">汇款确认</a> <a href="invoice.<%=Suffix%>">申请发票</a> <a href="consumptioninfo.<%=Suffix%>">现金消费明细</a></li>
 <li><a href="fictitiouacount.<%=Suffix%>">虚拟帐号</a> <a href="FictitiouConsumptionInfo.<%=Suffix%>">虚拟账户消费明细</a></li>
 </ul>

@@ -176,10 +176,10 @@ CREATE VIEW uv_UserGrade AS SELECT t.*, f.At_Path, v.S_URL FROM b_UserGrade t
 LEFT JOIN b_Attachment f ON f.At_ID=(SELECT MAX(At_ID) FROM b_Attachment WHERE DescTabName='b_UserGrade' AND DescTabID=t.UG_ID)
 LEFT JOIN b_Server v ON v.S_ID=f.S_ID;
 
--- members with their company details, the names of province, city, area and company type, and audit
+-- members with company details (a u_UserInfo row: company members, not individuals), the names of province, city, area and company type, and audit
 CREATE VIEW uv_userinfo AS SELECT t.*, i.UI_Name, i.UI_Character, i.UI_Sex, i.UT_ID, i.U_Type, i.U_Way,
  i.Province_ID, i.C_ID, i.Area_ID, r.Province_Name, c.C_Name, d.Area_Name, y.UT_Type, a.A_ID, a.A_IsAudited
-FROM u_User t LEFT JOIN u_UserInfo i ON i.U_ID=t.U_ID LEFT JOIN b_Province r ON r.Province_ID=i.Province_ID
+FROM u_User t JOIN u_UserInfo i ON i.U_ID=t.U_ID LEFT JOIN b_Province r ON r.Province_ID=i.Province_ID
 LEFT JOIN b_City c ON c.C_ID=i.C_ID LEFT JOIN b_Area d ON d.Area_ID=i.Area_ID LEFT JOIN u_UserType y ON y.UT_ID=i.UT_ID
 LEFT JOIN b_Auditing a ON a.A_ID=(SELECT MAX(A_ID) FROM b_Auditing WHERE DescTabName='u_User' AND DescTabID=t.U_ID);
 

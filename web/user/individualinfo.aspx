@@ -17,8 +17,8 @@ function selectareainfo(id, name) { setarea("areatypeid", id, name); }
 getarea("province", "provinceids");
 </script>
 <script type="text/javascript">
-// the member's saved values, as the page's onload hands them
-function IndividualLoad(sex, p, pn, c, cn, a, an) { setarea("provinceid", p, pn); setarea("citytypeid", c, cn); setarea("areatypeid", a, an); }
+// the member's saved values, as the page's onload hands them (0 when the member has no area: the rendered values stay)
+function IndividualLoad(sex, p, pn, c, cn, a, an) { if (p != 0) setarea("provinceid", p, pn); if (c != 0) setarea("citytypeid", c, cn); if (a != 0) setarea("areatypeid", a, an); }
 </script>
 <p>地址 <input name="txtaddress" value="<%=address%>" /> 邮编 <input name="txtpostcard" value="<%=postcode%>" /></p>
 <p>电话 <input name="txtphone" value="<%=phone%>" /> 手机 <input name="txtMobile" value="<%=mobil%>" /></p>

@@ -68,7 +68,7 @@ namespace talveTro.keyword
             BPageSize = 20;//每页为20行
             BPageCount = Function.GetRows("uv_KeywordTimesInfo", "KT_ID", where);
             BPageIndex = XYRequest.GetInt("pageindex", 1);//取得分页的页码默认值为1
-            listnonumpage(BPageIndex, ""+ WebURL +"/list."+Suffix+"?keyword=" + keyword + "&", BPageCount, BPageSize);
+            listnonumpage(BPageIndex, ""+ WebURL +"keyword/list."+Suffix+"?keyword=" + keyword + "&", BPageCount, BPageSize);
             DT = Function.GetPages(BPageSize, BPageIndex, where, order, "uv_KeywordTimesInfo", " KI_Name,KI_SearchNum,KT_BasePrice,KT_EndSign,KT_EndPrice,KT_ID", " KT_ID");
             #endregion
         }

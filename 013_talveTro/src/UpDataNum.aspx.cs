@@ -558,7 +558,7 @@ namespace talveTro
                         }
                         else
                         {
-                            html = html + eu.U_HtmlPage.ToString();
+                            html = html + WebURL + eu.U_HtmlPage.ToString();
                         }
                         html = html + "\" class=\"company\"" + ">" + eui.UI_Name.ToString() + "</a></td>";
                         html = html + "</tr>";

@@ -1,6 +1,6 @@
 <%@ Control Language="C#" %>
 <%@ Import Namespace="System.Data" %>
-<script runat="server">public string type = "", ids = "", uid = "", title = "", num = ""; public DataTable dtm;</script>
+<script runat="server">public string type = "", ids = "", uid = "", title = "", num = "", linkmodule = ""; public DataTable dtm;</script>
 <h2>留言</h2>
 <form method="get" action="<%=ResolveUrl("~/message.aspx")%>" onsubmit="return sendmessage(this)">
 <input type="hidden" name="type" value="<%=type%>" /><input type="hidden" name="ids" value="<%=ids%>" /><input type="hidden" name="U_ID" value="<%=uid%>" />
@@ -12,7 +12,16 @@
 <p><input type="submit" value="发送" /></p>
 </form>
 <script type="text/javascript">
-function GetClickNum() { var x = new XMLHttpRequest(); x.onload = function () { document.getElementById("clicknum").innerHTML = x.responseText.split(",")[0]; }; x.open("GET", "<%=ResolveUrl("~/UpDataNum.aspx")%>?<%=num%>=<%=ids%>"); x.send(); }
+function GetClickNum() {
+  var x = new XMLHttpRequest();
+  x.onload = function () {
+    // ClickNum,html,messagenum,pause,linktype,struserinfo: the html is the contact block with the seller's shop link
+    var a = /^(\d*),([\s\S]*),\d+,-?\d+,(-?\d*),/.exec(x.responseText) || ["", "", "", ""];
+    document.getElementById("clicknum").innerHTML = a[1];
+    document.getElementById("linkinfo").innerHTML = { "1": a[2], "0": "您的会员等级不能查看联系方式。", "-1": "游客不能查看联系方式，请先登录。" }[a[3]] || "";
+  };
+  x.open("GET", "<%=ResolveUrl("~/UpDataNum.aspx")%>?<%=num%>=<%=ids%>&moduleflag=<%=linkmodule%>"); x.send();
+}
 function sendmessage(f) {
   var x = new XMLHttpRequest();
   x.onload = function () {

@@ -11,7 +11,7 @@
 <div><%=si.SHI_Content%></div>
 <table><%=strfiled%></table>
 <h2>联系方式</h2>
-<p><%=eui.UI_Name%> 联系人：<%=eui.UI_LinkMan%> 电话：<%=ghao%>-<%=eui.UI_LinkQuHao%>-<%=eui.UI_LinkCard%> 邮件：<%=eu.U_Email%></p>
+<div id="linkinfo"></div>
 <p><a href="../SetFavorite.<%=Suffix%>?type=i_ShowInfo&Table_ID=<%=infoid%>&U_ID=<%=uids%>" onclick="return favorite(this)">收藏</a></p>
 <script type="text/javascript">
 function favorite(l) {
@@ -20,5 +20,5 @@ function favorite(l) {
   x.open("GET", l.href); x.send(); return false;
 }
 </script>
-<% mf.type = "5"; mf.ids = infoid; mf.uid = uids; mf.title = titleinfo; mf.num = "Show_ID"; mf.dtm = dtm; %><uc1:messageform ID="mf" runat="server" />
+<% mf.type = "5"; mf.ids = infoid; mf.uid = uids; mf.title = titleinfo; mf.num = "Show_ID"; mf.dtm = dtm; mf.linkmodule = linkmodule; %><uc1:messageform ID="mf" runat="server" />
 </asp:Content>

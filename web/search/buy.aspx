@@ -16,7 +16,7 @@ case "service": title = esi.S_Title; text = esi.S_Content; type = esi.ST_Name; t
 <div><%=text%></div>
 <table><%=strfiled%></table>
 <h2>联系方式</h2>
-<p><%=eui.UI_Name%> 联系人：<%=eui.UI_LinkMan%> 电话：<%=ghao%>-<%=eui.UI_LinkQuHao%>-<%=eui.UI_LinkCard%> 手机：<%=eui.UI_Mobil%> 邮件：<%=eu.U_Email%></p>
+<div id="linkinfo"></div>
 <p><a href="<%=WebURL%>SetFavorite.<%=Suffix%>?type=<%=table%>&Table_ID=<%=infoid%>&U_ID=<%=uids%>" onclick="return favorite(this)">收藏</a></p>
 <script type="text/javascript">
 function favorite(l) {
@@ -25,5 +25,5 @@ function favorite(l) {
   x.open("GET", l.href); x.send(); return false;
 }
 </script>
-<% mf.type = mtype; mf.ids = infoid; mf.uid = uids; mf.title = titleinfo; mf.num = num; mf.dtm = dtm; %><uc1:messageform ID="mf" runat="server" />
+<% mf.type = mtype; mf.ids = infoid; mf.uid = uids; mf.title = titleinfo; mf.num = num; mf.dtm = dtm; mf.linkmodule = linkmodule; %><uc1:messageform ID="mf" runat="server" />
 </asp:Content>

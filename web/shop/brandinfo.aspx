@@ -1,4 +1,5 @@
 <%@ Page Language="C#" MasterPageFile="~/site.master" Inherits="talveTro.shop.brandinfo" %>
+<%@ Register Src="~/shop/clicknum.ascx" TagName="clicknum" TagPrefix="uc1" %>
 <asp:Content ContentPlaceHolderID="main" runat="server">
 <% if (eu != null && eu.U_ID > 0) { %>
 <h1><%=eui == null ? "" : eui.UI_Name%></h1>
@@ -7,6 +8,7 @@
 <p>类别：<%=PT_Name%></p>
 <p><%=At_ID == "" ? "" : "<img src=\"" + WebURL + At_ID + "\" alt=\"\" />"%><%=At_IDs == "" ? "" : "<img src=\"" + WebURL + At_IDs + "\" alt=\"\" />"%></p>
 <div><%=B_Remark%></div>
+<% cn.key = "Brand_ID=" + B_ID; %><uc1:clicknum ID="cn" runat="server" />
 <% } else { %>
 <p>没有这个品牌。</p>
 <% } %>

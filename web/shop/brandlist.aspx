@@ -1,5 +1,6 @@
 <%@ Page Language="C#" MasterPageFile="~/site.master" Inherits="talveTro.shop.brandlist" %>
 <%@ Import Namespace="System.Data" %>
+<%@ Register Src="~/shop/clicknum.ascx" TagName="clicknum" TagPrefix="uc1" %>
 <asp:Content ContentPlaceHolderID="main" runat="server">
 <% if (eu != null && eu.U_ID > 0) { %>
 <h1><%=eui == null ? "" : eui.UI_Name%></h1>
@@ -7,6 +8,7 @@
 <h2>品牌</h2>
 <ul><% foreach (DataRow r in dt.Rows) { %><li><%=r["At_Path"].ToString() == "" ? "" : "<img src=\"" + WebURL + r["At_Path"] + "\" alt=\"\" />"%><a href="brandinfo.<%=Suffix%>?b_id=<%=r["B_ID"]%>"><%=r["B_Type"]%></a> 点击<%=r["B_ClickNum"]%> <%=r["Addtime"]%> <%=r["B_Remark"]%></li><% } %></ul>
 <p><%=pagelist%></p>
+<% cn.key = "Shop_ID=" + eu.U_ID; %><uc1:clicknum ID="cn" runat="server" />
 <% } else { %>
 <p>没有这个会员。</p>
 <% } %>

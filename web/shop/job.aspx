@@ -1,5 +1,6 @@
 <%@ Page Language="C#" MasterPageFile="~/site.master" Inherits="talveTro.shop.job" %>
 <%@ Import Namespace="System.Data" %>
+<%@ Register Src="~/shop/clicknum.ascx" TagName="clicknum" TagPrefix="uc1" %>
 <asp:Content ContentPlaceHolderID="main" runat="server">
 <% if (eu != null && eu.U_ID > 0) { %>
 <h1><%=eui == null ? "" : eui.UI_Name%></h1>
@@ -22,6 +23,7 @@ function jobre(f) {
   x.open("GET", f.action + "?" + new URLSearchParams(new FormData(f))); x.send(); return false;
 }
 </script>
+<% cn.key = "Shop_ID=" + eu.U_ID; %><uc1:clicknum ID="cn" runat="server" />
 <h3>其他职位</h3>
 <ul><% foreach (DataRow r in listinfo.Rows) { %><li><a href="job.<%=Suffix%>?ei_id=<%=r["EI_ID"]%>"><%=r["EI_Job"]%></a></li><% } %></ul>
 <% } else { %>

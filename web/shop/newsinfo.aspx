@@ -1,4 +1,5 @@
 <%@ Page Language="C#" MasterPageFile="~/site.master" Inherits="talveTro.shop.newsinfo" %>
+<%@ Register Src="~/shop/clicknum.ascx" TagName="clicknum" TagPrefix="uc1" %>
 <asp:Content ContentPlaceHolderID="main" runat="server">
 <% if (eu != null && eu.U_ID > 0) { %>
 <h1><%=eui == null ? "" : eui.UI_Name%></h1>
@@ -6,6 +7,7 @@
 <h2><%=en.N_title%></h2>
 <p><%=en.N_AddTime%></p>
 <div><%=en.N_content%></div>
+<% cn.key = "Shop_ID=" + eu.U_ID; %><uc1:clicknum ID="cn" runat="server" />
 <% } else { %>
 <p>没有这条动态。</p>
 <% } %>

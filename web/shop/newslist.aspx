@@ -1,5 +1,6 @@
 <%@ Page Language="C#" MasterPageFile="~/site.master" Inherits="talveTro.shop.newslist" %>
 <%@ Import Namespace="System.Data" %>
+<%@ Register Src="~/shop/clicknum.ascx" TagName="clicknum" TagPrefix="uc1" %>
 <asp:Content ContentPlaceHolderID="main" runat="server">
 <% if (eu != null && eu.U_ID > 0) { %>
 <h1><%=eui == null ? "" : eui.UI_Name%></h1>
@@ -7,6 +8,7 @@
 <h2>公司动态</h2>
 <ul><% foreach (DataRow r in dtnews.Rows) { %><li><a href="newsinfo.<%=Suffix%>?n_id=<%=r["N_ID"]%>"><%=r["N_title"]%></a> <%=r["Addtime"]%></li><% } %></ul>
 <p><%=pagelist%></p>
+<% cn.key = "Shop_ID=" + eu.U_ID; %><uc1:clicknum ID="cn" runat="server" />
 <% } else { %>
 <p>没有这个会员。</p>
 <% } %>

@@ -6,7 +6,7 @@
 <h1><%=eui == null ? "" : eui.UI_Name%></h1>
 <p><a href="index.<%=Suffix%>?u_name=<%=Server.UrlEncode(eu.U_Name)%>">商铺首页</a> 会员：<%=eu.U_Name%> <%=eu.UG_Name%><%=gradeimgurl == "" ? "" : "<img src=\"" + gradeimgurl + "\" alt=\"\" />"%> 第<%=year%>年<%=isshop == "0" ? " 未开通商铺" : ""%></p>
 <h2>展会</h2>
-<ul><% foreach (DataRow r in dt.Rows) { %><li><%=r["At_Path"].ToString() == "" ? "" : "<img src=\"" + r["S_URL"] + r["At_Path"] + "\" alt=\"\" />"%><a href="<%=WebURL%><%=r["SHI_HTMLPage"]%>"><%=r["SHI_Title"]%></a> <%=r["SHI_Addtime"]%> <%=r["SHI_Content"]%></li><% } %></ul>
+<ul><% foreach (DataRow r in dt.Rows) { %><li><%=r["At_Path"].ToString() == "" ? "" : "<img src=\"" + r["S_URL"] + r["At_Path"] + "\" alt=\"\" />"%><a href="<%=WebURL%><%=r["SHI_HTMLPage"].ToString() != "" ? r["SHI_HTMLPage"] : "exhibition/info." + Suffix + "?infoid=" + r["SHI_ID"]%>"><%=r["SHI_Title"]%></a> <%=r["SHI_Addtime"]%> <%=r["SHI_Content"]%></li><% } %></ul>
 <p><%=pagelist%></p>
 <% cn.key = "Shop_ID=" + eu.U_ID; %><uc1:clicknum ID="cn" runat="server" />
 <% } else { %>

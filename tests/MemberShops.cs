@@ -196,6 +196,26 @@ namespace Tests
         }
 
         [Fact]
+        public void ShopAndBrandVisitsAreCounted()
+        {
+            long id = 0;
+            Company("ms", out long uid, out string name);
+            new Brand().add(new EBrand { U_ID = uid, PT_ID = 1, B_Type = name + "牌" }, ref id);
+            Audited("u_Barnd", id);
+            var b = new Browser();
+            // each visit: the page, then the count its onload GetClickNum asks UpDataNum for
+            foreach (string page in new[] { "introduction.aspx?u_name=" + name, "brandinfo.aspx?b_id=" + id, "introduction.aspx?u_name=" + name, "brandinfo.aspx?b_id=" + id })
+            {
+                string html = Shop(page);
+                Assert.Contains("onload=\"GetClickNum();\"", html);
+                b.Get(Regex.Match(html, "\"/(UpDataNum.aspx\\?[^\"]*)\"").Groups[1].Value);
+            }
+            Assert.Equal(2L, Number("select U_ClickNum from u_User where U_ID=@u", "@u", uid));
+            Assert.Equal(2L, Number("select B_ClickNum from u_Barnd where B_ID=@b", "@b", id));
+            Assert.Contains(name + "牌</a> 点击2", Shop("brandlist.aspx?u_name=" + name));
+        }
+
+        [Fact]
         public void NewsListLinksToTheNews()
         {
             Company("ms", out long uid, out string name);

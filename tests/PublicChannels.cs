@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using draleviaCommon;
 using draleviaFactory;
 using Xunit;
@@ -242,6 +243,30 @@ namespace Tests
             string compare = b.Get("search/compare.aspx?flag=offer&id=" + a + "," + c);
             Assert.Contains("<th>" + name + "pump</th><td>2.50/box</td>", compare);
             Assert.Contains("<th>" + name + "hose</th>", compare);
+        }
+
+        [Fact]
+        public void OfferContactIsShownToTheGradesAllowedIt()
+        {
+            Company("pc", out long uid, out string name);
+            long id = Offer(uid, name + "valve");
+            var allowed = Browser.Member("pc", out _, out _);
+            var refused = Browser.Member("pc", out long rid, out _);
+            // no page sets a grade's rights: the refused member's grade may not see supply contacts
+            long grade = DbPublic.Insert("insert into b_UserGrade (UG_Name) values (@n)", "@n", Unique("pcg"));
+            DbPublic.ExecuteSqlNoneQuery("insert into b_UserGradePopedom (UG_ID, UGP_IsSupplyLinkMathod) values (@g, 0); update u_User set UG_ID=@g where U_ID=@u", "@g", grade, "@u", rid);
+            string page = allowed.Get("search/sell.aspx?flag=offer&infoid=" + id);
+            Assert.DoesNotContain("张三", page);
+            // the page's script asks UpDataNum for the contact block of its module
+            string ask = Regex.Match(page, "\"/(UpDataNum.aspx\\?[^\"]*)\"").Groups[1].Value;
+            Assert.Equal("UpDataNum.aspx?Supply_ID=" + id + "&moduleflag=selloffer", ask);
+            string[] answer = allowed.Get(ask).Split(',');
+            Assert.Contains("<a href=\"" + Browser.Site + "shop/" + name + "/index.aspx\" class=\"company\">" + name + "公司</a>", answer[1]);
+            Assert.Contains("张三", answer[1]);
+            Assert.Equal("1", answer[4]);
+            answer = refused.Get(ask).Split(',');
+            Assert.Equal("", answer[1]);
+            Assert.Equal("0", answer[4]);
         }
 
         [Fact]

@@ -9,5 +9,9 @@
 <tr><td><%=r["KI_Name"]%></td><td><%=r["KI_SearchNum"]%></td><td><%=r["KT_BasePrice"]%></td><td><%=Convert.ToBoolean(r["KT_EndSign"]) ? r["KT_EndPrice"] : "竞价中"%></td><td><a href="info.<%=Suffix%>?ktid=<%=r["KT_ID"]%>">查看竞价</a></td></tr>
 <% } %>
 </table>
-<p><%=NoDataInfo%> <%=pagelist%></p>
+<p id="pager"><%=NoDataInfo%> <%=pagelist%></p>
+<script type="text/javascript">
+// the list is read on a post only (keyword/List.cs), so the page links post to their address
+document.querySelectorAll("#pager a").forEach(function (a) { a.onclick = function () { var f = document.createElement("form"); f.method = "post"; f.action = a.href; document.body.appendChild(f); f.submit(); return false; }; });
+</script>
 </asp:Content>

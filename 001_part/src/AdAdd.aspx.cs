@@ -161,12 +161,16 @@ public partial class advertising_AdAdd : System.Web.UI.Page
     //保存
     protected void btadadd_Click(object sender, EventArgs e)
     {
+        if (Session["A_Name"] == null)
+            return;
         try
         {
             if (rbupload.Checked)
             {
                 if (Fileload.PostedFile.FileName.ToString() != "")
                     atid = InputPic();
+                else if (FileAddress.Text.Trim() != "")
+                    strPath = FileAddress.Text.Trim();
                 else
                     ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>alertmsg(\"请检查要上传图片路径\",'',false)</script>");
             }
@@ -271,7 +275,7 @@ public partial class advertising_AdAdd : System.Web.UI.Page
                     }
                     else
                         ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>alertmsg(\"广告条修改成功.\",\"AdPtList.aspx\")</script>");
-                    if (FileAddress.Text.Trim() != "" && Fileloadid.Value.ToString() != "")
+                    if ((!rbupload.Checked || atid > 0) && FileAddress.Text.Trim() != "" && Fileloadid.Value.ToString() != "")
                         delete(int.Parse(Fileloadid.Value.ToString()));
                 }
                 else

@@ -25,13 +25,17 @@ public partial class advertising_AdList : System.Web.UI.Page
             this.page1.PageSize = 10;
             BindData();
         }
+        else if (Session["A_Name"] == null)
+        {
+            IsUse();
+        }
     }
     private void IsUse()
     {
         if (Session["A_Name"] == null)
         {
-            ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.parent.location.href='../outlogin.aspx'</script>");
-
+            Response.Write("<script>window.parent.location.href='../outlogin.aspx'</script>");
+            Response.End();
         }
         else
         {

@@ -33,7 +33,8 @@ public partial class fenvatia_InviteBusinessman_Details : System.Web.UI.Page
     {
         if (Session["A_Name"] == null)
         {  
-            ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.parent.location.href='../outlogin.aspx'</script>");
+            Response.Write("<script>window.parent.location.href='../outlogin.aspx'</script>");
+            Response.End();
             return;
         }
         if (FileVersionInfo.GetVersionInfo(Page.Server.MapPath("/bin/draleviaFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)

@@ -26,6 +26,10 @@ public partial class fenvatia_InviteBusinessman_InfoList :System.Web.UI.Page
             //设置分页控件中Pagesize属性。
             BindData();
         }
+        else if (Session["A_Name"] == null)
+        {
+            IsUse();
+        }
     }
 
     //判断是否有操作权限   
@@ -34,7 +38,8 @@ public partial class fenvatia_InviteBusinessman_InfoList :System.Web.UI.Page
         //判断用户是否登陆  
         if (Session["A_Name"] == null)
         {
-            ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.parent.location.href='../outlogin.aspx'</script>");
+            Response.Write("<script>window.parent.location.href='../outlogin.aspx'</script>");
+            Response.End();
             return;
         }
         if (FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/draleviaFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)
@@ -258,11 +263,11 @@ public partial class fenvatia_InviteBusinessman_InfoList :System.Web.UI.Page
                     int intResult = auditing.UpdateIsAuditing(eAuditing);
                     if (intResult >= 0)
                     {
-                        if (U_ID.ToString() != "")
+                        if (!eAuditing.A_IsAudited && U_ID.ToString() != "")
                         {
                             SendMessage(U_ID);
                         }
-                        if (U_Email.ToString() != "")
+                        if (!eAuditing.A_IsAudited && U_Email.ToString() != "")
                         {
                             SendEmail(_Title, U_Email);
                         }

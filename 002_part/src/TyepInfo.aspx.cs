@@ -149,6 +149,8 @@ public class fenvatia_InviteBusinessman_TyepInfo : System.Web.UI.Page
     }
     protected void btadd_Click(object sender, EventArgs e)
     {
+        if (Session["A_Name"] == null)
+            return;
         try
         {
            

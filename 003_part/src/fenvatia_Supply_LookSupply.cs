@@ -309,7 +309,8 @@ public class fenvatia_Supply_LookSupply : global::System.Web.UI.Page, global::Sy
     
     private void IsUse() {
         if ((this.Session["A_Name"] == null)) {
-            this.ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.parent.location.href=\'../outlogin.aspx\'</script>");
+            this.Response.Write("<script>window.parent.location.href=\'../outlogin.aspx\'</script>");
+            this.Response.End();
             return;
         }
         if ((global::System.Diagnostics.FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/draleviaFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)) {
@@ -339,7 +340,7 @@ public class fenvatia_Supply_LookSupply : global::System.Web.UI.Page, global::Sy
         try {
             string strWhere = (" where SD_ID=" + SD_ID.ToString());
             global::System.Data.DataTable Data = draleviaCommon.Function.GetDataTable(strWhere, "", " uv_Supply_UserInfo_City_Province ");
-            this.lbSD_Title.Text = Data.Rows[0]["SD_Title"].ToString();
+            this.lbSD_Title.Text = this.Server.HtmlEncode(Data.Rows[0]["SD_Title"].ToString());
             this.title = Data.Rows[0]["SD_Title"].ToString();
             this.lbU_Name.Text = Data.Rows[0]["U_Name"].ToString();
             if ((Data.Rows[0]["At_Path"].ToString() != "")) {

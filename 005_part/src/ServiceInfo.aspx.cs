@@ -44,6 +44,7 @@ public class fenvatia_Surrogate_ServiceInfo : System.Web.UI.Page
             if (draleviaCommon.XYRequest.GetQueryString("S_ID") != "")
             {
                 S_ID = Convert.ToInt64(XYRequest.GetQueryString("S_ID"));
+                ViewState["S_ID"] = S_ID;
                 getsurroage(Convert.ToInt64(XYRequest.GetQueryString("S_ID")));
             }
         }
@@ -106,8 +107,8 @@ public class fenvatia_Surrogate_ServiceInfo : System.Web.UI.Page
         if (Essrvice!=null)
         {
 
-            lbtitle.Text = Essrvice.S_Title.ToString();
-            lbname.Text = Essrvice.U_Name.ToString();
+            lbtitle.Text = HttpUtility.HtmlEncode(Essrvice.S_Title.ToString());
+            lbname.Text = HttpUtility.HtmlEncode(Essrvice.U_Name.ToString());
             lbcontent.Text = Essrvice.S_Content.ToString();
             lbaddtime.Text = Essrvice.S_Addtime.ToShortDateString();
             lbendtime.Text = Essrvice.S_EndTime.ToShortDateString();
@@ -180,7 +181,7 @@ public class fenvatia_Surrogate_ServiceInfo : System.Web.UI.Page
             {
                 Eaudit.A_IsAudited = true;
                 Eaudit.A_ID = Convert.ToInt64(A_ID.Value);
-                Eaudit.DescTabID = S_ID;
+                Eaudit.DescTabID = Convert.ToInt64(ViewState["S_ID"]);
                 Eaudit.DescTabName = "i_ServiceInfo";
                 int result = 0;
                 audit.UpdateIsAuditing(Eaudit);
@@ -202,7 +203,7 @@ public class fenvatia_Surrogate_ServiceInfo : System.Web.UI.Page
             else
             {
                 Eaudit.A_IsAudited = true;
-                Eaudit.DescTabID = S_ID;
+                Eaudit.DescTabID = Convert.ToInt64(ViewState["S_ID"]);
                 Eaudit.DescTabName = "i_ServiceInfo";
                 int result = 0;
                 result = audit.Add(Eaudit);
@@ -250,7 +251,7 @@ public class fenvatia_Surrogate_ServiceInfo : System.Web.UI.Page
                 Eaudit.A_Reason = tbA_Reason.Text.Trim();
                 Eaudit.A_Advice = tbA_Advice.Text.Trim();
                 Eaudit.A_ID = Convert.ToInt64(A_ID.Value.ToString());
-                Eaudit.DescTabID = S_ID;
+                Eaudit.DescTabID = Convert.ToInt64(ViewState["S_ID"]);
                 Eaudit.DescTabName = "i_ServiceInfo";
                 int result = audit.UpdateIsAuditing(Eaudit);
                 if (result > 0)
@@ -325,7 +326,7 @@ public class fenvatia_Surrogate_ServiceInfo : System.Web.UI.Page
                 Eaudit.A_IsAudited = false;
                 Eaudit.A_Reason = tbA_Reason.Text.Trim();
                 Eaudit.A_Advice = tbA_Advice.Text.Trim();
-                Eaudit.DescTabID = S_ID;
+                Eaudit.DescTabID = Convert.ToInt64(ViewState["S_ID"]);
                 Eaudit.DescTabName = "i_ServiceInfo";
                 int result = audit.Add(Eaudit);
                 if (result > 0)

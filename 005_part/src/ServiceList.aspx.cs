@@ -43,7 +43,8 @@ public class fenvatia_Surrogate_ServiceList : System.Web.UI.Page
         #region 判断是否已经登录
         if (Session["A_Name"] == null)
         {
-            this.ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.parent.location.href='../outlogin.aspx'</script>");
+            Response.Write("<script>window.parent.location.href='../outlogin.aspx'</script>");
+            Response.End();
             return;
         }
         #endregion
@@ -239,6 +240,12 @@ public class fenvatia_Surrogate_ServiceList : System.Web.UI.Page
         elog.L_Title = "服务信息管理";
 
         elog.L_MF = "商业信息管理";
+        if (Session["UM_ID"] == null)
+        {
+            Response.Write("<script>window.parent.location.href='../outlogin.aspx'</script>");
+            Response.End();
+            return;
+        }
         if (Session["UM_ID"].ToString() != "")
         {
             elog.UM_ID = Convert.ToInt32(Session["UM_ID"].ToString());

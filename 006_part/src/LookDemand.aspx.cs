@@ -24,7 +24,7 @@ public partial class fenvatia_Demand_LookDemand : System.Web.UI.Page
         if (!IsPostBack)
         {
             IsUse();
-            getlist();
+            if (Session["A_Name"] != null) getlist();
 
          }
        
@@ -91,9 +91,9 @@ public partial class fenvatia_Demand_LookDemand : System.Web.UI.Page
 
             // Rows[0] throws when no row matches. The catch below logs it and the page shows its
             // empty controls.
-            lbSD_Title.Text = list.Rows[0]["SD_Title"].ToString();
-            title = list.Rows[0]["SD_Title"].ToString();
-            lbU_Name.Text = list.Rows[0]["U_Name"].ToString();
+            lbSD_Title.Text = HttpUtility.HtmlEncode(list.Rows[0]["SD_Title"].ToString());
+            title = HttpUtility.HtmlEncode(list.Rows[0]["SD_Title"].ToString());
+            lbU_Name.Text = HttpUtility.HtmlEncode(list.Rows[0]["U_Name"].ToString());
             lbdesoretion.Text = list.Rows[0]["SD_Description"].ToString();
             lbtype.Text = list.Rows[0]["MT_Name"].ToString();
             lbdate.Text = list.Rows[0]["SD_PublishDate"].ToString();
@@ -252,14 +252,6 @@ public partial class fenvatia_Demand_LookDemand : System.Web.UI.Page
                 }
                 else
                 {
-                    if (U_ID.Value != "")
-                    {
-                        SendMessage(Convert.ToInt64(U_ID.Value));
-                    }
-                    if (Email.Value != "")
-                    {
-                        SendEmail(lbSD_Title.Text, Email.Value);
-                    }
                     elog.L_Content = "审核招商信息失败";//log
                     string RawUrl = "list.aspx";
                     ClientScript.RegisterClientScriptBlock(this.GetType(), "01", "<script>alertmsg(\"审核失败！\",\"" + RawUrl + "\")</script>");
@@ -285,14 +277,6 @@ public partial class fenvatia_Demand_LookDemand : System.Web.UI.Page
                 }
                 else
                 {
-                    if (U_ID.Value != "")
-                    {
-                        SendMessage(Convert.ToInt64(U_ID.Value));
-                    }
-                    if (Email.Value != "")
-                    {
-                        SendEmail(lbSD_Title.Text, Email.Value);
-                    }
                     elog.L_Content = "审核招商信息失败";//log
                     string RawUrl = "list.aspx";
                     ClientScript.RegisterClientScriptBlock(this.GetType(), "01", "<script>alertmsg(\"审核失败！\",\"" + RawUrl + "\")</script>");

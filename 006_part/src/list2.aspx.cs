@@ -30,6 +30,14 @@ public partial class fenvatia_Demand_list : System.Web.UI.Page
             //调用方法
             GetDemandPage();
         }
+        else if (Session["A_Name"] == null)
+        {
+            IsUse();
+        }
+        else if (!UserPopedom.isuser("i_Demand", Convert.ToInt64(Session["UM_ID"].ToString())))
+        {
+            Response.Redirect("../err.aspx?key=001&url=index.aspx", true);
+        }
     }
 
     //判断有没有权限，有没有过期
@@ -37,7 +45,8 @@ public partial class fenvatia_Demand_list : System.Web.UI.Page
     {
         if (Session["A_Name"] == null)
         {
-            ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.parent.location.href='../outlogin.aspx'</script>");
+            Response.Write("<script>window.parent.location.href='../outlogin.aspx'</script>");
+            Response.End();
         }
         else
         {

@@ -255,6 +255,8 @@ public partial class fenvatia_HtmlPageManage_CreateHtmlPage : System.Web.UI.Page
                 sb.Append(dt.Day.ToString());
             }
             else sb.Append(dt.Day.ToString());
+            sb.Append(dt.Hour.ToString("00"));
+            sb.Append(dt.Minute.ToString("00"));
             if (dt.Second < 10)
             {
                 sb.Append("0");

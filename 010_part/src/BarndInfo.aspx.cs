@@ -17,13 +17,24 @@ public partial class fenvatia_BrandManage_BarndInfo : System.Web.UI.Page
             IsUse();//防止不同用户直接输入URL访问，而引起的权限问题
             Getlist();
         }
+        else if (Session["A_Name"] == null)
+        {
+            IsUse();
+        }
+        else if (!draleviaFactory.UserPopedom.isuser("i_Demand", Convert.ToInt64(Session["UM_ID"].ToString())))
+        {
+            Response.Redirect("../err.aspx?key=001&url=index.aspx", true);
+        }
     }
     private void IsUse()
     {
         int licstatus;
         string powerurl;
         if (Session["A_Name"] == null)
-            this.ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.parent.location.href='../outlogin.aspx'</script>");
+        {
+            Response.Write("<script>window.parent.location.href='../outlogin.aspx'</script>");
+            Response.End();
+        }
         else
         {
             if (System.Diagnostics.FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/draleviaFactory.dll")).ProductName.IndexOf("BUSINESS") != -1)

@@ -47,6 +47,10 @@ public partial class fenvatia_BrandManage_BranList : System.Web.UI.Page
         if (!Page.IsPostBack)
         {
             IsUse();
+            if (Session["A_Name"] == null)
+            {
+                return;
+            }
             Btndel.Attributes.Add("onclick", "javascript:return del();");
             Page1.PageSize = 10;
             Branddatalist();

@@ -23,6 +23,10 @@ public partial class fenvatia_ShowInfoManage_ShowInfoList : System.Web.UI.Page
             BindData();
             lnkDel.Attributes.Add("onclick", "javascript:return del()");
         }
+        else if (Session["A_Name"] == null)
+        {
+            IsUse();
+        }
  
     }
     /// <summary>
@@ -32,7 +36,8 @@ public partial class fenvatia_ShowInfoManage_ShowInfoList : System.Web.UI.Page
     {
         if (Session["A_Name"] == null)
         {
-            ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.parent.location.href='../outlogin.aspx'</script>");
+            Response.Write("<script>window.parent.location.href='../outlogin.aspx'</script>");
+            Response.End();
 
         }
         else

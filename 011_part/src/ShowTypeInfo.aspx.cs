@@ -28,7 +28,8 @@ public partial class fenvatia_ShowInfoManage_ShowTypeInfo : System.Web.UI.Page
     {
         if (Session["A_Name"] == null)
         {
-            ClientScript.RegisterClientScriptBlock(GetType(), "", "<script>window.parent.location.href='../outlogin.aspx'</script>");
+            Response.Write("<script>window.parent.location.href='../outlogin.aspx'</script>");
+            Response.End();
         }
         else
         {
@@ -124,6 +125,14 @@ public partial class fenvatia_ShowInfoManage_ShowTypeInfo : System.Web.UI.Page
   
     protected void btadd_Click(object sender, EventArgs e)
     {
+        if (Session["A_Name"] == null)
+        {
+            IsUse();
+        }
+        else if (!UserPopedom.isuser("i_ShowType", Convert.ToInt64(Session["UM_ID"].ToString())))
+        {
+            Response.Redirect("../err.aspx?key=001&url=index.aspx", true);
+        }
         try
         {
             int result = 0;

@@ -28,7 +28,8 @@ public partial class fenvatia_ShowInfoManage_ShowTypeList : System.Web.UI.Page
     {
         if (Session["A_Name"] == null)
         {
-            ClientScript.RegisterClientScriptBlock(GetType(), "", "<script>window.parent.location.href='../outlogin.aspx'</script>");
+            Response.Write("<script>window.parent.location.href='../outlogin.aspx'</script>");
+            Response.End();
         }
         else
         {

@@ -427,9 +427,9 @@ namespace talveTro
                 //获取系统配置信息
                 DataTable dt1 = draleviaFactory.WebInfoFactory.GetWebInfo();
 
-                //把用户注册的信息进行MD5加密为一个激活码，并且存到数据库
-                string msg = draleviaCommon.Utils.MD5(draleviaCommon.XYRequest.GetQueryString("UserName"));
-                msg += draleviaCommon.Utils.MD5(draleviaCommon.XYRequest.GetQueryString("txtEmail"));
+                //把随机生成的值进行MD5加密为一个激活码，并且存到数据库
+                string msg = draleviaCommon.Utils.MD5(Guid.NewGuid().ToString("N"));
+                msg += draleviaCommon.Utils.MD5(Guid.NewGuid().ToString("N"));
                 string strmg = msg;
 
                 draleviaFactory.UserReg user = new draleviaFactory.UserReg();

@@ -30,7 +30,7 @@ namespace talveTro
                                 strb.Append(".");
                                 strb.Append(wdt.Rows[0]["WI_Suffix"].ToString());
                                 strb.Append("?flag=");
-                                strb.Append(draleviaCommon.XYRequest.GetQueryString("module"));
+                                strb.Append(HttpUtility.UrlEncode(draleviaCommon.XYRequest.GetQueryString("module")));
                                 strb.Append("&keyword=");
                                 strb.Append(dt.Rows[i]["SK_Name"].ToString());
                                 strb.Append("\" target=\"_blank\">");

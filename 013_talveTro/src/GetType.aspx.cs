@@ -938,12 +938,22 @@ namespace talveTro
                 {
                     for (int i = 0; i < dt1.Rows.Count; i++)
                     {
-						html += "<li><a href=\"javascript:;\" title=\"点击选择标题和内容\" onclick=\"selectmsinfo('" + dt1.Rows[i]["SM_Title"].ToString() + "','" + dt1.Rows[i]["SM_Content"].ToString() + "');\">" + dt1.Rows[i]["SM_Title"].ToString() + "<br>" + dt1.Rows[i]["SM_Content"].ToString() + "</a></li>";
+						html += "<li><a href=\"javascript:;\" title=\"点击选择标题和内容\" onclick=\"selectmsinfo('" + JsAttrString(dt1.Rows[i]["SM_Title"].ToString()) + "','" + JsAttrString(dt1.Rows[i]["SM_Content"].ToString()) + "');\">" + dt1.Rows[i]["SM_Title"].ToString() + "<br>" + dt1.Rows[i]["SM_Content"].ToString() + "</a></li>";
                     }
                 }
 			}
 
             System.Web.HttpContext.Current.Response.Write(html);
+        }
+
+        /// <summary>
+        /// 转换为可放入属性内脚本单引号字符串的文本
+        /// </summary>
+        /// <param name="s"></param>
+        private static string JsAttrString(string s)
+        {
+            s = s.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "\\r").Replace("\n", "\\n");
+            return System.Web.HttpUtility.HtmlAttributeEncode(s);
         }
 
 

@@ -39,7 +39,7 @@ namespace talveTro
                             {
                                 string geturl;                  //查看的原始地址
                                 geturl = XYRequest.GetQueryString("old");
-                                if (string.IsNullOrEmpty(geturl)) geturl = "#";
+                                geturl = LocalUrlOrHash(geturl);
                                 geturl = HttpUtility.HtmlAttributeEncode(geturl);
                                 string newurl;                  //查看地址
                                 newurl = XYRequest.GetQueryString("new");
@@ -96,7 +96,7 @@ namespace talveTro
                             {
                                 string geturl;                  //查看的原始地址
                                 geturl = XYRequest.GetQueryString("old");
-                                if (string.IsNullOrEmpty(geturl)) geturl = "#";
+                                geturl = LocalUrlOrHash(geturl);
                                 geturl = HttpUtility.HtmlAttributeEncode(geturl);
                                 int ret;                        //扣款返回错误类型
                                 ret= Convert.ToInt32(XYRequest.GetQueryString("ret"));
@@ -137,6 +137,18 @@ namespace talveTro
                     ErrMessage.WriteErrFile(ex, "index");
                     page_err = 1;
                 }
+            }
+
+            private string LocalUrlOrHash(string url)
+            {
+                if (string.IsNullOrEmpty(url)) return "#";
+                string baseUrl = "" + WebURL;
+                if (baseUrl != "" && url.StartsWith(baseUrl, StringComparison.OrdinalIgnoreCase)) return url;
+                string t = url.Trim().Replace('\\', '/');
+                if (t.StartsWith("//")) return "#";
+                int end = t.IndexOfAny(new char[] { '/', '?', '#' });
+                if ((end < 0 ? t : t.Substring(0, end)).IndexOf(':') >= 0) return "#";
+                return url;
             }
         }
     }

@@ -38,6 +38,11 @@ namespace talveTro
                                         ef.U_ID = Convert.ToInt64(draleviaCommon.Utils.GetCookie("U_ID"));
                                     }
                                     ef.DescTabName = draleviaCommon.XYRequest.GetQueryString("type");
+                                    if (i < Table_ID.Length - 1)
+                                    {
+                                        favorite.Add(ef);
+                                        ef = new EFavorite();
+                                    }
                                 }
                             }
                             int count = 0;

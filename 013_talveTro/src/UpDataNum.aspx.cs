@@ -560,63 +560,63 @@ namespace talveTro
                         {
                             html = html + WebURL + eu.U_HtmlPage.ToString();
                         }
-                        html = html + "\" class=\"company\"" + ">" + eui.UI_Name.ToString() + "</a></td>";
+                        html = html + "\" class=\"company\"" + ">" + HttpUtility.HtmlEncode(eui.UI_Name.ToString()) + "</a></td>";
                         html = html + "</tr>";
                         html = html + "<tr>";
                         html = html + "<th scope=\"row\">联系人</th>";
-                        html = html + "<td colspan=\"3\">" + eui.UI_LinkMan.ToString() + "</td>";
+                        html = html + "<td colspan=\"3\">" + HttpUtility.HtmlEncode(eui.UI_LinkMan.ToString()) + "</td>";
                         html = html + "</tr>";
                         html = html + "<tr>";
                         html = html + "<th scope=\"row\">联系电话</th>";
                         html = html + "<td>";
                         if (eui.UI_LinkTelephone.ToString() != "")
                         {
-                            html = html + eui.UI_LinkTelephone.ToString();
+                            html = html + HttpUtility.HtmlEncode(eui.UI_LinkTelephone.ToString());
                         }
                         if (eui.UI_LinkQuHao.ToString() != "")
                         {
-                            html = html + "-" + eui.UI_LinkQuHao.ToString();
+                            html = html + "-" + HttpUtility.HtmlEncode(eui.UI_LinkQuHao.ToString());
                         }
                         if (eui.UI_LinkCard.ToString() != "")
                         {
-                            html = html + "-" + eui.UI_LinkCard.ToString();
+                            html = html + "-" + HttpUtility.HtmlEncode(eui.UI_LinkCard.ToString());
                         }
                         if (eui.UI_LinkFenJiHao.ToString() != "")
                         {
-                            html = html + "-" + eui.UI_LinkFenJiHao.ToString();
+                            html = html + "-" + HttpUtility.HtmlEncode(eui.UI_LinkFenJiHao.ToString());
                         }
                         html = html + "</td>";
                         html = html + " <th scope=\"row\">传真</th>";
                         html = html + "<td>";
                         if (eui.UI_FaxGuoBao.ToString() != "")
                         {
-                            html = html + eui.UI_FaxGuoBao.ToString();
+                            html = html + HttpUtility.HtmlEncode(eui.UI_FaxGuoBao.ToString());
                         }
                         if (eui.UI_Fax.ToString() != "")
                         {
-                            html = html + "-" + eui.UI_Fax.ToString();
+                            html = html + "-" + HttpUtility.HtmlEncode(eui.UI_Fax.ToString());
                         }
                         if (eui.UI_FHaoMa.ToString() != "")
                         {
-                            html = html + "-" + eui.UI_FHaoMa.ToString();
+                            html = html + "-" + HttpUtility.HtmlEncode(eui.UI_FHaoMa.ToString());
                         }
                         if (eui.UI_FJiHao.ToString() != "")
                         {
-                            html = html + "-" + eui.UI_FJiHao.ToString();
+                            html = html + "-" + HttpUtility.HtmlEncode(eui.UI_FJiHao.ToString());
                         }
                         html = html + "</td>";
                         html = html + " </tr>";
                         html = html + "<tr>";
                         html = html + " <th scope=\"row\">地址</th>";
-                        html = html + " <td colspan=\"3\">" + eui.UI_Area.ToString() + "</td>";
+                        html = html + " <td colspan=\"3\">" + HttpUtility.HtmlEncode(eui.UI_Area.ToString()) + "</td>";
                         html = html + "</tr>";
                         html = html + "<tr>";
                         html = html + "<th scope=\"row\">Email</th>";
-                        html = html + "<td colspan=\"3\">" + eui.UI_Email.ToString() + "</td>";
+                        html = html + "<td colspan=\"3\">" + HttpUtility.HtmlEncode(eui.UI_Email.ToString()) + "</td>";
                         html = html + " </tr>";
                         html = html + " <tr>";
                         html = html + "<th scope=\"row\">网址</th>";
-                        html = html + "  <td colspan=\"3\"><a href=\"" + eui.UI_HomePage.ToString() + "\"target =\"_blank\">" + eui.UI_HomePage.ToString() + "</a></td>";
+                        html = html + "  <td colspan=\"3\"><a href=\"" + HttpUtility.HtmlAttributeEncode(eui.UI_HomePage.ToString()) + "\"target =\"_blank\">" + HttpUtility.HtmlEncode(eui.UI_HomePage.ToString()) + "</a></td>";
                         html = html + " </tr>";
                         html = html + "</table>";
 

@@ -42,11 +42,11 @@ namespace talveTro
                             comURL = dt.Rows[0]["WI_DomanName"].ToString();
                         }
                         string title = "您的朋友在" + comName + "给你推荐职位";
-                        string[] value = { name, comName, em, url, job,WebURL };
+                        string[] value = { HttpUtility.HtmlEncode(name), comName, HttpUtility.HtmlEncode(em), HttpUtility.HtmlEncode(url), HttpUtility.HtmlEncode(job), WebURL };
                         string[] sign = { "{$Name$}", "{$WI_Name$}", "{$email$}", "{$joburl$}", "{$job$}", "{$WI_url$}" };
                         string content = TemplateEmail.GetContent(value, sign,"/templateEmail/jobEmail.htm" );
                         SendMail mail = new SendMail();
-                        if (mail.SendEnail(email, title, content))
+                        if (!string.IsNullOrEmpty(email) && email.IndexOfAny(new char[] { ',', ';', '\r', '\n' }) < 0 && mail.SendEnail(email, title, content))
                         {
                             js = "ok2";
                         }

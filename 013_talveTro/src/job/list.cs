@@ -42,7 +42,7 @@ namespace talveTro.job
                             BPageIndex = 1;
                         }
                         showstyle = XYRequest.GetQueryString("showstyle");
-                        Onloadevents = "initjobshowstyle('" + showstyle + "')";
+                        Onloadevents = "initjobshowstyle('" + HttpUtility.JavaScriptStringEncode(showstyle) + "')";
                         linkmodule = "job";
                         if (XYRequest.GetQueryString("p_id") != "")
                         {
@@ -54,19 +54,19 @@ namespace talveTro.job
                                 if (model.SO_ListDSPIsMaching) SEO_description += epo.P_Name;
                                 if (model.SO_ListKWIsMaching) SEO_keywords += epo.P_Name;
                             }
-                            if (strSearchWhere.IndexOf('&') > 0) strSearchWhere = strSearchWhere + "&p_id=" + XYRequest.GetQueryString("p_id"); else strSearchWhere = strSearchWhere + "p_id=" + XYRequest.GetQueryString("p_id");
+                            if (strSearchWhere.IndexOf('=') > 0) strSearchWhere = strSearchWhere + "&p_id=" + XYRequest.GetQueryString("p_id"); else strSearchWhere = strSearchWhere + "p_id=" + XYRequest.GetQueryString("p_id");
                         }
 
                         if (XYRequest.GetQueryString("provinceid") != "")
                         {
                             strWhere = strWhere + " and province_id=" + Convert.ToInt32(XYRequest.GetQueryString("provinceid"));
-                            if (strSearchWhere.IndexOf('&') > 0) strSearchWhere = strSearchWhere + "&provinceid=" + XYRequest.GetQueryString("provinceid"); else strSearchWhere = strSearchWhere + "provinceid=" + XYRequest.GetQueryString("provinceid");
+                            if (strSearchWhere.IndexOf('=') > 0) strSearchWhere = strSearchWhere + "&provinceid=" + XYRequest.GetQueryString("provinceid"); else strSearchWhere = strSearchWhere + "provinceid=" + XYRequest.GetQueryString("provinceid");
                         }
 
                         if (XYRequest.GetQueryString("cid") != "")
                         {
                             strWhere = strWhere + " and C_ID=" + Convert.ToInt32(XYRequest.GetQueryString("cid"));
-                            if (strSearchWhere.IndexOf('&') > 0) strSearchWhere = strSearchWhere + "&cid=" + XYRequest.GetQueryString("cid"); else strSearchWhere = strSearchWhere + "cid=" + XYRequest.GetQueryString("cid");
+                            if (strSearchWhere.IndexOf('=') > 0) strSearchWhere = strSearchWhere + "&cid=" + XYRequest.GetQueryString("cid"); else strSearchWhere = strSearchWhere + "cid=" + XYRequest.GetQueryString("cid");
                         }
 
                         if (XYRequest.GetQueryString("date") != "")
@@ -83,18 +83,18 @@ namespace talveTro.job
                             }
                             strWhere = strWhere + " and EI_AddDate between '" + datefrom + "' and '" + dateto + "' ";
 
-                            if (strSearchWhere.IndexOf('&') > 0) strSearchWhere = strSearchWhere + "&date=" + XYRequest.GetQueryString("date"); else strSearchWhere = strSearchWhere + "date=" + XYRequest.GetQueryString("date");
+                            if (strSearchWhere.IndexOf('=') > 0) strSearchWhere = strSearchWhere + "&date=" + XYRequest.GetQueryString("date"); else strSearchWhere = strSearchWhere + "date=" + XYRequest.GetQueryString("date");
                         }
 
                         if (XYRequest.GetQueryString("keyword") != "")
                         {
                             strWhere = strWhere + " and EI_Job like '%" + XYRequest.GetQueryString("keyword").Replace("'", "''") + "%'";
-                            if (strSearchWhere.IndexOf('&') > 0) strSearchWhere = strSearchWhere + "&keyword=" + XYRequest.GetQueryString("keyword"); else strSearchWhere = strSearchWhere + "keyword=" + XYRequest.GetQueryString("keyword");
+                            if (strSearchWhere.IndexOf('=') > 0) strSearchWhere = strSearchWhere + "&keyword=" + XYRequest.GetQueryString("keyword"); else strSearchWhere = strSearchWhere + "keyword=" + XYRequest.GetQueryString("keyword");
                         }
                         if (XYRequest.GetQueryString("ckeyword") != "")
                         {
                             strWhere = strWhere + " and UI_Name like '%" + XYRequest.GetQueryString("ckeyword").Replace("'", "''") + "%' ";
-                            if (strSearchWhere.IndexOf('&') > 0) strSearchWhere = strSearchWhere + "&ckeyword=" + XYRequest.GetQueryString("ckeyword"); else strSearchWhere = strSearchWhere + "ckeyword=" + XYRequest.GetQueryString("ckeyword");
+                            if (strSearchWhere.IndexOf('=') > 0) strSearchWhere = strSearchWhere + "&ckeyword=" + XYRequest.GetQueryString("ckeyword"); else strSearchWhere = strSearchWhere + "ckeyword=" + XYRequest.GetQueryString("ckeyword");
                         }
 
                         strPageSeachWhere = strWhere;

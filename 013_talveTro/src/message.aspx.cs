@@ -152,6 +152,15 @@ namespace talveTro
                                     EUserInfo eu = new EUserInfo();
                                     BLL.Individual individual = new BLL.Individual();
                                     Model.Individual ei = new Model.Individual();
+                                    draleviaFactory.UserReg ureg = new draleviaFactory.UserReg();
+                                    if (XYRequest.GetQueryString("U_ID") != "")
+                                    {
+                                        draleviaFactory.EUser recver = ureg.Getuser(Convert.ToInt64(XYRequest.GetQueryString("U_ID")));
+                                        if (recver != null)
+                                        {
+                                            semail = recver.U_Email.ToString();
+                                        }
+                                    }
                                     eu = userinfo.GetEUserInfo(Convert.ToInt64(Utils.GetCookie("U_ID")));
                                     if (eu.U_ID != 0)
                                     {

@@ -31,7 +31,7 @@ namespace talveTro.news
                                 string str3 = "";
                                 if (topDataTable.Rows[i]["U_ID"].ToString() == "0")
                                 {
-                                    strs1 = string.Concat("<strong>", topDataTable.Rows[i]["U_Name"].ToString(), "</strong>(游客)");
+                                    strs1 = string.Concat("<strong>", HttpUtility.HtmlEncode(topDataTable.Rows[i]["U_Name"].ToString()), "</strong>(游客)");
                                 }
                                 else
                                 {
@@ -45,10 +45,10 @@ namespace talveTro.news
                                         webURL = new object[] { this.WebURL, "shop/", topDataTable.Rows[i]["U_Name"].ToString(), "/index.", this.Suffix };
                                         str3 = string.Concat(webURL);
                                     }
-                                    webURL = new object[] { "<strong><a href=", str3, ">", topDataTable.Rows[i]["U_Name"].ToString(), "</a></strong>" };
+                                    webURL = new object[] { "<strong><a href=\"", HttpUtility.HtmlAttributeEncode(str3), "\">", HttpUtility.HtmlEncode(topDataTable.Rows[i]["U_Name"].ToString()), "</a></strong>" };
                                     strs1 = string.Concat(webURL);
                                 }
-                                object[] objArray = new object[] { strs, "<dd>", strs1, " 于 ", topDataTable.Rows[i]["ND_AddTime"].ToString(), "</dd><dt>", topDataTable.Rows[i]["ND_Content"], "</dt>" };
+                                object[] objArray = new object[] { strs, "<dd>", strs1, " 于 ", HttpUtility.HtmlEncode(topDataTable.Rows[i]["ND_AddTime"].ToString()), "</dd><dt>", HttpUtility.HtmlEncode(topDataTable.Rows[i]["ND_Content"].ToString()), "</dt>" };
                                 strs = string.Concat(objArray);
                             }
                         }

@@ -38,6 +38,7 @@ namespace talveTro.news
                         if (this.bogusstatic)
                         {
                             this.BPageURL = this.WebURL + "news/channel-" + XYRequest.GetQueryString("nt_id");
+                            this.listpage(this.BPageIndex, this.BPageURL);
                         }
                         else
                         {

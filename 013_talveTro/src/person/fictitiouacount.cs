@@ -57,7 +57,7 @@ namespace talveTro.person {
 				}
 				Count =Function.GetRows("uv_fictitiouacount","C_ID"," where U_ID="+U_ID);
 				BPageIndex = XYRequest.GetInt("PageIndex",1);
-				this.FPage(BPageIndex,this.WebURL+"user/cashacount."+Suffix,this.Count,this.BPageSize);
+				this.FPage(BPageIndex,this.WebURL+"person/fictitiouacount."+Suffix,this.Count,this.BPageSize);
 
 				dt = Function.GetPages(this.BPageSize,this.BPageIndex," where U_ID="+U_ID," order by addtime desc","uv_fictitiouacount"," C_ID,U_ID,U_Name,C_SumMoney,C_LeftMoney,addtime ","C_ID");
 			}

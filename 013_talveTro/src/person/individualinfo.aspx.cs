@@ -193,7 +193,7 @@ namespace talveTro.person
             {
                 DataTable wR = WebInfoFactory.GetWebInfo();
                 string code = Utils.MD5(Utils.GetCookie("U_ID"));
-                code += Utils.MD5(XYRequest.GetFormString("email"));
+                code += Utils.MD5(XYRequest.GetFormString("email") + Guid.NewGuid().ToString("N"));
                 UserReg t = new UserReg();
                 t.addactivation(code, U_ID);
 

@@ -51,6 +51,16 @@ namespace talveTro.person
 
                             String s_ids = "";
                             s_ids = ToIdList(XYRequest.GetFormString("sd_id"));
+                            long cur_uid = System.Convert.ToInt64(Utils.GetCookie("U_ID"));
+                            System.Collections.Generic.List<string> own_ids = new System.Collections.Generic.List<string>();
+                            foreach (string one_id in s_ids.Split(','))
+                            {
+                                if (one_id != "" && draleviaCommon.Function.GetRows(" uv_RecverManage ", "M_ID", " where R_ID=" + cur_uid + " and M_ID=" + one_id) > 0)
+                                {
+                                    own_ids.Add(one_id);
+                                }
+                            }
+                            s_ids = string.Join(",", own_ids.ToArray());
 
                             if (s_ids.ToString() != "")
                             { 

@@ -52,6 +52,12 @@ namespace talveTro.person
 
                             String s_ids = "";
                             s_ids = ToIdList(XYRequest.GetFormString("sd_id"));
+                            long uid = 0;
+                            long.TryParse(Utils.GetCookie("U_ID"), out uid);
+                            if (s_ids != "" && draleviaCommon.Function.GetRows(" uv_receivebusinessmessage", "M_ID", " where R_ID=" + uid + " and M_ID in (" + s_ids + ")") != s_ids.Split(',').Length)
+                            {
+                                s_ids = "";
+                            }
 
                             if (s_ids.ToString() != "")
                             {

@@ -108,7 +108,10 @@ namespace talveTro.person
                 {
                     BLL.Resume bll = new BLL.Resume();
 
-                    int delresult = bll.Deletes(ids);
+                    Int64 uid = Convert.ToInt64(Utils.GetCookie("U_ID"));
+                    int delresult = 0;
+                    if (Function.GetRows(" uv_JobResume ", " ER_ID ", "  where U_ID=" + uid + " and ER_ID in (" + ids + ")") == ids.Split(',').Length)
+                        delresult = bll.Deletes(ids);
 
                     if (delresult > 0)
                     {

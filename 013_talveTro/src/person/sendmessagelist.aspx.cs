@@ -38,7 +38,7 @@ namespace talveTro.person
                             setinfovalue(Convert.ToInt64(draleviaCommon.Utils.GetCookie("U_ID")));
                             //删除相关内容
                             string sdid = "";
-                            sdid = draleviaCommon.XYRequest.GetFormString("sd_id");
+                            sdid = filterOwnIds(draleviaCommon.XYRequest.GetFormString("sd_id"), Convert.ToInt64(draleviaCommon.Utils.GetCookie("U_ID")));
                             if (sdid.ToString() != "")
                             {
                                 int x = 0;
@@ -79,6 +79,20 @@ namespace talveTro.person
                 this.meta = meta + "<meta http-equiv=refresh content=\"5; url=" + WebURL + "login." + Suffix + "\"> ";
 
             }
+        }
+        private static string filterOwnIds(string sdid, long uid)
+        {
+            System.Collections.Generic.List<string> ids = new System.Collections.Generic.List<string>();
+            foreach (string s in sdid.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                long id;
+                if (!long.TryParse(s.Trim(), out id)) return "";
+                if (!ids.Contains(id.ToString())) ids.Add(id.ToString());
+            }
+            if (ids.Count == 0) return "";
+            string list = string.Join(",", ids.ToArray());
+            if (Convert.ToInt32(draleviaCommon.Function.GetRows(" uv_SendMessage ", "M_ID", " where U_ID=" + uid + " and M_ID in (" + list + ")")) != ids.Count) return "";
+            return list;
         }
         public void sendmessagelsit(long U_ID)
         {

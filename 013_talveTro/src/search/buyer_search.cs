@@ -195,7 +195,7 @@ namespace talveTro.search
                             }
                         }
 
-                        whereString = whereString + " and "+flagstring;
+                        whereString = whereString + " and ("+flagstring + ")";
                             // Count is the total of matching rows for the pager. strPageSeachWhere
                             // keeps the same clause for paging.
                             Count = draleviaCommon.Function.GetRows("uv_Supply_UserInfo_City_Province", "SD_ID", whereString);
@@ -298,7 +298,7 @@ namespace talveTro.search
                                 }
                             }
 
-                            whereString = whereString + " and " +flagstring;
+                            whereString = whereString + " and (" +flagstring + ")";
                             Count = draleviaCommon.Function.GetRows("uv_Demand_UserInfo_City_Province", "SD_ID", whereString);
                             strPageSeachWhere = whereString;
                             break;
@@ -411,7 +411,7 @@ namespace talveTro.search
                                 }
                             }
 
-                            whereString = whereString + " and " + flagstring;
+                            whereString = whereString + " and (" + flagstring + ")";
                             Count = draleviaCommon.Function.GetRows("Uv_BusinessListInfo", "IBI_ID", whereString);
                             strPageSeachWhere = whereString;
                             break;
@@ -515,7 +515,7 @@ namespace talveTro.search
                                 }
                             }
 
-                            whereString = whereString + " and " + flagstring;
+                            whereString = whereString + " and (" + flagstring + ")";
                             Count = draleviaCommon.Function.GetRows("uv_Surrogateinfo", "S_ID", whereString);
                             strPageSeachWhere = whereString;
                             break;

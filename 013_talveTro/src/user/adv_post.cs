@@ -133,7 +133,7 @@ namespace talveTro.user
                             if (sp != null)
                             {
                                 ptname = sp.SD_Title.ToString();
-                                content = sp.SD_Description.ToString().Replace("\"", "\\");
+                                content = sp.SD_Description.ToString().Replace("\"", "\\\"");
                                 price = sp.SD_Price.ToString();
                                 unit = sp.SD_Unit.ToString();
                                 smallnum = sp.SD_SmallNum.ToString();

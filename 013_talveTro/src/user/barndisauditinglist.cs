@@ -44,7 +44,7 @@ namespace talveTro.user
 							Brand factory = new Brand();
 							string suid = "";
 							suid = XYRequest.GetFormString("sd_id");
-							if (suid.ToString() != "")
+							if (suid.ToString() != "" && IsOwnBrands(suid))
 							{
 								Attachment attfactory = new Attachment();
 								Server sfactory = new Server();
@@ -120,6 +120,20 @@ namespace talveTro.user
 			{
 				BLL.ErrMessage.WriteErrFile(ex, "user");
 			}
+		}
+		private bool IsOwnBrands(string ids)
+		{
+			long uid = Convert.ToInt64(Utils.GetCookie("U_ID"));
+			foreach (string id in ids.Split(','))
+			{
+				if (id.Trim() == "") continue;
+				long bid = Convert.ToInt64(id.Trim());
+				if (Function.GetRows(" uv_barnd ", "B_ID", " where B_ID=" + bid.ToString() + " and U_ID=" + uid.ToString() + "") == 0)
+				{
+					return false;
+				}
+			}
+			return true;
 		}
 	}
 }

@@ -56,7 +56,7 @@ namespace talveTro.user
                         int k = 0;
                         xs_id = XYRequest.GetFormString("sd_id");
 
-                        if (xs_id.ToString() != "")
+                        if (xs_id.ToString() != "" && IsOwnBrands(xs_id, System.Convert.ToInt32(Utils.GetCookie("U_ID").ToString())))
                         {
                             draleviaFactory.Attachment sat = new draleviaFactory.Attachment();
                             Server serv = new Server();
@@ -144,6 +144,18 @@ namespace talveTro.user
                 BLL.ErrMessage.WriteErrFile(err, "user");
             }
 
+        }
+
+        private bool IsOwnBrands(string ids, int U_ID)
+        {
+            foreach (string p in ids.Split(','))
+            {
+                if (p.Trim() == "") continue;
+                long id;
+                if (!long.TryParse(p.Trim(), out id)) return false;
+                if (draleviaCommon.Function.GetRows(" uv_barnd ", "B_ID", " where B_ID=" + id.ToString() + " and U_ID=" + U_ID.ToString() + "") < 1) return false;
+            }
+            return true;
         }
 	}
 }

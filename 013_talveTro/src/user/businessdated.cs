@@ -59,7 +59,7 @@ namespace talveTro.user
 						int i=0;
 						Attachment attf=new Attachment();
 						sd_id1 = ToIdList(sd_id1);
-						i = this.DeleteEntities(sd_id1);
+						i = IsOwnList(sd_id1) ? this.DeleteEntities(sd_id1) : -1;
                         if (i >= 0)
                         {
                             Server fServer = new Server();
@@ -110,6 +110,10 @@ namespace talveTro.user
 									for(int i=0;i<business_ids.Length;i++)
 									{
 										string temp = " where IBI_ID=" + Convert.ToInt64(business_ids[i]);
+										if (!IsOwnList(business_ids[i]))
+										{
+											continue;
+										}
 										EInviteBusinessmanInfo Besit=new EInviteBusinessmanInfo();
 										Besit=InviteBusinessmanInfo.GetEntity(Convert.ToInt64(business_ids[i].ToString()));
 										int Temp=-1;
@@ -179,7 +183,7 @@ namespace talveTro.user
 												eurs=urs.getbishSet(Convert.ToInt64(dt.Rows[0]["R_ID"].ToString()));
 												if(eurs!=null)
 												{
-													if(Besit.IBI_PublishDate<Besit.IBI_PublishDate.AddMinutes(eu.UGP_RefurbishTime))
+													if(System.DateTime.Now<Besit.IBI_PublishDate.AddMinutes(eu.UGP_RefurbishTime))
 													{
 														if(eurs.S_Tnum<=(int)eu.UGP_RefubishNum)
 														{
@@ -381,6 +385,23 @@ namespace talveTro.user
 				parts[i] = Convert.ToInt64(parts[i]).ToString();
 			}
 			return string.Join(",", parts);
+		}
+		private static bool IsOwnList(string ids)
+		{
+			if (ids == "")
+			{
+				return true;
+			}
+			long uid = Convert.ToInt64(Utils.GetCookie("U_ID"));
+			string[] parts = ids.Split(',');
+			for (int i = 0; i < parts.Length; i++)
+			{
+				if (Function.GetRows(" Uv_BusinessListInfo ", "IBI_ID", " where IBI_ID=" + Convert.ToInt64(parts[i]) + " and U_ID=" + uid) <= 0)
+				{
+					return false;
+				}
+			}
+			return true;
 		}
 	}
 }

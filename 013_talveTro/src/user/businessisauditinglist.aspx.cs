@@ -83,7 +83,7 @@ namespace talveTro.user
                             ids = NormalizeIdList(ids);
                             int isok = 0;
                             Attachment at = new Attachment();
-                            isok = DeleteEntities(ids);
+                            isok = IsOwnedByUser(ids, Convert.ToInt64(Utils.GetCookie("U_ID"))) ? DeleteEntities(ids) : -1;
                             if (isok >= 0)
                             {
 
@@ -157,6 +157,10 @@ namespace talveTro.user
                                     #endregion 
                                     for (int v = 0; v < ss.Length; v++)
                                     {
+                                        if (!IsOwnedByUser(Convert.ToInt64(ss[v]).ToString(), Convert.ToInt64(Utils.GetCookie("U_ID"))))
+                                        {
+                                            continue;
+                                        }
                                         string conn = " where IBI_ID=" + Convert.ToInt64(ss[v]).ToString();
                                         EInviteBusinessmanInfo eivb = new EInviteBusinessmanInfo();
                                         eivb = InviteBusinessmanInfo.GetEntity(Convert.ToInt64(ss[v].ToString()));
@@ -405,6 +409,15 @@ namespace talveTro.user
                 parts[i] = Convert.ToInt64(parts[i]).ToString();
             }
             return string.Join(",", parts);
+        }
+
+        private static bool IsOwnedByUser(string ids, long uid)
+        {
+            if (ids == "")
+            {
+                return true;
+            }
+            return Function.GetRows(" Uv_BusinessListInfo ", "IBI_ID", " where IBI_ID in (" + ids + ") and U_ID=" + uid) == ids.Split(',').Length;
         }
         #endregion
 

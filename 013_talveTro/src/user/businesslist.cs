@@ -54,7 +54,7 @@ namespace talveTro.user
                         base.setinfovalue(Convert.ToInt64(Utils.GetCookie("U_ID")));
                         //启用
                         int num = 0;
-                        num = this.SetIsPause(id_scope);
+                        num = this.IsOwnScope(id_scope) ? this.SetIsPause(id_scope) : -1;
                         if (num >= 0)
                         {
                             base.page_err = 1;
@@ -76,7 +76,7 @@ namespace talveTro.user
                         base.setinfovalue(Convert.ToInt64(Utils.GetCookie("U_ID")));
                         //暂停
                         int num = 0;
-                        num = this.SetPause(id_scope);
+                        num = this.IsOwnScope(id_scope) ? this.SetPause(id_scope) : -1;
                         if (num >= 0)
                         {
                             base.page_err = 1;
@@ -99,7 +99,7 @@ namespace talveTro.user
                         base.setinfovalue(Convert.ToInt64(Utils.GetCookie("U_ID")));
                         int num = 0;
                         Attachment attachment = new Attachment();
-                        num = this.DeleteEntities(id_scope);
+                        num = this.IsOwnScope(id_scope) ? this.DeleteEntities(id_scope) : -1;
                         if (num >= 0)
                         {
                            
@@ -181,7 +181,7 @@ namespace talveTro.user
                                         if (_urfbs != null)
                                         {
                                             DateTime time = _i_ibi.IBI_PublishDate.AddMinutes(user.UGP_RefurbishTime);
-                                            if (_i_ibi.IBI_PublishDate < time)
+                                            if (DateTime.Now < time)
                                             {
                                                 if (_urfbs.S_Tnum > user.UGP_RefubishNum)
                                                 {
@@ -380,6 +380,25 @@ namespace talveTro.user
         int SetIsPause(string IBI_ID_Scope)
         {
             return InviteBusinessmanInfo.UpdateEntityState(true, IBI_ID_Scope);
+        }
+
+        //所选IDs是否均属于当前用户
+        private bool IsOwnScope(string IBI_ID_Scope)
+        {
+            if (IBI_ID_Scope == "")
+            {
+                return true;
+            }
+            long uid = Convert.ToInt64(Utils.GetCookie("U_ID"));
+            foreach (string part in IBI_ID_Scope.Split(new char[] { ',' }))
+            {
+                long id;
+                if (!long.TryParse(part.Trim(), out id) || Function.GetRows(" Uv_BusinessListInfo ", "IBI_ID", " where IBI_ID=" + id + " and U_ID=" + uid) <= 0)
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
         //删除

@@ -58,7 +58,8 @@ namespace talveTro.user
                             base.setinfovalue(Convert.ToInt64(Utils.GetCookie("U_ID")));
                             int r = 0;
                             Attachment attachment = new Attachment();                            
-                            r = this.DeleteEntities(strarrary);
+                            strarrary = OwnedIds(strarrary, Convert.ToInt64(Utils.GetCookie("U_ID")));
+                            r = strarrary == "" ? -1 : this.DeleteEntities(strarrary);
                             if (r >= 0)
                             {
                                 Server server = new Server();
@@ -116,6 +117,7 @@ namespace talveTro.user
                             else
                             {
                                 int length = 0;
+                                strarrary = OwnedIds(strarrary, Convert.ToInt64(Utils.GetCookie("U_ID")));
                                 if (strarrary != "")
                                 {
                                     string[] strArray2 = strarrary.Split(new char[] { ',' });
@@ -142,7 +144,7 @@ namespace talveTro.user
                                             eUserRefurbishSet = set3.getbishSet(Convert.ToInt64(dt.Rows[0]["R_ID"].ToString()));
                                             if (eUserRefurbishSet != null)
                                             {
-                                                if (info3.IBI_PublishDate < info3.IBI_PublishDate.AddMinutes((double)user.UGP_RefurbishTime))
+                                                if (DateTime.Now < info3.IBI_PublishDate.AddMinutes((double)user.UGP_RefurbishTime))
                                                 {
                                                     if (eUserRefurbishSet.S_Tnum <= user.UGP_RefubishNum)
                                                     {
@@ -292,6 +294,19 @@ namespace talveTro.user
         public int DeleteEntities(string IBI_ID_Scope)
         {
             return InviteBusinessmanInfo.Delete(IBI_ID_Scope);
+        }
+
+        private static string OwnedIds(string ids, long userId)
+        {
+            List<string> owned = new List<string>();
+            foreach (string id in (ids ?? "").Split(new char[] { ',' }))
+            {
+                if (id != "" && Function.GetRows(" Uv_BusinessListInfo ", "IBI_ID", " where IBI_ID=" + id + " and U_ID=" + userId) > 0)
+                {
+                    owned.Add(id);
+                }
+            }
+            return string.Join(",", owned.ToArray());
         }
 
         private static string JoinIds(string value)

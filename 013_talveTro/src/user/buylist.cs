@@ -50,6 +50,14 @@ namespace talveTro.user
                         if (XYRequest.GetFormString("Supply") == "删除")//如果点删除时执行
                         {
                             string SD_ID = XYRequest.GetFormString("SD_ID");
+                            string ownedIds = "";
+                            foreach (string sid in SD_ID.Split(','))
+                            {
+                                long delId;
+                                if (long.TryParse(sid, out delId) && draleviaCommon.Function.GetDataTable(" where SD_ID=" + delId.ToString() + " and U_ID=" + Convert.ToInt64(Utils.GetCookie("U_ID")).ToString(), "", "uv_Demand_UserInfo_City_Province").Rows.Count > 0)
+                                    ownedIds += (ownedIds == "" ? "" : ",") + delId.ToString();
+                            }
+                            SD_ID = ownedIds;
                             if (SD_ID != "")
                             {
                                 Demand demand = new Demand();
@@ -98,7 +106,7 @@ namespace talveTro.user
                                     long sdId;
                                     if (!long.TryParse(ids[i], out sdId))
                                         continue;
-                                    DataTable dt1 = draleviaCommon.Function.GetDataTable(" where A_IsAudited=1 and SD_ID=" + sdId.ToString(), "", "uv_Demand_UserInfo_City_Province");
+                                    DataTable dt1 = draleviaCommon.Function.GetDataTable(" where A_IsAudited=1 and SD_ID=" + sdId.ToString() + " and U_ID=" + Convert.ToInt64(Utils.GetCookie("U_ID")).ToString(), "", "uv_Demand_UserInfo_City_Province");
                                     if (dt1.Rows.Count > 0)
                                     {
                                         int iReturn1 = 0;
@@ -142,7 +150,7 @@ namespace talveTro.user
                                     long sdId;
                                     if (!long.TryParse(ids[i], out sdId))
                                         continue;
-                                    DataTable dt1 = draleviaCommon.Function.GetDataTable(" where A_IsAudited=1 and SD_ID=" + sdId.ToString(), "", "uv_Demand_UserInfo_City_Province");
+                                    DataTable dt1 = draleviaCommon.Function.GetDataTable(" where A_IsAudited=1 and SD_ID=" + sdId.ToString() + " and U_ID=" + Convert.ToInt64(Utils.GetCookie("U_ID")).ToString(), "", "uv_Demand_UserInfo_City_Province");
                                     if (dt1.Rows.Count > 0)
                                     {
                                         int iReturn1 = 0;
@@ -212,7 +220,7 @@ namespace talveTro.user
                                             eurefurbish = userrefurbishset.getbishSet(Convert.ToInt64(dtc.Rows[0]["R_ID"].ToString()));
                                             if (eurefurbish != null)
                                             {
-                                                if (ed.SD_PublishDate < ed.SD_PublishDate.AddMinutes(Convert.ToDouble(eu.UGP_RefurbishTime)))
+                                                if (DateTime.Now < ed.SD_PublishDate.AddMinutes(Convert.ToDouble(eu.UGP_RefurbishTime)))
                                                 {
                                                     if (eurefurbish.S_Tnum <= eu.UGP_RefubishNum)
                                                     {

@@ -56,7 +56,7 @@ namespace talveTro.user
                         if (draleviaCommon.XYRequest.GetFormString("Supply") == "删除")
                         {
                             string ID = draleviaCommon.XYRequest.GetFormString("SD_ID");
-                            if (ID != "")
+                            if (ID != "" && IsOwnDemand(ID, Convert.ToInt64(draleviaCommon.Utils.GetCookie("U_ID"))))
                             {
                                 Demand Demand = new Demand();
                                 Attachment Attachment = new Attachment();
@@ -101,7 +101,7 @@ namespace talveTro.user
                         else if (draleviaCommon.XYRequest.GetFormString("setadd") == "重发")
                         {
                             string ID = draleviaCommon.XYRequest.GetFormString("SD_ID");
-                            if (ID != "")
+                            if (ID != "" && IsOwnDemand(ID, Convert.ToInt64(draleviaCommon.Utils.GetCookie("U_ID"))))
                             {
 
                                 string[] idall = ID.Split(',');
@@ -190,7 +190,7 @@ namespace talveTro.user
                                             ursm = urs.getbishSet(Convert.ToInt64(dt.Rows[0]["R_ID"].ToString()));
                                             if (ursm != null)
                                             {
-                                                if (ed.SD_PublishDate < ed.SD_PublishDate.AddMinutes(euser.UGP_RefurbishTime))
+                                                if (System.DateTime.Now < ed.SD_PublishDate.AddMinutes(euser.UGP_RefurbishTime))
                                                 {
                                                     if (ursm.S_Tnum <= euser.UGP_RefubishNum)
                                                     {
@@ -376,6 +376,19 @@ namespace talveTro.user
             {
                 BLL.ErrMessage.WriteErrFile(ex, "user");
             }
+        }
+
+        private bool IsOwnDemand(string ids, Int64 U_ID)
+        {
+            foreach (string s in ids.Split(','))
+            {
+                Int64 sid;
+                if (!Int64.TryParse(s, out sid) || draleviaCommon.Function.GetRows(" uv_Demand_UserInfo_City_Province ", "SD_ID", " where SD_ID=" + sid.ToString() + " and U_ID=" + U_ID.ToString()) <= 0)
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
     }

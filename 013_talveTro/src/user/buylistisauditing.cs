@@ -48,6 +48,10 @@ namespace talveTro.user
                         {
                             //得到删除的ID
                             buyId = draleviaCommon.XYRequest.GetFormString("SD_ID");
+                            if (buyId != "" && !IsOwnDemand(buyId, Convert.ToInt64(draleviaCommon.Utils.GetCookie("U_ID"))))
+                            {
+                                buyId = "";
+                            }
 
                             if (buyId != "")
                             {
@@ -161,6 +165,19 @@ namespace talveTro.user
         }
 
         private string[] ids;
+
+        private bool IsOwnDemand(string idList, long U_ID)
+        {
+            System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
+            foreach (string p in idList.Split(','))
+            {
+                long v;
+                if (!long.TryParse(p.Trim(), out v)) return false;
+                if (!list.Contains(v.ToString())) list.Add(v.ToString());
+            }
+            if (list.Count == 0) return false;
+            return draleviaCommon.Function.GetRows(" uv_Demand_UserInfo_City_Province ", "SD_ID", " where SD_ID in (" + string.Join(",", list.ToArray()) + ") and U_ID=" + U_ID.ToString()) == list.Count;
+        }
 
 
 

@@ -63,7 +63,7 @@ namespace talveTro.user
                         if (XYRequest.GetFormString("Supply") == "删除")
                         {
                             string id = XYRequest.GetFormString("SD_ID");
-                            if (id != "")
+                            if (id != "" && IsOwnDemand(id, Convert.ToInt64(Utils.GetCookie("U_ID"))))
                             {
                                 Demand demand = new Demand();
                                 Attachment attachment = new Attachment();
@@ -126,6 +126,19 @@ namespace talveTro.user
 				this.meta  = this.meta+"<meta http-equiv=refresh content=\"5; url=" + WebURL + "login." + Suffix + "\"> ";
 			}
 		}
+        private bool IsOwnDemand(string id, Int64 U_ID)
+        {
+            string[] parts = id.Split(',');
+            foreach (string p in parts)
+            {
+                long v;
+                if (!Int64.TryParse(p.Trim(), out v))
+                {
+                    return false;
+                }
+            }
+            return Function.GetRows(" uv_Demand_UserInfo_City_Province ", "SD_ID", " where SD_ID in (" + id + ") and U_ID=" + U_ID.ToString()) == parts.Length;
+        }
         public void userdemand(Int64 U_ID)
         {
             try

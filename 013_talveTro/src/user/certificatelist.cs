@@ -118,10 +118,11 @@ namespace talveTro.user
                 if (CE_IDS.ToString() != "")
                 {
                     string ids = System.Text.RegularExpressions.Regex.Replace(CE_IDS, "[^0-9,]", "");
+                    Int64 uid = Convert.ToInt64(Utils.GetCookie("U_ID"));
                     if (isopen)
-                        Function.UpdateSD_Pause("u_Certificate", "  where CE_ID in (" + ids + ")", " CE_Isopen=1 ");
+                        Function.UpdateSD_Pause("u_Certificate", "  where CE_ID in (" + ids + ") and U_ID=" + uid, " CE_Isopen=1 ");
                     else
-                        Function.UpdateSD_Pause("u_Certificate", "  where CE_ID in (" + ids + ")", " CE_Isopen=0 ");
+                        Function.UpdateSD_Pause("u_Certificate", "  where CE_ID in (" + ids + ") and U_ID=" + uid, " CE_Isopen=0 ");
                 }
             }
             catch (Exception ex)
@@ -142,6 +143,11 @@ namespace talveTro.user
                 if (CE_IDS.ToString() != "")
                 {
                     CE_IDS = System.Text.RegularExpressions.Regex.Replace(CE_IDS, "[^0-9,]", "").Trim(',');
+                    Int64 uid = Convert.ToInt64(Utils.GetCookie("U_ID"));
+                    if (Function.GetRows(" uv_Certificate ", "CE_ID", " where CE_ID in (" + CE_IDS + ")") != Function.GetRows(" uv_Certificate ", "CE_ID", " where CE_ID in (" + CE_IDS + ") and U_ID=" + uid))
+                    {
+                        return;
+                    }
                     Attachment Ab = new Attachment();
                     Server S = new Server();
                     EServer ES = new EServer();

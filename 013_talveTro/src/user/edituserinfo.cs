@@ -5,6 +5,7 @@ namespace talveTro.user
     using System.Data;
     using draleviaCommon;
     using draleviaFactory;
+    using System.Web;
 
     public class edituserinfo : BasePage
     {
@@ -420,13 +421,13 @@ namespace talveTro.user
             try
             {
                 System.Data.DataTable webInfo = WebInfoFactory.GetWebInfo();
-                string str = Utils.MD5(Utils.GetCookie("U_ID"));
+                string str = Utils.MD5(string.Concat(Utils.GetCookie("U_ID"), Guid.NewGuid().ToString()));
                 str = string.Concat(str, Utils.MD5(XYRequest.GetFormString("email")));
                 (new UserReg()).addactivation(str, this.U_ID);
                 string formString = XYRequest.GetFormString("email");
                 string str1 = string.Concat("恭喜您注册成为", webInfo.Rows[0]["WI_Name"].ToString(), "会员");
                 string[] pathDomain = new string[33];
-                pathDomain[0] = XYRequest.GetQueryString("UserName");
+                pathDomain[0] = HttpUtility.HtmlEncode(XYRequest.GetQueryString("UserName"));
                 pathDomain[1] = "<br/>您好，感谢注册 <a href='";
                 pathDomain[2] = webInfo.Rows[0]["WI_DomanName"].ToString();
                 pathDomain[3] = "'>";
@@ -434,7 +435,7 @@ namespace talveTro.user
                 pathDomain[5] = "</a><br/>";
                 pathDomain[6] = "您的注册信息为：<br/>";
                 pathDomain[7] = "登录名：<br/>";
-                pathDomain[8] = XYRequest.GetQueryString("UserName");
+                pathDomain[8] = HttpUtility.HtmlEncode(XYRequest.GetQueryString("UserName"));
                 pathDomain[9] = " <br/><a href='";
                 pathDomain[10] = webInfo.Rows[0]["WI_DomanName"].ToString();
                 pathDomain[11] = "activation.";

@@ -363,7 +363,7 @@ namespace talveTro.user
                                 }
                             }
                         }
-                        this.Onloadevents = "loadpersontype('" + eui.P_ID.ToString() + "','" + eui.P_N.ToString() + "','" + eui.UC_ID.ToString() + "','" + eui.C_N.ToString() + "','" + eui.AC_ID.ToString() + "','" + eui.A_N.ToString() + "','" + eui.U_Mode.ToString() + "')";
+                        this.Onloadevents = "loadpersontype('" + eui.P_ID.ToString() + "','" + eui.P_N.ToString() + "','" + eui.UC_ID.ToString() + "','" + eui.C_N.ToString() + "','" + eui.AC_ID.ToString() + "','" + eui.A_N.ToString() + "','" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(eui.U_Mode.ToString())) + "')";
                     }
                 }
                 else
@@ -670,6 +670,9 @@ namespace talveTro.user
             catch (Exception ex)
             {
                 ErrMessage.WriteErrFile(ex, "user");
+                page_err = 1;
+                msgbox_text = "填写资料错误！";
+                msgbox_url = "" + WebURL + "user/personalinfo." + Suffix + "";
             }
         }
     }

@@ -187,6 +187,9 @@ namespace talveTro.user
             catch (Exception e)
             {
                 BLL.ErrMessage.WriteErrFile(e, "user");
+                page_err = 1;
+                msgbox_text = "招聘信息修改失败！";
+                msgbox_url = "" + WebURL + "user/engagelist." + Suffix + "";
             }
         }
     }

@@ -78,7 +78,7 @@ namespace talveTro.user
 
                                     for (int i = 0; i < sds.Length; i++)
                                     {
-                                        DataTable sdcheck = draleviaCommon.Function.GetDataTable(" where A_IsAudited=1 and EI_ID=" + Convert.ToInt64(sds[i].ToString()), "", "uv_engage_city_post");
+                                        DataTable sdcheck = draleviaCommon.Function.GetDataTable(" where A_IsAudited=1 and EI_ID=" + Convert.ToInt64(sds[i].ToString()) + " and U_ID=" + Convert.ToInt64(draleviaCommon.Utils.GetCookie("U_ID")), "", "uv_engage_city_post");
                                         if (sdcheck.Rows.Count > 0)
                                         {
                                             int num = 0;
@@ -124,7 +124,7 @@ namespace talveTro.user
 
                                     for (int i = 0; i < sds.Length; i++)
                                     {
-                                        DataTable sdcheck = draleviaCommon.Function.GetDataTable(" where A_IsAudited=1 and EI_ID=" + Convert.ToInt64(sds[i].ToString()), "", " uv_engage_city_post ");
+                                        DataTable sdcheck = draleviaCommon.Function.GetDataTable(" where A_IsAudited=1 and EI_ID=" + Convert.ToInt64(sds[i].ToString()) + " and U_ID=" + Convert.ToInt64(draleviaCommon.Utils.GetCookie("U_ID")), "", " uv_engage_city_post ");
                                         if (sdcheck.Rows.Count > 0)
                                         {
                                             int num = 0;
@@ -199,7 +199,7 @@ namespace talveTro.user
                                                 if (eusi != null)
                                                 {
 
-                                                    if (engage.EI_AddDate < engage.EI_AddDate.AddMinutes(euser.UGP_RefurbishTime))
+                                                    if (DateTime.Now >= engage.EI_AddDate.AddMinutes(euser.UGP_RefurbishTime))
                                                     {
                                                         if (eusi.S_Tnum <= euser.UGP_RefubishNum)
                                                         {
@@ -219,7 +219,7 @@ namespace talveTro.user
                                                                 if (xxcheck.Rows.Count > 0)
                                                                 {
 
-                                                                    dnum = draleviaCommon.Function.UpdateSD_refurbish("i_engageinfo", sdid, "EI_AddDate='" + draleviaCommon.Utils.GetDate() + "'");
+                                                                    dnum = draleviaCommon.Function.UpdateSD_refurbish("i_engageinfo", sdid, "EI_AddDate='" + draleviaCommon.Utils.GetDateTime() + "'");
 
                                                                     if (dnum >= 0)
                                                                     {

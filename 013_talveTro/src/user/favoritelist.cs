@@ -55,7 +55,7 @@ namespace talveTro.user
                         int result = 0;
                         if (s_ids.Length > 0)
                         {
-                            if (XYRequest.GetFormString("buy") == "删除")
+                            if (XYRequest.GetFormString("buy") == "删除" && Function.GetRows(" uv_SupplyFavorite ", "Fa_ID", " where  U_ID=" + System.Convert.ToInt64(Utils.GetCookie("U_ID")) + " and Fa_ID in (" + s_ids + ")") == s_ids.Split(',').Length)
                             {
                                 Favorite f = new Favorite();
                                 result = f.Deletes(s_ids);

@@ -61,6 +61,14 @@ namespace talveTro.user
                     {
                         BLL.OrderForm baf = new BLL.OrderForm();
                         euid = baf.GetDataReader(Convert.ToInt64(XYRequest.GetQueryString("OF_ID").ToString()));
+                        if (euid.Customer_ID != Convert.ToInt64(Utils.GetCookie("U_ID")))
+                        {
+                            euid = new Model.o_OrderForm();
+                            page_err = 1;
+                            msgbox_text = "你没有权限查看此订单！";
+                            msgbox_url = "<a href=\"" + WebURL + "user/orderbuylist." + Suffix + "\">返回订单列表</a>";
+                            return;
+                        }
                         Supply s = new Supply();
                         es = s.GetDataReader(euid.SD_ID);
                         UserInfo ai = new UserInfo();

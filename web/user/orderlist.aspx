@@ -13,7 +13,8 @@
 <tr><th>买家收货</th><td><%=AgoodsTime%></td></tr>
 <tr><th>收货人</th><td><%=euid.LinkMan%> <%=LinkTel%> <%=euid.LinkAddress%></td></tr>
 <tr><th>备注</th><td><%=euid.OF_remark%></td></tr>
-<tr><th>卖家</th><td><%=eu == null ? "" : eu.U_Name%> <%=euii == null ? "" : euii.UI_Name + " " + euii.UI_LinkMan%> <%=tephone%></td></tr>
+<tr><th>卖家</th><td><%=euii == null ? "" : euii.UI_Name + " " + euii.UI_LinkMan%> <%=tephone%></td></tr>
+<tr><th>买家</th><td><%=eu == null ? "" : eu.U_Name%></td></tr>
 </table>
 <script>
 // the seller confirms the money (3) or the shipping (4) on ordersaleinfo, the buyer pays (2) or receives (5) on orderbuyinfo

@@ -370,6 +370,10 @@ namespace talveTro.user
                             else
                             {
                                 this.type = "您不能查看此订单";
+                                page_err = 1;
+                                msgbox_text = "您不能查看此订单";
+                                euid = new Model.o_OrderForm();
+                                return;
                             }
                         }
                         #region 收货人
@@ -417,7 +421,7 @@ namespace talveTro.user
 
                         #region 买家
                         UserReg ur = new UserReg();
-                        eu = ur.Getuser(euid.OF_UID);
+                        eu = ur.Getuser(euid.Customer_ID);
                         #endregion
                         #endregion
                     }

@@ -142,11 +142,18 @@ namespace talveTro.user
                         isexsit = Message.GetDataReader(Convert.ToInt64(XYRequest.GetQueryString("M_ID")));
                         if(isexsit != null)
                         {
+                            if (isexsit.UR_ID != Convert.ToInt64(Utils.GetCookie("U_ID")))
+                            {
+                                messageid = -1;
+                            }
                             message.UR_ID = isexsit.U_ID;
 
                         }
                         int result = 0;
-                        messageid = messageinfo.Add(message,ref result );
+                        if (messageid >= 0)
+                        {
+                            messageid = messageinfo.Add(message,ref result );
+                        }
                     }
 
                     if (messageid >= 0)

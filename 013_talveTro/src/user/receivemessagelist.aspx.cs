@@ -67,7 +67,7 @@ namespace talveTro.user
                         if (ids.ToString() != "")
                         {
                             int result = 0;
-                            result = Message.deletes(ids);
+                            result = IdsOwned(ids) ? Message.deletes(ids) : -1;
                             if (result > -1)
                             {
                                 page_err = 1;
@@ -211,6 +211,18 @@ namespace talveTro.user
             }
         }
         #endregion
+
+        private bool IdsOwned(string ids)
+        {
+            string[] parts = ids.Split(',');
+            foreach (string p in parts)
+            {
+                long n;
+                if (!long.TryParse(p.Trim(), out n)) return false;
+            }
+            string condition = " where  R_ID=" + Convert.ToInt64(Utils.GetCookie("U_ID")) + " and M_ID in (" + ids + ")";
+            return Convert.ToInt64(Function.GetRows(" uv_RecverManage ", "M_ID", condition)) == parts.Length;
+        }
     }
 
     public class ordermessageinfo : BasePage
@@ -248,12 +260,19 @@ namespace talveTro.user
                         Title = "订单编号" + o.OF_Code + "---" + bargaining + "留言";
                         RU_ID = o.OF_UID;
                     }
-                    else
+                    else if (o.OF_UID == System.Convert.ToInt64(Utils.GetCookie("U_ID")))
                     {
                         bargaining = "买家";
                         pagetitle = "给买家留言";
                         Title = "订单编号" + o.OF_Code + "---" + bargaining + "留言";
                         RU_ID = o.Customer_ID;
+                    }
+                    else
+                    {
+                        page_err = 1;
+                        msgbox_text = "<a href=\"" + WebURL + "user/index." + Suffix + "\">请检查数据！</a>";
+                        meta = meta + "<meta http-equiv=refresh content=\"5; url=" + WebURL + "user/index." + Suffix + "\"> ";
+                        return;
                     }
                     if (XYRequest.IsPost())
                     {

@@ -46,6 +46,10 @@ namespace talveTro.user
                         setinfovalue(Convert.ToInt64(draleviaCommon.Utils.GetCookie("U_ID")));
                         String messageid = "";
                         messageid = ToIdList(XYRequest.GetFormString("sd_id"));
+                        if (messageid != "" && Function.GetRows(" uv_receivebusinessmessage ", "M_ID", " where R_ID=" + Convert.ToInt64(draleviaCommon.Utils.GetCookie("U_ID")) + " and M_ID in (" + messageid + ")") != messageid.Split(',').Length)
+                        {
+                            messageid = "";
+                        }
                         if (messageid.ToString() != "")
                         {
                             int count = 0;
@@ -112,11 +116,11 @@ namespace talveTro.user
                     where += " and M_AddTime  between  '" + System.DateTime.Now.AddMonths(-Convert.ToInt32(XYRequest.GetFormString("datemes"))) + "' and  '" + System.DateTime.Now + "'";
                     if (url.IndexOf('?') == -1)
                     {
-                        url += "?datetime=" + XYRequest.GetFormString("datemes");
+                        url += "?datemes=" + XYRequest.GetFormString("datemes");
                     }
                     else
                     {
-                        url += "&datetime=" + XYRequest.GetFormString("datemes");
+                        url += "&datemes=" + XYRequest.GetFormString("datemes");
                     }
                 }
                 if (XYRequest.GetQueryString("type") != "")

@@ -76,7 +76,9 @@ namespace talveTro.user
 
                     if (eui.UI_HomePage.ToString() != "")
                     {
-                        this.homePage = "<a href=\"" + eui.UI_HomePage.ToString() + "\">" + eui.UI_HomePage.ToString() + "</a>";
+                        string hp = eui.UI_HomePage.ToString();
+                        string hpHref = (hp.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || hp.StartsWith("https://", StringComparison.OrdinalIgnoreCase)) ? hp : "http://" + hp;
+                        this.homePage = "<a href=\"" + System.Net.WebUtility.HtmlEncode(hpHref) + "\">" + System.Net.WebUtility.HtmlEncode(hp) + "</a>";
                     }
                     else
                     {

@@ -97,7 +97,12 @@ namespace talveTro.user
 							msgbox_url=""+WebURL +"user/index."+Suffix+"";
 						}
 					}
-					catch(Exception ex) {BLL.ErrMessage.WriteErrFile(ex,"user");}
+					catch(Exception ex)
+					{
+						BLL.ErrMessage.WriteErrFile(ex,"user");
+						this.page_err =1;
+						msgbox_text = "填写汇款确认信息失败！";
+					}
 				}
 			}
 			else 

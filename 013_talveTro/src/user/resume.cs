@@ -69,7 +69,7 @@ namespace talveTro.user
                             Resume = Re.RE_Resume;
                             Schoolage = Re.RE_Schoolage.ToString();
                             Speciality = Re.RE_Speciality;
-                            this.Onloadevents += " Loadresume('" + Gyear + "','" + Schoolage + "','" + Gday + "','" + Gmonth + "','" + JobYear + "','" + Re.RE_Intentadd + "')";
+                            this.Onloadevents += " Loadresume('" + JsEncode(Gyear) + "','" + Schoolage + "','" + Gday + "','" + Gmonth + "','" + JobYear + "','" + JsEncode(Re.RE_Intentadd) + "')";
                         }
                     }
                     else
@@ -99,6 +99,19 @@ namespace talveTro.user
             {
                 ErrMessage.WriteErrFile(e, "user");
             }
+        }
+        private static string JsEncode(string s)
+        {
+            if (s == null) return "";
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            foreach (char c in s)
+            {
+                if (c == '\\' || c == '\'' || c == '"' || c == '<' || c == '>' || c == '&' || c < ' ' || c == '\u2028' || c == '\u2029')
+                    sb.Append("\\u" + ((int)c).ToString("x4"));
+                else
+                    sb.Append(c);
+            }
+            return sb.ToString();
         }
         public void Update(long U_ID)
         {

@@ -101,7 +101,7 @@ namespace talveTro.user
                             dtim.DefaultView.RowFilter = "At_Index=1";
                             if (dtim.DefaultView.Count > 0)
                             {
-                                imgurl = kurl + dtim.Rows[0]["At_Path"].ToString();
+                                imgurl = kurl + dtim.DefaultView[0]["At_Path"].ToString();
                             }
                             else
                             {

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using System.Web;
 using draleviaCommon;
 using draleviaFactory;
@@ -119,7 +120,9 @@ namespace talveTro.user
                 {
                     BLL.Resume bll = new BLL.Resume();
 
-                    int delresult = bll.Deletes(ids);
+                    Int64 uid = Convert.ToInt64(Utils.GetCookie("U_ID"));
+                    int owned = Function.GetRows(" uv_JobResume ", " ER_ID ", " where U_ID=" + uid + " and ER_ID in (" + ids + ")");
+                    int delresult = owned == ids.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Distinct().Count() ? bll.Deletes(ids) : 0;
 
                     if (delresult > 0)
                     {

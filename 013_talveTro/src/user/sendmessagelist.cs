@@ -36,6 +36,16 @@ namespace talveTro.user {
 					this.setinfovalue(Convert.ToInt64(Utils.GetCookie("U_ID")));
 					string sd="";
 					sd=XYRequest.GetFormString("sd_id");
+					string owned="";
+					foreach (string id in sd.Split(','))
+					{
+						Int64 mid;
+						if (Int64.TryParse(id.Trim(), out mid) && Convert.ToInt64(draleviaCommon.Function.GetRows(" uv_SendMessage ","M_ID"," where U_ID="+Convert.ToInt64(Utils.GetCookie("U_ID")).ToString()+" and M_ID="+mid.ToString()))>0)
+						{
+							owned += (owned==""?"":",")+mid.ToString();
+						}
+					}
+					sd=owned;
 					if (sd.ToString()!="")
 					{
 						int result =0;

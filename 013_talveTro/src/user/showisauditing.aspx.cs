@@ -49,7 +49,7 @@ namespace talveTro.user
                         if (XYRequest.GetFormString("show") == "永久删除")
                         {
                             string formString = XYRequest.GetFormString("SD_ID");
-                            if (formString != "")
+                            if (formString != "" && this.IsOwnShowList(formString, Convert.ToInt64(Utils.GetCookie("U_ID"))))
                             {
                                 int num = 0;
                                 Attachment attachment = new Attachment();
@@ -100,6 +100,23 @@ namespace talveTro.user
                 this.msgbox_text =  "<a href=\"" + base.WebURL + "login." + base.Suffix+"\">您还没有登录，5秒钟自动跳转如果没有跳转请点此处！</a>";
                 this.meta = this.meta + "<meta http-equiv=refresh content=\"5; url=" + base.WebURL  + "login." + base.Suffix+"\"> ";
             }
+        }
+
+        private bool IsOwnShowList(string ids, long U_ID)
+        {
+            foreach (string part in ids.Split(','))
+            {
+                long id;
+                if (!long.TryParse(part.Trim(), out id))
+                {
+                    return false;
+                }
+                if (Function.GetRows(" uv_i_Show_UserInfo ", "SHI_ID", " where SHI_ID=" + id.ToString() + " and U_ID=" + U_ID.ToString()) <= 0)
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
         public  void usershowisauditing(long U_ID)

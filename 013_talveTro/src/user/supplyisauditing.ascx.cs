@@ -59,7 +59,7 @@ namespace talveTro.user
                         {
                             string SD_ID = XYRequest.GetFormString("SD_ID");
 
-                            if (SD_ID != "")
+                            if (SD_ID != "" && IsOwnSupply(SD_ID, Convert.ToInt64(Utils.GetCookie("U_ID"))))
                             {
                                 int iReval = 0;
                                 Attachment atta = new Attachment();	//附件类实例化
@@ -119,6 +119,27 @@ namespace talveTro.user
                 this.msgbox_text = "<a href=\"" + WebURL + "login." + Suffix + "\">您还没有登录，5秒钟自动跳转如果没有跳转请点此处！</a>";
                 this.meta = this.meta + "<meta http-equiv=refresh content=\"5; url=" + WebURL + "login." + Suffix + "\"> ";
             }
+        }
+        /// <summary>
+        /// 判断所选交易信息是否全部属于当前用户
+        /// </summary>
+        private bool IsOwnSupply(string ids, Int64 U_ID)
+        {
+            System.Collections.Generic.List<long> list = new System.Collections.Generic.List<long>();
+            foreach (string s in ids.Split(','))
+            {
+                if (s.Trim() == "") continue;
+                long v;
+                if (!long.TryParse(s.Trim(), out v)) return false;
+                if (!list.Contains(v)) list.Add(v);
+            }
+            if (list.Count == 0) return false;
+            string inList = "";
+            foreach (long v in list)
+            {
+                inList = inList + (inList == "" ? "" : ",") + v.ToString();
+            }
+            return Function.GetRows(" uv_Supply_UserInfo_City_Province ", "SD_ID", " where SD_ID in (" + inList + ") and U_ID=" + U_ID) == list.Count;
         }
         /// <summary>
         /// 查询当前用户的供应数据

@@ -61,7 +61,7 @@ namespace talveTro.user
                         if (XYRequest.GetFormString("Supply") == "删除")
                         {
                             string SD_ID = XYRequest.GetFormString("SD_ID");
-                            if (SD_ID != "" && IsIdList(SD_ID))
+                            if (SD_ID != "" && IsIdList(SD_ID) && IsOwnIdList(SD_ID, Convert.ToInt64(Utils.GetCookie("U_ID"))))
                             {
                                 int tno = 0;
                                 Attachment attbll = new Attachment();
@@ -104,7 +104,7 @@ namespace talveTro.user
                         else if (XYRequest.GetFormString("Supply") == "暂停")
                         {
                             string SD_ID = XYRequest.GetFormString("SD_ID");
-                            if (SD_ID != "" && IsIdList(SD_ID))
+                            if (SD_ID != "" && IsIdList(SD_ID) && IsOwnIdList(SD_ID, Convert.ToInt64(Utils.GetCookie("U_ID"))))
                             {
                                 int tno = 0;
                                 tno = Function.UpdateSD_Pause("i_Supply", " where SD_ID in (" + SD_ID + ") ", " SD_IsSupply=0");
@@ -131,7 +131,7 @@ namespace talveTro.user
                         else if (XYRequest.GetFormString("Supply") == "启用")
                         {
                             string SD_ID = XYRequest.GetFormString("SD_ID");
-                            if (SD_ID != "" && IsIdList(SD_ID))
+                            if (SD_ID != "" && IsIdList(SD_ID) && IsOwnIdList(SD_ID, Convert.ToInt64(Utils.GetCookie("U_ID"))))
                             {
                                 int tno = 0;
                                 tno = Function.UpdateSD_Pause("i_Supply", " where SD_ID in (" + SD_ID + ") ", " SD_IsSupply=1");
@@ -174,7 +174,7 @@ namespace talveTro.user
                             int sno=0;
                           
 
-                            if (SD_ID != "" && IsIdList(SD_ID))
+                            if (SD_ID != "" && IsIdList(SD_ID) && IsOwnIdList(SD_ID, Convert.ToInt64(Utils.GetCookie("U_ID"))))
                             {
                                 string[] result= SD_ID.Split(new char[] { ',' });
                                 sno = result.Length;
@@ -202,7 +202,7 @@ namespace talveTro.user
                                     sset=usset.getbishSet(Convert.ToInt64(ddt.Rows[0]["R_ID"].ToString()));
                                     if (sset!=null)
                                     {
-                                        if (ee.SD_PublishDate < ee.SD_PublishDate.AddMinutes(euser.UGP_RefurbishTime))
+                                        if (System.DateTime.Now >= ee.SD_PublishDate.AddMinutes(euser.UGP_RefurbishTime))
                                         {
                                             if(sset.S_Tnum<=euser.UGP_RefubishNum)
                                             {
@@ -353,6 +353,18 @@ namespace talveTro.user
             {
                 long value;
                 if (!long.TryParse(id.Trim(), out value))
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        private static bool IsOwnIdList(string ids, long U_ID)
+        {
+            foreach (string id in ids.Split(','))
+            {
+                if (Function.GetRows("uv_Supply_UserInfo_City_Province", "SD_ID", " where SD_ID=" + Convert.ToInt64(id.Trim()).ToString() + " and U_ID=" + U_ID.ToString()) <= 0)
                 {
                     return false;
                 }

@@ -61,7 +61,7 @@ namespace talveTro.user
                     {
                         if (XYRequest.GetFormString("Supply") == "删除")
                         {
-                            string id = XYRequest.GetFormString("SD_ID");
+                            string id = OwnedIds(XYRequest.GetFormString("SD_ID"), Convert.ToInt64(Utils.GetCookie("U_ID")));
                             if (id != "")
                             {
                                 int num = 0;
@@ -117,7 +117,7 @@ namespace talveTro.user
                         }
                         else if (XYRequest.GetFormString("setadd") == "重发")
                         {
-                            string id = XYRequest.GetFormString("SD_ID");
+                            string id = OwnedIds(XYRequest.GetFormString("SD_ID"), Convert.ToInt64(Utils.GetCookie("U_ID")));
                             if (id != "")
                             {
                                 string[] strs = id.Split(',');
@@ -170,7 +170,7 @@ namespace talveTro.user
 
                             else
                             {
-                                string id = XYRequest.GetFormString("SD_ID");
+                                string id = OwnedIds(XYRequest.GetFormString("SD_ID"), Convert.ToInt64(Utils.GetCookie("U_ID")));
                                 int ids = 0;
 
                                 if (id != "")
@@ -200,7 +200,7 @@ namespace talveTro.user
                                             eURset = urs.getbishSet(Convert.ToInt64(DT.Rows[0]["R_ID"].ToString()));
                                             if (eURset != null)
                                             {
-                                                if (ESup.SD_PublishDate < ESup.SD_PublishDate.AddMinutes(EU.UGP_RefurbishTime))
+                                                if (DateTime.Now >= ESup.SD_PublishDate.AddMinutes(EU.UGP_RefurbishTime))
                                                 {
                                                     if (eURset.S_Tnum <= EU.UGP_RefubishNum)
                                                     {
@@ -382,5 +382,18 @@ namespace talveTro.user
             }
         }
         #endregion
+        private string OwnedIds(string id, long U_ID)
+        {
+            string ids = "";
+            foreach (string s in id.Split(','))
+            {
+                long sd;
+                if (long.TryParse(s.Trim(), out sd) && Function.GetRows(" uv_Supply_UserInfo_City_Province ", "SD_ID", " where SD_ID=" + sd + " and U_ID=" + U_ID) > 0)
+                {
+                    ids += (ids == "" ? "" : ",") + sd;
+                }
+            }
+            return ids;
+        }
     }
 }

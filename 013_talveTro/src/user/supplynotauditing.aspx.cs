@@ -50,7 +50,7 @@ namespace talveTro.user
                     {
                         if (XYRequest.GetFormString("Supply") == "删除")
                         {
-                            string formString = XYRequest.GetFormString("SD_ID");
+                            string formString = this.OwnedSupplyIds(XYRequest.GetFormString("SD_ID"), Convert.ToInt64(Utils.GetCookie("U_ID")));
                             if (formString != "")
                             {
                                 int num = 0;
@@ -151,6 +151,20 @@ namespace talveTro.user
             {
                 ErrMessage.WriteErrFile(exception, "user");
             }
+        }
+
+        private string OwnedSupplyIds(string ids, long U_ID)
+        {
+            string result = "";
+            foreach (string part in ids.Split(','))
+            {
+                long id;
+                if (long.TryParse(part.Trim(), out id) && Function.GetRows(" uv_Supply_UserInfo_City_Province ", "SD_ID", " where SD_ID=" + id.ToString() + " and U_ID=" + U_ID.ToString()) > 0)
+                {
+                    result += (result == "" ? "" : ",") + id.ToString();
+                }
+            }
+            return result;
         }
     }
 }

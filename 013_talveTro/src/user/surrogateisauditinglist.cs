@@ -45,6 +45,16 @@ namespace talveTro.user {
 						{
 							string Ss;
 							Ss = XYRequest.GetFormString("SD_ID");
+							ids = Ss.Split(',');
+							Ss = "";
+							foreach (string sid in ids)
+							{
+								Int64 id;
+								if (Int64.TryParse(sid.Trim(), out id) && draleviaCommon.Function.GetRows(" uv_Surrogateinfo ","S_ID"," where S_ID="+id.ToString()+" and U_ID="+Convert.ToInt64(Utils.GetCookie("U_ID")).ToString()) > 0)
+								{
+									Ss = Ss + (Ss == "" ? "" : ",") + id.ToString();
+								}
+							}
 							if (Ss!="")
 							{
 								Attachment a =new Attachment();
@@ -113,9 +123,6 @@ namespace talveTro.user {
 				BPageSize = 20;
 				string strsql;
 				strsql = " where S_EndTime>'"+System.DateTime.Now+"' and  A_IsAudited is null and U_ID="+U_ID.ToString();
-				BPageCount = draleviaCommon.Function.GetRows(" uv_Surrogateinfo " ,"S_ID",strsql);
-				this.BPageIndex = draleviaCommon.XYRequest.GetInt("PageIndex",1);
-				this.FPage(BPageIndex,this.WebURL+"user/surrogateisauditinglist."+this.Suffix+"",this.BPageCount,this.BPageSize);
 				if (draleviaCommon.XYRequest.GetFormString("selectinfoname") != "")
 				{
 					if (draleviaCommon.XYRequest.GetFormString("selectinfoname") == "all")
@@ -135,6 +142,9 @@ namespace talveTro.user {
 				{
 					strsql = strsql + "  and S_Title='"+ draleviaCommon.XYRequest.GetFormString("productname").Replace("'","''")+"'";
 				}	
+				BPageCount = draleviaCommon.Function.GetRows(" uv_Surrogateinfo " ,"S_ID",strsql);
+				this.BPageIndex = draleviaCommon.XYRequest.GetInt("PageIndex",1);
+				this.FPage(BPageIndex,this.WebURL+"user/surrogateisauditinglist."+this.Suffix+"",this.BPageCount,this.BPageSize);
 				DTS = Function.GetPages(this.BPageSize,this.BPageIndex,strsql," order by S_AddTime desc "," uv_Surrogateinfo ","*"," S_ID ");
 				this.servicelistdatedcount = draleviaCommon.Function.GetRows("uv_Surrogateinfo","S_ID"," where S_EndTime<'"+System.DateTime.Now+"' and U_ID="+U_ID.ToString());
 			}

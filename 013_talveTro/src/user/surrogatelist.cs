@@ -48,7 +48,7 @@ namespace talveTro.user
                     {
                         if (XYRequest.GetFormString("surrogate") == "删除")
                         {
-                            string sd_id = XYRequest.GetFormString("SD_ID");
+                            string sd_id = OwnIds(XYRequest.GetFormString("SD_ID"));
                             if (sd_id != "")
                             {
                                 draleviaFactory.Attachment attachment = new Attachment();
@@ -99,7 +99,7 @@ namespace talveTro.user
                                 ids = sd_id.ToString().Split(',');
                                 for (int i = 0; i < ids.Length; i++)
                                 {
-                                    DataTable dt = Function.GetDataTable(" where A_IsAudited=1 and S_ID=" + ToId(ids[i]), "", "uv_Surrogateinfo");
+                                    DataTable dt = Function.GetDataTable(" where A_IsAudited=1 and U_ID=" + Convert.ToInt64(Utils.GetCookie("U_ID")) + " and S_ID=" + ToId(ids[i]), "", "uv_Surrogateinfo");
                                     if (dt.Rows.Count > 0)
                                     {
                                       int cout=0;
@@ -136,7 +136,7 @@ namespace talveTro.user
                                 ids = sd_id.ToString().Split(',');
                                 for (int i = 0; i < ids.Length; i++)
                                 {
-                                    DataTable dt = Function.GetDataTable(" where A_IsAudited=1 and S_ID=" + ToId(ids[i]), "", "uv_Surrogateinfo");
+                                    DataTable dt = Function.GetDataTable(" where A_IsAudited=1 and U_ID=" + Convert.ToInt64(Utils.GetCookie("U_ID")) + " and S_ID=" + ToId(ids[i]), "", "uv_Surrogateinfo");
                                     if (dt.Rows.Count > 0)
                                     {
                                       int count=0;
@@ -206,7 +206,7 @@ namespace talveTro.user
                                             ref_user = user_ref_set.getbishSet(Convert.ToInt64(dt.Rows[0]["R_ID"].ToString()));
                                             if (ref_user != null)
                                             {
-                                                if (eservice.S_EndTime < eservice.S_EndTime.AddMinutes(euser.UGP_RefurbishTime))
+                                                if (System.DateTime.Now < eservice.S_EndTime.AddMinutes(euser.UGP_RefurbishTime))
                                                 {
                                                     if (ref_user.S_Tnum <= euser.UGP_RefubishNum)
                                                     {
@@ -219,7 +219,7 @@ namespace talveTro.user
                                                         {
                                                             int count = 0;
                                                             ids = sd_id.ToString().Split(',');
-                                                            for (int k = 0; k < ids.Length; k++)
+                                                            int k = i;
                                                             {
                                                                 DataTable dts = Function.GetDataTable(" where A_IsAudited=1 and S_ID=" + ToId(ids[k]), "", "uv_Surrogateinfo");
                                                                 if (dts.Rows.Count > 0)
@@ -283,7 +283,7 @@ namespace talveTro.user
                                                 draleviaFactory.UserRefurbishSet.add(ref_user);
                                                 int count = 0;
                                                 ids = sd_id.ToString().Split(',');
-                                                for (int k = 0; k < ids.Length; k++)
+                                                int k = i;
                                                 {
                                                     DataTable dts = Function.GetDataTable(" where A_IsAudited=1 and S_ID=" + ToId(ids[k]), "", "uv_Surrogateinfo");
                                                     if (dts.Rows.Count > 0)
@@ -381,6 +381,17 @@ namespace talveTro.user
             {
                 BLL.ErrMessage.WriteErrFile(ex, "user");
             }
+        }
+
+        private string OwnIds(string sd_id)
+        {
+            string owned = "";
+            foreach (string one in sd_id.Split(','))
+            {
+                if (Function.GetDataTable(" where U_ID=" + Convert.ToInt64(Utils.GetCookie("U_ID")) + " and S_ID=" + ToId(one), "", "uv_Surrogateinfo").Rows.Count > 0)
+                    owned = owned + (owned == "" ? "" : ",") + ToId(one);
+            }
+            return owned;
         }
 
         private static long ToId(string value)

@@ -45,6 +45,7 @@ namespace talveTro.user {
 						{
 							string Ss;
 							Ss = XYRequest.GetFormString("SD_ID");
+							Ss = this.ownedids(Ss, Convert.ToInt64(Utils.GetCookie("U_ID")));
 							if (Ss!="")
 							{
 								Attachment a =new Attachment();
@@ -141,6 +142,19 @@ namespace talveTro.user {
 			{
 				ErrMessage.WriteErrFile(e,"user");
 			}
+		}
+		private string ownedids(string Ss, Int64 U_ID)
+		{
+			string result = "";
+			foreach (string s in Ss.Split(','))
+			{
+				Int64 id;
+				if (Int64.TryParse(s.Trim(), out id) && draleviaCommon.Function.GetRows(" uv_Surrogateinfo ","S_ID"," where S_ID="+id.ToString()+" and U_ID="+U_ID.ToString()) > 0)
+				{
+					result += (result == "" ? "" : ",") + id.ToString();
+				}
+			}
+			return result;
 		}
 		
 	}

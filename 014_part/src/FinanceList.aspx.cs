@@ -27,13 +27,18 @@ public partial class fenvatia_basic_FinanceList : System.Web.UI.Page
            
         datagrewlist();
         }
+        else if (Session["A_Name"] == null)
+        {
+            IsUse();
+        }
     }
     //检测用户类型
     private void IsUse()
     {
         if (Session["A_Name"] == null)
         {
-             ClientScript.RegisterClientScriptBlock(GetType(), "", "<script>window.parent.location.href='../outlogin.aspx'</script>");
+             Response.Write("<script>window.parent.location.href='../outlogin.aspx'</script>");
+             Response.End();
              return;
         }
         if (System.Diagnostics.FileVersionInfo.GetVersionInfo(Page .Server .MapPath("/bin/draleviaFactory.dll")).ProductName.IndexOf("BUSINESS")!=-1) //证书验证

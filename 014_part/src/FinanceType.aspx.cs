@@ -25,13 +25,18 @@ public partial class fenvatia_basic_FinanceType : System.Web.UI.Page
 
             datafinanceTypelist();
         }
+        else if (Session["A_Name"] == null)
+        {
+            IsUse();
+        }
     }
     //检测用户类型
     private void IsUse()
     {
         if (Session["A_Name"] == null)
         {
-             ClientScript.RegisterClientScriptBlock(GetType(), "", "<script>window.parent.location.href='../outlogin.aspx'</script>");
+             Response.Write("<script>window.parent.location.href='../outlogin.aspx'</script>");
+             Response.End();
              return;
         }
 

@@ -8,7 +8,7 @@ namespace draleviaFactory
     /// </summary>
     public class UserGradePopedomFactory
     {
-        const string Cols = "UGP_IsShop,UGP_IsMessage,UGP_RefurbishTime,UGP_RefubishTimes,UGP_RefubishNum";
+        const string Cols = "UGP_IsShop,UGP_IsMessage,UGP_IsLinkMathod,UGP_RefurbishTime,UGP_RefubishTimes,UGP_RefubishNum";
 
         /// <summary>该等级的权限与等级名称 UG_Name 。</summary>
         public DataTable getdatatable(int UG_ID)

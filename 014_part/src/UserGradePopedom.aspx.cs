@@ -167,6 +167,14 @@ public partial class fenvatia_basic_UserGradePopedom : System.Web.UI.Page
         {
             itemgradepop.UGP_IsMessage = false;
         }
+        if (rblinkmathodyes.Checked == true)
+        {
+            itemgradepop.UGP_IsLinkMathod = true;
+        }
+        else
+        {
+            itemgradepop.UGP_IsLinkMathod = false;
+        }
 
         // An empty box leaves that count unset on the entity rather than writing 0.
         if (refashtime != null && refashtime.Text != "")

@@ -26,6 +26,10 @@ public partial class fenvatia_engaggeinfo_list : System.Web.UI.Page, System.Web.
             GetengageyPage();
 
         }
+        else if (Session["A_Name"] == null)
+        {
+            IsUse();
+        }
     }
 
     /// <summary>
@@ -35,7 +39,8 @@ public partial class fenvatia_engaggeinfo_list : System.Web.UI.Page, System.Web.
     {
         if (Session["A_Name"] == null)
         {
-            ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.parent.location.href='../outlogin.aspx'</script>");
+            Response.Write("<script>window.parent.location.href='../outlogin.aspx'</script>");
+            Response.End();
         }
         else//是否验证权限
         {
@@ -217,6 +222,14 @@ public partial class fenvatia_engaggeinfo_list : System.Web.UI.Page, System.Web.
                     int num = caudit.UpdateIsAuditing(eachange);
                     if (num >= 0)
                     {
+                        if (U_ID.ToString() != "")
+                        {
+                            SendMessage(U_ID);
+                        }
+                        if (U_Email.ToString() != "")
+                        {
+                            SendEmail(title, U_Email);
+                        }
                         logInfo.L_Title = "招牌信息管理";
                         logInfo.L_Content = "审核招牌信息";
                         logInfo.L_MF = "商业信息管理";
@@ -266,14 +279,6 @@ public partial class fenvatia_engaggeinfo_list : System.Web.UI.Page, System.Web.
                     }
                     else
                     {
-                        if (U_ID.ToString() != "")
-                        {
-                            SendMessage(U_ID);
-                        }
-                        if (U_Email.ToString() != "")
-                        {
-                            SendEmail(title, U_Email);
-                        }
                         string strsend = "list.aspx";
                     }
                 }

@@ -200,6 +200,8 @@ namespace talveTro.user
                                     for (int j = 0; j < ids.Length; j++)
                                     {
                                         long sdId = Convert.ToInt64(ids[j].ToString());
+                                        if (draleviaCommon.Function.GetRows(" uv_Demand_UserInfo_City_Province ", "SD_ID", " where SD_ID=" + sdId.ToString() + " and U_ID=" + Convert.ToInt64(Utils.GetCookie("U_ID")).ToString()) <= 0)
+                                            continue;
                                         string pandUp = " where SD_ID=" + sdId.ToString();
                                         EDemand ed = new EDemand();
                                         Demand demand = new Demand();

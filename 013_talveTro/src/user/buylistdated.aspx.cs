@@ -161,7 +161,7 @@ namespace talveTro.user
                             {
                                 string ID = draleviaCommon.XYRequest.GetFormString("SD_ID");
                                 int cou = 0;
-                                if (ID != "")
+                                if (ID != "" && IsOwnDemand(ID, Convert.ToInt64(draleviaCommon.Utils.GetCookie("U_ID"))))
                                 {
 
                                     string[] idall = ID.Split(',');

@@ -193,9 +193,16 @@ namespace Tests
             string id = Text("select SD_ID from i_Supply where U_ID=@u", "@u", uid);
             Audit("i_Supply", id);
             int times = int.Parse(Text("select UGP_RefubishTimes from b_UserGradePopedom p join u_User u on u.UG_ID=p.UG_ID where u.U_ID=@u", "@u", uid));
+            Func<bool, string> refresh = wait =>
+            {
+                // wait: the grade's refresh interval has passed since the publish date
+                if (wait) DbPublic.ExecuteSqlNoneQuery("update i_Supply set SD_PublishDate='2020-01-01' where SD_ID=@id", "@id", id);
+                return b.Post("user/supplylist.aspx", Form("refurbish", "刷新", "SD_ID", id));
+            };
             for (int i = 0; i < times; i++)
-                Assert.Contains("您选择的信息已被刷新", b.Post("user/supplylist.aspx", Form("refurbish", "刷新", "SD_ID", id)));
-            Assert.Contains("只能能刷新" + times + "次", b.Post("user/supplylist.aspx", Form("refurbish", "刷新", "SD_ID", id)));
+                Assert.Contains("您选择的信息已被刷新", refresh(true));
+            Assert.Contains("不能能刷新", refresh(false));
+            Assert.Contains("只能能刷新" + times + "次", refresh(true));
         }
 
         [Fact]

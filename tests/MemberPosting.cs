@@ -295,5 +295,53 @@ namespace Tests
             Assert.Contains("修改成功", b.Post("user/editnew.aspx?N_ID=" + id, Form("title", "周年", "dralevia", "一周年")));
             Assert.Equal("周年", Text("select N_title from u_News where N_ID=@id", "@id", id));
         }
+
+        [Theory]
+        [InlineData(1, "supplylist", "Supply", "删除")]
+        [InlineData(1, "supplylist", "Supply", "暂停")]
+        [InlineData(1, "supplylist", "refurbish", "刷新")]
+        [InlineData(1, "supplyisauditing", "Supply", "删除")]
+        [InlineData(1, "supplynotauditing", "Supply", "删除")]
+        [InlineData(1, "supplylistdated", "Supply", "删除")]
+        [InlineData(1, "supplylistdated", "setadd", "重发")]
+        [InlineData(1, "supplylistdated", "refurbish", "刷新")]
+        [InlineData(2, "buylist", "Supply", "删除")]
+        [InlineData(2, "buylist", "Supply", "暂停")]
+        [InlineData(2, "buylist", "refurbish", "刷新")]
+        [InlineData(2, "buylistisauditing", "Supply", "删除")]
+        [InlineData(2, "buylistnotauditing", "Supply", "删除")]
+        [InlineData(2, "buylistdated", "Supply", "删除")]
+        [InlineData(2, "buylistdated", "setadd", "重发")]
+        [InlineData(2, "buylistdated", "refurbish", "刷新")]
+        [InlineData(5, "showisauditing", "show", "永久删除")]
+        public void AnotherMembersItemIsLeftAlone(int mid, string page, string button, string value)
+        {
+            var owner = Company("mp", out long uid, out _);
+            Post(owner, mid, "别人的条目", "30");
+            string table = mid == 1 ? "i_Supply" : mid == 2 ? "i_Demand" : "i_ShowInfo", row = mid == 5 ? "concat(SHI_Pause+0, SHI_AddTime) from i_ShowInfo where SHI_ID" : "concat(SD_IsSupply+0, SD_PublishDate) from " + table + " where SD_ID";
+            string id = Text("select " + (mid == 5 ? "SHI_ID" : "SD_ID") + " from " + table + " where U_ID=@u", "@u", uid);
+            DbPublic.ExecuteSqlNoneQuery("update " + table + " set " + (mid == 5 ? "SHI_AddTime" : "SD_PublishDate") + "='2020-01-01' where U_ID=@u", "@u", uid);
+            string before = Text("select " + row + "=@id", "@id", id);
+            Company("mp", out _, out _).Post("user/" + page + ".aspx", Form(button, value, "SD_ID", id));
+            Assert.Equal(before, Text("select " + row + "=@id", "@id", id));
+        }
+
+        [Theory]
+        [InlineData(1, "supplylistdated", "101")] // refreshes once the grade's time has passed since the last
+        [InlineData(2, "buylist", "110")]          // refreshes until that time has passed
+        [InlineData(2, "buylistdated", "110")]
+        public void ARefreshKeepsToTheGradesTime(int mid, string page, string refreshed)
+        {
+            var b = Company("mp", out long uid, out _);
+            Post(b, mid, "刷新间隔", "30");
+            string table = mid == 1 ? "i_Supply" : "i_Demand", id = Text("select SD_ID from " + table + " where U_ID=@u", "@u", uid);
+            Func<int, string> refresh = minutesAgo =>
+            {
+                DbPublic.ExecuteSqlNoneQuery("update " + table + " set SD_PublishDate=now()-interval " + minutesAgo + " minute where SD_ID=@id", "@id", id);
+                b.Post("user/" + page + ".aspx", Form("refurbish", "刷新", "SD_ID", id));
+                return Text("select SD_PublishDate>now()-interval 10 minute from " + table + " where SD_ID=@id", "@id", id);
+            };
+            Assert.Equal(refreshed, refresh(90) + refresh(30) + refresh(90)); // the grade's time is 60 minutes
+        }
     }
 }

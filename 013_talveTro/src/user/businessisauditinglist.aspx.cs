@@ -188,7 +188,7 @@ namespace talveTro.user
 
                                             if (erbs != null)
                                             {
-                                                if (eivb.IBI_PublishDate < eivb.IBI_PublishDate.AddMinutes(Convert.ToDouble(eu.UGP_RefurbishTime)))
+                                                if (DateTime.Now < eivb.IBI_PublishDate.AddMinutes(Convert.ToDouble(eu.UGP_RefurbishTime)))
                                                 {
                                                     if (erbs.S_Tnum <= eu.UGP_RefubishNum)
                                                     {

@@ -164,6 +164,10 @@ namespace talveTro.user
 										for(int i=0;i<business_ids.Length;i++)
 										{
 											string temp = " where IBI_ID=" + Convert.ToInt64(business_ids[i]);
+											if (!IsOwnList(business_ids[i]))
+											{
+												continue;
+											}
 											EInviteBusinessmanInfo Besit=new EInviteBusinessmanInfo();
 											Besit=InviteBusinessmanInfo.GetEntity(Convert.ToInt64(business_ids[i].ToString()));
 											EUserRefurbishSet eurs=new EUserRefurbishSet();

@@ -160,6 +160,10 @@ namespace talveTro.user
                                 for (int i = 0; i < rfids.Length; i++)
                                 {
                                     string s_idwhere = " where IBI_ID=" + rfids[i];
+                                    if (!this.IsOwnScope(rfids[i]))
+                                    {
+                                        continue;
+                                    }
                                     EInviteBusinessmanInfo _i_ibi = new EInviteBusinessmanInfo();
                                     _i_ibi = InviteBusinessmanInfo.GetEntity(Convert.ToInt64(rfids[i].ToString()));
                                     EUserRefurbishSet _urfbs = new EUserRefurbishSet();

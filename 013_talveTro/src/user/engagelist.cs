@@ -39,7 +39,17 @@ namespace talveTro.user
                             {
                                 draleviaFactory.Engageinfo si = new draleviaFactory.Engageinfo();
                                 int dnum = 0;
-                                dnum = si.Deletes(sd_id);
+                                foreach (string one in sd_id.Split(','))
+                                {
+                                    if (draleviaCommon.Function.GetRows(" i_engageinfo ", "EI_ID", " where EI_ID=" + Convert.ToInt64(one) + " and U_ID=" + Convert.ToInt64(draleviaCommon.Utils.GetCookie("U_ID"))) <= 0)
+                                    {
+                                        dnum = -1;
+                                    }
+                                }
+                                if (dnum == 0)
+                                {
+                                    dnum = si.Deletes(sd_id);
+                                }
                                 if (dnum >= 0)
                                 {
                                     page_err = 1;

@@ -225,7 +225,7 @@ namespace talveTro.user
                                                             }
                                                             else
                                                             {
-                                                                DataTable xxcheck = draleviaCommon.Function.GetDataTable(" where A_IsAudited=1 and EI_ID=" + ei_id, "", " uv_engage_city_post ");
+                                                                DataTable xxcheck = draleviaCommon.Function.GetDataTable(" where A_IsAudited=1 and EI_ID=" + ei_id + " and U_ID=" + Convert.ToInt64(draleviaCommon.Utils.GetCookie("U_ID")), "", " uv_engage_city_post ");
                                                                 if (xxcheck.Rows.Count > 0)
                                                                 {
 
@@ -286,7 +286,7 @@ namespace talveTro.user
                                             {
                                                 if (rslength <= euser.UGP_RefubishNum)
                                                 {
-                                                    DataTable xxcheck = draleviaCommon.Function.GetDataTable(" where A_IsAudited=1 and EI_ID=" + ei_id, "", " uv_engage_city_post ");
+                                                    DataTable xxcheck = draleviaCommon.Function.GetDataTable(" where A_IsAudited=1 and EI_ID=" + ei_id + " and U_ID=" + Convert.ToInt64(draleviaCommon.Utils.GetCookie("U_ID")), "", " uv_engage_city_post ");
                                                     if (xxcheck.Rows.Count > 0)
                                                     {
 

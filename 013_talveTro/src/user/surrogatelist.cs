@@ -221,7 +221,7 @@ namespace talveTro.user
                                                             ids = sd_id.ToString().Split(',');
                                                             int k = i;
                                                             {
-                                                                DataTable dts = Function.GetDataTable(" where A_IsAudited=1 and S_ID=" + ToId(ids[k]), "", "uv_Surrogateinfo");
+                                                                DataTable dts = Function.GetDataTable(" where A_IsAudited=1 and U_ID=" + Convert.ToInt64(Utils.GetCookie("U_ID")) + " and S_ID=" + ToId(ids[k]), "", "uv_Surrogateinfo");
                                                                 if (dts.Rows.Count > 0)
                                                                 {
                                                                     if (eservice.S_EndDate == 0)
@@ -285,7 +285,7 @@ namespace talveTro.user
                                                 ids = sd_id.ToString().Split(',');
                                                 int k = i;
                                                 {
-                                                    DataTable dts = Function.GetDataTable(" where A_IsAudited=1 and S_ID=" + ToId(ids[k]), "", "uv_Surrogateinfo");
+                                                    DataTable dts = Function.GetDataTable(" where A_IsAudited=1 and U_ID=" + Convert.ToInt64(Utils.GetCookie("U_ID")) + " and S_ID=" + ToId(ids[k]), "", "uv_Surrogateinfo");
                                                     if (dts.Rows.Count > 0)
                                                     {
                                                         if (eservice.S_EndDate  == 0)

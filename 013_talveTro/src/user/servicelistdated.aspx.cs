@@ -82,6 +82,10 @@ namespace talveTro.user
                                 for (int k = 0; k < idparts.Length; k++)
                                 {
                                     idparts[k] = Convert.ToInt64(idparts[k]).ToString();
+                                    if (Function.GetRows(" uv_Surrogateinfo ", "S_ID", " where S_ID=" + idparts[k] + " and U_ID=" + Convert.ToInt64(Utils.GetCookie("U_ID"))) <= 0)
+                                    {
+                                        idparts[k] = "0";
+                                    }
                                 }
                                 id = string.Join(",", idparts);
                                 Attachment at = new Attachment();
@@ -138,6 +142,10 @@ namespace talveTro.user
                                 for (int i = 0; i < tt.Length; i++)
                                 {
                                     string st = " where S_ID=" + Convert.ToInt64(tt[i]).ToString();
+                                    if (Function.GetRows(" uv_Surrogateinfo ", "S_ID", st + " and U_ID=" + Convert.ToInt64(Utils.GetCookie("U_ID"))) <= 0)
+                                    {
+                                        continue;
+                                    }
                                     EsrviecInfo ay = new EsrviecInfo();
                                     ay = ServiceInfo.getdatareader(Convert.ToInt64(tt[i].ToString()));
                                     int a = -1;
@@ -230,7 +238,7 @@ namespace talveTro.user
                                                             ids = id.ToString().Split(',');
                                                             for (int j = 0; j < ids.Length; j++)
                                                             {
-                                                                DataTable dts = Function.GetDataTable(" where A_IsAudited=1 and S_ID=" + Convert.ToInt64(ids[j]).ToString(), "", "uv_Surrogateinfo");
+                                                                DataTable dts = Function.GetDataTable(" where A_IsAudited=1 and U_ID=" + Convert.ToInt64(Utils.GetCookie("U_ID")) + " and S_ID=" + Convert.ToInt64(ids[j]).ToString(), "", "uv_Surrogateinfo");
                                                                 if (dts.Rows.Count > 0)
                                                                 {
                                                                     if (ay.S_EndDate == 0)
@@ -307,7 +315,7 @@ namespace talveTro.user
                                                 ids = id.ToString().Split(',');
                                                 for (int j = 0; j < ids.Length; j++)
                                                 {
-                                                    DataTable dts = Function.GetDataTable(" where A_IsAudited=1 and S_ID=" + Convert.ToInt64(ids[j]).ToString(), "", "uv_Surrogateinfo");
+                                                    DataTable dts = Function.GetDataTable(" where A_IsAudited=1 and U_ID=" + Convert.ToInt64(Utils.GetCookie("U_ID")) + " and S_ID=" + Convert.ToInt64(ids[j]).ToString(), "", "uv_Surrogateinfo");
                                                     if (dts.Rows.Count > 0)
                                                     {
                                                         if (ay.S_EndDate == 0)

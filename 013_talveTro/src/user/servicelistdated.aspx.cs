@@ -228,7 +228,7 @@ namespace talveTro.user
                                             r = w.getbishSet(Convert.ToInt64(dt.Rows[0]["R_ID"].ToString()));
                                             if (r != null)
                                             {
-                                                if (ay.S_EndTime < ay.S_EndTime.AddMinutes(Convert.ToDouble(user.UGP_RefurbishTime)))
+                                                if (System.DateTime.Now < ay.S_EndTime.AddMinutes(Convert.ToDouble(user.UGP_RefurbishTime)))
                                                 {
                                                     if (r.S_Tnum <= user.UGP_RefubishNum)
                                                     {

@@ -236,7 +236,7 @@ namespace talveTro.user
                                                         {
                                                             int a = 0;
                                                             ids = id.ToString().Split(',');
-                                                            for (int j = 0; j < ids.Length; j++)
+                                                            int j = i;
                                                             {
                                                                 DataTable dts = Function.GetDataTable(" where A_IsAudited=1 and U_ID=" + Convert.ToInt64(Utils.GetCookie("U_ID")) + " and S_ID=" + Convert.ToInt64(ids[j]).ToString(), "", "uv_Surrogateinfo");
                                                                 if (dts.Rows.Count > 0)
@@ -313,7 +313,7 @@ namespace talveTro.user
                                                 UserRefurbishSet.add(r);
                                                 int a = 0;
                                                 ids = id.ToString().Split(',');
-                                                for (int j = 0; j < ids.Length; j++)
+                                                int j = i;
                                                 {
                                                     DataTable dts = Function.GetDataTable(" where A_IsAudited=1 and U_ID=" + Convert.ToInt64(Utils.GetCookie("U_ID")) + " and S_ID=" + Convert.ToInt64(ids[j]).ToString(), "", "uv_Surrogateinfo");
                                                     if (dts.Rows.Count > 0)

@@ -214,6 +214,9 @@ namespace talveTro.user
             catch (Exception ex)
             {
                ErrMessage.WriteErrFile(ex, "user");
+                page_err = 1;
+                msgbox_text = "操作失败，如要返回列表页面请点此处！";
+                msgbox_url = "" + WebURL + "user/engagelist." + Suffix + "";
             }
         }
     }

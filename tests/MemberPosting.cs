@@ -343,5 +343,43 @@ namespace Tests
             };
             Assert.Equal(refreshed, refresh(90) + refresh(30) + refresh(90)); // the grade's time is 60 minutes
         }
+
+        [Theory]
+        [InlineData(2)]
+        [InlineData(3)]
+        public void AnotherMembersItemIsNotChangedFromItsLists(int family)
+        {
+            object[] f = Families[family];
+            string table = (string)f[1], key = (string)f[2], state = (string)f[4], publish = (string)f[5], end = (string)f[6], ids = (string)f[9], button = (string)f[10];
+            var owner = Company("mp", out long uid, out _);
+            Post(owner, (int)f[0], "别人的条目", "30");
+            string id = Text("select " + key + " from " + table + " where U_ID=@u", "@u", uid);
+            Audit(table, id);
+            DbPublic.ExecuteSqlNoneQuery("update " + table + " set " + publish + "='2020-01-01', " + end + "='2020-01-31' where " + key + "=@id", "@id", id);
+            var other = Company("mp", out _, out _);
+            string[] pages = (string[])f[8];
+            other.Post("user/" + pages[0] + ".aspx", Form(button, f[12], ids, id));
+            other.Post("user/" + pages[3] + ".aspx", Form("setadd", "重发", ids, id));
+            foreach (string page in pages)
+                other.Post("user/" + page + ".aspx", Form(f[14], "刷新", ids, id));
+            foreach (string page in pages)
+                other.Post("user/" + page + ".aspx", Form(button, f[11], ids, id));
+            Assert.Equal("1|2020-01-01 00:00:00|2020-01-31 00:00:00", Text("select concat_ws('|', " + state + "+0, " + publish + ", " + end + ") from " + table + " where " + key + "=@id", "@id", id));
+        }
+
+        [Fact]
+        public void AnotherMembersJobIsNotChangedFromTheJobList()
+        {
+            Company("mp", out long uid, out _);
+            long id = 0;
+            new draleviaFactory.Engageinfo().Add(new draleviaFactory.Eengageinfo { U_ID = uid, P_ID = 1, EI_Job = "焊工", EI_EndDate = DateTime.Now.AddDays(30) }, ref id);
+            Audit("i_engageinfo", id);
+            DbPublic.ExecuteSqlNoneQuery("update i_engageinfo set EI_AddDate='2020-01-01' where EI_ID=@id", "@id", id);
+            var other = Company("mp", out _, out _);
+            other.Post("user/engagelist.aspx", Form("engage", "暂停", "SD_ID", id));
+            other.Post("user/engagelist.aspx", Form("refurbish", "刷新", "SD_ID", id));
+            other.Post("user/engagelist.aspx", Form("engage", "删除", "SD_ID", id));
+            Assert.Equal("1|2020-01-01 00:00:00", Text("select concat_ws('|', EI_Puach+0, EI_AddDate) from i_engageinfo where EI_ID=@id", "@id", id));
+        }
     }
 }

@@ -24,6 +24,10 @@ public partial class fenvatia_FinanceManage_InvoiceList : System.Web.UI.Page
 
             invoicedatalist();
         }
+        else if (Session["A_Name"] == null)
+        {
+            IsUse();
+        }
     }
     private void IsUse()
     {

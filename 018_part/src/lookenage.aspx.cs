@@ -15,6 +15,10 @@ public partial class fenvatia_engaggeinfo_lookenage : System.Web.UI.Page
             IsUse();
             getlist();
         }
+        else if (Session["A_Name"] == null)
+        {
+            IsUse();
+        }
     }
     /// <summary>
     /// 判断是否存在该模块权限
@@ -23,9 +27,10 @@ public partial class fenvatia_engaggeinfo_lookenage : System.Web.UI.Page
     {
         if (Session["A_Name"] == null)
         {
-            // Sends the enclosing window, not just this frame, to the login page. This happens on
-            // the client, so the server still renders the current response.
-            ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.parent.location.href='../outlogin.aspx'</script>");
+            // Sends the enclosing window, not just this frame, to the login page. Response.End
+            // stops the rest of the page.
+            Response.Write("<script>window.parent.location.href='../outlogin.aspx'</script>");
+            Response.End();
             return;
         }
         // The licence check runs only when the factory assembly's product name contains

@@ -47,7 +47,8 @@ public class fenvatia_FinanceManage_InvoiceInfo : global::System.Web.UI.Page, Sy
 
     private void IsUse() {
         if (Session["A_Name"] == null) {
-            ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.parent.location.href='../outlogin.aspx'</script>");
+            Response.Write("<script>window.parent.location.href='../outlogin.aspx'</script>");
+            Response.End();
         } else {
             if (System.Diagnostics.FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/draleviaFactory.dll")).ProductName.IndexOf("BUSINESS") != -1) {
                 int licence = draleviaCommon.Function.IsLicenceExist(this.Page.Server.MapPath("/licence"));
@@ -109,7 +110,8 @@ public class fenvatia_FinanceManage_InputMoney : global::System.Web.UI.Page, Sys
 
     private void IsUse() {
         if (Session["A_Name"] == null) {
-            ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.parent.location.href='../outlogin.aspx'</script>");
+            Response.Write("<script>window.parent.location.href='../outlogin.aspx'</script>");
+            Response.End();
         } else {
             if (System.Diagnostics.FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/draleviaFactory.dll")).ProductName.IndexOf("BUSINESS") != -1) {
                 int licence = draleviaCommon.Function.IsLicenceExist(this.Page.Server.MapPath("/licence"));
@@ -342,12 +344,15 @@ public class fenvatia_FinanceManage_RemitInfo : global::System.Web.UI.Page, Syst
             } catch (Exception ex) {
                 BLL.ErrMessage.WriteErrFile(ex, "dralevia");
             }
+        } else if (Session["A_Name"] == null) {
+            IsUse();
         }
     }
 
     private void IsUse() {
         if (Session["A_Name"] == null) {
-            ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.parent.location.href='../outlogin.aspx'</script>");
+            Response.Write("<script>window.parent.location.href='../outlogin.aspx'</script>");
+            Response.End();
         } else {
             if (System.Diagnostics.FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/draleviaFactory.dll")).ProductName.IndexOf("BUSINESS") != -1) {
                 int licence = draleviaCommon.Function.IsLicenceExist(this.Page.Server.MapPath("/licence"));

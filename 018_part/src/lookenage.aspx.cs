@@ -239,14 +239,6 @@ public partial class fenvatia_engaggeinfo_lookenage : System.Web.UI.Page
                 }
                 else
                 {
-                    if (U_ID.Value != "")
-                    {
-                        SendMessage(Convert.ToInt64(U_ID.Value));//发送消息
-                    }
-                    if (Email.Value != "")
-                    {
-                        SendEmail(lbEI_Job.Text, Email.Value);//发送邮件
-                    }
                     el.L_Content = "审核招牌信息失败";
                     string url = "list.aspx";
                     ClientScript.RegisterClientScriptBlock(this.GetType(), "01", "<script>alertmsg(\"审核失败！\",\"" + url + "\")</script>");
@@ -345,12 +337,6 @@ public partial class fenvatia_engaggeinfo_lookenage : System.Web.UI.Page
                         draleviaFactory.UserReg.AddUserMaliceErr(Convert.ToInt64(U_ID.Value), 1);
                     } 
                     #endregion
-                    el.L_Content = "审核招牌信息成功";
-                    string url = "list.aspx";
-                    ClientScript.RegisterClientScriptBlock(this.GetType(), "01", "<script>alertmsg(\"审核成功！\",\"" + url + "\")</script>");
-                }
-                else
-                {
                     if (U_ID.Value != "")
                     {
                         SendMessage(Convert.ToInt64(U_ID.Value));//发送消息
@@ -359,6 +345,12 @@ public partial class fenvatia_engaggeinfo_lookenage : System.Web.UI.Page
                     {
                         SendEmail(lbEI_Job.Text, Email.Value);//发送邮件
                     }
+                    el.L_Content = "审核招牌信息成功";
+                    string url = "list.aspx";
+                    ClientScript.RegisterClientScriptBlock(this.GetType(), "01", "<script>alertmsg(\"审核成功！\",\"" + url + "\")</script>");
+                }
+                else
+                {
                     el.L_Content = "审核招牌信息失败";
                     string url = "list.aspx";
                     ClientScript.RegisterClientScriptBlock(this.GetType(), "01", "<script>alertmsg(\"审核失败！\",\"" + url + "\")</script>");
@@ -415,12 +407,6 @@ public partial class fenvatia_engaggeinfo_lookenage : System.Web.UI.Page
                             draleviaFactory.UserReg.AddUserMaliceErr(Convert.ToInt64(U_ID.Value), 1);
                     } 
                     #endregion
-                    el.L_Content = "审核招牌信息成功";
-                    string url = "list.aspx";
-                    ClientScript.RegisterClientScriptBlock(this.GetType(), "01", "<script>alertmsg(\"审核成功！\",\"" + url + "\")</script>");
-                }
-                else
-                {
                     if (U_ID.Value != "")
                     {
                         SendMessage(Convert.ToInt64(U_ID.Value));//发送消息
@@ -429,6 +415,12 @@ public partial class fenvatia_engaggeinfo_lookenage : System.Web.UI.Page
                     {
                         SendEmail(lbEI_Job.Text, Email.Value);//发送邮件
                     }
+                    el.L_Content = "审核招牌信息成功";
+                    string url = "list.aspx";
+                    ClientScript.RegisterClientScriptBlock(this.GetType(), "01", "<script>alertmsg(\"审核成功！\",\"" + url + "\")</script>");
+                }
+                else
+                {
                     el.L_Content = "审核招牌信息失败";
                     string url = "list.aspx";
                     ClientScript.RegisterClientScriptBlock(this.GetType(), "01", "<script>alertmsg(\"审核失败！\",\"" + url + "\")</script>");

@@ -262,5 +262,27 @@ namespace Tests
             Assert.Equal(1L, Number("select count(*) from b_UserGradePopedom where UG_ID=@id", "@id", id));
             Assert.Equal(9, Convert.ToInt32(Scalar("select UGP_RefubishNum from b_UserGradePopedom where UG_ID=@id", "@id", id)));
         }
+
+        [Fact]
+        public void GradeContactRightIsStoredAsChosen()
+        {
+            long id = DbPublic.Insert("insert into b_UserGrade (UG_Name) values (@n)", "@n", Unique("asgl"));
+            var b = Browser.Admin();
+            b.Get("fenvatia/basic/UserGradePopedom.aspx?UG_ID=" + id);
+            var form = Form("shop", "rbshopyes", "message", "rbmessageyes", "linkmathod", "rblinkmathodno", "refashtime", "30", "refashtimes", "5", "refashnum", "7", "Button1", "保存");
+            Assert.Equal("设置成功！", Alert(b.PostBack(form)));
+            Assert.Equal(0, Convert.ToInt32(Scalar("select UGP_IsLinkMathod from b_UserGradePopedom where UG_ID=@id", "@id", id)));
+            form["linkmathod"] = "rblinkmathodyes";
+            Assert.Equal("设置成功！", Alert(b.PostBack(form)));
+            Assert.Equal(1, Convert.ToInt32(Scalar("select UGP_IsLinkMathod from b_UserGradePopedom where UG_ID=@id", "@id", id)));
+        }
+
+        [Fact]
+        public void FinancePagesShowAVisitorOnlyTheWayToSignIn()
+        {
+            long id = DbPublic.Insert("insert into u_Invoice (I_Name, I_Title) values ('张三', @t)", "@t", Unique("asvi"));
+            foreach (string page in new[] { "basic/FinanceList.aspx", "basic/FinanceType.aspx", "FinanceManage/InvoiceList.aspx", "FinanceManage/InvoiceInfo.aspx?I_ID=" + id })
+                Assert.Equal("<script>window.parent.location.href='../outlogin.aspx'</script>", new Browser().Get("fenvatia/" + page));
+        }
     }
 }

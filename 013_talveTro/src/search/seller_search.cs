@@ -241,7 +241,7 @@ namespace talveTro.search
                                     }
                                 }
                             }
-                            strWhere = strWhere + " and " + strFlag;
+                            strWhere = strWhere + " and (" + strFlag + ")";
 
                             // Count and the listing must use the same filter. strPageSeachWhere
                             // hands this exact clause on, so the clause must be complete before
@@ -368,7 +368,7 @@ namespace talveTro.search
                                     }
                                 }
                             }
-                            strWhere = strWhere + " and " + strFlag;
+                            strWhere = strWhere + " and (" + strFlag + ")";
 
                             // The count comes from the demand view and its SD_ID column.
                             Count = Function.GetRows("uv_Demand_UserInfo_City_Province", "SD_ID", strWhere);
@@ -496,7 +496,7 @@ namespace talveTro.search
                                     }
                                 }
                             }
-                            strWhere = strWhere + " and " + strFlag;
+                            strWhere = strWhere + " and (" + strFlag + ")";
 
                             // The count comes from Uv_BusinessListInfo and its IBI_ID column.
                             Count = Function.GetRows("Uv_BusinessListInfo", "IBI_ID", strWhere);
@@ -623,7 +623,7 @@ namespace talveTro.search
                                     }
                                 }
                             }
-                            strWhere = strWhere + " and " + strFlag;
+                            strWhere = strWhere + " and (" + strFlag + ")";
 
                             // The count comes from uv_Surrogateinfo and its S_ID column.
                             Count = Function.GetRows("uv_Surrogateinfo", "S_ID", strWhere);

@@ -5,7 +5,7 @@
 <h1><a href="content.<%=Suffix%>?ns_id=<%:NewsID%>"><%=nsname%></a> 的评论（<%=Count%>）</h1>
 <dl>
 <% foreach (DataRow r in nsdislist.Rows) { %>
-<dd><%=r["U_ID"].ToString() == "0" ? r["U_Name"] + "(游客)" : "<a href=\"../shop/index." + Suffix + "?u_name=" + HttpUtility.UrlEncode(r["U_Name"].ToString()) + "\">" + r["U_Name"] + "</a>"%> 于 <%=r["ND_AddTime"]%></dd><dt><%:r["ND_Content"]%></dt>
+<dd><%=r["U_ID"].ToString() == "0" ? HttpUtility.HtmlEncode(r["U_Name"].ToString()) + "(游客)" : "<a href=\"../shop/index." + Suffix + "?u_name=" + HttpUtility.UrlEncode(r["U_Name"].ToString()) + "\">" + r["U_Name"] + "</a>"%> 于 <%=r["ND_AddTime"]%></dd><dt><%:r["ND_Content"]%></dt>
 <% } %>
 </dl>
 <p><%=pagelist%></p>

@@ -307,5 +307,28 @@ namespace Tests
             Assert.Matches("^" + DateTime.Now.ToString("yyyyMMdd") + "[0-9]{4}$", code);
             Assert.Equal(2, Number("select count(*) from u_Message where M_Content like @c and UR_ID in (@s, @b)", "@c", "订单：" + code + "%", "@s", seller, "@b", buyer));
         }
+
+        [Fact]
+        public void CommentsShowTheirTextAsWritten()
+        {
+            long ns = News(Unique("pc"));
+            var b = new Browser();
+            Code(b, "2468");
+            Assert.Equal("OK", b.Get("news/GetNewsDiscuss.aspx?ns_id=" + ns + "&U_Name=Tom+%26+Jerry&ND_Content=1+%3C+2&txtCode=2468"));
+            string top = b.Get("news/GetNewsDiscuss.aspx?type=0&ns_id=" + ns);
+            Assert.Contains("<strong>Tom &amp; Jerry</strong>(游客)", top);
+            Assert.Contains("<dt>1 &lt; 2</dt>", top);
+            Assert.Contains("<dd>Tom &amp; Jerry(游客)", b.Get("news/comment.aspx?ns_id=" + ns));
+        }
+
+        [Fact]
+        public void OfferContactShowsTheCompanyNameAsWritten()
+        {
+            Company("pc", out long uid, out string name);
+            DbPublic.ExecuteSqlNoneQuery("update u_UserInfo set UI_Name=@n where U_ID=@id", "@n", name + " & Co", "@id", uid);
+            long id = Offer(uid, name + "valve");
+            var b = Browser.Member("pc", out _, out _);
+            Assert.Contains("class=\"company\">" + name + " &amp; Co</a>", b.Get("UpDataNum.aspx?Supply_ID=" + id + "&moduleflag=selloffer"));
+        }
     }
 }

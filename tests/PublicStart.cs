@@ -289,5 +289,15 @@ namespace Tests
             Assert.Contains("user/inputmoney.aspx", b.Get("news/Redirect.aspx?type=1&ret=-1&old=/news/a.aspx"));
             Assert.Contains("class=\"msgbox\"", b.Get("news/Redirect.aspx"));
         }
+
+        [Fact]
+        public void SetFavoriteStoresEachOfSeveralIds()
+        {
+            var b = new Browser();
+            string name = Unique("psfv");
+            b.MemberSignUp(name);
+            Assert.Equal("ok", b.Get("SetFavorite.aspx?Table_ID=11,12&type=i_Demand&U_ID=0"));
+            Assert.Equal(2L, Number("select count(*) from u_Favorite where U_ID=@id and DescTabName='i_Demand' and DescTabID in (11, 12)", "@id", MemberId(name)));
+        }
     }
 }

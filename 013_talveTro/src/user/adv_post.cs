@@ -178,7 +178,7 @@ namespace talveTro.user
                             if (ed != null)
                             {
                                 ptname = ed.SD_Title.ToString();
-                                content = ed.SD_Description.ToString().Replace("\"", "\\");
+                                content = ed.SD_Description.ToString().Replace("\"", "\\\"");
                                 price = ed.SD_Price.ToString();
                                 unit = ed.SD_Unit.ToString();
                                 smallnum = ed.SD_SmallNum.ToString();
@@ -222,7 +222,7 @@ namespace talveTro.user
                             {
 
                                 ptname = ei.IBI_Title.ToString();
-                                content = ei.IBI_Content.ToString().Replace("\"", "\\");
+                                content = ei.IBI_Content.ToString().Replace("\"", "\\\"");
 
                                 beginname = ei.S_Name.ToString();
                                 txtproductdescription = ei.IBI_Description.ToString();
@@ -273,7 +273,7 @@ namespace talveTro.user
                             {
 
                                 ptname = s.S_Title.ToString();
-                                content = s.S_Content.ToString().Replace("\"", "\\");
+                                content = s.S_Content.ToString().Replace("\"", "\\\"");
                                 flag = XYRequest.GetQueryString("flag");
                                 title = s.S_Title.ToString();
                             }
@@ -312,7 +312,7 @@ namespace talveTro.user
                             if (dt.Rows.Count > 0)
                             {
                                 ptname = dt.Rows[0]["SHI_Title"].ToString();
-                                content = dt.Rows[0]["SHI_Content"].ToString().Replace("\"", "\\");
+                                content = dt.Rows[0]["SHI_Content"].ToString().Replace("\"", "\\\"");
                                 title = dt.Rows[0]["SHI_Title"].ToString();
                                 SHI_Landmeasure = dt.Rows[0]["SHI_Landmeasure"].ToString();
                                 SHI_Unitprice = dt.Rows[0]["SHI_Unitprice"].ToString();

@@ -414,6 +414,9 @@ namespace talveTro.user
             catch (Exception exception)
             {
                 ErrMessage.WriteErrFile(exception, "user");
+                this.page_err = 1;
+                this.msgbox_text = "填写资料错误！";
+                this.msgbox_url = string.Concat(new string[] { "", this.WebURL, "user/edituserinfo.", this.Suffix, "" });
             }
         }
         private void Emaleactivationcode()

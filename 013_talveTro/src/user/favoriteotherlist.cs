@@ -60,7 +60,7 @@ namespace talveTro.user
 
                         if (SD_ID.Length > 0)
                         {
-                            if (XYRequest.GetFormString("buy") == "删除")
+                            if (XYRequest.GetFormString("buy") == "删除" && Function.GetRows(" uv_Favoriteotherlist ", "Fa_ID", " where  U_ID=" + Convert.ToInt64(Utils.GetCookie("U_ID")) + " and Fa_ID in (" + SD_ID + ")") == SD_ID.Split(',').Length)
                             {
 
                                 Favorite fa = new Favorite();

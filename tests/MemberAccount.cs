@@ -248,5 +248,25 @@ namespace Tests
             Assert.Contains("删除成功", c.Post("user/resumelist.aspx?ei_id=" + ei, Form("SD_ID", er.ToString())));
             Assert.Null(Scalar("select ER_ID from u_JobResume where EI_ID=@e", "@e", ei));
         }
+
+        [Fact]
+        public void AnOrderAndFavouritesOfOthersStayTheirs()
+        {
+            var s = Browser.Member("ma", out long seller, out _);
+            var b = Browser.Member("ma", out long buyer, out string bname);
+            var o = Browser.Member("ma", out _, out _);
+            string code = "MD" + bname.Substring(2, 8);
+            long of = Order(seller, buyer, code, 1);
+            Assert.Contains("<th>买家</th><td>" + bname, s.Get("user/orderlist.aspx?OF_ID=" + of));
+            Assert.DoesNotContain("bolts " + code, o.Get("user/orderlist.aspx?OF_ID=" + of));
+            Assert.DoesNotContain("bolts " + code, o.Get("user/orderbuyinfo.aspx?OF_ID=" + of));
+            Assert.Contains("bolts " + code, b.Get("user/orderbuyinfo.aspx?OF_ID=" + of));
+            long sd = Number("select SD_ID from o_OrderForm where OF_ID=@id", "@id", of);
+            new draleviaFactory.Favorite().Add(new draleviaFactory.EFavorite { U_ID = buyer, DescTabID = sd, DescTabName = "i_Supply" });
+            new draleviaFactory.Favorite().Add(new draleviaFactory.EFavorite { U_ID = buyer, DescTabID = seller, DescTabName = "u_User" });
+            o.Post("user/favoritelist.aspx", Form("sd_id", Number("select min(Fa_ID) from u_Favorite where U_ID=@u", "@u", buyer), "buy", "删除"));
+            o.Post("user/favoriteotherlist.aspx", Form("sd_id", Number("select max(Fa_ID) from u_Favorite where U_ID=@u", "@u", buyer), "buy", "删除"));
+            Assert.Equal(2, Number("select count(*) from u_Favorite where U_ID=@u", "@u", buyer));
+        }
     }
 }

@@ -381,5 +381,21 @@ namespace Tests
             other.Post("user/engagelist.aspx", Form("engage", "删除", "SD_ID", id));
             Assert.Equal("1|2020-01-01 00:00:00", Text("select concat_ws('|', EI_Puach+0, EI_AddDate) from i_engageinfo where EI_ID=@id", "@id", id));
         }
+
+        [Fact]
+        public void AnotherMembersBrandsAndCertificatesStay()
+        {
+            var b = Company("mp", out long uid, out _);
+            Assert.Contains("添加成功", b.Post("user/brandadd.aspx", Form("txtname", "他的牌子", "supplyid", "2", "txtsm", "说明")));
+            string id = Text("select B_ID from u_Barnd where U_ID=@u", "@u", uid);
+            long ce = DbPublic.Insert("insert into u_Certificate (U_ID, CE_Name, CE_Organ, CE_Type, CE_Begin, CE_Upto) values (@u, 'ISO9001', '质检局', 2, '2026-01-01', '2029-01-01')", "@u", uid);
+            var other = Company("mp", out _, out _);
+            other.Post("user/barndisauditinglist.aspx", Form("barnd", "删除", "sd_id", id));
+            other.Post("user/brandlist.aspx", Form("barnd", "删除", "sd_id", id));
+            Assert.Equal("1", Text("select count(*) from u_Barnd where B_ID=@id", "@id", id));
+            other.Post("user/certificatelist.aspx", Form("isSetPause", "notopen", "sd_id", ce));
+            other.Post("user/certificatelist.aspx", Form("isDelete", "Delete", "sd_id", ce));
+            Assert.Equal("1", Text("select CE_Isopen+0 from u_Certificate where CE_ID=@id", "@id", ce));
+        }
     }
 }

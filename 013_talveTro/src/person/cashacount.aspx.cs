@@ -75,7 +75,7 @@ namespace talveTro.person
                 this.Count = Function.GetRows("uv_cashacount", "UGR_ID", " where U_ID=" + U_ID);
 
                 BPageIndex = XYRequest.GetInt("PageIndex", 1);
-                FPage(BPageIndex, "" + WebURL + "user/cashacount." + Suffix + "", this.Count, BPageSize);
+                FPage(BPageIndex, "" + WebURL + "person/cashacount." + Suffix + "", this.Count, BPageSize);
 
                 dt = Function.GetPages(BPageSize, BPageIndex, " where U_ID=" + U_ID, " order by addtime asc", "uv_cashacount", " UGR_ID,U_ID,U_Name,UGR_Money,UGR_LeftMoney,addtime ", "UGR_ID");
 

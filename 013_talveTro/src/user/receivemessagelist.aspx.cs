@@ -152,11 +152,11 @@ namespace talveTro.user
                     condition = condition + " and M_AddTime  between  '" + DateTime.Now.AddMonths(-Convert.ToInt32(XYRequest.GetFormString("datemes"))) + "' and  '" + DateTime.Now + "'";
                     if (url.IndexOf('?') == -1)
                     {
-                        url = url + "?datetime=" + XYRequest.GetFormString("datemes") + "";
+                        url = url + "?datemes=" + XYRequest.GetFormString("datemes") + "";
                     }
                     else
                     {
-                        url = url + "&datetime=" + XYRequest.GetFormString("datemes") + "";
+                        url = url + "&datemes=" + XYRequest.GetFormString("datemes") + "";
                     }
                 }
 

@@ -89,7 +89,7 @@ namespace talveTro.user
         {
             try
             {
-                string url = WebURL + "user/receivemessagelist."+Suffix;
+                string url = WebURL + "user/receiveoffermessagelist."+Suffix;
                 if (XYRequest.GetQueryString("PageIndex") != "")
                 {
                     this.BPageIndex = Convert.ToInt32(XYRequest.GetQueryString("pageindex"));

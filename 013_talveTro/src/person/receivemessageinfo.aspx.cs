@@ -101,7 +101,7 @@ namespace talveTro.person
                         emessage.M_RContent = "";
                         emessage.U_ID = Convert.ToInt64(Utils.GetCookie("U_ID"));
                         int p = 0;
-                        rm = message.Add(emessage, ref p);
+                        rm = received == null || received.UR_ID == emessage.U_ID ? message.Add(emessage, ref p) : -1;
                     }
                     if (rm >= 0)
                     {

@@ -85,7 +85,8 @@ namespace talveTro.user
                 string ushList = XYRequest.GetFormString("SD_ID");
                 if (ushList != "") {
                     BLL.Resume r = new BLL.Resume();
-                    int iReval = r.Deletes(ushList);//传入的id字符串，中间用逗号分隔比如：“1,2,3"这样的格式。
+                    string ids = System.Text.RegularExpressions.Regex.Replace(ushList, "[^0-9,]", "").Trim(',');
+                    int iReval = ids != "" && Function.GetRows(" uv_JobResume ", " ER_ID ", " where ER_ID in (" + ids + ") and EI_ID in (select EI_ID from i_engageinfo where U_ID=" + Convert.ToInt64(Utils.GetCookie("U_ID")) + ")") == ids.Split(',').Length ? r.Deletes(ushList) : 0;//传入的id字符串，中间用逗号分隔比如：“1,2,3"这样的格式。
                     if (iReval > 0) {
                         page_err = 1;
                         this.msgbox_text = "<a href=\"" + WebURL + "user/resumelist." + Suffix + "?ei_id=" + EID + "\">删除成功，5秒钟自动跳转如果没有跳转请点此处！</a>";

@@ -65,7 +65,7 @@ namespace talveTro.user
                     BPageSize = 8;
                     this.Count = Countss;
                     BPageIndex = XYRequest.GetInt("PageIndex", 1);
-                    this.FPage(BPageIndex, "" + WebURL + "user/resumelist." + Suffix + "", this.Count, this.BPageSize);
+                    this.FPage(BPageIndex, "" + WebURL + "user/resumelist." + Suffix + "?ei_id=" + intEID, this.Count, this.BPageSize);
                     dt = r.GetDataTable(BPageSize, BPageIndex, strWhere, " order by ER_ID desc " ," uv_JobResume ", " * ", " ER_ID ");
                 }
                 else {

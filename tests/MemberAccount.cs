@@ -268,5 +268,66 @@ namespace Tests
             o.Post("user/favoriteotherlist.aspx", Form("sd_id", Number("select max(Fa_ID) from u_Favorite where U_ID=@u", "@u", buyer), "buy", "删除"));
             Assert.Equal(2, Number("select count(*) from u_Favorite where U_ID=@u", "@u", buyer));
         }
+
+        /// <summary>A message from the member from to uid (or, sender "1", on the supply uid); returns its M_ID.</summary>
+        static long MessageTo(long uid, string sender = "user", long from = 1)
+        {
+            int id = 0;
+            new draleviaFactory.Message().Add(new draleviaFactory.EMessage { U_ID = from, UR_ID = uid, M_SenderType = sender, M_Title = "to " + uid }, ref id);
+            return id;
+        }
+
+        [Theory]
+        [InlineData("receivemessagelist")]
+        [InlineData("sendmessagelist")]
+        [InlineData("receiveoffermessagelist")]
+        public void AMessageListKeepsAnotherMembersMessage(string page)
+        {
+            var b = Browser.Member("ma", out _, out _);
+            Browser.Member("ma", out long other, out _);
+            long mid = page == "receiveoffermessagelist" ? MessageTo(Offer(other, "nuts " + other, audited: false), "1") : MessageTo(other);
+            b.Post("user/" + page + ".aspx", Form("sd_id", mid.ToString(), "message", "删除"));
+            Assert.NotNull(Scalar("select M_ID from u_Message where M_ID=@id", "@id", mid));
+        }
+
+        [Fact]
+        public void ReceiveMessageInfoDoesNotReplyToAnotherMembersMessage()
+        {
+            var b = Browser.Member("ma", out long uid, out _);
+            Browser.Member("ma", out long other, out _);
+            long mid = MessageTo(other);
+            Assert.Contains("回复失败", b.Post("user/receivemessageinfo.aspx?M_ID=" + mid, Form("messageinfotitle", "re", "rcontent", "ok")));
+            Assert.Null(Scalar("select M_ID from u_Message where U_ID=@u", "@u", uid));
+        }
+
+        [Fact]
+        public void OrderMessageIsOnlyForTheOrdersParties()
+        {
+            var b = Browser.Member("ma", out _, out string name);
+            Browser.Member("ma", out long seller, out _);
+            long of = Order(seller, 1, "MX" + name.Substring(2, 8), 1);
+            Assert.DoesNotContain("MX" + name.Substring(2, 8), b.Get("user/ordermessageinfo.aspx?of_id=" + of));
+        }
+
+        [Fact]
+        public void ResumeSendKeepsAnotherMembersApplication()
+        {
+            var b = Browser.Member("ma", out _, out _);
+            Browser.Member("ma", out long other, out _);
+            long er = DbPublic.Insert("insert into u_JobResume (U_ID, EI_ID) values (@u, 0)", "@u", other);
+            b.Post("user/resumesend.aspx", Form("SD_ID", er.ToString()));
+            Assert.NotNull(Scalar("select ER_ID from u_JobResume where ER_ID=@id", "@id", er));
+        }
+
+        [Fact]
+        public void ResumeListKeepsApplicationsToAnotherMembersJob()
+        {
+            var b = Browser.Member("ma", out _, out _);
+            Browser.Member("ma", out long other, out _);
+            long ei = DbPublic.Insert("insert into i_engageinfo (U_ID, EI_Job) values (@u, 'job')", "@u", other);
+            long er = DbPublic.Insert("insert into u_JobResume (U_ID, EI_ID) values (1, @e)", "@e", ei);
+            b.Post("user/resumelist.aspx?ei_id=" + ei, Form("SD_ID", er.ToString()));
+            Assert.NotNull(Scalar("select ER_ID from u_JobResume where ER_ID=@id", "@id", er));
+        }
     }
 }

@@ -223,5 +223,48 @@ namespace Tests
             Assert.Contains("删除成功", b.Post("person/sendmessagelist.aspx", Form("sd_id", mid, "message", "删除")));
             Assert.DoesNotContain("发给" + other, b.Get("person/sendmessagelist.aspx"));
         }
+
+        [Theory]
+        [InlineData("receivemessagelist")]
+        [InlineData("sendmessagelist")]
+        public void AMessageListKeepsAnotherMembersMessage(string page)
+        {
+            var b = Member(out long uid);
+            Member(out long other);
+            long mid = MessageTo(other, "别人的" + other);
+            b.Post("person/" + page + ".aspx", Form("sd_id", mid, "message", "删除"));
+            Assert.Equal(1L, Number("select count(*) from u_Message where M_ID=@m", "@m", mid));
+        }
+
+        [Fact]
+        public void ReceiveOfferMessageListKeepsAnotherMembersMessage()
+        {
+            var b = Member(out long uid);
+            Member(out long other);
+            long sd = DbPublic.Insert("insert into i_Supply (U_ID, SD_Title) values (@u, @t)", "@u", other, "@t", "钢材" + other);
+            long mid = DbPublic.Insert("insert into u_Message (U_ID, UR_ID, M_Title, M_SenderType, M_UserName) values (1, @sd, '询价', '1', '王')", "@sd", sd);
+            b.Post("person/receiveoffermessagelist.aspx", Form("sd_id", mid, "message", "删除"));
+            Assert.Equal(1L, Number("select count(*) from u_Message where M_ID=@m", "@m", mid));
+        }
+
+        [Fact]
+        public void ResumeSendKeepsAnotherMembersApplication()
+        {
+            var b = Member(out long uid);
+            Member(out long other);
+            long er = DbPublic.Insert("insert into u_JobResume (U_ID, EI_ID) values (@u, 0)", "@u", other);
+            b.Post("person/resumesend.aspx", Form("SD_ID", er));
+            Assert.Equal(1L, Number("select count(*) from u_JobResume where ER_ID=@e", "@e", er));
+        }
+
+        [Fact]
+        public void ReceiveMessageInfoDoesNotReplyToAnotherMembersMessage()
+        {
+            var b = Member(out long uid);
+            Member(out long other);
+            long mid = MessageTo(other, "别人的" + other);
+            Assert.Contains("回复失败", b.Post("person/receivemessageinfo.aspx?M_ID=" + mid, Form("messageinfotitle", "回复", "rcontent", "好的")));
+            Assert.Equal(0L, Number("select count(*) from u_Message where U_ID=@u", "@u", uid));
+        }
     }
 }

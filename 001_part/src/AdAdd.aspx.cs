@@ -53,8 +53,8 @@ public partial class advertising_AdAdd : System.Web.UI.Page
     {
         if (Session["A_Name"] == null)
         {
-            ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.parent.location.href='../outlogin.aspx'</script>");
-
+            Response.Write("<script>window.parent.location.href='../outlogin.aspx'</script>");
+            Response.End();
         }
         else
         {

@@ -42,7 +42,8 @@ public class fenvatia_InviteBusinessman_TyepInfo : System.Web.UI.Page
             
         if (Session["A_Name"] == null)
         {
-            ClientScript.RegisterClientScriptBlock(this.GetType(), "", "<script>window.parent.location.href='../outlogin.aspx'</script>");
+            Response.Write("<script>window.parent.location.href='../outlogin.aspx'</script>");
+            Response.End();
         }
         else
         {

@@ -42,13 +42,18 @@ public class fenvatia_InviteBusinessman_TypeList : System.Web.UI.Page, System.We
             page1.PageSize = 10;
             BindData();
         }
+        else if (Session["A_Name"] == null)
+        {
+            IsUse();
+        }
     }
 
     private void IsUse()
     {
         if (Session["A_Name"] == null)
         {
-            ClientScript.RegisterClientScriptBlock(GetType(), "", "<script>window.parent.location.href='../outlogin.aspx'</script>");
+            Response.Write("<script>window.parent.location.href='../outlogin.aspx'</script>");
+            Response.End();
             return;
         }
 

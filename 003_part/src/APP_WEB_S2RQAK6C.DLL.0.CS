@@ -62,12 +62,17 @@ public class fenvatia_Supply_list : System.Web.UI.Page, IRequiresSessionState {
             Page1.PageSize = 10;
             GetSupplyPage(); 
         }
+        else if (Session["A_Name"] == null)
+        {
+            IsUse();
+        }
     }
     private void IsUse()
     {
         if (Session["A_Name"] == null)
 	    {
-            ClientScript.RegisterClientScriptBlock(GetType(), "", "<script>window.parent.location.href='../outlogin.aspx'</script>"); 
+            Response.Write("<script>window.parent.location.href='../outlogin.aspx'</script>");
+            Response.End();
 	    }
         else
         {

@@ -226,14 +226,6 @@ public partial class fenvatia_InviteBusinessman_Details : System.Web.UI.Page
                 }
                 else
                 {
-                    if(U_ID.Value != "")
-                    {
-                        this.SendMessage(Convert.ToInt64(U_ID.Value));
-                    }
-                    if(Email.Value != "")
-                    {
-                        this.SendEmail(IBI_Title.InnerHtml,Email.Value);
-                    }
                     elog.L_Content = "审核找商代理信息失败";
                     string url = "InfoList.aspx";
                     ClientScript.RegisterClientScriptBlock(this.GetType(), "01", "<script>alertmsg(\"审核失败！\",\"" + url + "\")</script>");
@@ -258,14 +250,6 @@ public partial class fenvatia_InviteBusinessman_Details : System.Web.UI.Page
                 }
                 else
                 {
-                    if(U_ID.Value != "")
-                    {
-                        this.SendMessage(Convert.ToInt64(U_ID.Value));
-                    }
-                    if(Email.Value != "")
-                    {
-                        this.SendEmail(IBI_Title.InnerHtml,Email.Value);
-                    }
                     elog.L_Content = "审核招商代理信息失败";
                     string url = "InfoList.aspx";
                     ClientScript.RegisterClientScriptBlock(this.GetType(), "01", "<script>alertmsg(\"审核失败！\",\"" + url + "\")</script>");

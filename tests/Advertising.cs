@@ -200,5 +200,29 @@ namespace Tests
             Assert.Contains("删除成功", b.PostBack(Form(CheckBox(html, name + "10<"), "on", "lnkDel", "删除")));
             Assert.Equal(10, Number("select count(*) from b_AdInfo where AP_ID=@p", "@p", place));
         }
+
+        [Fact]
+        public void AVisitorWithoutASessionSeesNoAd()
+        {
+            int id;
+            AdFactory.Add(new Ad { AP_ID = NewPlace(Tag + "访位"), AD_Name = Tag + "访客", AD_Type = 1, AD_NoteText = "字" }, out id);
+            var visitor = new Browser();
+            Assert.DoesNotContain(Tag + "访客", visitor.Get(Dir + "AdList.aspx"));
+            Assert.DoesNotContain(Tag + "访客", visitor.Get(Dir + "AdAdd.aspx?id=" + id));
+        }
+
+        [Fact]
+        public void SavingAnUploadedAdWithoutANewFileKeepsItsPicture()
+        {
+            long place = NewPlace(Tag + "留位"), at = 0;
+            int id;
+            AdFactory.Add(new Ad { AP_ID = place, AD_Name = Tag + "留图", AD_Type = 1, AD_PicURL = "Image" }, out id);
+            new Attachment().Add(new EAttachment { DescTabID = id, DescTabName = "b_AdInfo", At_Path = "Upload/n_Ad/keep.png", S_ID = draleviaFactory.Server.GetCurrentServerID() }, ref at);
+            var b = Browser.Admin();
+            b.Get(Dir + "AdAdd.aspx?id=" + id);
+            Assert.Contains("广告条修改成功.", b.PostBack(AdForm(place, Tag + "留图", "rbpic", "rbupload"), "Fileload", "", new byte[0]));
+            Assert.Equal(at, Number("select At_ID from uv_b_AdInfo where AD_ID=@id", "@id", id));
+            Assert.EndsWith("Upload/n_Ad/keep.png", Text("select AD_PicURL from b_AdInfo where AD_ID=@id", "@id", id));
+        }
     }
 }

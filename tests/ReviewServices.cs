@@ -194,5 +194,35 @@ namespace Tests
             Assert.Contains("审核成功", b.PostBack(Form("err", "rbnoerror", "tbA_Advice", "", "tbA_Reason", "", "Button2", "审核通过")));
             Assert.Equal("1", AuditState("i_engageinfo", id));
         }
+
+        [Fact]
+        public void AVisitorWithoutASessionSeesNoInvestmentOffer()
+        {
+            Browser.Member("rvinvv", out long uid, out _);
+            long id;
+            new InviteBusinessmanInfo().Add(new EInviteBusinessmanInfo { U_ID = uid, IBI_Title = Tag + "招商丙", IBI_Content = "内容", IBI_Sign = 7 }, out id);
+            var visitor = new Browser();
+            Assert.DoesNotContain(Tag + "招商丙", visitor.Get(Dir + "InviteBusinessman/Details.aspx?IBI_ID=" + id));
+            Assert.DoesNotContain(Tag + "招商丙", visitor.Get(Dir + "InviteBusinessman/InfoList.aspx"));
+        }
+
+        [Fact]
+        public void PassingAFailedInvestmentOfferSendsNoFailureNotice()
+        {
+            DbPublic.ExecuteSqlNoneQuery("update b_WebInfo set WI_IsNote=1");
+            Browser.Member("rvinvp", out long uid, out _);
+            string title = Tag + "招商丁";
+            long id;
+            new InviteBusinessmanInfo().Add(new EInviteBusinessmanInfo { U_ID = uid, IBI_Title = title, IBI_Content = "内容", IBI_Sign = 7 }, out id);
+            Audit("i_InviteBusinessmanInfo", id, false, "不实");
+            decimal[] before = Standing(uid);
+            var b = Browser.Admin();
+            var search = Form("txtTitle", title, "ddlType", "-1", "DropDownList1", "-1");
+            b.Get(Dir + "InviteBusinessman/InfoList.aspx");
+            b.PostBack(With(search, "btnFind", "查询"));
+            b.Command(title, "Audited", search);
+            Assert.Equal("1", AuditState("i_InviteBusinessmanInfo", id));
+            Assert.Equal(before[4], Standing(uid)[4]);
+        }
     }
 }

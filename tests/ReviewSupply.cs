@@ -206,5 +206,17 @@ namespace Tests
             Assert.Equal("删除成功！", Alert(b.PostBack(With(search, "GV1$ctl02$chkExport", "on", "Btndel", "删除所选"))));
             Assert.Equal(0, Number("select count(*) from u_Barnd where B_ID=@id", "@id", id));
         }
+
+        [Fact]
+        public void LookSupplyShowsAMarkedUpTitleAsTextAndNothingToAVisitor()
+        {
+            Browser.Member("rvlt", out long uid, out _);
+            string title = Unique("供<b>新</b>");
+            long id = Offer(uid, title, audited: false);
+            Assert.DoesNotContain(title, new Browser().Get("fenvatia/Supply/LookSupply.aspx?SD_ID=" + id));
+            string html = Browser.Admin().Get("fenvatia/Supply/LookSupply.aspx?SD_ID=" + id);
+            Assert.Contains("<span id=\"lbSD_Title\">" + title.Replace("<", "&lt;").Replace(">", "&gt;") + "</span>", html);
+            Assert.Contains("<span id=\"lbdescription\">说明" + title + "</span>", html);
+        }
     }
 }

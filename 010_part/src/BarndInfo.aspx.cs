@@ -355,14 +355,6 @@ public partial class fenvatia_BrandManage_BarndInfo : System.Web.UI.Page
                 }
                 else
                 {
-                    if (U_ID.Value != "")
-                    {
-                        SendMessage(Convert.ToInt64(U_ID.Value));
-                    }
-                    if (Email.Value != "")
-                    {
-                        SendEmail(LbB_Type.Text, Email.Value);
-                    }
                     bLog.L_Content = "审核品牌信息失败";
                     string back = "BranList.aspx";
                     ClientScript.RegisterClientScriptBlock(this.GetType(), "01", "<script>alertmsg(\"审核失败！\",\"" + back + "\")</script>");
@@ -383,14 +375,6 @@ public partial class fenvatia_BrandManage_BarndInfo : System.Web.UI.Page
                 }
                 else
                 {
-                    if (U_ID.Value != "")
-                    {
-                        SendMessage(Convert.ToInt64(U_ID.Value));
-                    }
-                    if (Email.Value != "")
-                    {
-                        SendEmail(LbB_Type.Text, Email.Value);
-                    }
                     bLog.L_Content = "审核品牌信息失败";
                     string back = "BranList.aspx";
                     ClientScript.RegisterClientScriptBlock(this.GetType(), "01", "<script>alertmsg(\"审核失败！\",\"" + back + "\")</script>");

@@ -96,7 +96,7 @@ public partial class fenvatia_ShowInfoManage_ShowInfoShow : System.Web.UI.Page
         DataTable dt = info.GetDataTable(swhere, "");
         if (dt.Rows.Count > 0)
         {
-            lbtitle.Text = dt.Rows[0]["SHI_Title"].ToString();
+            lbtitle.Text = HttpUtility.HtmlEncode(dt.Rows[0]["SHI_Title"].ToString());
             lbcontent.Text = dt.Rows[0]["SHI_Content"].ToString();
             if (dt.Rows[0]["U_Email"].ToString() != "")
             {

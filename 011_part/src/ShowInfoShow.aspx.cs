@@ -193,14 +193,6 @@ public partial class fenvatia_ShowInfoManage_ShowInfoShow : System.Web.UI.Page
                 //判断是否修改成功
                 if (result < 0)
                 {
-                    if (U_ID.Value != "")
-                    {
-                        SendMessage(Convert.ToInt64(U_ID.Value));//发送站内消息
-                    }
-                    if (Email.Value != "")
-                    {
-                        SendEmail(lbtitle.Text, Email.Value);
-                    }
                     eventelog.L_Content = "更改展会审核信息失败.";
                     string url = "ShowInfoList.aspx";
                     ClientScript.RegisterClientScriptBlock(this.GetType(), "01", "<script>alertmsg(\"审核失败！\",\"" + url + "\")</script>");
@@ -208,14 +200,6 @@ public partial class fenvatia_ShowInfoManage_ShowInfoShow : System.Web.UI.Page
                 }
                 else
                 {
-                    if (U_ID.Value != "")
-                    {
-                        SendMessage(Convert.ToInt64(U_ID.Value));//发送站内消息
-                    }
-                    if (Email.Value != "")
-                    {
-                        SendEmail(lbtitle.Text, Email.Value);
-                    }
                     eventelog.L_Content = "更改展会审核信息成功.";
                     string url = "ShowInfoList.aspx";
                     ClientScript.RegisterClientScriptBlock(this.GetType(), "01", "<script>alertmsg(\"审核成功！\",\"" + url + "\")</script>");
@@ -228,14 +212,6 @@ public partial class fenvatia_ShowInfoManage_ShowInfoShow : System.Web.UI.Page
                 //判断是否修改成功
                 if (result < 0)
                 {
-                    if (U_ID.Value != "")
-                    {
-                        SendMessage(Convert.ToInt64(U_ID.Value));//发送站内消息
-                    }
-                    if (Email.Value != "")
-                    {
-                        SendEmail(lbtitle.Text, Email.Value);
-                    }
                     eventelog.L_Content = "更改展会审核信息失败.";
                     string url = "ShowInfoList.aspx";
                     ClientScript.RegisterClientScriptBlock(this.GetType(), "01", "<script>alertmsg(\"审核失败！\",\"" + url + "\")</script>");
@@ -243,14 +219,6 @@ public partial class fenvatia_ShowInfoManage_ShowInfoShow : System.Web.UI.Page
                 }
                 else
                 {
-                    if (U_ID.Value != "")
-                    {
-                        SendMessage(Convert.ToInt64(U_ID.Value));//发送站内消息
-                    }
-                    if (Email.Value != "")
-                    {
-                        SendEmail(lbtitle.Text, Email.Value);
-                    }
                     eventelog.L_Content = "更改展会审核信息成功.";
                     string url = "ShowInfoList.aspx";
                     ClientScript.RegisterClientScriptBlock(this.GetType(), "01", "<script>alertmsg(\"审核成功！\",\"" + url + "\")</script>");

@@ -224,5 +224,53 @@ namespace Tests
             Assert.Equal("1", AuditState("i_InviteBusinessmanInfo", id));
             Assert.Equal(before[4], Standing(uid)[4]);
         }
+
+        [Fact]
+        public void ServiceReviewAuditsTheServiceItShowsAndEncodesItsTitle()
+        {
+            Browser.Member("rvsvc2", out long uid, out _);
+            long type = DbPublic.Insert("insert into i_ServiceType set ST_Name=@n, M_ID=4", "@n", Tag + "服类二");
+            long a, c;
+            ServiceInfo.Insert(new EsrviecInfo { U_ID = uid, ST_ID = type, S_Title = Tag + "<i>服务丙</i>", S_Content = "<b>内容</b>", S_Flag = 9 }, out a);
+            ServiceInfo.Insert(new EsrviecInfo { U_ID = uid, ST_ID = type, S_Title = Tag + "服务丁", S_Content = "内容", S_Flag = 9 }, out c);
+            var b = Browser.Admin();
+            string html = b.Get(Dir + "Surrogate/ServiceInfo.aspx?S_ID=" + a);
+            Assert.Contains(Tag + "&lt;i&gt;服务丙&lt;/i&gt;", html);
+            Assert.Contains("<b>内容</b>", html);
+            Browser.Admin().Get(Dir + "Surrogate/ServiceInfo.aspx?S_ID=" + c);
+            Assert.Contains("审核成功", b.PostBack(Form("err", "rbnoerror", "tbA_Reason", "", "tbA_Advice", "", "btnAuditing", "审核通过")));
+            Assert.Equal("1", AuditState("i_ServiceInfo", a));
+            Assert.Equal(0, Number("select count(*) from b_Auditing where DescTabName='i_ServiceInfo' and DescTabID=@id", "@id", c));
+        }
+
+        [Fact]
+        public void ServiceAndShowPagesShowAndChangeNothingWithoutASession()
+        {
+            Browser.Member("rvnos", out long uid, out _);
+            string name = Tag + "无";
+            long type = DbPublic.Insert("insert into i_ShowType set SHT_Name=@n, M_ID=5", "@n", name + "展类");
+            long show = DbPublic.Insert("insert into i_ShowInfo set U_ID=@u, SHT_ID=@t, SHI_Title=@n, SHI_Content='内容', SHI_Place='北京'", "@u", uid, "@t", type, "@n", name + "展");
+            long stype = DbPublic.Insert("insert into i_ServiceType set ST_Name=@n, M_ID=4", "@n", name + "服类");
+            long svc;
+            ServiceInfo.Insert(new EsrviecInfo { U_ID = uid, ST_ID = stype, S_Title = name + "服", S_Content = "内容", S_Flag = 9 }, out svc);
+            var visitor = new Browser();
+            foreach (string page in new[] { "Surrogate/ServiceList.aspx", "ShowInfoManage/ShowInfoList.aspx", "ShowInfoManage/ShowTypeList.aspx", "ShowInfoManage/ShowTypeInfo.aspx?SHT_ID=" + type + "&Type=0" })
+                Assert.DoesNotContain(name, visitor.Get(Dir + page));
+
+            var b = Browser.Admin();
+            var search = Form("tbtitle", name + "展", "ddltype", "-1", "DropDownList1", "-1");
+            b.Get(Dir + "ShowInfoManage/ShowInfoList.aspx");
+            b.PostBack(With(search, "btFind", "查询"));
+            new Browser { Html = b.Html, Url = b.Url }.PostBack(With(search, CheckBox(b.Html, name + "展"), "on", "lnkDel", "删除"));
+            Assert.Equal(1, Number("select count(*) from i_ShowInfo where SHI_ID=@id", "@id", show));
+            b.Get(Dir + "ShowInfoManage/ShowTypeInfo.aspx");
+            new Browser { Html = b.Html, Url = b.Url }.PostBack(Form("tbctname", name + "新", "ddlmodul", "5", "btadd", "保存"));
+            Assert.Equal(0, Number("select count(*) from i_ShowType where SHT_Name=@n", "@n", name + "新"));
+            search = Form("txtname", name + "服", "ddlType", "-1", "DropDownList1", "-1");
+            b.Get(Dir + "Surrogate/ServiceList.aspx");
+            b.PostBack(With(search, "Button4", "查询"));
+            Assert.Contains("outlogin.aspx", new Browser { Html = b.Html, Url = b.Url }.Command(name + "服", "shenhe", search));
+            Assert.Equal(0, Number("select count(*) from b_Auditing where DescTabName='i_ServiceInfo' and DescTabID=@id", "@id", svc));
+        }
     }
 }

@@ -218,5 +218,38 @@ namespace Tests
             Assert.Contains("<span id=\"lbSD_Title\">" + title.Replace("<", "&lt;").Replace(">", "&gt;") + "</span>", html);
             Assert.Contains("<span id=\"lbdescription\">说明" + title + "</span>", html);
         }
+
+        [Fact]
+        public void DemandAndBrandPagesShowAndChangeNothingWithoutASessionOrRight()
+        {
+            Browser.Member("rvnos", out long uid, out _);
+            string tag = Unique("无会话");
+            long sd, brand = 0, mt = DbPublic.Insert("insert into i_MachiningType (MT_Name, M_ID) values (@n, 2)", "@n", tag);
+            new Demand().Add(new EDemand { U_ID = uid, MT_ID = mt, SD_Title = tag + "<i>求</i>", SD_Flag = 5, SD_Description = "<b>说明</b>" }, out sd);
+            new Brand().add(new EBrand { U_ID = uid, PT_ID = 1, B_Type = tag + "牌", B_Remark = "备注" }, ref brand);
+            var visitor = new Browser();
+            foreach (string page in new[] { "Demand/list.aspx", "Demand/LookDemand.aspx?SD_ID=" + sd, "BrandManage/BranList.aspx", "BrandManage/BarndInfo.aspx?B_ID=" + brand })
+                Assert.DoesNotContain(tag, visitor.Get("fenvatia/" + page));
+
+            var b = Browser.Admin();
+            string html = b.Get("fenvatia/Demand/LookDemand.aspx?SD_ID=" + sd);
+            Assert.Contains("<span id=\"lbSD_Title\">" + tag + "&lt;i&gt;求&lt;/i&gt;</span>", html);
+            Assert.Contains("<b>说明</b>", html);
+            string name = Unique("asdemand");
+            long role = DbPublic.Insert("insert into b_UserRole (UR_Name) values (@n)", "@n", name);
+            long right = DbPublic.Insert("insert into b_RolePopedom (UR_ID, RP_Table) values (@r, 'i_Demand')", "@r", role);
+            new BLL.Admin().Add(new BLL.EAdmin { UM_Name = name, UM_Pwd = Utils.MD5("pass123"), UR_ID = (int)role });
+            b = Browser.Admin(name, "pass123");
+            var search = Form("txtname", tag, "ddlType", "-1", "DropDownList1", "2");
+            b.Get("fenvatia/Demand/list.aspx");
+            Assert.Contains("[寻求加工]" + tag, b.PostBack(With(search, "Button4", "查询")));
+            var brandPage = Browser.Admin(name, "pass123");
+            Assert.Contains(tag + "牌", brandPage.Get("fenvatia/BrandManage/BarndInfo.aspx?B_ID=" + brand));
+            DbPublic.ExecuteSqlNoneQuery("delete from b_RolePopedom where RP_ID=@id", "@id", right);
+            b.PostBack(With(search, "GV1$ctl02$chkExport", "on", "Btndel", "删除所选"));
+            Assert.Equal(1, Number("select count(*) from i_Demand where SD_ID=@id", "@id", sd));
+            brandPage.PostBack(Form("err", "rbnoerror", "Button2", "通过审核"));
+            Assert.Equal(0, Number("select count(*) from b_Auditing where DescTabName='u_Barnd' and DescTabID=@id", "@id", brand));
+        }
     }
 }

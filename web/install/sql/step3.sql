@@ -90,16 +90,16 @@ INSERT INTO b_City (Province_ID, C_Name) VALUES
  (32, '台北'), (32, '高雄'), (32, '台中'), (32, '台南'),
  (33, '香港'),
  (34, '澳门');
--- == public start (issue 4) ==
+-- == public start ==
 -- the districts of the four municipalities (b_City rows 1, 2, 73, 238 above)
 INSERT INTO b_Area (C_ID, Area_Name) VALUES
  (1, '东城区'), (1, '西城区'), (1, '朝阳区'), (1, '丰台区'), (1, '石景山区'), (1, '海淀区'), (1, '门头沟区'), (1, '房山区'), (1, '通州区'), (1, '顺义区'), (1, '昌平区'), (1, '大兴区'), (1, '怀柔区'), (1, '平谷区'), (1, '密云区'), (1, '延庆区'),
  (2, '和平区'), (2, '河东区'), (2, '河西区'), (2, '南开区'), (2, '河北区'), (2, '红桥区'), (2, '东丽区'), (2, '西青区'), (2, '津南区'), (2, '北辰区'), (2, '武清区'), (2, '宝坻区'), (2, '滨海新区'), (2, '宁河区'), (2, '静海区'), (2, '蓟州区'),
  (73, '黄浦区'), (73, '徐汇区'), (73, '长宁区'), (73, '静安区'), (73, '普陀区'), (73, '虹口区'), (73, '杨浦区'), (73, '闵行区'), (73, '宝山区'), (73, '嘉定区'), (73, '浦东新区'), (73, '金山区'), (73, '松江区'), (73, '青浦区'), (73, '奉贤区'), (73, '崇明区'),
  (238, '万州区'), (238, '涪陵区'), (238, '渝中区'), (238, '大渡口区'), (238, '江北区'), (238, '沙坪坝区'), (238, '九龙坡区'), (238, '南岸区'), (238, '北碚区'), (238, '綦江区'), (238, '大足区'), (238, '渝北区'), (238, '巴南区'), (238, '黔江区'), (238, '长寿区'), (238, '江津区'), (238, '合川区'), (238, '永川区'), (238, '南川区'), (238, '璧山区'), (238, '铜梁区'), (238, '潼南区'), (238, '荣昌区'), (238, '开州区'), (238, '梁平区'), (238, '武隆区');
--- == public channels (issue 9) ==
+-- == public channels ==
 -- news columns have no admin page: a first column for news/channel
 INSERT INTO n_NewsTitleInfo (NT_ID, NT_PID, NT_Name, NT_EnName) VALUES (1, 0, '行业资讯', 'industry');
--- == static pages (issue 8) ==
+-- == static pages ==
 -- the news list label of templates/default/news/channel.htm: its second item is the page size of the static channel pages
 INSERT INTO b_Label (L_Name, L_Content) VALUES ('NewsPageList', '[type$NewsPageList┆pagesize$20]');

@@ -35,21 +35,17 @@ namespace talveTro.news
                                 }
                                 else
                                 {
-                                    object[] webURL;
                                     if (this.isdomain)
                                     {
                                         str3 = string.Concat("http://", topDataTable.Rows[i]["U_Name"].ToString(), HttpContext.Current.Request.ServerVariables["HTTP_HOST"].Substring(HttpContext.Current.Request.ServerVariables["HTTP_HOST"].IndexOf(".")), "/");
                                     }
                                     else
                                     {
-                                        webURL = new object[] { this.WebURL, "shop/", topDataTable.Rows[i]["U_Name"].ToString(), "/index.", this.Suffix };
-                                        str3 = string.Concat(webURL);
+                                        str3 = string.Concat(this.WebURL, "shop/", topDataTable.Rows[i]["U_Name"].ToString(), "/index.", this.Suffix);
                                     }
-                                    webURL = new object[] { "<strong><a href=\"", HttpUtility.HtmlAttributeEncode(str3), "\">", HttpUtility.HtmlEncode(topDataTable.Rows[i]["U_Name"].ToString()), "</a></strong>" };
-                                    strs1 = string.Concat(webURL);
+                                    strs1 = string.Concat("<strong><a href=\"", HttpUtility.HtmlAttributeEncode(str3), "\">", HttpUtility.HtmlEncode(topDataTable.Rows[i]["U_Name"].ToString()), "</a></strong>");
                                 }
-                                object[] objArray = new object[] { strs, "<dd>", strs1, " 于 ", HttpUtility.HtmlEncode(topDataTable.Rows[i]["ND_AddTime"].ToString()), "</dd><dt>", HttpUtility.HtmlEncode(topDataTable.Rows[i]["ND_Content"].ToString()), "</dt>" };
-                                strs = string.Concat(objArray);
+                                strs = string.Concat(strs, "<dd>", strs1, " 于 ", HttpUtility.HtmlEncode(topDataTable.Rows[i]["ND_AddTime"].ToString()), "</dd><dt>", HttpUtility.HtmlEncode(topDataTable.Rows[i]["ND_Content"].ToString()), "</dt>");
                             }
                         }
                         else

@@ -87,24 +87,24 @@ namespace talveTro.news
                         {
                             this.pageurl = builder.ToString();
                         }
-                        string[] strArray2 = news.NS_KeyWord.Split(new char[] { ',' });
+                        string[] keywords = news.NS_KeyWord.Split(new char[] { ',' });
                         StringBuilder builder2 = new StringBuilder("");
-                        for (int j = 0; j < strArray2.Length; j++)
+                        for (int j = 0; j < keywords.Length; j++)
                         {
                             if (!base.bogusstatic)
                             {
                                 builder2.Append("<a href=\"" + base.WebURL + "search/seller_search." + base.Suffix + "?flag=news&keyword=");
-                                builder2.Append(strArray2[j]);
+                                builder2.Append(keywords[j]);
                                 builder2.Append("\" >");
-                                builder2.Append(strArray2[j]);
+                                builder2.Append(keywords[j]);
                                 builder2.Append("</a>");
                             }
                             else
                             {
                                 builder2.Append("<a href=\"" + base.WebURL + "search/seller_search-news-");
-                                builder2.Append(strArray2[j]);
+                                builder2.Append(keywords[j]);
                                 builder2.Append("." + base.Suffix + "\" >");
-                                builder2.Append(strArray2[j]);
+                                builder2.Append(keywords[j]);
                                 builder2.Append("</a>");
                             }
                         }

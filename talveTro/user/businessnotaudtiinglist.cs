@@ -77,24 +77,18 @@ namespace talveTro.user
                                     }
                                 }
                                 this.page_err = 1;
-                                string[] textArray3 = new string[] { "<a href=\"", this.WebURL, "user/businessnotaudtiinglist.", this.Suffix, "\">删除成功，5秒钟自动跳转如果没有跳转请点此处！</a>" };
-                                this.msgbox_text = string.Concat(textArray3);
+                                this.msgbox_text = string.Concat("<a href=\"", this.WebURL, "user/businessnotaudtiinglist.", this.Suffix, "\">删除成功，5秒钟自动跳转如果没有跳转请点此处！</a>");
                                 string text2 = this.meta;
-                                string[] textArray4 = new string[] { text2, "<meta http-equiv=refresh content=\"5; url=", this.WebURL, "user/businessnotaudtiinglist.", this.Suffix, "\"> " };
-                                this.meta = string.Concat(textArray4);
-                                string[] textArray5 = new string[] { "", this.WebURL, "user/businessnotaudtiinglist.", this.Suffix, "" };
-                                this.msgbox_url = string.Concat(textArray5);
+                                this.meta = string.Concat(text2, "<meta http-equiv=refresh content=\"5; url=", this.WebURL, "user/businessnotaudtiinglist.", this.Suffix, "\"> ");
+                                this.msgbox_url = string.Concat("", this.WebURL, "user/businessnotaudtiinglist.", this.Suffix, "");
                             }
                             else
                             {
                                 this.page_err = 1;
-                                string[] textArray6 = new string[] { "<a href=\"", this.WebURL, "user/businessnotaudtiinglist.", this.Suffix, "\">删除失败，5秒钟自动跳转如果没有跳转请点此处！</a>" };
-                                this.msgbox_text = string.Concat(textArray6);
+                                this.msgbox_text = string.Concat("<a href=\"", this.WebURL, "user/businessnotaudtiinglist.", this.Suffix, "\">删除失败，5秒钟自动跳转如果没有跳转请点此处！</a>");
                                 string text3 = this.meta;
-                                string[] textArray7 = new string[] { text3, "<meta http-equiv=refresh content=\"5; url=", this.WebURL, "user/businessnotaudtiinglist.", this.Suffix, "\"> " };
-                                this.meta = string.Concat(textArray7);
-                                string[] textArray8 = new string[] { "", this.WebURL, "user/businessnotaudtiinglist.", this.Suffix, "" };
-                                this.msgbox_url = string.Concat(textArray8);
+                                this.meta = string.Concat(text3, "<meta http-equiv=refresh content=\"5; url=", this.WebURL, "user/businessnotaudtiinglist.", this.Suffix, "\"> ");
+                                this.msgbox_url = string.Concat("", this.WebURL, "user/businessnotaudtiinglist.", this.Suffix, "");
                             }
                             this.GetList();
                         }
@@ -111,8 +105,7 @@ namespace talveTro.user
                             if (user.UGP_RefubishNum.ToString() == "0")
                             {
                                 this.page_err = 1;
-                                string[] textArray9 = new string[] { "<a href=\"", this.WebURL, "user/businessnotaudtiinglist.", this.Suffix, "\">当前用户不能刷新信息</a>" };
-                                this.msgbox_text = string.Concat(textArray9);
+                                this.msgbox_text = string.Concat("<a href=\"", this.WebURL, "user/businessnotaudtiinglist.", this.Suffix, "\">当前用户不能刷新信息</a>");
                             }
                             else
                             {
@@ -120,20 +113,20 @@ namespace talveTro.user
                                 strarrary = OwnedIds(strarrary, Convert.ToInt64(Utils.GetCookie("U_ID")));
                                 if (strarrary != "")
                                 {
-                                    string[] strArray2 = strarrary.Split(new char[] { ',' });
-                                    length = strArray2.Length;
-                                    for (int m = 0; m < strArray2.Length; m++)
+                                    string[] ids = strarrary.Split(new char[] { ',' });
+                                    length = ids.Length;
+                                    for (int m = 0; m < ids.Length; m++)
                                     {
-                                        string strwhere = " where IBI_ID=" + Convert.ToInt64(strArray2[m]);
+                                        string strwhere = " where IBI_ID=" + Convert.ToInt64(ids[m]);
                                         EInviteBusinessmanInfo info3 = new EInviteBusinessmanInfo();
-                                        info3 = InviteBusinessmanInfo.GetEntity(Convert.ToInt64(strArray2[m].ToString()));
+                                        info3 = InviteBusinessmanInfo.GetEntity(Convert.ToInt64(ids[m].ToString()));
                                         EUserRefurbishSet eUserRefurbishSet = new EUserRefurbishSet();
-                                        DataTable dt = UserRefurbishSet.getdatatable(Convert.ToInt64(Utils.GetCookie("U_ID")), Convert.ToInt64(strArray2[m].ToString()), "business");
+                                        DataTable dt = UserRefurbishSet.getdatatable(Convert.ToInt64(Utils.GetCookie("U_ID")), Convert.ToInt64(ids[m].ToString()), "business");
                                         if (dt.Rows.Count > 0)
                                         {
                                             eUserRefurbishSet.R_ID = Convert.ToInt32(dt.Rows[0]["R_ID"].ToString());
                                             eUserRefurbishSet.U_ID = Convert.ToInt64(Utils.GetCookie("U_ID"));
-                                            eUserRefurbishSet.S_ID = Convert.ToInt64(strArray2[m].ToString());
+                                            eUserRefurbishSet.S_ID = Convert.ToInt64(ids[m].ToString());
                                             eUserRefurbishSet.S_Type = "business";
                                             eUserRefurbishSet.S_Bdate = info3.IBI_PublishDate;
                                             eUserRefurbishSet.S_Edate = DateTime.Now;
@@ -167,22 +160,19 @@ namespace talveTro.user
                                                         else
                                                         {
                                                             this.page_err = 1;
-                                                            string[] textArray10 = new string[] { "<a href=\"", this.WebURL, "user/businessnotaudtiinglist.", this.Suffix, "\">该用户在一段时间内对一条信息只能能刷新", user.UGP_RefubishTimes.ToString(), "次！</a>" };
-                                                            this.msgbox_text = string.Concat(textArray10);
+                                                            this.msgbox_text = string.Concat("<a href=\"", this.WebURL, "user/businessnotaudtiinglist.", this.Suffix, "\">该用户在一段时间内对一条信息只能能刷新", user.UGP_RefubishTimes.ToString(), "次！</a>");
                                                         }
                                                     }
                                                     else
                                                     {
                                                         this.page_err = 1;
-                                                        string[] textArray11 = new string[] { "<a href=\"", this.WebURL, "user/businessnotaudtiinglist.", this.Suffix, "\">该用户一次只能刷新", user.UGP_RefubishNum.ToString(), "条记录！</a>" };
-                                                        this.msgbox_text = string.Concat(textArray11);
+                                                        this.msgbox_text = string.Concat("<a href=\"", this.WebURL, "user/businessnotaudtiinglist.", this.Suffix, "\">该用户一次只能刷新", user.UGP_RefubishNum.ToString(), "条记录！</a>");
                                                     }
                                                 }
                                                 else
                                                 {
                                                     this.page_err = 1;
-                                                    string[] textArray12 = new string[] { "<a href=\"", this.WebURL, "user/businessnotaudtiinglist.", this.Suffix, "\">该用户已超出设置的时间,所以不能刷新信息！</a>" };
-                                                    this.msgbox_text = string.Concat(textArray12);
+                                                    this.msgbox_text = string.Concat("<a href=\"", this.WebURL, "user/businessnotaudtiinglist.", this.Suffix, "\">该用户已超出设置的时间,所以不能刷新信息！</a>");
                                                 }
                                             }
                                         }
@@ -191,7 +181,7 @@ namespace talveTro.user
                                             if (length <= user.UGP_RefubishNum)
                                             {
                                                 eUserRefurbishSet.U_ID = Convert.ToInt64(Utils.GetCookie("U_ID"));
-                                                eUserRefurbishSet.S_ID = Convert.ToInt64(strArray2[m].ToString());
+                                                eUserRefurbishSet.S_ID = Convert.ToInt64(ids[m].ToString());
                                                 eUserRefurbishSet.S_Type = "business";
                                                 eUserRefurbishSet.S_Bdate = info3.IBI_PublishDate;
                                                 eUserRefurbishSet.S_Edate = DateTime.Now;
@@ -215,8 +205,7 @@ namespace talveTro.user
                                             else
                                             {
                                                 this.page_err = 1;
-                                                string[] textArray13 = new string[] { "<a href=\"", this.WebURL, "user/businessnotaudtiinglist.", this.Suffix, "\">该用户一次只能刷新", user.UGP_RefubishNum.ToString(), "条记录！</a>" };
-                                                this.msgbox_text = string.Concat(textArray13);
+                                                this.msgbox_text = string.Concat("<a href=\"", this.WebURL, "user/businessnotaudtiinglist.", this.Suffix, "\">该用户一次只能刷新", user.UGP_RefubishNum.ToString(), "条记录！</a>");
                                             }
                                         }
                                     }

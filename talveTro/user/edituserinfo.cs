@@ -99,8 +99,7 @@ namespace talveTro.user
                         {
                             str = "";
                         }
-                        object[] provinceID = new object[] { "loadtype('", dataTable.Rows[0]["Province_ID"].ToString(), "','", dataTable.Rows[0]["Province_Name"].ToString(), "','", dataTable.Rows[0]["C_ID"].ToString(), "','", dataTable.Rows[0]["C_Name"].ToString(), "','", dataTable.Rows[0]["Area_ID"].ToString(), "','", dataTable.Rows[0]["Area_Name"].ToString(), "','", dataTable.Rows[0]["UT_ID"].ToString(), "','", dataTable.Rows[0]["UT_Type"].ToString(), "','", dataTable.Rows[0]["UI_Character"].ToString(), "','", str.ToString(), "','", dataTable.Rows[0]["U_Way"].ToString(), "')" };
-                        this.Onloadevents = string.Concat(provinceID);
+                        this.Onloadevents = string.Concat("loadtype('", dataTable.Rows[0]["Province_ID"].ToString(), "','", dataTable.Rows[0]["Province_Name"].ToString(), "','", dataTable.Rows[0]["C_ID"].ToString(), "','", dataTable.Rows[0]["C_Name"].ToString(), "','", dataTable.Rows[0]["Area_ID"].ToString(), "','", dataTable.Rows[0]["Area_Name"].ToString(), "','", dataTable.Rows[0]["UT_ID"].ToString(), "','", dataTable.Rows[0]["UT_Type"].ToString(), "','", dataTable.Rows[0]["UI_Character"].ToString(), "','", str.ToString(), "','", dataTable.Rows[0]["U_Way"].ToString(), "')");
                     }
                 }
                 else

@@ -28,11 +28,41 @@ namespace draleviaCommon
             return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, strPath.TrimStart('/'));
         }
 
+        /// <summary>
+        /// 会员身份的 Cookie（U_ID、U_Name）写出时带签名，签名不对的读出为空：客户端改不了身份。
+        /// </summary>
+        static readonly byte[] cookieKey = NewKey();
+
+        static byte[] NewKey()
+        {
+            byte[] key = new byte[32];
+            using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
+                rng.GetBytes(key);
+            return key;
+        }
+
+        static bool IsSigned(string strName)
+        {
+            return strName == "U_ID" || strName == "U_Name";
+        }
+
+        static string Sign(string strName, string strValue)
+        {
+            using (HMACSHA256 hmac = new HMACSHA256(cookieKey))
+                return Convert.ToBase64String(hmac.ComputeHash(Encoding.UTF8.GetBytes(strName + "=" + strValue)));
+        }
+
         public static string GetCookie(string strName)
         {
             HttpCookie cookie = HttpContext.Current.Request.Cookies[strName];
             if (cookie != null && cookie.Value != null)
-                return HttpUtility.UrlDecode(cookie.Value);
+            {
+                string value = HttpUtility.UrlDecode(cookie.Value);
+                if (!IsSigned(strName))
+                    return value;
+                int i = value.LastIndexOf('|');
+                return i >= 0 && value.Substring(i + 1) == Sign(strName, value.Substring(0, i)) ? value.Substring(0, i) : "";
+            }
             return "";
         }
 
@@ -46,6 +76,8 @@ namespace draleviaCommon
         /// </summary>
         public static void WriteCookie(string strName, string strValue, int expires)
         {
+            if (IsSigned(strName) && strValue != "")
+                strValue += "|" + Sign(strName, strValue);
             HttpCookie cookie = new HttpCookie(strName, HttpUtility.UrlEncode(strValue));
             cookie.Path = "/";
             if (expires != 0)
@@ -56,6 +88,21 @@ namespace draleviaCommon
         public static void clearcookie(string strName)
         {
             WriteCookie(strName, "", -1440);
+        }
+
+        /// <summary>
+        /// 验证码放在服务器上，Cookie 里只有它的随机编号；TakeCode 取出后即作废，没有时为 null。
+        /// </summary>
+        public static void WriteCode(string strName, string code)
+        {
+            string token = Guid.NewGuid().ToString("N");
+            HttpRuntime.Cache.Insert(strName + token, code, null, DateTime.Now.AddMinutes(20), System.Web.Caching.Cache.NoSlidingExpiration);
+            WriteCookie(strName, token);
+        }
+
+        public static string TakeCode(string strName)
+        {
+            return (string)HttpRuntime.Cache.Remove(strName + GetCookie(strName));
         }
 
         public static string GetDate()

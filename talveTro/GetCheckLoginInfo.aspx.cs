@@ -24,7 +24,7 @@ namespace talveTro
                         //把信息存放在实例里面
                         draleviaFactory.EUser eu = new draleviaFactory.EUser();
                         eu.U_Name = draleviaCommon.XYRequest.GetQueryString("UserName");
-                        eu.U_PassWord = draleviaCommon.Utils.MD5(draleviaCommon.XYRequest.GetQueryString("Pwd"));
+                        eu.U_PassWord = draleviaCommon.Utils.MD5(draleviaCommon.XYRequest.GetFormString("Pwd"));
                         eu.U_Answer = draleviaCommon.XYRequest.GetQueryString("txtwenti");
                         eu.U_Question = draleviaCommon.XYRequest.GetQueryString("txtKey");
                         eu.U_RegDate = Convert.ToDateTime(DateTime.Now.ToShortDateString());
@@ -217,7 +217,7 @@ namespace talveTro
                                     bbs = "BBS中已经存在您的用户名！相关事项请联系管理员！";
                                 }
                                 else
-                                    lanriLia.BBS.userinfo.CreateUser(draleviaCommon.XYRequest.GetQueryString("UserName"), draleviaCommon.Utils.MD5(draleviaCommon.XYRequest.GetQueryString("Pwd")), draleviaCommon.XYRequest.GetQueryString("txtEmail"));
+                                    lanriLia.BBS.userinfo.CreateUser(draleviaCommon.XYRequest.GetQueryString("UserName"), draleviaCommon.Utils.MD5(draleviaCommon.XYRequest.GetFormString("Pwd")), draleviaCommon.XYRequest.GetQueryString("txtEmail"));
                             }
 
                             // 是否向用户注册邮箱发送Email验证
@@ -243,7 +243,7 @@ namespace talveTro
                 }
                 else
                 {
-                    if (draleviaCommon.XYRequest.GetQueryString("UserName") != "" && draleviaCommon.XYRequest.GetQueryString("Pwd") != "" && draleviaCommon.XYRequest.GetQueryString("Code") != "")
+                    if (draleviaCommon.XYRequest.GetQueryString("UserName") != "" && draleviaCommon.XYRequest.GetFormString("Pwd") != "" && draleviaCommon.XYRequest.GetQueryString("Code") != "")
                     {
                         #region 检测登陆状态
                         #region 获取名称
@@ -255,7 +255,7 @@ namespace talveTro
                             #region 检测验证码
                             if (draleviaCommon.Utils.GetCookie("VNum") != null)
                             {
-                                if (draleviaCommon.XYRequest.GetQueryString("Code").ToString() != draleviaCommon.Utils.GetCookie("VNum").ToString())
+                                if (draleviaCommon.XYRequest.GetQueryString("Code").ToString() != draleviaCommon.Utils.TakeCode("VNum"))
                                 {
                                     result = "CodeErr";
                                 }
@@ -267,7 +267,7 @@ namespace talveTro
                                     draleviaFactory.UserReg bllu = new draleviaFactory.UserReg();
                                     int u = 0;
 
-                                    u = bllu.isMyUser(draleviaCommon.XYRequest.GetQueryString("UserName"), draleviaCommon.Utils.MD5(draleviaCommon.XYRequest.GetQueryString("Pwd")));
+                                    u = bllu.isMyUser(draleviaCommon.XYRequest.GetQueryString("UserName"), draleviaCommon.Utils.MD5(draleviaCommon.XYRequest.GetFormString("Pwd")));
 
                                     if (u > 0)
                                     {
@@ -293,7 +293,7 @@ namespace talveTro
                                         {
                                             int UserID = lanriLia.BBS.userinfo.GetUserIDbyUserName(eu.U_Name);
                                             if (UserID > 0)
-                                                lanriLia.BBS.userinfo.IsLogin(UserID, lanriLia.BBS.userinfo.Md5hash_String(draleviaCommon.XYRequest.GetQueryString("Pwd")));//bbs登录
+                                                lanriLia.BBS.userinfo.IsLogin(UserID, lanriLia.BBS.userinfo.Md5hash_String(draleviaCommon.XYRequest.GetFormString("Pwd")));//bbs登录
                                         }
 
                                         #region 更改统计次数和余额

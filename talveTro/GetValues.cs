@@ -213,10 +213,10 @@ namespace talveTro
             try
             {
                 string msg = "";
-                if (XYRequest.GetQueryString("username") != "" && XYRequest.GetQueryString("question") != "" && XYRequest.GetQueryString("key") != "" && XYRequest.GetQueryString("password") != "")
+                if (XYRequest.GetQueryString("username") != "" && XYRequest.GetQueryString("question") != "" && XYRequest.GetQueryString("key") != "" && XYRequest.GetFormString("password") != "")
                 {
                     int v = 0;
-                    Function.findpassword(XYRequest.GetQueryString("username"), XYRequest.GetQueryString("question"), XYRequest.GetQueryString("key"), Utils.MD5(XYRequest.GetQueryString("password")), ref v);
+                    Function.findpassword(XYRequest.GetQueryString("username"), XYRequest.GetQueryString("question"), XYRequest.GetQueryString("key"), Utils.MD5(XYRequest.GetFormString("password")), ref v);
                     if (v == 1)
                     {
                         msg = "ok";

@@ -28,12 +28,12 @@ namespace talveTro
         }
 
         /// <summary>
-        /// 四位数字验证码：写入 cookie（VNum，留言用 MessVNum），输出它的图片。
+        /// 四位数字验证码：存在服务器上，cookie（VNum，留言用 MessVNum）里是它的编号，输出它的图片。
         /// </summary>
         private void WriteKeyImage(string cookieName)
         {
             string code = new Random().Next(1000, 10000).ToString();
-            Utils.WriteCookie(cookieName, code);
+            Utils.WriteCode(cookieName, code);
             using (System.Drawing.Bitmap img = new System.Drawing.Bitmap(50, 20))
             using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(img))
             using (System.Drawing.Font font = new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif, 12))

@@ -31,7 +31,7 @@ namespace talveTro
                     {
                         if (Utils.GetCookie("MessVNum") != null)
                         {
-                            if (XYRequest.GetQueryString("PassCode") != Utils.GetCookie("MessVNum").ToString())
+                            if (XYRequest.GetQueryString("PassCode") != Utils.TakeCode("MessVNum"))
                             {
                                 rs = "CodeErr," + p;
                             }
@@ -136,7 +136,7 @@ namespace talveTro
                         }
                         else
                         {
-                            if (XYRequest.GetQueryString("PassCode") != Utils.GetCookie("MessVNum").ToString())
+                            if (XYRequest.GetQueryString("PassCode") != Utils.TakeCode("MessVNum"))
                             {
                                 rs = "CodeErr," + p;
                             }

@@ -1,8 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
+using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 using System.Web;
 
@@ -88,8 +92,8 @@ namespace Tests
         /// </summary>
         public string MemberSignUp(string name, bool company = true)
         {
-            return Get("GetCheckLoginInfo.aspx?type=register&UserName=" + Uri.EscapeDataString(name) + "&Pwd=pass123&txtEmail="
-                + Uri.EscapeDataString(name) + "%40example.com&txtwenti=q&txtKey=a&uflag=" + (company ? "1" : "0"));
+            return Post("GetCheckLoginInfo.aspx?type=register&UserName=" + Uri.EscapeDataString(name) + "&txtEmail="
+                + Uri.EscapeDataString(name) + "%40example.com&txtwenti=q&txtKey=a&uflag=" + (company ? "1" : "0"), Shared.Form("Pwd", "pass123"));
         }
 
         /// <summary>A new browser signed in as a new member (MemberSignUp) named Unique(prefix); uid is its U_ID.</summary>
@@ -97,7 +101,7 @@ namespace Tests
         {
             var b = new Browser();
             b.MemberSignUp(name = Shared.Unique(prefix), company);
-            uid = long.Parse(b.Cookie("U_ID"));
+            uid = long.Parse(b.Cookie("U_ID").Split('|')[0]);
             return b;
         }
 
@@ -105,7 +109,36 @@ namespace Tests
         public string Cookie(string name)
         {
             Cookie c = Cookies.GetCookies(new Uri(Site))[name];
-            return c == null ? null : c.Value;
+            return c == null ? null : WebUtility.UrlDecode(c.Value);
+        }
+
+        /// <summary>Fetches the code image at path and reads its four digits, by drawing each number as getkey.aspx draws its code.</summary>
+        public string Code(string path = "getkey.aspx")
+        {
+            byte[] shown;
+            using (var res = Request(path, "GET").GetResponse())
+            using (var image = new Bitmap(res.GetResponseStream()))
+                shown = Pixels(image);
+            using (var image = new Bitmap(50, 20))
+            using (var g = Graphics.FromImage(image))
+            using (var font = new Font(FontFamily.GenericSansSerif, 12))
+                for (int code = 1000; code < 10000; code++)
+                {
+                    g.Clear(Color.White);
+                    g.DrawString(code.ToString(), font, Brushes.Black, 2, 1);
+                    if (Pixels(image).SequenceEqual(shown))
+                        return code.ToString();
+                }
+            return null;
+        }
+
+        static byte[] Pixels(Bitmap image)
+        {
+            BitmapData d = image.LockBits(new Rectangle(0, 0, image.Width, image.Height), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+            byte[] pixels = new byte[d.Stride * d.Height];
+            Marshal.Copy(d.Scan0, pixels, 0, pixels.Length);
+            image.UnlockBits(d);
+            return pixels;
         }
 
         HttpWebRequest Request(string path, string method)

@@ -13,12 +13,6 @@ namespace Tests
     /// </summary>
     public class PublicChannels
     {
-        /// <summary>Sets the code the site's code image would have shown (cookie VNum).</summary>
-        static void Code(Browser b, string code)
-        {
-            b.Cookies.Add(new Uri(Browser.Site), new System.Net.Cookie("VNum", code, "/"));
-        }
-
         static long News(string title, int nt = 1)
         {
             return DbPublic.Insert("insert into n_News (NT_ID, NS_NewsName, NS_NewsAuthor, NS_KeyWord, NS_NewsNote, NS_IsAuditing) values (@nt, @t, 'pcauthor', @t, @note, 1)",
@@ -126,12 +120,14 @@ namespace Tests
             Assert.Contains("行业资讯", content);
             Assert.Contains("GetChargeNews.aspx?type=0&nsid=" + first, content);
 
-            Code(b, "4321");
-            Assert.Equal("验证码错误.", b.Get("news/GetNewsDiscuss.aspx?ns_id=" + first + "&ND_Content=hi&txtCode=1111"));
-            Assert.Equal("OK", b.Get("news/GetNewsDiscuss.aspx?ns_id=" + first + "&U_Name=" + n + "guest&ND_Content=" + n + "said&txtCode=4321"));
+            b.Code();
+            Assert.Equal("验证码错误.", b.Get("news/GetNewsDiscuss.aspx?ns_id=" + first + "&ND_Content=hi&txtCode=x"));
+            string code = b.Code();
+            Assert.Equal("OK", b.Get("news/GetNewsDiscuss.aspx?ns_id=" + first + "&U_Name=" + n + "guest&ND_Content=" + n + "said&txtCode=" + code));
+            // a code counts once
+            Assert.Equal("验证码错误.", b.Get("news/GetNewsDiscuss.aspx?ns_id=" + first + "&U_Name=" + n + "guest&ND_Content=" + n + "again&txtCode=" + code));
             var m = Browser.Member("pc", out long uid, out string name);
-            Code(m, "5555");
-            Assert.Equal("OK", m.Get("news/GetNewsDiscuss.aspx?ns_id=" + first + "&ND_Content=" + name + "said&txtCode=5555"));
+            Assert.Equal("OK", m.Get("news/GetNewsDiscuss.aspx?ns_id=" + first + "&ND_Content=" + name + "said&txtCode=" + m.Code()));
             string top = b.Get("news/GetNewsDiscuss.aspx?type=0&ns_id=" + first);
             Assert.Contains("<strong>" + n + "guest</strong>(游客)", top);
             Assert.Contains(">" + name + "</a></strong>", top);
@@ -288,14 +284,15 @@ namespace Tests
             long sd = Offer(seller, sname + "pump");
             Assert.Contains("订购：" + sname + "pump", b.Get("search/orderadd.aspx?flag=offer&infoid=" + sd));
             Assert.Contains("name=\"sd_id\" value=\"" + sd + "\"", b.Html);
-            Code(b, "2468");
-            Code(s, "2468");
             string order = "search/GetOrderForm.aspx?sd_id=" + sd + "&Number=4&lxr=Li&guobie=86&quhao=20&haoma=5550000&fenjihao=&lxdz=Road+1&Code=";
-            Assert.Equal("CodeErr", b.Get(order + "1357"));
-            Assert.Equal("Err1", s.Get(order + "2468"));
-            Assert.Equal("Err2", b.Get(order.Replace("Number=4", "Number=") + "2468"));
-            Assert.Equal("Err3", b.Get(order.Replace("sd_id=" + sd, "sd_id=" + Offer(seller, sname + "old", days: -1)) + "2468"));
-            Assert.Equal("OK", b.Get(order + "2468"));
+            b.Code();
+            Assert.Equal("CodeErr", b.Get(order + "x"));
+            Assert.Equal("Err1", s.Get(order + s.Code()));
+            Assert.Equal("Err2", b.Get(order.Replace("Number=4", "Number=") + b.Code()));
+            Assert.Equal("Err3", b.Get(order.Replace("sd_id=" + sd, "sd_id=" + Offer(seller, sname + "old", days: -1)) + b.Code()));
+            string given = b.Code();
+            Assert.Equal("OK", b.Get(order + given));
+            Assert.Equal("CodeErr", b.Get(order + given));
 
             var row = DbPublic.ExecuteSqlQuery("select * from o_OrderForm where SD_ID=@sd", "@sd", sd).Rows;
             Assert.Equal(1, row.Count);
@@ -313,8 +310,7 @@ namespace Tests
         {
             long ns = News(Unique("pc"));
             var b = new Browser();
-            Code(b, "2468");
-            Assert.Equal("OK", b.Get("news/GetNewsDiscuss.aspx?ns_id=" + ns + "&U_Name=Tom+%26+Jerry&ND_Content=1+%3C+2&txtCode=2468"));
+            Assert.Equal("OK", b.Get("news/GetNewsDiscuss.aspx?ns_id=" + ns + "&U_Name=Tom+%26+Jerry&ND_Content=1+%3C+2&txtCode=" + b.Code()));
             string top = b.Get("news/GetNewsDiscuss.aspx?type=0&ns_id=" + ns);
             Assert.Contains("<strong>Tom &amp; Jerry</strong>(游客)", top);
             Assert.Contains("<dt>1 &lt; 2</dt>", top);

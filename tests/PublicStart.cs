@@ -13,11 +13,11 @@ namespace Tests
             return Number("select U_ID from u_User where U_Name=@n", "@n", name);
         }
 
-        /// <summary>Fetches the code image (its VNum cookie) and signs in as login.aspx's form does; returns the answer.</summary>
+        /// <summary>Fetches the code image and signs in as login.aspx's form does, the password in the body; returns the answer.</summary>
         static string SignIn(Browser b, string name, string pwd, bool rightCode = true)
         {
-            b.Get("getkey.aspx");
-            return b.Get("GetCheckLoginInfo.aspx?UserName=" + name + "&Pwd=" + pwd + "&Code=" + (rightCode ? b.Cookie("VNum") : "x"));
+            string code = b.Code();
+            return b.Post("GetCheckLoginInfo.aspx?UserName=" + name + "&Code=" + (rightCode ? code : "x"), Form("Pwd", pwd));
         }
 
         [Fact]
@@ -40,7 +40,7 @@ namespace Tests
             string name = Unique("psco");
             Assert.Equal("index,True,", b.MemberSignUp(name));
             long id = MemberId(name);
-            Assert.Equal(id.ToString(), b.Cookie("U_ID"));
+            Assert.StartsWith(id + "|", b.Cookie("U_ID"));
             Assert.Equal(Utils.MD5("pass123"), Scalar("select U_PassWord from u_User where U_ID=@id", "@id", id));
             Assert.Equal(1L, Number("select count(*) from u_UserInfo where U_ID=@id", "@id", id));
             Assert.Equal("company", b.Get("GetValues.aspx?flag=ifuser"));
@@ -74,8 +74,8 @@ namespace Tests
             Assert.Contains("<img src=\"getkey.aspx\"", b.Get("login.aspx"));
             Assert.Contains("PNG", b.Get("getkey.aspx"));
             Assert.Equal("company", SignIn(b, name, "pass123"));
-            Assert.Equal(MemberId(name).ToString(), b.Cookie("U_ID"));
-            Assert.Equal(name, b.Cookie("U_Name"));
+            Assert.StartsWith(MemberId(name) + "|", b.Cookie("U_ID"));
+            Assert.StartsWith(name + "|", b.Cookie("U_Name"));
             Assert.Equal(1L, Number("select count(*) from u_UserLogin where U_ID=@id", "@id", MemberId(name)));
             Assert.Equal("OK", b.Get("GetValues.aspx?flag=order"));
             Assert.Equal("loginout", b.Get("getloginout.aspx"));
@@ -93,7 +93,14 @@ namespace Tests
             Assert.Equal("Err", SignIn(b, name, "wrong"));
             Assert.Equal("noname", SignIn(b, Unique("psno"), "pass123"));
             Assert.Null(b.Cookie("U_ID"));
-            Assert.Equal("CodeErr", new Browser().Get("GetCheckLoginInfo.aspx?UserName=" + name + "&Pwd=pass123&Code=1234"));
+            Assert.Equal("CodeErr", new Browser().Post("GetCheckLoginInfo.aspx?UserName=" + name + "&Code=1234", Form("Pwd", "pass123")));
+            // a code counts once, right or wrong, and the password is not read from the address
+            string code = b.Code();
+            Assert.Equal("Err", b.Post("GetCheckLoginInfo.aspx?UserName=" + name + "&Code=" + code, Form("Pwd", "wrong")));
+            Assert.Equal("CodeErr", b.Post("GetCheckLoginInfo.aspx?UserName=" + name + "&Code=" + code, Form("Pwd", "pass123")));
+            code = b.Code();
+            Assert.NotEqual("company", b.Get("GetCheckLoginInfo.aspx?UserName=" + name + "&Pwd=pass123&Code=" + code));
+            Assert.Null(b.Cookie("U_ID"));
         }
 
         [Fact]
@@ -106,11 +113,12 @@ namespace Tests
             foreach (string field in new[] { "action=\"GetValues.aspx\"", "name=\"flag\" value=\"password\"", "name=\"username\"", "name=\"question\"", "name=\"key\"", "name=\"password\"" })
                 Assert.Contains(field, form);
             // MemberSignUp sends txtKey=a (the question) and txtwenti=q (its answer)
-            Assert.Equal("qerr", b.Get("GetValues.aspx?flag=password&username=" + name + "&question=a&key=x&password=new1"));
-            Assert.Equal("err", b.Get("GetValues.aspx?flag=password&username=" + Unique("psno") + "&question=a&key=q&password=new1"));
-            Assert.Equal("not", b.Get("GetValues.aspx?flag=password&username=" + name + "&question=&key=q&password=new1"));
+            Assert.Equal("qerr", b.Post("GetValues.aspx?flag=password&username=" + name + "&question=a&key=x", Form("password", "new1")));
+            Assert.Equal("err", b.Post("GetValues.aspx?flag=password&username=" + Unique("psno") + "&question=a&key=q", Form("password", "new1")));
+            Assert.Equal("not", b.Post("GetValues.aspx?flag=password&username=" + name + "&question=&key=q", Form("password", "new1")));
             Assert.Equal("Err", SignIn(b, name, "new1"));
-            Assert.Equal("ok", b.Get("GetValues.aspx?flag=password&username=" + name + "&question=a&key=q&password=new1"));
+            Assert.Equal("not", b.Get("GetValues.aspx?flag=password&username=" + name + "&question=a&key=q&password=new1"));
+            Assert.Equal("ok", b.Post("GetValues.aspx?flag=password&username=" + name + "&question=a&key=q", Form("password", "new1")));
             Assert.Equal("company", SignIn(b, name, "new1"));
         }
 
@@ -124,11 +132,11 @@ namespace Tests
             Assert.Contains("该信息已被删除!", b.Get("redirect.aspx?msg=-1"));
 
             Browser.Member("psms", out long id, out _);
-            b.Get("getkey.aspx?key=MessVNum");
+            b.Code("getkey.aspx?key=MessVNum");
             string title = Unique("pst");
             string send = "message.aspx?vs=visitor&ids=" + id + "&title=" + title + "&Content=hello&linkman=Tom&type=user&PassCode=";
             Assert.StartsWith("CodeErr,", b.Get(send + "x"));
-            Assert.StartsWith("ok,", b.Get(send + b.Cookie("MessVNum")));
+            Assert.StartsWith("ok,", b.Get(send + b.Code("getkey.aspx?key=MessVNum")));
             Assert.Equal(id, Number("select UR_ID from u_Message where M_Title=@t", "@t", title));
             Assert.StartsWith("nologin,", new Browser().Get("message.aspx?title=x&PassCode=1"));
         }

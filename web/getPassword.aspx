@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/site.master" Inherits="talveTro.getPassword" %>
 <asp:Content ContentPlaceHolderID="main" runat="server">
 <h1>找回密码</h1>
-<form method="get" action="GetValues.<%=Suffix%>" onsubmit="return getpassword(this)">
+<form method="post" action="GetValues.<%=Suffix%>" onsubmit="return getpassword(this)">
 <input type="hidden" name="flag" value="password" />
 <p>用户名：<input name="username" /></p>
 <p>密码提示问题：<input name="question" /></p>
@@ -17,7 +17,8 @@ function getpassword(f) {
     alert({ ok: "新密码已设置，请用它登录", qerr: "密码提示问题或答案不对", err: "没有这个用户名", not: "请填写每一项" }[a] || a);
     if (a == "ok") location = "login.<%=Suffix%>";
   };
-  x.open("GET", f.action + "?" + new URLSearchParams(new FormData(f))); x.send(); return false;
+  var d = new FormData(f), body = new URLSearchParams({ password: d.get("password") }); d.delete("password");
+  x.open("POST", f.action + "?" + new URLSearchParams(d)); x.send(body); return false;
 }
 </script>
 </asp:Content>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/site.master" Inherits="talveTro.login" %>
 <asp:Content ContentPlaceHolderID="main" runat="server">
 <h1>会员登录</h1>
-<form method="get" action="GetCheckLoginInfo.<%=Suffix%>" onsubmit="return login(this)">
+<form method="post" action="GetCheckLoginInfo.<%=Suffix%>" onsubmit="return login(this)">
 <p>用户名：<input name="UserName" /></p>
 <p>密码：<input type="password" name="Pwd" /></p>
 <p>验证码：<input name="Code" size="4" /> <img src="getkey.<%=Suffix%>" alt="验证码" /></p>
@@ -17,7 +17,8 @@ function login(f) {
     else if (a == "individual") location = "person/index.<%=Suffix%>";
     else alert({ Err: "密码错误", CodeErr: "验证码错误", noname: "没有这个用户名" }[a] || a);
   };
-  x.open("GET", f.action + "?" + new URLSearchParams(new FormData(f))); x.send(); return false;
+  var d = new FormData(f), body = new URLSearchParams({ Pwd: d.get("Pwd") }); d.delete("Pwd");
+  x.open("POST", f.action + "?" + new URLSearchParams(d)); x.send(body); return false;
 }
 </script>
 </asp:Content>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/site.master" Inherits="talveTro.register" %>
 <asp:Content ContentPlaceHolderID="main" runat="server">
 <h1>会员注册</h1>
-<form method="get" action="GetCheckLoginInfo.<%=Suffix%>" onsubmit="return register(this)">
+<form method="post" action="GetCheckLoginInfo.<%=Suffix%>" onsubmit="return register(this)">
 <input type="hidden" name="type" value="register" />
 <p>用户名：<input name="UserName" /></p>
 <p>密码：<input type="password" name="Pwd" /></p>
@@ -20,7 +20,8 @@ function register(f) {
     if (a[1] == "True") location = f.uflag.value == "1" ? "user/index.<%=Suffix%>" : "person/index.<%=Suffix%>";
     else alert(a[0] == "index" ? "注册未成功：用户名已被使用，或激活邮件未能发出" : x.responseText);
   };
-  x.open("GET", f.action + "?" + new URLSearchParams(new FormData(f))); x.send(); return false;
+  var d = new FormData(f), body = new URLSearchParams({ Pwd: d.get("Pwd") }); d.delete("Pwd");
+  x.open("POST", f.action + "?" + new URLSearchParams(d)); x.send(body); return false;
 }
 </script>
 </asp:Content>

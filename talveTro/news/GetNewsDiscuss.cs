@@ -58,7 +58,7 @@ namespace talveTro.news
                 {
                     if (Utils.GetCookie("VNum") != null)
                     {
-                        if (XYRequest.GetQueryString("txtCode").ToString() != Utils.GetCookie("VNum").ToString())
+                        if (XYRequest.GetQueryString("txtCode").ToString() != Utils.TakeCode("VNum"))
                         {
                             strs = "验证码错误.";
                         }

@@ -34,7 +34,7 @@ namespace talveTro.search
 						UserInfo ui=new UserInfo();
 						eui=ui.GetEUserInfo(es.U_ID);
 						BLL.OrderForm bllOF=new BLL.OrderForm();
-						if (draleviaCommon.XYRequest.GetQueryString("Code").ToString()!=draleviaCommon.Utils.GetCookie("VNum").ToString())
+						if (draleviaCommon.XYRequest.GetQueryString("Code").ToString()!=draleviaCommon.Utils.TakeCode("VNum"))
 						{
 							strResult="CodeErr";
 						}

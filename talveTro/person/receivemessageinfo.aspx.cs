@@ -47,7 +47,10 @@ namespace talveTro.person
                         }
                     }
                     draleviaFactory.Message message = new draleviaFactory.Message();
-                    message.Update(Convert.ToInt64(XYRequest.GetQueryString("M_ID").ToString()));
+                    if (em != null && em.UR_ID == Convert.ToInt64(Utils.GetCookie("U_ID")))
+                    {
+                        message.Update(Convert.ToInt64(XYRequest.GetQueryString("M_ID").ToString()));
+                    }
                     eu = userreg.GetEUser(Convert.ToInt64(Utils.GetCookie("U_ID")));
                     if (eu != null)
                     {
@@ -153,6 +156,10 @@ namespace talveTro.person
                     draleviaFactory.EMessage em = new draleviaFactory.EMessage();
                     draleviaFactory.Message me = new draleviaFactory.Message();
                     em = draleviaFactory.Message.GetDataReader(Convert.ToInt64(XYRequest.GetQueryString("M_ID").ToString()));
+                    if (em == null || em.UR_ID != Convert.ToInt64(Utils.GetCookie("U_ID")))
+                    {
+                        return;
+                    }
                     if (em != null)
                     {
                         if (em.M_Content.ToString() != "")

@@ -59,6 +59,10 @@ namespace talveTro.user
                 if (XYRequest.GetQueryString("M_ID").ToString() != "")
                 {
                     this.em = Message.GetDataReader(Convert.ToInt64(XYRequest.GetQueryString("M_ID").ToString()));
+                    if (this.em == null || this.em.U_ID != Convert.ToInt64(Utils.GetCookie("U_ID")))
+                    {
+                        return;
+                    }
                     if (this.em != null)
                     {
                         if (Convert.ToBoolean(this.em.M_HasReply.ToString().ToLower()))

@@ -54,6 +54,10 @@ namespace talveTro.person
 				if (XYRequest.GetQueryString("M_ID").ToString() != "")
 				{
 					em = Message.GetDataReader(Convert.ToInt64(XYRequest.GetQueryString("M_ID").ToString()));
+					if (em == null || em.U_ID != Convert.ToInt64(Utils.GetCookie("U_ID")))
+					{
+						return;
+					}
 					if (em != null)
 					{
 						if (Convert.ToBoolean(em.M_HasReply.ToString().ToLower()) == true)

@@ -19,9 +19,12 @@ namespace draleviaFactory
             return 1;
         }
 
+        /// <summary>
+        /// 修改会员自己的动态（N_ID 与 U_ID 都相符），返回修改的条数。
+        /// </summary>
         public static int editnew(Enews model)
         {
-            return DbEntity.Update("u_News", model, "N_title,N_content", "N_ID");
+            return DbEntity.Update("u_News", model, "N_title,N_content", "N_ID,U_ID");
         }
 
         /// <summary>

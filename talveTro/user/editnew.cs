@@ -41,7 +41,7 @@ namespace talveTro.user
                         System.Data.IDataReader se = null;
                         draleviaFactory.UserNews un = new draleviaFactory.UserNews();
                         se = un.getreader(Convert.ToInt32(draleviaCommon.XYRequest.GetQueryString("N_ID").ToString()));
-                        if (se.Read())
+                        if (se.Read() && Convert.ToInt64(se["U_ID"]) == Convert.ToInt64(draleviaCommon.Utils.GetCookie("U_ID")))
                         {
                             title = se["N_title"].ToString();
                             content = se["N_content"].ToString();
@@ -74,11 +74,12 @@ namespace talveTro.user
                 {
                     draleviaFactory.Enews en = new draleviaFactory.Enews();
                     en.N_ID = Convert.ToInt32(draleviaCommon.XYRequest.GetQueryString("N_ID").ToString());
+                    en.U_ID = Convert.ToInt64(draleviaCommon.Utils.GetCookie("U_ID"));
                     en.N_title = draleviaCommon.XYRequest.GetFormString("title");
                     en.N_content = draleviaCommon.Utils.RemoveHTMLForEditor(draleviaCommon.XYRequest.GetFormString("dralevia"));
                     int nums = 0;
                     nums = draleviaFactory.UserNews.editnew(en);
-                    if (nums >= 0)
+                    if (nums > 0)
                     {
                         page_err = 1;
                         msgbox_text = "修改成功！\n 系统会在5秒后自动跳转到指定页面！";
@@ -87,6 +88,7 @@ namespace talveTro.user
                     }
                     else
                     {
+                        page_err = 1;
                         msgbox_text = "修改失败！";
                         msgbox_url = "" + WebURL + "user/editnew." + Suffix + "";
                     }

@@ -62,6 +62,10 @@ namespace talveTro.user
                         {
                             Certificate ct = new Certificate();
                             mce = ct.GetCartificate(System.Convert.ToInt64(XYRequest.GetQueryString("ce_id")));
+                            if (mce != null && mce.U_ID != u_id)
+                            {
+                                mce = null;
+                            }
                             if (mce != null)
                             {
                                 name = mce.CE_Name;

@@ -153,7 +153,7 @@ namespace talveTro.user
                 {
                     page_err = 1;
                     meta = meta + "<meta http-equiv=refresh content=\"5; url=" + WebURL + "user/certificatelist." + Suffix + "\"> ";
-                    msgbox_text = "<a href=\"" + WebURL + "user/certificatelist." + Suffix + "\">添加成功，5秒钟自动跳转如果没有跳转请点此处！</a>";
+                    msgbox_text = "<a href=\"" + WebURL + "user/certificatelist." + Suffix + "\">修改失败，5秒钟自动跳转如果没有跳转请点此处！</a>";
                 }
 
             }

@@ -301,6 +301,16 @@ namespace Tests
         }
 
         [Fact]
+        public void SendMessageInfoShowsOnlyTheMembersOwnMessage()
+        {
+            var b = Browser.Member("ma", out _, out _);
+            var o = Browser.Member("ma", out long other, out _);
+            long mid = MessageTo(1, "user", other);
+            Assert.Contains("<td>to 1</td>", o.Get("user/sendmessageinfo.aspx?M_ID=" + mid));
+            Assert.DoesNotContain("<td>to 1</td>", b.Get("user/sendmessageinfo.aspx?M_ID=" + mid));
+        }
+
+        [Fact]
         public void OrderMessageIsOnlyForTheOrdersParties()
         {
             var b = Browser.Member("ma", out _, out string name);

@@ -296,6 +296,22 @@ namespace Tests
             Assert.Equal("周年", Text("select N_title from u_News where N_ID=@id", "@id", id));
         }
 
+        [Fact]
+        public void AnotherMembersNewsAndCertificateAreNotEdited()
+        {
+            var b = Company("mp", out long uid, out _);
+            Assert.Contains("发布成功", b.Post("user/addnews.aspx", Form("title", "开业", "dralevia", "<p>今日开业</p>")));
+            string id = Text("select N_ID from u_News where U_ID=@u", "@u", uid);
+            long ce = DbPublic.Insert("insert into u_Certificate (U_ID, CE_Name, CE_Organ, CE_Type, CE_Begin, CE_Upto) values (@u, 'ISO9001', '质检局', 2, '2026-01-01', '2029-01-01')", "@u", uid);
+            var other = Company("mp", out _, out _);
+            Assert.DoesNotContain("value=\"开业\"", other.Get("user/editnew.aspx?N_ID=" + id));
+            Assert.Contains("修改失败", other.Post("user/editnew.aspx?N_ID=" + id, Form("title", "周年", "dralevia", "一周年")));
+            Assert.Equal("开业", Text("select N_title from u_News where N_ID=@id", "@id", id));
+            Assert.DoesNotContain("质检局", other.Get("user/certificateinfo.aspx?ce_id=" + ce));
+            Assert.Contains("修改失败", other.Post("user/certificateinfo.aspx?ce_id=" + ce, Form("txtname", "ISO14001", "txtorgan", "认证中心", "txttype", "3", "txtbegin", "2026/2/1", "txtupto", "2030/1/1")));
+            Assert.Equal("ISO9001", Text("select CE_Name from u_Certificate where CE_ID=@id", "@id", ce));
+        }
+
         [Theory]
         [InlineData(1, "supplylist", "Supply", "删除")]
         [InlineData(1, "supplylist", "Supply", "暂停")]

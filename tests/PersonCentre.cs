@@ -258,6 +258,21 @@ namespace Tests
         }
 
         [Fact]
+        public void MessageInfoPagesDoNotShowAnotherMembersMessage()
+        {
+            var b = Member(out long uid);
+            Member(out long other);
+            long received = MessageTo(other, "别人收到" + other), sent = MessageTo(1, "别人发出" + other, "user", other);
+            string html = b.Get("person/receivemessageinfo.aspx?M_ID=" + received);
+            Assert.DoesNotContain("别人收到" + other, html);
+            Assert.DoesNotContain("+86-021-5550000", html);
+            Assert.Equal(false, Scalar("select M_HasReply from u_Message where M_ID=@m", "@m", received));
+            html = b.Get("person/sendmessageinfo.aspx?M_ID=" + sent);
+            Assert.DoesNotContain("别人发出" + other, html);
+            Assert.DoesNotContain("+86-021-5550000", html);
+        }
+
+        [Fact]
         public void ReceiveMessageInfoDoesNotReplyToAnotherMembersMessage()
         {
             var b = Member(out long uid);

@@ -79,7 +79,7 @@ namespace talveTro.user
         {
                 try
                 {
-                    if (XYRequest.GetQueryString("RE_ID").ToString() != "")
+                    if (XYRequest.GetQueryString("RE_ID").ToString() != "" && Convert.ToInt32(DbPublic.ExecuteScalar("select count(*) from u_JobResume where ER_ID=@id and EI_ID in (select EI_ID from i_engageinfo where U_ID=@u)", "@id", Convert.ToInt64(XYRequest.GetQueryString("RE_ID")), "@u", Convert.ToInt64(Utils.GetCookie("U_ID")))) > 0)
                     {
                         long id = Convert.ToInt64(XYRequest.GetQueryString("RE_ID"));
                         BLL.Resume edr = new BLL.Resume();
@@ -182,7 +182,7 @@ namespace talveTro.user
         {
             try
             {
-                if (XYRequest.GetQueryString("RE_ID").ToString() != "")
+                if (XYRequest.GetQueryString("RE_ID").ToString() != "" && Convert.ToInt32(DbPublic.ExecuteScalar("select count(*) from u_JobResume where ER_ID=@id and EI_ID in (select EI_ID from i_engageinfo where U_ID=@u)", "@id", Convert.ToInt64(XYRequest.GetQueryString("RE_ID")), "@u", Convert.ToInt64(Utils.GetCookie("U_ID")))) > 0)
                 {
                     long id = Convert.ToInt64(XYRequest.GetQueryString("RE_ID"));
                     BLL.Resume tr = new BLL.Resume();

@@ -53,7 +53,7 @@ namespace talveTro.user
 
         public void GetList() {
             try {
-                if (XYRequest.GetQueryString("ei_id").ToString() != "") {
+                if (XYRequest.GetQueryString("ei_id").ToString() != "" && Convert.ToInt32(DbPublic.ExecuteScalar("select count(*) from i_engageinfo where EI_ID=@id and U_ID=@u", "@id", Convert.ToInt64(XYRequest.GetQueryString("ei_id").ToString()), "@u", Convert.ToInt64(Utils.GetCookie("U_ID")))) > 0) {
                     Engageinfo ei = new Engageinfo();
                     Eengageinfo ei_e = new Eengageinfo();
                     long intEID = Convert.ToInt64(XYRequest.GetQueryString("ei_id").ToString());

@@ -87,7 +87,7 @@ namespace talveTro
                     {
                         if (System.Web.HttpContext.Current.Request.QueryString["flag"].ToString() == "delete")
                         {
-                            if (System.Web.HttpContext.Current.Request.QueryString["At_ID"].ToString() != "")
+                            if (System.Web.HttpContext.Current.Request.QueryString["At_ID"].ToString() != "" && Utils.GetCookie("U_ID") != "")
                             {
                                 Attachment one = new Attachment();
                                 System.Data.IDataReader sdr = one.GetDataReader(System.Convert.ToInt32(System.Web.HttpContext.Current.Request.QueryString["At_ID"].ToString()));
@@ -105,7 +105,7 @@ namespace talveTro
                         }
                         else if (System.Web.HttpContext.Current.Request.QueryString["flag"].ToString() == "deletes")
                         {
-                            if (System.Web.HttpContext.Current.Request.QueryString["At_ID"].ToString() != "")
+                            if (System.Web.HttpContext.Current.Request.QueryString["At_ID"].ToString() != "" && Utils.GetCookie("U_ID") != "")
                             {
                                 Attachment one = new Attachment();
                                 System.Data.IDataReader sdr = one.GetDataReader(System.Convert.ToInt32(System.Web.HttpContext.Current.Request.QueryString["At_ID"].ToString()));
@@ -124,7 +124,7 @@ namespace talveTro
 
                         else if (System.Web.HttpContext.Current.Request.QueryString["delete"].ToString() == "de")
                         {
-                            if (System.Web.HttpContext.Current.Request.QueryString["At_ID"].ToString() != "")
+                            if (System.Web.HttpContext.Current.Request.QueryString["At_ID"].ToString() != "" && Utils.GetCookie("U_ID") != "")
                             {
                                 Attachment one = new Attachment();
                                 System.Data.IDataReader sdr = one.GetDataReader(System.Convert.ToInt32(System.Web.HttpContext.Current.Request.QueryString["At_ID"].ToString()));
@@ -142,7 +142,7 @@ namespace talveTro
                         }
                         else if (System.Web.HttpContext.Current.Request.QueryString["str"].ToString() == "de")
                         {
-                            if (System.Web.HttpContext.Current.Request.QueryString["At_ID"].ToString() != "")
+                            if (System.Web.HttpContext.Current.Request.QueryString["At_ID"].ToString() != "" && Utils.GetCookie("U_ID") != "")
                             {
                                 Attachment one = new Attachment();
                                 System.Data.IDataReader sdr = one.GetDataReader(System.Convert.ToInt32(System.Web.HttpContext.Current.Request.QueryString["At_ID"].ToString()));

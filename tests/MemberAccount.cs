@@ -339,5 +339,21 @@ namespace Tests
             b.Post("user/resumelist.aspx?ei_id=" + ei, Form("SD_ID", er.ToString()));
             Assert.NotNull(Scalar("select ER_ID from u_JobResume where ER_ID=@id", "@id", er));
         }
+
+        [Fact]
+        public void AnApplicationToAnotherMembersJobIsNeitherListedNorOpened()
+        {
+            var b = Browser.Member("ma", out _, out _);
+            Browser.Member("ma", out long other, out _);
+            Browser.Member("ma", out long person, out string pname, false);
+            new BLL.Individual().Update(new Model.Individual { U_ID = person, UI_Name = "Li " + pname, UI_Flag = 1 });
+            new BLL.Resume().Update(new Model.Resume { U_ID = person, RE_School = "PKU" });
+            long ei = DbPublic.Insert("insert into i_engageinfo (U_ID, EI_Job) values (@u, 'job')", "@u", other);
+            long er = DbPublic.Insert("insert into u_JobResume (U_ID, EI_ID) values (@p, @e)", "@p", person, "@e", ei);
+            Assert.DoesNotContain("Li " + pname, b.Get("user/resumelist.aspx?ei_id=" + ei));
+            Assert.DoesNotContain("Li " + pname, b.Get("user/resumeinfo.aspx?RE_ID=" + er));
+            Assert.DoesNotContain("修改成功", b.Post("user/resumeinfo.aspx?RE_ID=" + er, Form("Type", "3")));
+            Assert.Equal("1|1", Text("select concat_ws('|', RE_Estate, RE_LookType) from u_JobResume where ER_ID=@id", "@id", er));
+        }
     }
 }

@@ -276,6 +276,11 @@ namespace Tests
             Assert.Matches("^Upload/u_User/\\d{4}-\\d{2}-\\d{2}/\\d+\\.jpg$", answer[0]);
             Assert.Equal("/" + answer[0], b.Get("ForUpload.aspx?At_ID=" + answer[1]));
             Assert.Equal("/" + answer[0], b.Get("ForUpload.aspx?atds=" + answer[1]));
+            // a visitor deletes nothing, in none of the four delete forms
+            foreach (string delete in new[] { "flag=delete", "flag=deletes", "flag=&delete=de", "flag=&delete=&str=de" })
+                Assert.Equal("", b.Get("ForUpload.aspx?" + delete + "&At_ID=" + answer[1]));
+            Assert.Equal("/" + answer[0], b.Get("ForUpload.aspx?At_ID=" + answer[1]));
+            b.MemberSignUp(Unique("psup"));
             Assert.Equal("/templates/default/images/WelcomeInfro_32.gif", b.Get("ForUpload.aspx?flag=delete&At_ID=" + answer[1]));
             Assert.Equal("", b.Get("ForUpload.aspx?bigimage=" + answer[1]));
         }

@@ -5,7 +5,7 @@
 <table>
 <tr><th></th><th>职位</th><th>申请人</th><th>状态</th></tr>
 <% if (dt != null) foreach (System.Data.DataRow r in dt.Rows) { %>
-<tr><td><input type="checkbox" name="SD_ID" value="<%=r["ER_ID"]%>" /></td><td><%=r["EI_Job"]%></td><td><a href="resumeinfo.<%=Suffix%>?RE_ID=<%=r["ER_ID"]%>"><%=r["UI_Name"]%></a></td><td><%=r["RE_Estate"]%> <%= r["RE_LookType"].ToString() == "2" ? "已查看" : "未查看" %></td></tr>
+<tr><td><input type="checkbox" name="SD_ID" value="<%=r["ER_ID"]%>" /></td><td><%=r["EI_Job"]%></td><td><%=r["UI_Name"]%></td><td><%=r["RE_Estate"]%> <%= r["RE_LookType"].ToString() == "2" ? "已查看" : "未查看" %></td></tr>
 <% } %>
 </table>
 <p><%=pagelist%></p>

@@ -12,9 +12,9 @@ namespace draleviaCommon
     /// </summary>
     public class Function
     {
-        public static DataTable GetDataTable(string strWhere, string strOrder, string tableName)
+        public static DataTable GetDataTable(string strWhere, string strOrder, string tableName, params object[] parms)
         {
-            return DbPublic.ExecuteSqlQuery("select * from " + tableName + " " + strWhere + " " + strOrder);
+            return DbPublic.ExecuteSqlQuery("select * from " + tableName + " " + strWhere + " " + strOrder, parms);
         }
 
         public static DataTable GetDataTableForTop(int top, string fields, string tableName, string strWhere, string strOrder)

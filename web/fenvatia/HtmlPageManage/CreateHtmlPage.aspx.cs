@@ -8,6 +8,8 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
+using System.Collections.Generic;
 using draleviaCommon;
 using draleviaFactory;
 using BLL;
@@ -279,6 +281,23 @@ public partial class fenvatia_HtmlPageManage_CreateHtmlPage : System.Web.UI.Page
         long id;
         return long.TryParse(value, out id) ? id.ToString() : "0";
     }
+    // 批量生成的条件（列 运算符 值，运算符为 = <> > < >= <= 或 like ，以 and 相连；值为 |文字| 或不含空格的一段）
+    // 改为带参数的 SQL ，值加入 parms ；其他写法抛出异常。
+    private static string SqlWhere(string value, List<object> parms)
+    {
+        string part = @"(?<c>\w+)\s*(?<o><>|>=|<=|=|>|<|like\b)\s*(?<v>\|[^|]*\||[\w.:-]+)";
+        Match m = Regex.Match(value, @"^\s*" + part + @"(\s+and\s+" + part + @")*\s*$", RegexOptions.IgnoreCase);
+        if (!m.Success)
+            throw new Exception("条件有误：" + value);
+        string where = "";
+        for (int i = 0; i < m.Groups["c"].Captures.Count; i++)
+        {
+            where += (i == 0 ? "" : " and ") + m.Groups["c"].Captures[i].Value + " " + m.Groups["o"].Captures[i].Value + " @w" + i;
+            parms.Add("@w" + i);
+            parms.Add(m.Groups["v"].Captures[i].Value.Trim('|'));
+        }
+        return where;
+    }
     #region 批量生成产品
     private void AllModule(string str, string type)
     {
@@ -287,6 +306,7 @@ public partial class fenvatia_HtmlPageManage_CreateHtmlPage : System.Web.UI.Page
             string module = "";
             string tablename = "";
             string strsql = "";
+            List<object> parms = new List<object>();
             string error = "";
             string strlink = "";
             string[] arr = new string[] { };
@@ -318,7 +338,7 @@ public partial class fenvatia_HtmlPageManage_CreateHtmlPage : System.Web.UI.Page
                     switch (type)
                     {
                         case "offer":
-                            strsql = " where  SD_PublishDate " + strarr[0].Replace("|", "'");
+                            strsql = " where " + SqlWhere("SD_PublishDate " + strarr[0], parms);
                             if (strarr[1] != "")
                             {
                                 strsql += " and PT_ID=" + SqlId(strarr[1]);
@@ -326,7 +346,7 @@ public partial class fenvatia_HtmlPageManage_CreateHtmlPage : System.Web.UI.Page
 
                             break;
                         case "machining":
-                            strsql = " where  SD_PublishDate " + strarr[0].Replace("|", "'");
+                            strsql = " where " + SqlWhere("SD_PublishDate " + strarr[0], parms);
                             if (strarr[1] != "")
                             {
                                 strsql += " and MT_ID=" + SqlId(strarr[1]);
@@ -334,7 +354,7 @@ public partial class fenvatia_HtmlPageManage_CreateHtmlPage : System.Web.UI.Page
 
                             break;
                         case "investment":
-                            strsql = " where  IBI_PublishDate " + strarr[0].Replace("|", "'");
+                            strsql = " where " + SqlWhere("IBI_PublishDate " + strarr[0], parms);
                             if (strarr[1] != "")
                             {
                                 strsql += " and IT_ID=" + SqlId(strarr[1]);
@@ -342,7 +362,7 @@ public partial class fenvatia_HtmlPageManage_CreateHtmlPage : System.Web.UI.Page
 
                             break;
                         case "service":
-                            strsql = " where  S_AddTime " + strarr[0].Replace("|", "'");
+                            strsql = " where " + SqlWhere("S_AddTime " + strarr[0], parms);
                             if (strarr[1] != "")
                             {
                                 strsql += " and ST_ID=" + SqlId(strarr[1]);
@@ -350,7 +370,7 @@ public partial class fenvatia_HtmlPageManage_CreateHtmlPage : System.Web.UI.Page
 
                             break;
                         case "exhibition":
-                            strsql = " where  SHI_AddTime " + strarr[0].Replace("|", "'");
+                            strsql = " where " + SqlWhere("SHI_AddTime " + strarr[0], parms);
                             if (strarr[1] != "")
                             {
                                 strsql += " and SHT_ID=" + SqlId(strarr[1]);
@@ -389,7 +409,7 @@ public partial class fenvatia_HtmlPageManage_CreateHtmlPage : System.Web.UI.Page
             }
             int errnum = 0;
 
-            DataTable dt = draleviaCommon.Function.GetDataTable(strsql, module, tablename);
+            DataTable dt = draleviaCommon.Function.GetDataTable(strsql, module, tablename, parms.ToArray());
             DataTable dtWeb = WebInfoFactory.GetWebInfo();
             ModuleConfig mc = new ModuleConfig();
             for (int i = 0; i < dt.Rows.Count; i++)
@@ -538,6 +558,7 @@ public partial class fenvatia_HtmlPageManage_CreateHtmlPage : System.Web.UI.Page
             string module = "";
             string tablename = "u_Barnd";
             string strsql = "";
+            List<object> parms = new List<object>();
             string error = "";
             string strlink = "";
             string[] arr = new string[] { };
@@ -548,7 +569,7 @@ public partial class fenvatia_HtmlPageManage_CreateHtmlPage : System.Web.UI.Page
                 string[] strarr = str.Split('$');
                 if (strarr[0] != "")
                 {
-                    strsql = " where " + strarr[0].Replace("|", "'");
+                    strsql = " where " + SqlWhere(strarr[0], parms);
                     if (strarr[1] != "") strsql += " and PT_ID=" + SqlId(strarr[1]);
 
                 }
@@ -559,7 +580,7 @@ public partial class fenvatia_HtmlPageManage_CreateHtmlPage : System.Web.UI.Page
             }
             int errnum = 0;
 
-            DataTable dt = draleviaCommon.Function.GetDataTable(strsql, module, tablename);
+            DataTable dt = draleviaCommon.Function.GetDataTable(strsql, module, tablename, parms.ToArray());
             DataTable dtWeb = WebInfoFactory.GetWebInfo();
 
             if (dtWeb.Rows.Count > 0)
@@ -605,6 +626,7 @@ public partial class fenvatia_HtmlPageManage_CreateHtmlPage : System.Web.UI.Page
             string module = "";
             string tablename = "uv_engage_city_post";
             string strsql = "";
+            List<object> parms = new List<object>();
             string error = "";
             string strlink = "";
             string[] arr = new string[] { };
@@ -615,7 +637,7 @@ public partial class fenvatia_HtmlPageManage_CreateHtmlPage : System.Web.UI.Page
                 string[] strarr = str.Split('$');
                 if (strarr[0] != "")
                 {
-                    strsql = " where " + strarr[0].Replace("|", "'");
+                    strsql = " where " + SqlWhere(strarr[0], parms);
                     if (strarr[1] != "") strsql += " and P_ID=" + SqlId(strarr[1]);
 
                 }
@@ -626,7 +648,7 @@ public partial class fenvatia_HtmlPageManage_CreateHtmlPage : System.Web.UI.Page
             }
             int errnum = 0;
 
-            DataTable dt = draleviaCommon.Function.GetDataTable(strsql, module, tablename);
+            DataTable dt = draleviaCommon.Function.GetDataTable(strsql, module, tablename, parms.ToArray());
             DataTable dtWeb = WebInfoFactory.GetWebInfo();
 
             for (int i = 0; i < dt.Rows.Count; i++)
@@ -669,6 +691,7 @@ public partial class fenvatia_HtmlPageManage_CreateHtmlPage : System.Web.UI.Page
             string module = "";
             string tablename = "uv_userinfo";
             string strsql = "";
+            List<object> parms = new List<object>();
             string error = "";
             string strlink = "";
             string[] arr = new string[] { };
@@ -679,7 +702,7 @@ public partial class fenvatia_HtmlPageManage_CreateHtmlPage : System.Web.UI.Page
                 string[] strarr = str.Split('$');
                 if (strarr[0] != "")
                 {
-                    strsql = " where " + strarr[0].Replace("|", "'");
+                    strsql = " where " + SqlWhere(strarr[0], parms);
                     if (strarr[1] != "") strsql += " and UT_ID=" + SqlId(strarr[1]);
 
                 }
@@ -690,7 +713,7 @@ public partial class fenvatia_HtmlPageManage_CreateHtmlPage : System.Web.UI.Page
             }
             int errnum = 0;
 
-            DataTable dt = draleviaCommon.Function.GetDataTable(strsql, module, tablename);
+            DataTable dt = draleviaCommon.Function.GetDataTable(strsql, module, tablename, parms.ToArray());
             DataTable dtWeb = WebInfoFactory.GetWebInfo();
 
             for (int i = 0; i < dt.Rows.Count; i++)
@@ -733,6 +756,7 @@ public partial class fenvatia_HtmlPageManage_CreateHtmlPage : System.Web.UI.Page
             string module = "";
             string tablename = "n_News";
             string strsql = "";
+            List<object> parms = new List<object>();
             string error = "";
             string strlink = "";
             string[] arr = new string[] { };
@@ -743,7 +767,7 @@ public partial class fenvatia_HtmlPageManage_CreateHtmlPage : System.Web.UI.Page
                 string[] strarr = str.Split('$');
                 if (strarr[0] != "")
                 {
-                    strsql = " where " + strarr[0].Replace("|", "'");
+                    strsql = " where " + SqlWhere(strarr[0], parms);
                     if (strarr[1] != "") strsql += " and NT_ID=" + SqlId(strarr[1]);
 
                 }
@@ -754,7 +778,7 @@ public partial class fenvatia_HtmlPageManage_CreateHtmlPage : System.Web.UI.Page
             }
             int errnum = 0;
 
-            DataTable dt = draleviaCommon.Function.GetDataTable(strsql, module, tablename);
+            DataTable dt = draleviaCommon.Function.GetDataTable(strsql, module, tablename, parms.ToArray());
             DataTable dtWeb = WebInfoFactory.GetWebInfo();
             for (int i = 0; i < dt.Rows.Count; i++)
             {

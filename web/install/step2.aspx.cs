@@ -16,7 +16,8 @@ public partial class install_step2 : System.Web.UI.Page
         {
             if (this.UpdateConfig())
             {
-                string url = "step3.aspx?webname="+HttpUtility.UrlEncode(draleviaCommon.XYRequest.GetFormString("txtwebname"))+"&webdomain="+HttpUtility.UrlEncode(draleviaCommon.XYRequest.GetFormString("txtwebdomain"))+"&adminname="+HttpUtility.UrlEncode(draleviaCommon.XYRequest.GetFormString("txtadminname"))+"&adminpwd="+HttpUtility.UrlEncode(draleviaCommon.XYRequest.GetFormString("txtadminpwd"));
+                Session["adminpwd"] = draleviaCommon.XYRequest.GetFormString("txtadminpwd");
+                string url = "step3.aspx?webname="+HttpUtility.UrlEncode(draleviaCommon.XYRequest.GetFormString("txtwebname"))+"&webdomain="+HttpUtility.UrlEncode(draleviaCommon.XYRequest.GetFormString("txtwebdomain"))+"&adminname="+HttpUtility.UrlEncode(draleviaCommon.XYRequest.GetFormString("txtadminname"));
                 Response.Redirect(url);
             }
         }

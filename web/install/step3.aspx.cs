@@ -25,6 +25,8 @@ public partial class install_step3 : System.Web.UI.Page
         try
         {
 
+            // the password step 2 keeps in the session, read before any table is made
+            string adminpwd = Session["adminpwd"].ToString();
             if (Directory.Exists(Server.MapPath("/install/sql")))
             {
                 string sql = "";
@@ -78,7 +80,7 @@ public partial class install_step3 : System.Web.UI.Page
                 Admin bll = new Admin();
                 EAdmin model = new EAdmin();
                 model.UM_Name = draleviaCommon.XYRequest.GetQueryString("adminname").ToString();
-                model.UM_Pwd = draleviaCommon.Utils.MD5(draleviaCommon.XYRequest.GetQueryString("adminpwd").ToString());
+                model.UM_Pwd = draleviaCommon.Utils.MD5(adminpwd);
                 model.UR_ID = 1;
                 bll.Add(model);
 

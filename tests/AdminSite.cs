@@ -56,6 +56,21 @@ namespace Tests
         }
 
         [Fact]
+        public void BatchConditionTakesADateAndANameWithAnApostrophe()
+        {
+            Browser.Member("asq", out long uid, out string name);
+            long type = DbPublic.Insert("insert into i_InviteBusinessType set IT_Name=@n, M_ID=3", "@n", name);
+            new draleviaFactory.InviteBusinessmanInfo().Add(new draleviaFactory.EInviteBusinessmanInfo { U_ID = uid, IT_ID = type, IBI_Title = name + "招商" }, out long id);
+            var admin = Browser.Admin();
+            Assert.StartsWith("总共要生成1个文件，生成成功1个文件！", admin.Get("fenvatia/HtmlPageManage/CreateHtmlPage.aspx?type=investment&strWhere=" + Uri.EscapeDataString(">=|2000-01-01|$" + type)));
+            Assert.StartsWith("investment/", Text("select IBI_HTMLPage from i_InviteBusinessmanInfo where IBI_ID=@id", "@id", id));
+            long brand = 0;
+            new draleviaFactory.Brand().add(new draleviaFactory.EBrand { U_ID = uid, PT_ID = 1, B_Type = name + " O'Neil" }, ref brand);
+            Assert.StartsWith("总共要生成1个文件，生成成功1个文件！", admin.Get("fenvatia/HtmlPageManage/CreateHtmlPage.aspx?type=brand&strWhere=" + Uri.EscapeDataString("B_Type=|" + name + " O'Neil|$")));
+            Assert.Contains("<h2>" + name + " O'Neil</h2>", new Browser().Get(Text("select B_HTMLPage from u_Barnd where B_ID=@id", "@id", brand)));
+        }
+
+        [Fact]
         public void ModuleIsSwitchedOffAndOn()
         {
             string name = Unique("asm");

@@ -24,6 +24,8 @@ namespace Tests
     {
         public static readonly string SiteDir = System.Environment.GetEnvironmentVariable("SITE_DIR") ?? "../.run/site";
         public const string AdminName = "admin", AdminPwd = "admin123";
+        // steps 2 and 3 run in one browser, as the installer goes on from one to the other
+        static readonly Browser Wizard = new Browser();
 
         [Fact]
         public void A1_IndexLeadsOnToStep1()
@@ -58,22 +60,21 @@ namespace Tests
         [Fact]
         public void A3_Step2WritesTheConnectionStringAndGoesOnToStep3()
         {
-            var b = new Browser();
+            var b = Wizard;
             b.Get("install/step2.aspx");
             b.PostBack(new Dictionary<string, string> {
                 { "txtserverpath", new System.Uri(Browser.Site).Host }, { "txtuserid", "root" }, { "txtpassword", "portal" }, { "txtdatabase", "portal" },
                 { "txtwebname", "测试商务网" }, { "txtwebdomain", Browser.Site }, { "txtadminname", AdminName }, { "txtadminpwd", AdminPwd } });
             Assert.EndsWith("/install/step3.aspx", b.Url.AbsolutePath);
             Assert.Contains("adminname=" + AdminName, b.Url.Query);
+            Assert.DoesNotContain("adminpwd", b.Url.Query);
             Assert.Contains("Initial Catalog=portal;User ID=root;Password=portal", File.ReadAllText(Path.Combine(SiteDir, "web.config")));
         }
 
         [Fact]
         public void A4_Step3CreatesTheDatabaseAndDeletesTheInstallFiles()
         {
-            var b = new Browser();
-            b.Get("install/step3.aspx?webname=" + System.Uri.EscapeDataString("测试商务网") + "&webdomain=" + System.Uri.EscapeDataString(Browser.Site)
-                + "&adminname=" + AdminName + "&adminpwd=" + AdminPwd);
+            var b = Wizard;
             string html = b.PostBack(new Dictionary<string, string> { { "btnrun", "开始安装" } });
             Assert.EndsWith("/install/success.aspx", b.Url.AbsolutePath);
             Assert.Contains("安装成功", html);

@@ -48,6 +48,9 @@ public class fenvatia_FinanceManage_InvoiceInfo : global::System.Web.UI.Page, Sy
     private void IsUse() {
         if (Session["A_Name"] == null) {
             Response.Write("<script>window.parent.location.href='../outlogin.aspx'</script>");
+            // Page_Load 的 catch 接住 Response.End 的中止后，Mono 偶尔不再抛出，页面便接着输出：先送出脚本，其余不送
+            Response.Flush();
+            Response.SuppressContent = true;
             Response.End();
         } else {
             if (System.Diagnostics.FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/draleviaFactory.dll")).ProductName.IndexOf("BUSINESS") != -1) {
@@ -111,6 +114,9 @@ public class fenvatia_FinanceManage_InputMoney : global::System.Web.UI.Page, Sys
     private void IsUse() {
         if (Session["A_Name"] == null) {
             Response.Write("<script>window.parent.location.href='../outlogin.aspx'</script>");
+            // Page_Load 的 catch 接住 Response.End 的中止后，Mono 偶尔不再抛出，页面便接着输出：先送出脚本，其余不送
+            Response.Flush();
+            Response.SuppressContent = true;
             Response.End();
         } else {
             if (System.Diagnostics.FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/draleviaFactory.dll")).ProductName.IndexOf("BUSINESS") != -1) {
@@ -352,6 +358,9 @@ public class fenvatia_FinanceManage_RemitInfo : global::System.Web.UI.Page, Syst
     private void IsUse() {
         if (Session["A_Name"] == null) {
             Response.Write("<script>window.parent.location.href='../outlogin.aspx'</script>");
+            // Page_Load 的 catch 接住 Response.End 的中止后，Mono 偶尔不再抛出，页面便接着输出：先送出脚本，其余不送
+            Response.Flush();
+            Response.SuppressContent = true;
             Response.End();
         } else {
             if (System.Diagnostics.FileVersionInfo.GetVersionInfo(this.Page.Server.MapPath("/bin/draleviaFactory.dll")).ProductName.IndexOf("BUSINESS") != -1) {

@@ -75,11 +75,20 @@ namespace talveTro.user
             }
         }
         #endregion
+        /// <summary>
+        /// 申请（RE_ID）是投给本会员发布的职位的。
+        /// </summary>
+        private static bool IsToOwnJob()
+        {
+            return Convert.ToInt32(DbPublic.ExecuteScalar("select count(*) from u_JobResume where ER_ID=@id and EI_ID in (select EI_ID from i_engageinfo where U_ID=@u)",
+                "@id", Convert.ToInt64(XYRequest.GetQueryString("RE_ID")), "@u", Convert.ToInt64(Utils.GetCookie("U_ID")))) > 0;
+        }
+
         public void GetList()
         {
                 try
                 {
-                    if (XYRequest.GetQueryString("RE_ID").ToString() != "" && Convert.ToInt32(DbPublic.ExecuteScalar("select count(*) from u_JobResume where ER_ID=@id and EI_ID in (select EI_ID from i_engageinfo where U_ID=@u)", "@id", Convert.ToInt64(XYRequest.GetQueryString("RE_ID")), "@u", Convert.ToInt64(Utils.GetCookie("U_ID")))) > 0)
+                    if (XYRequest.GetQueryString("RE_ID").ToString() != "" && IsToOwnJob())
                     {
                         long id = Convert.ToInt64(XYRequest.GetQueryString("RE_ID"));
                         BLL.Resume edr = new BLL.Resume();
@@ -182,7 +191,7 @@ namespace talveTro.user
         {
             try
             {
-                if (XYRequest.GetQueryString("RE_ID").ToString() != "" && Convert.ToInt32(DbPublic.ExecuteScalar("select count(*) from u_JobResume where ER_ID=@id and EI_ID in (select EI_ID from i_engageinfo where U_ID=@u)", "@id", Convert.ToInt64(XYRequest.GetQueryString("RE_ID")), "@u", Convert.ToInt64(Utils.GetCookie("U_ID")))) > 0)
+                if (XYRequest.GetQueryString("RE_ID").ToString() != "" && IsToOwnJob())
                 {
                     long id = Convert.ToInt64(XYRequest.GetQueryString("RE_ID"));
                     BLL.Resume tr = new BLL.Resume();

@@ -314,13 +314,7 @@ namespace talveTro.search
                             {
                                 dt = draleviaCommon.Function.GetDataTable(" where IT_ParentID=" + ptid + " and m_id=3 ", " order by IT_ID ", "i_InviteBusinessType");
                                 whereString = whereString + " and IT_ID=" + ptid;
-                                // Unlike the other modules, '&' is added only when strSearchWhere
-                                // already holds one past its first character. Otherwise pt_id is
-                                // written without a separator.
-                                if (strSearchWhere.IndexOf('&') > 0)
-                                    strSearchWhere += "&pt_id=" + ptid;
-                                else
-                                    strSearchWhere += "pt_id=" + ptid;
+                                strSearchWhere += "&pt_id=" + ptid;
                                 if (searchkey == "")
                                 {
                                     BLL.InviteBusinessType bit = new BLL.InviteBusinessType();

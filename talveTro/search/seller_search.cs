@@ -388,10 +388,7 @@ namespace talveTro.search
                                 {
                                     dt = Function.GetDataTable(" where IT_ParentID=" + ptid + " and m_id=3 ", " order by IT_ID ", "i_InviteBusinessType");
                                     strWhere = strWhere + " and IT_ID=" + ptid;
-                                    // pt_id is added without a leading '&' unless strSearchWhere
-                                    // already holds a '&' after its first character.
-                                    if (strSearchWhere.IndexOf('&') > 0) strSearchWhere = strSearchWhere + "&pt_id=" + ptid;
-                                    else strSearchWhere = strSearchWhere + "pt_id=" + ptid;
+                                    strSearchWhere = strSearchWhere + "&pt_id=" + ptid;
 
                                     if (searchkey == "")
                                     {

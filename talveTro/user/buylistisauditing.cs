@@ -153,7 +153,7 @@ namespace talveTro.user
                     strWhere = strWhere + "  and SD_Title='" + draleviaCommon.XYRequest.GetFormString("buyname").Replace("'", "''") + "'";
                 }
 
-                DTS = draleviaCommon.Function.GetDataTable(strWhere, "", "uv_Demand_UserInfo_City_Province");
+                DTS = draleviaCommon.Function.GetPages(BPageSize, BPageIndex, strWhere, " order by SD_PublishDate desc ", " uv_Demand_UserInfo_City_Province ", " * ", " SD_ID ");
 
 
                 buycountdated = draleviaCommon.Function.GetRows("uv_Demand_UserInfo_City_Province", "SD_ID", " where SD_EndDate<'" + DateTime.Now + "' and U_ID=" + U_ID.ToString());

@@ -218,6 +218,7 @@ namespace talveTro.user
                                             eurefurbish.S_Edate = DateTime.Now;
                                             eurefurbish.S_Cnum = 1;
                                             eurefurbish.S_Tnum = i;
+                                            UserRefurbishSet.update(eurefurbish);
                                             UserRefurbishSet userrefurbishset = new UserRefurbishSet();
                                             eurefurbish = userrefurbishset.getbishSet(Convert.ToInt64(dtc.Rows[0]["R_ID"].ToString()));
                                             if (eurefurbish != null)

@@ -186,6 +186,7 @@ namespace talveTro.user
                                             ursm.S_Edate = System.DateTime.Now;
                                             ursm.S_Cnum = 1;
                                             ursm.S_Tnum = cou;
+                                            UserRefurbishSet.update(ursm);
                                             UserRefurbishSet urs = new UserRefurbishSet();
                                             ursm = urs.getbishSet(Convert.ToInt64(dt.Rows[0]["R_ID"].ToString()));
                                             if (ursm != null)

@@ -742,6 +742,7 @@ namespace talveTro.user
             catch (Exception e)
             {
                 BLL.ErrMessage.WriteErrFile(e, "user");
+                meta += "<meta http-equiv=refresh content=\"0; url=" + WebURL + "user/dis_post_step_3." + Suffix + "?type=defeate\">";
             }
         }
 

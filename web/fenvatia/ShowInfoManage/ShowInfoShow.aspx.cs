@@ -278,9 +278,9 @@ public partial class fenvatia_ShowInfoManage_ShowInfoShow : System.Web.UI.Page
                             {
                                 UserFictitiouCount.deductUserUUFictitiouCount(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_ErrMoney"].ToString()));
                             }
-                            if (dt.Rows[0]["BF_Fath"].ToString() != "")
+                            if (dt.Rows[0]["BF_ErrFath"].ToString() != "")
                             {
-                                UserReg.deductfaithmongy(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_Fath"].ToString()));
+                                UserReg.deductfaithmongy(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_ErrFath"].ToString()));
                             }
                         }
                         UserReg.AddUserCommonErr(Convert.ToInt64(U_ID.Value), 1);
@@ -347,9 +347,9 @@ public partial class fenvatia_ShowInfoManage_ShowInfoShow : System.Web.UI.Page
                             {
                                 UserFictitiouCount.deductUserUUFictitiouCount(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_ErrMoney"].ToString()));
                             }
-                            if (dt.Rows[0]["BF_Fath"].ToString() != "")
+                            if (dt.Rows[0]["BF_ErrFath"].ToString() != "")
                             {
-                                UserReg.deductfaithmongy(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_Fath"].ToString()));
+                                UserReg.deductfaithmongy(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_ErrFath"].ToString()));
                             }
                         }
                         UserReg.AddUserCommonErr(Convert.ToInt64(U_ID.Value), 1);

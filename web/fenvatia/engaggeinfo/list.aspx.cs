@@ -458,7 +458,7 @@ public partial class fenvatia_engaggeinfo_list : System.Web.UI.Page, System.Web.
                 emessage.M_UserType = false;
                 emessage.Province_ID = -1;
                 emessage.U_ID = 1;
-                emessage.UR_ID = 0;
+                emessage.UR_ID = U_ID;
                 int MsgID = 0;
                 message.Add(emessage, ref MsgID);
             }

@@ -306,13 +306,13 @@ public partial class fenvatia_engaggeinfo_lookenage : System.Web.UI.Page
                     {
                         if (dt.Rows.Count > 0)
                         {
-                            if (dt.Rows[0]["BF_ErrFath"].ToString() != "")
+                            if (dt.Rows[0]["BF_ErrMoney"].ToString() != "")
                             {
                                 draleviaFactory.UserFictitiouCount.deductUserUUFictitiouCount(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_ErrMoney"].ToString()));
                             }
-                            if (dt.Rows[0]["BF_ErrMoney"].ToString() != "")
+                            if (dt.Rows[0]["BF_ErrFath"].ToString() != "")
                             {
-                                draleviaFactory.UserReg.deductfaithmongy(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_Fath"].ToString()));//普通违规,自动扣信用度
+                                draleviaFactory.UserReg.deductfaithmongy(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_ErrFath"].ToString()));//普通违规,自动扣信用度
                             }
                         }
                         // The poster's common-violation count rises by one even when no settings
@@ -380,13 +380,13 @@ public partial class fenvatia_engaggeinfo_lookenage : System.Web.UI.Page
                     {
                         if (dt.Rows.Count > 0)
                         {
-                            if (dt.Rows[0]["BF_ErrFath"].ToString() != "")
+                            if (dt.Rows[0]["BF_ErrMoney"].ToString() != "")
                             {
                                 draleviaFactory.UserFictitiouCount.deductUserUUFictitiouCount(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_ErrMoney"].ToString()));
                             }
-                            if (dt.Rows[0]["BF_ErrMoney"].ToString() != "")
+                            if (dt.Rows[0]["BF_ErrFath"].ToString() != "")
                             {
-                                draleviaFactory.UserReg.deductfaithmongy(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_Fath"].ToString()));//普通违规,自动扣信用度
+                                draleviaFactory.UserReg.deductfaithmongy(Convert.ToInt64(U_ID.Value), Convert.ToInt32(dt.Rows[0]["BF_ErrFath"].ToString()));//普通违规,自动扣信用度
                             }
                         }
                         draleviaFactory.UserReg.AddUserCommonErr(Convert.ToInt64(U_ID.Value), 1);
@@ -495,16 +495,16 @@ public partial class fenvatia_engaggeinfo_lookenage : System.Web.UI.Page
                 {
                     em.M_Title = dt.Rows[0]["WI_NoteTitle"].ToString();
                 }
-                if (dt.Rows[0]["WI_NoteTitle"].ToString() != "")
+                if (dt.Rows[0]["WI_NoteText"].ToString() != "")
                 {
-                    em.M_Content = dt.Rows[0]["WI_NoteTitle"].ToString();
+                    em.M_Content = dt.Rows[0]["WI_NoteText"].ToString();
                 }
                 em.M_UserName = "";
                 em.M_UserType = false;
                 em.Province_ID = -1;
                 // The fixed id 1 here is marked as the administrator.
                 em.U_ID = 1;//管理员
-                em.UR_ID = 0;
+                em.UR_ID = U_ID;
                 int i = 0;
                 mess.Add(em, ref i);
             }

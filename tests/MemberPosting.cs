@@ -60,6 +60,8 @@ namespace Tests
             Assert.Contains("发布成功", b.Get("user/dis_post_step_3.aspx?type=success"));
             // the same title again is refused
             Assert.Contains("dis_post_step_3.aspx?type=yes", b.Post(step2, Form("dralevia", "x", "rad", "30")));
+            // a price that is no number is a failed post
+            Assert.Contains("dis_post_step_3.aspx?type=defeate", b.Post(step2 + "2", Form("dralevia", "x", "rad", "30", "txtsprice", "12,5元")));
             Assert.Equal("1", Text("select count(*) from i_Supply where U_ID=@u", "@u", uid));
         }
 
@@ -203,6 +205,30 @@ namespace Tests
                 Assert.Contains("您选择的信息已被刷新", refresh(true));
             Assert.Contains("不能能刷新", refresh(false));
             Assert.Contains("只能能刷新" + times + "次", refresh(true));
+        }
+
+        [Theory]
+        [InlineData("buylist")]
+        [InlineData("buylistdated")]
+        public void RefreshingADemandMoreOftenThanTheGradeAllowsIsRefused(string page)
+        {
+            var b = Company("mp", out long uid, out _);
+            Post(b, 2, "常刷", "30");
+            string id = Text("select SD_ID from i_Demand where U_ID=@u", "@u", uid);
+            int times = int.Parse(Text("select UGP_RefubishTimes from b_UserGradePopedom p join u_User u on u.UG_ID=p.UG_ID where u.U_ID=@u", "@u", uid));
+            for (int i = 0; i < times; i++)
+                Assert.Contains("您选择中的信息已被刷新", b.Post("user/" + page + ".aspx", Form("refurbish", "刷新", "SD_ID", id)));
+            Assert.Contains("只能能刷新" + times + "次", b.Post("user/" + page + ".aspx", Form("refurbish", "刷新", "SD_ID", id)));
+        }
+
+        [Fact]
+        public void DemandsUnderAuditAreListedTwentyToAPage()
+        {
+            var b = Company("mp", out long uid, out _);
+            for (int i = 0; i < 21; i++) Post(b, 2, "待审" + i, "30");
+            DbPublic.ExecuteSqlNoneQuery("delete from b_Auditing where DescTabName='i_Demand' and DescTabID in (select SD_ID from i_Demand where U_ID=@u)", "@u", uid);
+            Assert.Equal(20, Regex.Matches(b.Get("user/buylistisauditing.aspx"), "name=\"SD_ID\"").Count);
+            Assert.Single(Regex.Matches(b.Get("user/buylistisauditing.aspx?PageIndex=2"), "name=\"SD_ID\""));
         }
 
         [Fact]

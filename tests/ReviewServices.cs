@@ -93,6 +93,9 @@ namespace Tests
             Assert.Equal("0不实", AuditState("i_ShowInfo", c));
             AssertPenalty(before, false, uid);
             Assert.Contains("审核未通过", b.Get(Dir + "ShowInfoManage/ShowInfoShow.aspx?shi=" + c));
+            before = Standing(uid);
+            b.PostBack(Form("err", "rbcommonerror", "tareason", "不全", "taadvice", "补全", "btadd", "审核不通过"));
+            AssertPenalty(before, true, uid);
 
             search["tbtitle"] = Tag + "展会";
             b.Get(Dir + "ShowInfoManage/ShowInfoList.aspx");
@@ -187,6 +190,12 @@ namespace Tests
             Assert.Contains(Tag + "职位", html);
             Assert.Contains("未审核", html);
             decimal[] before = Standing(uid);
+            Assert.Contains("审核成功", b.PostBack(Form("err", "rbcommonerror", "tbA_Advice", "改正", "tbA_Reason", "不全", "Button1", "审核不通过")));
+            Assert.Equal("0不全", AuditState("i_engageinfo", id));
+            AssertPenalty(before, true, uid);
+            Assert.Equal(before[4] + 1, Standing(uid)[4]); // the poster is sent a message
+            b.Get(Dir + "engaggeinfo/lookenage.aspx?EI_ID=" + id);
+            before = Standing(uid);
             Assert.Contains("审核成功", b.PostBack(Form("err", "rbgravenesserror", "tbA_Advice", "改正", "tbA_Reason", "不实", "Button1", "审核不通过")));
             Assert.Equal("0不实", AuditState("i_engageinfo", id));
             AssertPenalty(before, false, uid);
